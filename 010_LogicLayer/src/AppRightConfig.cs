@@ -4,7 +4,6 @@ using Utility;
 using Database;
 using System.Data;
 using System.Data.SqlServerCe;
-using SystemConfig;
 namespace LogicLayer
 {
     /// <summary>

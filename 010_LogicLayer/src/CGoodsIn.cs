@@ -25,7 +25,7 @@ namespace LogicLayer
 
             var sqldb = new Database.SqlDB();
 
-            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, ref ReturnInfo, bXmlFormat, bWithSchema);
 
             OutParameter = ReturnInfo;
             return IsOk;
@@ -81,7 +81,7 @@ namespace LogicLayer
             strSql += " order by cgoodscode";
             var sqldb = new Database.SqlDB();
 
-            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, ref ReturnInfo, bXmlFormat, bWithSchema);
 
             OutParameter = ReturnInfo;
             return IsOk;
@@ -124,7 +124,7 @@ namespace LogicLayer
             strSql = strSql + strWhere;
 
             var sqldb = new Database.SqlDB();
-            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, ref ReturnInfo, bXmlFormat, bWithSchema);
             OutParameter = ReturnInfo;
             return IsOk;
         }
@@ -150,7 +150,7 @@ namespace LogicLayer
 
             var sqldb = new Database.SqlDB();
 
-            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, ref ReturnInfo, bXmlFormat, bWithSchema);
 
             OutParameter = ReturnInfo;
             return IsOk;
@@ -171,7 +171,7 @@ namespace LogicLayer
 
             var sqldb = new Database.SqlDB();
 
-            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, ref ReturnInfo, bXmlFormat, bWithSchema);
 
             OutParameter = ReturnInfo;
             return IsOk;
@@ -206,7 +206,7 @@ namespace LogicLayer
                                 };
 
             var sqldb = new Database.SqlDB();
-            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, paramsSql, ref ReturnInfo, bXmlFormat, bWithSchema);
 
             OutParameter = ReturnInfo;
             return IsOk;
@@ -262,7 +262,7 @@ namespace LogicLayer
                 db.SqlStr = strsql;              
                 // If the lookup connection cannot open, the method returns false without setting
                 // OutParameter, so callers see stale text there.
-                if (!db.OpenDB(out strErr))
+                if (!db.OpenDB(ref strErr))
                 {
 
                     return false;
@@ -315,7 +315,7 @@ namespace LogicLayer
                 // is the only open writer here.
                 db.CloseDB();
                 var errinfo = "";
-                var IsOk = sqlDM.ExecSQLTran(out errinfo);
+                var IsOk = sqlDM.ExecSQLTran(ref errinfo);
                 if (!IsOk)
                 {
                     OutParameter = errinfo;
@@ -377,7 +377,7 @@ namespace LogicLayer
                 var db = new Database.SqlDB();
                 string strsql = @"select supplyname from supply where supplyid=@supplyid and shopcode=@shopcode";
                 db.SqlStr = strsql;
-                if (!db.OpenDB(out strErr))
+                if (!db.OpenDB(ref strErr))
                 {
                     return false;
                 }
@@ -443,7 +443,7 @@ ROUND(((SELECT ISNULL(SUM(amount * costprice) ,0)  from cgoodskc, cgoods WHERE c
                 }
                 db.CloseDB();
                 var errinfo = "";
-                var IsOk = sqlDM.ExecSQLTran(out errinfo);
+                var IsOk = sqlDM.ExecSQLTran(ref errinfo);
                 if (!IsOk)
                 {
                     OutParameter = errinfo;
@@ -530,7 +530,7 @@ ROUND(((SELECT ISNULL(SUM(amount * costprice) ,0)  from cgoodskc, cgoods WHERE c
                     sqlDM.AddSQL(strUpdateSql, paramsql1);
                 }
                 var errinfo = "";
-                var IsOk = sqlDM.ExecSQLTran(out errinfo);
+                var IsOk = sqlDM.ExecSQLTran(ref errinfo);
                 if (!IsOk)
                 {
                     OutParameter = errinfo;
@@ -615,7 +615,7 @@ ROUND(((SELECT ISNULL(SUM(amount * costprice) ,0)  from cgoodskc, cgoods WHERE c
                     sqlDM.AddSQL(strUpdateSql, paramsql1);
                 }
                 var errinfo = "";
-                var IsOk = sqlDM.ExecSQLTran(out errinfo);
+                var IsOk = sqlDM.ExecSQLTran(ref errinfo);
                 if (!IsOk)
                 {
                     OutParameter = errinfo;
@@ -663,7 +663,7 @@ SELECT c.amount,CONVERT(int,c.type) as '类型',CONVERT(char(200),c.billcode) as
                 parameters[2] = new System.Data.SqlServerCe.SqlCeParameter("@cgoodscode",cgoodscode);
             }
             var sqldb = new Database.SqlDB();
-            IsOk = sqldb.ExecQuerySql(strSql, parameters, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, parameters, ref ReturnInfo, bXmlFormat, bWithSchema);
 
             OutParameter = ReturnInfo;
             return IsOk;
@@ -699,7 +699,7 @@ AND date Between @fromDate and @toDate GROUP BY cgoodscode
             strSql += paramString;
             
             var sqldb = new Database.SqlDB();
-            IsOk = sqldb.ExecQuerySql(strSql, paramsql, out ReturnInfo, bXmlFormat, bWithSchema);
+            IsOk = sqldb.ExecQuerySql(strSql, paramsql, ref ReturnInfo, bXmlFormat, bWithSchema);
 
             OutParameter = ReturnInfo;
             return IsOk;

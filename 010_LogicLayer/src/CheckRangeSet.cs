@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlServerCe;
 using System.Collections.Generic;
 using System.Linq;
-using LogicLayerApService4UDP;
 using Database;
 using Utility;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LogicLayerApService4UDP;
 using Database;
 using Utility;
 using System.Data.SqlServerCe;

@@ -13,7 +13,7 @@ using System.Net.NetworkInformation;
 
 namespace LogicLayer
 {
-    public class CommonTool
+    public partial class CommonTool
     {
         #region
         /// <summary>

@@ -4,7 +4,7 @@ using System.Data.SqlServerCe;
 
 namespace LogicLayer
 {
-    public class ConditionHelper
+    public partial class ConditionHelper
     {
         public static SqlCeParameter[] GetParameters(string condition, out string where)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlServerCe;
+using SystemConfignamespace;
 
 namespace LogicLayer
 {
@@ -40,7 +41,7 @@ namespace LogicLayer
             Database.SqlDB db = new Database.SqlDB();
             // Queried with the counter code alone; the shop code argument plays no part in this
             // check.
-            DataTable dttmp = db.ExecQuerySqlLocal(sqltmp, p, out s_remsg);
+            DataTable dttmp = db.ExecQuerySqlLocal(sqltmp, p, ref s_remsg);
            
             if (dttmp != null && dttmp.Rows.Count >= 1)
             {
@@ -73,7 +74,7 @@ namespace LogicLayer
 
 			// Success needs at least one affected row; zero rows returns false with no UI messages
 			// sent.
-			if(db.ExecNonQuerySql(sqltmp,csParams,out s_remsg) >= 1)
+			if(db.ExecNonQuerySql(sqltmp,csParams,ref s_remsg) >= 1)
 			{
                 OutParameter = s_remsg;
                 // These four UI notifications go out only after a successful write, and every
@@ -102,7 +103,7 @@ namespace LogicLayer
             string sqltmp = "dbo.usp_attemperregistercontrol";
             SqlCeParameter[] p = { new SqlCeParameter("@countercode", countercode) };
             Database.SqlDB db = new Database.SqlDB();
-            if (db.ExecNonQuerySql(sqltmp, p, out s_remsg) >= 1)
+            if (db.ExecNonQuerySql(sqltmp, p, ref s_remsg) >= 1)
             {
                 OutParameter = s_remsg;
                 CommonTool.UiSend(SystemConfig.SendMsgType.消息通知);
@@ -129,7 +130,7 @@ namespace LogicLayer
 
 			Database.SqlDB db = new Database.SqlDB();
 
-			b_return = db.ExecQuerySql(strsql,null,out s_remsg,bXmlFormat,bWithSchema);
+			b_return = db.ExecQuerySql(strsql,null,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -151,7 +152,7 @@ namespace LogicLayer
 
 			Database.SqlDB db = new Database.SqlDB();
 
-			b_return = db.ExecQuerySql(strsql,null,out s_remsg,bXmlFormat,bWithSchema);
+			b_return = db.ExecQuerySql(strsql,null,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -176,7 +177,7 @@ namespace LogicLayer
 
 			Database.SqlDB db = new Database.SqlDB();
 
-			b_return = db.ExecQuerySql(strsql,csParam,out s_remsg,bXmlFormat,bWithSchema);
+			b_return = db.ExecQuerySql(strsql,csParam,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -199,7 +200,7 @@ namespace LogicLayer
 			SqlCeParameter[] csParam = new SqlCeParameter[1];
 			csParam[0] = new SqlCeParameter("@shopcode",shopcode);
 
-			b_return = db.ExecQuerySql(strsql,csParam,out s_remsg,bXmlFormat,bWithSchema);
+			b_return = db.ExecQuerySql(strsql,csParam,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -217,7 +218,7 @@ namespace LogicLayer
 			SqlCeParameter[] csParam = new SqlCeParameter[1];
 			csParam[0] = new SqlCeParameter("@countercode", countercode);
 
-			b_return = db.ExecQuerySql(sqltmp, csParam, out s_remsg, bXmlFormat, bWithSchema);
+			b_return = db.ExecQuerySql(sqltmp, csParam, ref s_remsg, bXmlFormat, bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -238,7 +239,7 @@ namespace LogicLayer
 			SqlCeParameter[] csParam = new SqlCeParameter[1];
 			csParam[0] = new SqlCeParameter("@countercode", countercode);
 
-			DataTable dttmp = db.ExecQuerySqlLocal(sqltmp, csParam, out s_remsg);
+			DataTable dttmp = db.ExecQuerySqlLocal(sqltmp, csParam, ref s_remsg);
             // Only the first row is read when several match.
             if (dttmp != null && dttmp.Rows.Count > 0)
             {
@@ -263,7 +264,7 @@ namespace LogicLayer
 			SqlCeParameter[] csParam = new SqlCeParameter[1];
 			csParam[0] = new SqlCeParameter("@warecode",warecode);
 
-			b_return = db.ExecQuerySql(strsql,csParam,out s_remsg,bXmlFormat,bWithSchema);
+			b_return = db.ExecQuerySql(strsql,csParam,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -280,7 +281,7 @@ namespace LogicLayer
 
 			Database.SqlDB db = new Database.SqlDB();
 
-			b_return = db.ExecQuerySql(strsql,null,out s_remsg,bXmlFormat,bWithSchema);
+			b_return = db.ExecQuerySql(strsql,null,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -297,7 +298,7 @@ namespace LogicLayer
 
 			Database.SqlDB db = new Database.SqlDB();
 
-			b_return = db.ExecQuerySql(strsql,null,out s_remsg,bXmlFormat,bWithSchema);
+			b_return = db.ExecQuerySql(strsql,null,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -321,7 +322,7 @@ namespace LogicLayer
             string sqltmp = "dbo.usp_saletimerecord";
 
 			Database.SqlDB db = new Database.SqlDB();
-			if(db.ExecNonQuerySql(sqltmp,csParams,out s_remsg) >= 1)
+			if(db.ExecNonQuerySql(sqltmp,csParams,ref s_remsg) >= 1)
 			{
                 OutParameter = s_remsg;
                 CommonTool.UiSend(SystemConfig.SendMsgType.消息通知);
@@ -339,7 +340,7 @@ namespace LogicLayer
 			csParams[2] = new SqlCeParameter("@countertype",countertype);
             // Returns false only when both procedures affect zero rows; s_remsg then holds the
             // second call's message, but OutParameter is not set.
-            if(db.ExecNonQuerySql(sqltmp,csParams,out s_remsg)>=1)
+            if(db.ExecNonQuerySql(sqltmp,csParams,ref s_remsg)>=1)
 			{
                 OutParameter = s_remsg;
                 CommonTool.UiSend(SystemConfig.SendMsgType.消息通知);
@@ -368,7 +369,7 @@ namespace LogicLayer
             string sqltmp = "dbo.usp_counterupdatev2";
 
 			Database.SqlDB db = new Database.SqlDB();
-			if(db.ExecNonQuerySql(sqltmp,csParams,out s_remsg) >= 1)
+			if(db.ExecNonQuerySql(sqltmp,csParams,ref s_remsg) >= 1)
 			{
                 OutParameter = s_remsg;
                 CommonTool.UiSend(SystemConfig.SendMsgType.消息通知);
@@ -384,7 +385,7 @@ namespace LogicLayer
 			csParams[1] = new SqlCeParameter("@countername",countername);
 			csParams[2] = new SqlCeParameter("@countertype",countertype);
 			csParams[3] = new SqlCeParameter("@shopcode",shopcode);
-            if(db.ExecNonQuerySql(sqltmp,csParams,out s_remsg)>=1)
+            if(db.ExecNonQuerySql(sqltmp,csParams,ref s_remsg)>=1)
 			{
                 OutParameter = s_remsg;
                 CommonTool.UiSend(SystemConfig.SendMsgType.消息通知);

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using Utility;
 using Database;
 using SystemConfignamespace;
-using SystemDictsnamespace;
+using SystemDicts;
 using System.Data;
 using System.Data.SqlServerCe;
 namespace LogicLayer

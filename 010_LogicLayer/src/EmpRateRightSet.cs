@@ -26,7 +26,7 @@ namespace LogicLayer
                                             new System.Data.SqlServerCe.SqlCeParameter("@OPCODE",opcode)
                                              };
             SqlDB svrsql = new SqlDB();
-            flag = svrsql.ExecQuerySql(strSql, sqlp, out strDs, bXmlFormat, bWithSchema);
+            flag = svrsql.ExecQuerySql(strSql, sqlp, ref strDs, bXmlFormat, bWithSchema);
             OutParameter = strDs; 
             return flag;
         }
@@ -43,7 +43,7 @@ namespace LogicLayer
                                             new System.Data.SqlServerCe.SqlCeParameter("@OPCODE",opcode)
                                              };
             SqlDB svrsql = new SqlDB();
-            flag = svrsql.ExecQuerySql(strSql, sqlp, out strDs, bXmlFormat, bWithSchema);
+            flag = svrsql.ExecQuerySql(strSql, sqlp, ref strDs, bXmlFormat, bWithSchema);
             OutParameter = strDs;
             return flag;
         }
@@ -63,7 +63,7 @@ namespace LogicLayer
                                              new System.Data.SqlServerCe.SqlCeParameter("@WARECODE",warecode)
                                                           };
             SqlDB svrsql = new SqlDB();
-            flag = svrsql.ExecQuerySql(strSql, sqlp, out strDs, bXmlFormat, bWithSchema);
+            flag = svrsql.ExecQuerySql(strSql, sqlp, ref strDs, bXmlFormat, bWithSchema);
             OutParameter = strDs;
             return flag;
         }
@@ -87,7 +87,7 @@ namespace LogicLayer
 
             // Any count above zero counts as existing. A count error reported in strErr is not
             // examined here.
-            if (sqlserver.CountNum(sqlp, out strErr) > 0)
+            if (sqlserver.CountNum(sqlp, ref strErr) > 0)
                 return true;
             else
                 return false;
@@ -117,7 +117,7 @@ namespace LogicLayer
                                              new System.Data.SqlServerCe.SqlCeParameter("@MAXRIGHT",StringConvert.str2int8(maxright))
                                                                                   };
 
-            if (sqlserver.ExecNonQuerySql(sqlp, out strerr) >= 1)
+            if (sqlserver.ExecNonQuerySql(sqlp, ref strerr) >= 1)
             {
                 OutParameter = strerr;
                 flag = true;
@@ -158,7 +158,7 @@ namespace LogicLayer
                                              new System.Data.SqlServerCe.SqlCeParameter("@MAXRIGHT",StringConvert.str2int8(maxright))
                                                                                   };
 
-            if (sqlserver.ExecNonQuerySql(sqlp, out strerr) >= 1)
+            if (sqlserver.ExecNonQuerySql(sqlp, ref strerr) >= 1)
             {
                 OutParameter = strerr;
                 flag = true;
@@ -190,7 +190,7 @@ namespace LogicLayer
                                                                                   };
 
             SqlDB sqldb = new SqlDB();
-            if (sqldb.ExecNonQuerySql(sqlstr, sqlp, out strerr) >= 1)
+            if (sqldb.ExecNonQuerySql(sqlstr, sqlp, ref strerr) >= 1)
             {
                 OutParameter = strerr;
                 flag = true;
@@ -322,7 +322,7 @@ namespace LogicLayer
             string strErr = "";
             // Nothing reaches the database until this call. On failure the transaction error text
             // is returned through OutParameter.
-            bool bExect = sqlserver.ExecSQLTran(out strErr);//开始执行更新
+            bool bExect = sqlserver.ExecSQLTran(ref strErr);//开始执行更新
             if (!bExect)
             {
                 OutParameter = strErr;
@@ -342,7 +342,7 @@ namespace LogicLayer
         {
             Database.SqlDB sqldb = null;
  
-            string strErr;
+            string strErr = "";
 
             System.Data.DataTable dt = Utility.XMLDataSetConverter.XMLToDataTable(strXmlDataTable);
             if (dt == null) return false;//strXmlDataTable格式有问题
@@ -351,7 +351,7 @@ namespace LogicLayer
             try
             {
                 sqldb = new Database.SqlDB();
-                if (!sqldb.OpenDB(out strErr))
+                if (!sqldb.OpenDB(ref strErr))
                 {
                     System.Console.WriteLine("打开数据库失败!");
                     return false;

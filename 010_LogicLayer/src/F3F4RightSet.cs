@@ -23,7 +23,7 @@ namespace LogicLayer
                                             new System.Data.SqlServerCe.SqlCeParameter("@OPCODE",opcode)
                                              };
             SqlDB svrsql = new SqlDB();
-            flag = svrsql.ExecQuerySql(strSql, sqlp, out strDs, bXmlFormat, bWithSchema);
+            flag = svrsql.ExecQuerySql(strSql, sqlp, ref strDs, bXmlFormat, bWithSchema);
             OutParameter = strDs;
             return flag;
         }
@@ -40,11 +40,11 @@ namespace LogicLayer
         {
             bool f = false;
             Database.SqlDB svr = null;
-            string strErr;
+            string strErr = "";
             try
             {
                 svr = new Database.SqlDB();
-                if (!svr.OpenDB(out strErr))
+                if (!svr.OpenDB(ref strErr))
                 {
                     System.Console.WriteLine("打开数据库失败!");
                     return false;
@@ -92,7 +92,7 @@ namespace LogicLayer
 
             sqlserver.SqlStr = sqlstr;
 
-            if (sqlserver.CountNum(sqlp, out strErr) > 0)
+            if (sqlserver.CountNum(sqlp, ref strErr) > 0)
                 return true;
             else
                 return false;
@@ -122,7 +122,7 @@ namespace LogicLayer
                                              new System.Data.SqlServerCe.SqlCeParameter("@OPCODE",opcode)
                                                                                   };
 
-            if (sqlserver.ExecNonQuerySql(sqlp, out strErr) >= 1)
+            if (sqlserver.ExecNonQuerySql(sqlp, ref strErr) >= 1)
             {
                 OutParameter = strErr;
                 f = true;
@@ -163,7 +163,7 @@ namespace LogicLayer
                                              new System.Data.SqlServerCe.SqlCeParameter("@PROFITPERCENT",percent)
                                                                                   };
 
-            if (sqlserver.ExecNonQuerySql(sqlp, out strerr) >= 1)
+            if (sqlserver.ExecNonQuerySql(sqlp, ref strerr) >= 1)
             {
                 OutParameter = strerr;
                 f = true;

@@ -31,7 +31,7 @@ namespace LogicLayer
                     new SqlCeParameter("@Amount",amount)  
                 };
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strSql, parameters, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strSql, parameters, ref outparam, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = outparam;
             return returnflag;
         }
@@ -90,7 +90,7 @@ namespace LogicLayer
             }
 
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strSql, parameters, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strSql, parameters, ref outparam, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = outparam;
             return returnflag;
         }
@@ -125,7 +125,7 @@ namespace LogicLayer
 
             strSql = strSql + strSqlWhere;
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strSql, parameters, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strSql, parameters, ref outparam, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = outparam;
             return returnflag;
         }
@@ -146,7 +146,7 @@ namespace LogicLayer
             };
 
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strSql, parameters, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strSql, parameters, ref outparam, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = outparam;
             return returnflag;
         }
@@ -173,7 +173,7 @@ namespace LogicLayer
             else
                 strSql = "SELECT * FROM gift_fullinfo WHERE PetName=@GiftCode AND ShopCode=@ShopCode";
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strSql, parameters, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strSql, parameters, ref outparam, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = outparam;
             return returnflag;
         }
@@ -198,7 +198,7 @@ namespace LogicLayer
             else
                 strSql = "SELECT * FROM gift_fullinfo WHERE PetName=@GiftCode AND ShopCode=@ShopCode";
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strSql, parameters, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strSql, parameters, ref outparam, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = outparam;
             return returnflag;
         }
@@ -254,7 +254,7 @@ namespace LogicLayer
                 // before this bill.
                 Database.SqlDB bdsql = new Database.SqlDB();
                 bdsql.SqlStr = "select * from gift_fullinfo";
-                if (!bdsql.OpenDB(out strError))
+                if (!bdsql.OpenDB(ref strError))
                 {
                     return false;
                 }
@@ -306,7 +306,7 @@ namespace LogicLayer
                 string leix = "";
                 // On failure OutParameter carries the error text from the transaction; on success
                 // it carries the bill id, which callers can use to tell the two apart.
-                bool flag = sqldb.ExecSQLTran(out leix);
+                bool flag = sqldb.ExecSQLTran(ref leix);
                 if (!flag)
                 {
                     this.OutParameter = leix;
@@ -366,7 +366,7 @@ namespace LogicLayer
                 string strError = "";
                 Database.SqlDB bdsql = new Database.SqlDB();
                 bdsql.SqlStr = "select * from gift_fullinfo";
-                if (!bdsql.OpenDB(out strError))
+                if (!bdsql.OpenDB(ref strError))
                 {
                     return false;
                 }
@@ -420,7 +420,7 @@ namespace LogicLayer
 
                 bdsql.CloseDB();
                 string leix = "";
-                bool flag = sqldb.ExecSQLTran(out leix);
+                bool flag = sqldb.ExecSQLTran(ref leix);
                 if (!flag)
                 {
                     this.OutParameter = leix;
@@ -508,7 +508,7 @@ namespace LogicLayer
                 string leix = "";
                 // The movement rows and stock reductions for the whole bill commit or roll back
                 // together.
-                bool flag = sqldb.ExecSQLTran(out leix);
+                bool flag = sqldb.ExecSQLTran(ref leix);
                 if (!flag)
                 {
                     this.OutParameter = leix;
@@ -597,7 +597,7 @@ namespace LogicLayer
                 }
 
                 string leix = "";
-                bool flag = sqldb.ExecSQLTran(out leix);
+                bool flag = sqldb.ExecSQLTran(ref leix);
                 if (!flag)
                 {
                     this.OutParameter = leix;
@@ -652,7 +652,7 @@ namespace LogicLayer
             // DateTime.Parse throws on an unparsable date, and no handler here catches it.
             param[1] = new SqlCeParameter("@Start", DateTime.Parse(date));
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strsql, param, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strsql, param, ref outparam, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = outparam;
             return returnflag;
         }
@@ -679,7 +679,7 @@ from  Gift_inout left join  gift_fullinfo on (gift_fullinfo.GiftCode=Gift_inout.
             SqlCeParameter[] parameters = ConditionHelper.GetParameters(condition, out strCondition);
             strsql += strCondition;
             Database.SqlDB sqldb = new Database.SqlDB();
-            returnflag = sqldb.ExecQuerySql(strsql, parameters, out outparam, this.bXmlFormat, this.bWithSchema);
+            returnflag = sqldb.ExecQuerySql(strsql, parameters, ref outparam, this.bXmlFormat, this.bWithSchema);
             // OutParameter holds the query result on success; on failure it holds whatever
             // ExecQuerySql returned.
             this.OutParameter = outparam;

@@ -48,7 +48,7 @@ namespace LogicLayer
                     new SqlCeParameter("@de",sy_str[2])
             };
             SqlDB sqlDB = new SqlDB();
-            bRet = sqlDB.ExecQuerySql(sqlstr, sqlPara, out outPar, this.bXmlFormat, this.bWithSchema);
+            bRet = sqlDB.ExecQuerySql(sqlstr, sqlPara, ref outPar, this.bXmlFormat, this.bWithSchema);
             OutParameter = outPar;
             return bRet;
         }

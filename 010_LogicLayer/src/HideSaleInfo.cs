@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Database;
 using System.Data;
+using Utility;
 using System.Data.SqlServerCe;
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Data.SqlServerCe;
 using Database;
 using Utility;
-using CommonTool;
+using static LogicLayer.CommonTool;
 using SystemConfignamespace;
 
 namespace LogicLayer

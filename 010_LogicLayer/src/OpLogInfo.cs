@@ -1,6 +1,5 @@
 using System;
 using Database;
-using NetClassInterface;
 using System.Data.SqlServerCe;
 
 namespace LogicLayer
@@ -14,7 +13,7 @@ namespace LogicLayer
     /// opname           varchar(50)	    --操作名称
     /// opdetail           varchar(50)	    --操作细节
     /// </summary>
-    public class OpLogInfo : BussLogicBase
+    public partial class OpLogInfo : BussLogicBase
     {
         /// <summary>
         /// 添加

@@ -198,7 +198,7 @@ namespace LogicLayer
             SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
             SqlDB db = new SqlDB();
-            success = db.ExecQuerySql(sql, parms, out xmlDatas, this.bXmlFormat, this.bWithSchema);
+            success = db.ExecQuerySql(sql, parms, ref xmlDatas, this.bXmlFormat, this.bWithSchema);
             // The rows come back as XML in OutParameter; the format depends on bXmlFormat and
             // bWithSchema.
             this.OutParameter = xmlDatas;
@@ -218,7 +218,7 @@ namespace LogicLayer
             SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(331348), roleid) };
 
             SqlDB db = new SqlDB();
-            success = db.ExecQuerySql(sql, parms, out xmlDatas, this.bXmlFormat, this.bWithSchema);
+            success = db.ExecQuerySql(sql, parms, ref xmlDatas, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = xmlDatas;
             return success;
         }
@@ -235,7 +235,7 @@ namespace LogicLayer
             SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
             SqlDB db = new SqlDB();
-            success = db.ExecQuerySql(sql, parms, out xmlDatas, this.bXmlFormat, this.bWithSchema);
+            success = db.ExecQuerySql(sql, parms, ref xmlDatas, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = xmlDatas;
             return success;
         }
@@ -255,7 +255,7 @@ namespace LogicLayer
             SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
             SqlDB db = new SqlDB();
-            success = db.ExecQuerySql(sql, parms, out xmlDatas, this.bXmlFormat, this.bWithSchema);
+            success = db.ExecQuerySql(sql, parms, ref xmlDatas, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = xmlDatas;
             return success;
         }
@@ -297,7 +297,7 @@ namespace LogicLayer
                 SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
                 SqlDB db = new SqlDB();
-                DataTable dtReturn = db.ExecQuerySqlLocal(sql, parms, out strErr);
+                DataTable dtReturn = db.ExecQuerySqlLocal(sql, parms, ref strErr);
 
                 // A failed query and an empty result both count as no right.
                 if (dtReturn == null || dtReturn.Rows.Count == 0)
@@ -362,7 +362,7 @@ namespace LogicLayer
                 SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
                 SqlDB db = new SqlDB();
-                DataTable dtReturn = db.ExecQuerySqlLocal(sql, parms, out strErr);
+                DataTable dtReturn = db.ExecQuerySqlLocal(sql, parms, ref strErr);
 
                 // Having no rows, or no table at all, means no special right.
                 if (dtReturn == null || dtReturn.Rows.Count == 0)

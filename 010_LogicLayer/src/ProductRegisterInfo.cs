@@ -24,7 +24,7 @@ namespace LogicLayer
             string sql = string.Format(@"select xtbm,gxsj,cpbm,sqnf,sqyf,sqyts,scbm,machineSN,sjhm,servertime from T_CPSQXX ");
             SqlDB db = new SqlDB();
             // The query takes no parameters, so null is passed.
-            success = db.ExecQuerySql(sql, null, out xmlDatas, this.bXmlFormat, this.bWithSchema);
+            success = db.ExecQuerySql(sql, null, ref xmlDatas, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = xmlDatas;
             return success;
         }
@@ -63,7 +63,7 @@ namespace LogicLayer
                 SqlDB db1 = new SqlDB();
                 // Picks the statement to run: an update when at least one row exists, an insert
                 // when none does or the query fails.
-                DataTable cpsqdt = db1.ExecQuerySqlLocal(count_sql, null, out err);
+                DataTable cpsqdt = db1.ExecQuerySqlLocal(count_sql, null, ref err);
                 string action = "";
                 // When the count query fails, cpsqdt is null and the insert is chosen.
                 if (cpsqdt != null && cpsqdt.Rows.Count >= 1)
@@ -93,7 +93,7 @@ namespace LogicLayer
                 string exec_sql = action;
                 // Success means at least one row was affected; zero rows returns false without
                 // setting OutParameter.
-                int count = db1.ExecNonQuerySql(exec_sql, values, out err);
+                int count = db1.ExecNonQuerySql(exec_sql, values, ref err);
                 if (count >= 1)
                 {
                     // On success OutParameter holds whatever err the call returned, not a status

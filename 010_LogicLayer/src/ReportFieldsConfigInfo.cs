@@ -26,7 +26,7 @@ namespace LogicLayer
             string errstr = "";
             string sqlcmd = StringArray.reportfieldsconfig_get;
             SqlDB mysql = new SqlDB();
-            result = mysql.ExecQuerySql(sqlcmd, null, out errstr, this.bXmlFormat, this.bWithSchema);
+            result = mysql.ExecQuerySql(sqlcmd, null, ref errstr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = errstr;
             return result;
         }
@@ -40,7 +40,7 @@ namespace LogicLayer
             // O''Neil. A null name stays null.
             string sqlcmd = string.Format(StringArray.reportfieldsconfig_exist_where_name, reportname == null ? null : reportname.Replace("'", "''"));
             SqlDB mysql = new SqlDB();
-            DataTable dt = mysql.ExecQuerySqlLocal(sqlcmd, null, out errstr);
+            DataTable dt = mysql.ExecQuerySqlLocal(sqlcmd, null, ref errstr);
             // Any query error or null table counts as "not found". Callers cannot tell a missing
             // template apart from a failed lookup.
             if(dt != null && dt.Rows.Count >= 1)
@@ -56,7 +56,7 @@ namespace LogicLayer
             string errstr = "";
             string sqlcmd = StringArray.salebill_report_list;
             SqlDB mysql = new SqlDB();
-            result = mysql.ExecQuerySql(sqlcmd, null, out errstr, this.bXmlFormat, this.bWithSchema);
+            result = mysql.ExecQuerySql(sqlcmd, null, ref errstr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = errstr;
             return result;
         }
@@ -80,7 +80,7 @@ namespace LogicLayer
 
                 string errstr = "";
                 // Any failure rolls back both statements, so the old default stays in place.
-                bool result = mysql.ExecSQLTran(out errstr);
+                bool result = mysql.ExecSQLTran(ref errstr);
                 if (result == false)
                 {
                     this.OutParameter = errstr;
@@ -107,7 +107,7 @@ namespace LogicLayer
             SqlCeParameter[] plist = { new SqlCeParameter(StringArray.param_name, name) };
  
             SqlDB mysql = new SqlDB();
-            result = mysql.ExecQuerySql(sqlcmd, plist, out errstr, this.bXmlFormat, this.bWithSchema);
+            result = mysql.ExecQuerySql(sqlcmd, plist, ref errstr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = errstr;
             return result;
         }
@@ -120,7 +120,7 @@ namespace LogicLayer
             SqlCeParameter[] plist = { new SqlCeParameter(StringArray.param_name, name) };
  
             SqlDB mysql = new SqlDB();
-            result = mysql.ExecQuerySql(sqlcmd, plist, out errstr, this.bXmlFormat, this.bWithSchema);
+            result = mysql.ExecQuerySql(sqlcmd, plist, ref errstr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = errstr;
             return result;
         }
@@ -160,7 +160,7 @@ namespace LogicLayer
                 }
 
                 string errstr = "";
-                bool result = mysql.ExecSQLTran(out errstr);
+                bool result = mysql.ExecSQLTran(ref errstr);
                 if (result == false)
                 {
                     this.OutParameter = errstr;
@@ -207,7 +207,7 @@ namespace LogicLayer
                 SqlDB mysql = new SqlDB();
                 int recount;
                 string errstr = "";
-                recount = mysql.ExecNonQuerySql(sqlcmd, plist, out errstr);
+                recount = mysql.ExecNonQuerySql(sqlcmd, plist, ref errstr);
                 // If zero rows were updated, the name matched no template. That counts as failure
                 // even when errstr is empty.
                 if (recount <= 0)
@@ -263,7 +263,7 @@ namespace LogicLayer
                 string errstr = "";
                 // The update, delete and inserts commit or roll back together, so a failed insert
                 // never leaves the template without its fields.
-                bool result = mysql.ExecSQLTran(out errstr);
+                bool result = mysql.ExecSQLTran(ref errstr);
                 if (result == false)
                 {
                     this.OutParameter = errstr;
@@ -293,7 +293,7 @@ namespace LogicLayer
                 mysql.AddSQL(sqlcmd, plist);
                
                 string errstr = "";
-                bool result = mysql.ExecSQLTran(out errstr);
+                bool result = mysql.ExecSQLTran(ref errstr);
                 if (result == false)
                 {
                     this.OutParameter = errstr;

@@ -45,7 +45,7 @@ namespace LogicLayer
             SqlDB mydb = new SqlDB();
             // Success means at least one row was written. OutParameter is only set on success, so
             // on failure it keeps its earlier value.
-            if (mydb.ExecNonQuerySql(sqlcmd, prms, out errstr) >= 1)
+            if (mydb.ExecNonQuerySql(sqlcmd, prms, ref errstr) >= 1)
             {
                 this.OutParameter = errstr;
                 eret = true;
@@ -66,7 +66,7 @@ namespace LogicLayer
                                         new SqlCeParameter(StringArray.param_roleid, roleid)//角色id 
                                      };
             SqlDB mydb = new SqlDB();
-            if (mydb.ExecNonQuerySql(sqlcmd, prms, out errstr) >= 1)
+            if (mydb.ExecNonQuerySql(sqlcmd, prms, ref errstr) >= 1)
             {
                 this.OutParameter = errstr;
                 eret = true;
@@ -85,7 +85,7 @@ namespace LogicLayer
             String sqlcmd = StringArray.角色信息_获取全部;
 
             SqlDB mydb = new SqlDB();
-            eret = mydb.ExecQuerySql(sqlcmd, null, out errstr, this.bXmlFormat, this.bWithSchema);
+            eret = mydb.ExecQuerySql(sqlcmd, null, ref errstr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = errstr;
             return eret;
 
@@ -104,7 +104,7 @@ namespace LogicLayer
             String sqlcmd = String.Format(StringArray.角色信息_获取指定的_iName指定的角色名称, roleid == null ? null : roleid.Replace("'", "''"));
 
             SqlDB mydb = new SqlDB();
-            eret = mydb.ExecQuerySql(sqlcmd, null, out errstr, this.bXmlFormat, this.bWithSchema);
+            eret = mydb.ExecQuerySql(sqlcmd, null, ref errstr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = errstr;
             return eret;
 
@@ -140,7 +140,7 @@ namespace LogicLayer
 
 
             SqlDB mydb = new SqlDB();
-            if (mydb.ExecNonQuerySql(sqlcmd, prms, out errstr) >= 1)
+            if (mydb.ExecNonQuerySql(sqlcmd, prms, ref errstr) >= 1)
             {
                 this.OutParameter = errstr;
                 eret = true;
@@ -211,7 +211,7 @@ namespace LogicLayer
                 string strErr = "";
                 // The delete and all inserts commit together. A duplicate-id failure rolls back
                 // the clear-all as well.
-                bool bResult = mydb.ExecSQLTran(out strErr); //使用事务一起提交
+                bool bResult = mydb.ExecSQLTran(ref strErr); //使用事务一起提交
                 if (!bResult)
                 {
                     this.OutParameter = strErr;

@@ -67,7 +67,7 @@ namespace LogicLayer
                     sql.AddSQL(sqlstr, null);
 
 
-                    if (SystemConfig.SystemConfig.unittype == "raldatia") {
+                    if (SystemConfignamespace.SystemConfig.unittype == "raldatia") {
                         string sqlstr1 = @"UPDATE ZL_SaleDataConfig SET action=@action,deldays=@deldays,hidepercent=@hidepercent,zjunit=@zjunit
                                 WHERE hsfxshop=@hsfxshop";
                         SqlCeParameter[] sqlparam1 = { new SqlCeParameter("@action", action),
@@ -98,14 +98,14 @@ namespace LogicLayer
                 {
                     OutParameter = r;
                 }
-                else if (SystemConfig.SystemConfig.unittype == "raldatia")
+                else if (SystemConfignamespace.SystemConfig.unittype == "raldatia")
                 {//更新本地配置
                     // The in-memory settings are changed only after the transaction succeeded, and
                     // only for this unit type.
-                    SystemConfig.SystemConfig.action = action;
-                    SystemConfig.SystemConfig.deldays = deldays;
-                    SystemConfig.SystemConfig.hidepercent = hidepercent;
-                    SystemConfig.SystemConfig.zjunit = zjunit;
+                    SystemConfignamespace.SystemConfig.action = action;
+                    SystemConfignamespace.SystemConfig.deldays = deldays;
+                    SystemConfignamespace.SystemConfig.hidepercent = hidepercent;
+                    SystemConfignamespace.SystemConfig.zjunit = zjunit;
                 }
                 return succ;
             }

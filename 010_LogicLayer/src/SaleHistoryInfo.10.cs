@@ -11,7 +11,7 @@ namespace LogicLayer
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
 		public bool CopyWareInfo(string warecode, string incountercode, string outcountercode)
 		{
-			string strError;
+			string strError = "";
 			SqlDB Sdb = new SqlDB();
 			string strSQL;
 			SqlCeParameter[] args;
@@ -25,7 +25,7 @@ namespace LogicLayer
 				args[0] = new SqlCeParameter("@ItemCode", warecode);
 				args[1] = new SqlCeParameter("@CounterCode", incountercode);
 				//先查询出该商品的全部原有数据是否存在对应于该柜台的数据，若已存在则无需继续
-				Dt = Sdb.ExecQuerySqlLocal(strSQL, args,out strError);
+				Dt = Sdb.ExecQuerySqlLocal(strSQL, args,ref strError);
 				// A matching row means the target counter already has this product, so the copy is
 				// skipped and still counts as success; calling this twice never inserts a
 				// duplicate.
@@ -46,7 +46,7 @@ namespace LogicLayer
 				args[0] = new SqlCeParameter("@ItemCode", warecode);
 				args[1] = new SqlCeParameter("@CounterCode", outcountercode);
 
-				Dt = Sdb.ExecQuerySqlLocal(strSQL, args,out strError);
+				Dt = Sdb.ExecQuerySqlLocal(strSQL, args,ref strError);
 
 				if(Dt==null || Dt.Rows.Count==0)
 				{
@@ -324,7 +324,7 @@ namespace LogicLayer
 
 				// The single queued insert runs as one transaction, and a failed execution returns
 				// false.
-				if(Sdb.ExecSQLTran(out strError))
+				if(Sdb.ExecSQLTran(ref strError))
 				{
 					return true;
 				}

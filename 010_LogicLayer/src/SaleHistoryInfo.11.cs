@@ -4,7 +4,7 @@ using System.Data.SqlServerCe;
 
 namespace LogicLayer
 {
-    public partial class SaleHistoryInfo : Utility.BussLogicBase
+    public partial class SaleHistoryInfo : BussLogicBase
     {
         /// <summary>
         /// 获取销售报表

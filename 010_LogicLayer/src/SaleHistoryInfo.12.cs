@@ -3,7 +3,6 @@ using Utility;
 using Database;
 using System.Data;
 using System.Data.SqlServerCe;
-using SystemConfig;
 using SystemDicts;
 using System.Runtime.CompilerServices;
 

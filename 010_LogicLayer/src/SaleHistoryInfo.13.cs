@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data.SqlServerCe;
 using Database;
 using Utility;
-using SystemConfig;
 namespace LogicLayer
 {
     public partial class SaleHistoryInfo : BussLogicBase

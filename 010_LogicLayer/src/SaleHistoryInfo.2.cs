@@ -13,7 +13,7 @@ namespace LogicLayer
         /// 更新销售汇总表
         /// </summary>
         /// <param name="Sqldb"></param>
-        private void UpdateSaleGoodsHistoryTotal(ref SqlDB Sqldb)
+        private void SaleAdd_Stock(ref SqlDB Sqldb)
         {
             string empno = "";
             string namenum = "";
@@ -412,7 +412,7 @@ namespace LogicLayer
         /// 计算销售明细的扣点费用合计
         /// </summary>
         /// <returns></returns>
-        private double CalcSaleTotalSaled()
+        private double GetReceiveTotal()
         {
             double d = 0;
 
@@ -436,7 +436,7 @@ namespace LogicLayer
         /// 汇总销售额
         /// </summary>
         /// <returns></returns>
-        private double CalcSaleTotalPresent()
+        private double GetPayTotal()
         {
             double d = 0;
 
@@ -454,7 +454,7 @@ namespace LogicLayer
         /// 写入扣点明细, 并生成扣点费用交易
         /// </summary>
         /// <param name="Sqldb"></param>
-        private void UpdatePointDiscountInfo(ref SqlDB Sqldb)
+        private void UpdateShopPayMode(ref SqlDB Sqldb)
         {
             try
             {

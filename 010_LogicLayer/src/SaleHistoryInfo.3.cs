@@ -15,7 +15,7 @@ namespace LogicLayer
         /// on every pass. The lookup runs at once on sqlDB, but the updates only join the batch and
         /// run when the caller executes it.
         /// </summary>
-        private void UpdateCommitmentData(ref SqlDB sqlDB)
+        private void SalesCommision_Declaration(ref SqlDB sqlDB)
         {
             // Does nothing unless both the feature check and the advanced-edition check pass.
             if (rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fgt9kcnlH5(544) && SystemConfig.AdvancedEdition())
@@ -30,8 +30,8 @@ namespace LogicLayer
                 {
                     sql = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(358544);
                 }
-                string errMsg;
-                DataTable dataTable = sqlDB.ExecQuerySqlLocalLong(sql, null, out errMsg);
+                string errMsg = "";
+                DataTable dataTable = sqlDB.ExecQuerySqlLocalLong(sql, null, ref errMsg);
                 // If the lookup fails and returns null, nothing is queued and errMsg is ignored,
                 // so the rest of the batch goes ahead without these updates.
                 if (dataTable != null)
@@ -85,7 +85,7 @@ namespace LogicLayer
                 SqlDB sqlDB = new SqlDB();
                 sqlDB.AddSQL(sql, pars);
                 string retStr = "";
-                if (sqlDB.ExecSQLTran(out retStr))
+                if (sqlDB.ExecSQLTran(ref retStr))
                 {
                     return true;
                 }
@@ -109,7 +109,7 @@ namespace LogicLayer
             string retInfo = "";
             string sql = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359350));
             SqlDB sqlDB = new SqlDB();
-            ret = sqlDB.ExecQuerySql(sql, null, out retInfo, bXmlFormat, bWithSchema);
+            ret = sqlDB.ExecQuerySql(sql, null, ref retInfo, bXmlFormat, bWithSchema);
             base.OutParameter = retInfo;
             return ret;
         }
@@ -127,7 +127,7 @@ namespace LogicLayer
             };
             SqlDB sqlDB = new SqlDB();
             string errMsg = "";
-            DataTable dataTable = sqlDB.ExecQuerySqlLocal(sql, pars, out errMsg);
+            DataTable dataTable = sqlDB.ExecQuerySqlLocal(sql, pars, ref errMsg);
             if (dataTable != null && dataTable.Rows.Count >= 1)
             {
                 return dataTable.Rows[0][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(213058)].ToString();
@@ -139,7 +139,7 @@ namespace LogicLayer
         /// Only queues statements on sqlDB. Nothing here executes them, so they take effect only if
         /// the caller's batch commits.
         /// </summary>
-        private void Update_Merge_Account(ref SqlDB sqlDB)
+        private void UPDateCompanyFK(ref SqlDB sqlDB)
         {
             if (rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fgt9kcnlH5(548))
             {
@@ -352,7 +352,7 @@ namespace LogicLayer
         /// Returns true even when nothing is queued, which happens when GbHVP1Dks2 is empty. It
         /// returns false only if an exception occurs, with the message in OutParameter.
         /// </summary>
-        private bool SaveSHPCommitmentData(ref SqlDB sqlDB)
+        private bool UpdateCounterWare(ref SqlDB sqlDB)
         {
             try
             {
@@ -380,7 +380,7 @@ namespace LogicLayer
         /// is used. shopcode is placed into the filter text as it stands, not passed as a
         /// parameter.
         /// </summary>
-        private double GetExpectMoney(string shopcode)
+        private double GetApplyMoney(string shopcode)
         {
             if (OBBVGTHutB == null)
             {
@@ -394,7 +394,7 @@ namespace LogicLayer
             return StringConvert.str2double2(array[0][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(352590)].ToString());
         }
 
-        private void saveRebateSaleBill(ref SqlDB sqlDB)
+        private void PurchaseCommision_Declaration(ref SqlDB sqlDB)
         {
             // Unlike the other checks in this class, a true result here skips the whole method.
             if (rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fgt9kcnlH5(552))

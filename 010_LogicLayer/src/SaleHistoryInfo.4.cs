@@ -15,7 +15,7 @@ namespace LogicLayer
         /// </summary>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        bool ExcuteVipInfo(ref SqlDB sql_db, string card_no, string card_title, string nick_name, out string member_name, out int stardard_card_id, out double pnt_rate, out double cnsm_amt, out double amt_rate, out int pnt)
+        bool StaticRebateRepay(ref SqlDB sql_db, string card_no, string card_title, string nick_name, out string member_name, out int stardard_card_id, out double pnt_rate, out double cnsm_amt, out double amt_rate, out int pnt)
         {
             // Every out value is reset first so that callers see zeros and an empty name on any
             // false return.
@@ -92,7 +92,7 @@ namespace LogicLayer
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void ExcuteVipChange(ref SqlDB sql_db, string card_no, string shift_id, string order_id, string member_name, string vip_card_no, int pnt, double have_pnt, double cnsm_amt, double amt_rate, int used_pnt, int cnsm_count, double pnt_rate)
+        void RebateRepay(ref SqlDB sql_db, string card_no, string shift_id, string order_id, string member_name, string vip_card_no, int pnt, double have_pnt, double cnsm_amt, double amt_rate, int used_pnt, int cnsm_count, double pnt_rate)
         {
             // Nothing is queued unless integral handling is switched on.
             if (Global.IntegralOn)
@@ -166,7 +166,7 @@ namespace LogicLayer
         /// </summary>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        bool ExcuteVipPointChange(ref SqlDB sql_db)
+        bool ChangeVipIntegral(ref SqlDB sql_db)
         {
             try
             {

@@ -12,7 +12,7 @@ namespace LogicLayer
     public partial class SaleHistoryInfo : BussLogicBase
     {
         #region 发送短信
-        private void SendSms(string shopcode, SmsTask o)
+        private void MwwVMk9DbE(string shopcode, SmsTask o)
         {
             // A missing phone number is checked as an empty string, so it fails validation and no
             // message is queued.
@@ -165,7 +165,7 @@ namespace LogicLayer
         #endregion
 
         #region 保存销售流水
-        private bool SaveBillDetail(ref SqlDB sqldb)
+        private bool IsAddBill(ref SqlDB sqldb)
         {
             double g_sumPrice = 0;
             double g_sumDisrate = 0;
@@ -304,8 +304,8 @@ namespace LogicLayer
             double g_arrears = eHWVTx2O9S;
             // Payment 1 is read with kind "2" and stored as cash, payment 2 with kind "N" and
             // stored as bank; paytotal counts only these two, leaving deposit and other out.
-            double g_payMoney1 = H5eVNNeVn6("2");
-            double g_payMoney2 = H5eVNNeVn6("N");
+            double g_payMoney1 = GetApplyMoney("2");
+            double g_payMoney2 = GetApplyMoney("N");
             double g_payTotal = g_payMoney1 + g_payMoney2;
 
             SqlCeParameter[] g_parms = new SqlCeParameter[]

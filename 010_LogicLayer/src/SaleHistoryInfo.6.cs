@@ -5,7 +5,6 @@ using System.Data.SqlServerCe;
 using RemoteClassAgent;
 using SystemDicts;
 using SystemConfignamespace;
-using StringPool;
 
 namespace LogicLayer
 {
@@ -17,7 +16,7 @@ namespace LogicLayer
         // 产生销售到库存流水
         [System.Runtime.CompilerServices.MethodImpl(
         System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private Boolean AddSaleStockFlow(ref Database.SqlDB sqlDB,
+        private Boolean AddToRecipientDetail(ref Database.SqlDB sqlDB,
             System.Data.DataRow ptsaledetailRow)
         {
             Boolean returnBool = false;

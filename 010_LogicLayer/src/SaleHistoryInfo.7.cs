@@ -1,11 +1,9 @@
 using System.Linq;
 using Newtonsoft.Json;
 using Utility;
-using Utility.Cryptography;
 using Database;
 using System.Data.SqlServerCe;
 using System.Data;
-using Config;
 
 namespace LogicLayer
 {

@@ -17,7 +17,7 @@ namespace LogicLayer
         /// returns flag, which stays false.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool AddOneRow(ref SqlDB sd, DataRow dr)
+        private bool WareSearchstockwt(ref SqlDB sd, DataRow dr)
         {
             bool flag = false;
             string errInfo = null;

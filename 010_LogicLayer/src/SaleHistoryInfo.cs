@@ -4,7 +4,6 @@ using System.Data;
 using Database;
 using System.Data.SqlServerCe;
 using Utility;
-using SystemConfig;
 using RemoteClassAgent;
 using ApServer4Udp;
 using Win32API;

@@ -7,7 +7,6 @@ using Utility;
 using System.Data.SqlServerCe;
 using RemoteClassAgent;
 using System.Data;
-using SystemConfig;
 using System.Runtime.CompilerServices;
 namespace LogicLayer
 {

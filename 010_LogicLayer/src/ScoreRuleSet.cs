@@ -34,7 +34,7 @@ namespace LogicLayer
                     new SqlCeParameter("@shopcode", shopcode)
                 };
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, parameters, out strErr, bXmlFormat, bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, parameters, ref strErr, bXmlFormat, bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
 
@@ -144,7 +144,7 @@ namespace LogicLayer
 
                 string strErr = "";
                 // All shops' deletes and inserts commit or fail together.
-                bool blSuccess = dbScore.ExecSQLTran(out strErr);
+                bool blSuccess = dbScore.ExecSQLTran(ref strErr);
                 if (!blSuccess)
                 {
                     this.OutParameter = strErr;

@@ -69,7 +69,7 @@ namespace LogicLayer
             sql = string.Format(@"SELECT {0} FROM t_goodsstockview WHERE {1} GROUP BY shopCode", sql, strCondition);
 
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, parm, out strErr, this.bXmlFormat, this.bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, parm, ref strErr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
         }
@@ -136,7 +136,7 @@ namespace LogicLayer
             sql = string.Format(@"SELECT {0} FROM [fn_Get_SaleGoodsAnalysis_zy]() {1} WHERE {2} GROUP BY shopCode", sql, isRetail, strCondition);
 
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, parm, out strErr, this.bXmlFormat, this.bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, parm, ref strErr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
         }
@@ -236,7 +236,7 @@ namespace LogicLayer
             }
             
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, allParm, out strErr, this.bXmlFormat, this.bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, allParm, ref strErr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
         }

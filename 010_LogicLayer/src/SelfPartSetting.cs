@@ -15,7 +15,7 @@ namespace LogicLayer
             string strErr = "";
             string sql = string.Format(@"SELECT * FROM t_dict_gd_analysisdbset");
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, null, out strErr, this.bXmlFormat, this.bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, null, ref strErr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
         }
@@ -33,7 +33,7 @@ namespace LogicLayer
                     new System.Data.SqlServerCe.SqlCeParameter("@type", type)
                 };
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, parameters, out strErr, this.bXmlFormat, this.bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, parameters, ref strErr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
         }
@@ -51,7 +51,7 @@ namespace LogicLayer
                 };
             SqlDB db = new SqlDB();
             // Success means at least one row changed.
-            if (db.ExecNonQuerySql(sql, parameters, out strErr) >= 1)
+            if (db.ExecNonQuerySql(sql, parameters, ref strErr) >= 1)
             {
                 this.OutParameter = strErr;
                 blSuccess = true;

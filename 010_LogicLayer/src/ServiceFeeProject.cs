@@ -17,7 +17,7 @@ namespace LogicLayer
             string strErr = "";
             string sql = @"SELECT * FROM t_dict_servicefeesetting";
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, null, out strErr, this.bXmlFormat, this.bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, null, ref strErr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
         }
@@ -32,7 +32,7 @@ namespace LogicLayer
                     new SqlCeParameter("@servicecode", servicecode)
                 };
             SqlDB db = new SqlDB();
-            blSuccess = db.ExecQuerySql(sql, parameters, out strErr, this.bXmlFormat, this.bWithSchema);
+            blSuccess = db.ExecQuerySql(sql, parameters, ref strErr, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = strErr;
             return blSuccess;
         }
@@ -79,7 +79,7 @@ namespace LogicLayer
                 }
 
                 string strErr = "";
-                bool blSuccess = db.ExecSQLTran(out strErr);
+                bool blSuccess = db.ExecSQLTran(ref strErr);
                 if (!blSuccess)
                 {
                     this.OutParameter = strErr;

@@ -106,7 +106,7 @@ namespace LogicLayer
                 // Every statement queued by the Prc_ methods runs here as one transaction, so if
                 // any of them fails none of the setting changes are kept and the UI is not told to
                 // reload.
-                bool bResult = sqlDB.ExecSQLTran(out strSQLLocalError);
+                bool bResult = sqlDB.ExecSQLTran(ref strSQLLocalError);
 
                 if (!bResult)
                 {
@@ -142,9 +142,9 @@ namespace LogicLayer
             };
 
             SqlDB sqlDB = new SqlDB();
-            string strSqlError;
+            string strSqlError = "";
 
-            DataTable dt = sqlDB.ExecQuerySqlLocal(strSQL, parms, out strSqlError);
+            DataTable dt = sqlDB.ExecQuerySqlLocal(strSQL, parms, ref strSqlError);
 
             if (dt != null && dt.Rows.Count > 0)
             {
@@ -188,7 +188,7 @@ namespace LogicLayer
                 sqlDB.AddSQL(strSQLCompany, parms);
 
                 string strSQLError = "";
-                bool ret = sqlDB.ExecSQLTran(out strSQLError);
+                bool ret = sqlDB.ExecSQLTran(ref strSQLError);
                 if (!ret)
                 {
                     OutParameter = strSQLError;
@@ -701,7 +701,7 @@ namespace LogicLayer
             SqlDB sqlDB = new SqlDB();
             // This update runs through the query path, and whatever that path produces is passed
             // back in OutParameter.
-            ret = sqlDB.ExecQuerySql(strSQL, parms, out strXml, bXmlFormat, bWithSchema);
+            ret = sqlDB.ExecQuerySql(strSQL, parms, ref strXml, bXmlFormat, bWithSchema);
             OutParameter = strXml;
             return ret;
         }
@@ -729,7 +729,7 @@ namespace LogicLayer
             };
 
             SqlDB sqlDB = new SqlDB();
-            bool ret = sqlDB.ExecQuerySql(strSQL, parms, out strXml, bXmlFormat, bWithSchema);
+            bool ret = sqlDB.ExecQuerySql(strSQL, parms, ref strXml, bXmlFormat, bWithSchema);
             OutParameter = strXml;
             return ret;
         }
@@ -754,7 +754,7 @@ namespace LogicLayer
 
                 sqlDB.AddSQL(strSqla, parms);
                 string strSQL = "";
-                bool ret = sqlDB.ExecSQLTran(out strSQL);
+                bool ret = sqlDB.ExecSQLTran(ref strSQL);
                 if (!ret)
                 {
                     OutParameter = strSQL;

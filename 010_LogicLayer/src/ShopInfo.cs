@@ -10,7 +10,7 @@ namespace LogicLayer
     /// Store records on the local SQL Server Compact database; every public method reports success
     /// as a bool and leaves its result text, query output or error in OutParameter.
     /// </summary>
-    public class ShopInfo : BussLogicBase
+    public partial class ShopInfo : BussLogicBase
     {
         public ShopInfo() : base() { }
 
@@ -34,7 +34,7 @@ namespace LogicLayer
                 new SqlCeParameter(cnShopCode, shopcode) 
             };
             Database.SqlDB sto = new Database.SqlDB();
-            DataTable dt = sto.ExecQuerySqlLocal(sqlChk, ps, out sRet);
+            DataTable dt = sto.ExecQuerySqlLocal(sqlChk, ps, ref sRet);
             string sql;
             // Exists-then-write: an existing code is updated rather than inserted, so calling Add
             // twice for one code does not create a duplicate.
@@ -52,7 +52,7 @@ namespace LogicLayer
             };
             // Bill numbers are set up and the three UI refresh messages sent only when a row was
             // written; if nothing changed the method returns false.
-            if (sto.ExecNonQuerySql(sql, parameters, out sRet) >= 1)
+            if (sto.ExecNonQuerySql(sql, parameters, ref sRet) >= 1)
             {
                 //生成新门店的所有单据流水号；
                 SysCodeMaker scm = new SysCodeMaker();
@@ -99,7 +99,7 @@ namespace LogicLayer
                 new SqlCeParameter(cnShopCode, shopcode) 
             };
             Database.SqlDB sto = new Database.SqlDB();
-            DataTable dt = sto.ExecQuerySqlLocal(sqlChk, ps, out sRet);
+            DataTable dt = sto.ExecQuerySqlLocal(sqlChk, ps, ref sRet);
             string sql;
             if (dt != null && dt.Rows.Count >= 1)
             {
@@ -121,7 +121,7 @@ namespace LogicLayer
                 new SqlCeParameter(cnShopLinkMan, shopLinkMan),
                 new SqlCeParameter(cnShopLinkTel, shopLinkTel)
             };
-            if (sto.ExecNonQuerySql(sql, parameters, out sRet) >= 1)
+            if (sto.ExecNonQuerySql(sql, parameters, ref sRet) >= 1)
             {
                 //生成新门店的所有单据流水号；
                 SysCodeMaker scm = new SysCodeMaker();
@@ -152,7 +152,7 @@ namespace LogicLayer
             Database.SqlDB sto = new Database.SqlDB();
             // Delete and close run in turn and either one succeeding returns true; the close step
             // runs even when the delete touched no rows.
-            if (sto.ExecNonQuerySql(sql, parameters, out sRet) >= 1)
+            if (sto.ExecNonQuerySql(sql, parameters, ref sRet) >= 1)
             {
                 OutParameter = sRet;
                 CommonTool.UiSend(CommonTool.UiToSetCXOldPage);
@@ -168,7 +168,7 @@ namespace LogicLayer
                 new SqlCeParameter(cnShopCode, shopcode) 
             };
             // OutParameter ends up holding the message of the last step that changed a row.
-            if (sto.ExecNonQuerySql(sqlStop, psstop, out sRet) >= 1)
+            if (sto.ExecNonQuerySql(sqlStop, psstop, ref sRet) >= 1)
             {
                 OutParameter = sRet;
                 CommonTool.UiSend(CommonTool.UiToSetCXOldPage);
@@ -191,7 +191,7 @@ namespace LogicLayer
             Database.SqlDB sto = new Database.SqlDB();
             // No parameters are passed; the query lists stores with no filter, and bXmlFormat and
             // bWithSchema decide the output shape.
-            bRet = sto.ExecQuerySql(sqlGet, null, out sRet, bXmlFormat, bWithSchema);
+            bRet = sto.ExecQuerySql(sqlGet, null, ref sRet, bXmlFormat, bWithSchema);
             OutParameter = sRet;
             return bRet;
         }
@@ -202,7 +202,7 @@ namespace LogicLayer
             string sRet = "";
             string sqlGet2 = SqlSets.GetSql(SqlSets.ShopInfo, SqlSets.GetShopList2);
             Database.SqlDB sto = new Database.SqlDB();
-            bRet = sto.ExecQuerySql(sqlGet2, null, out sRet, bXmlFormat, bWithSchema);
+            bRet = sto.ExecQuerySql(sqlGet2, null, ref sRet, bXmlFormat, bWithSchema);
             OutParameter = sRet;
             return bRet;
         }
@@ -219,7 +219,7 @@ namespace LogicLayer
             // Same as Get but runs the GetShopListNot01 query.
             string sqlGet = SqlSets.GetSql(SqlSets.ShopInfo, SqlSets.GetShopListNot01);
             Database.SqlDB sto = new Database.SqlDB();
-            bRet = sto.ExecQuerySql(sqlGet, null, out sRet, bXmlFormat, bWithSchema);
+            bRet = sto.ExecQuerySql(sqlGet, null, ref sRet, bXmlFormat, bWithSchema);
             OutParameter = sRet;
             return bRet;
         }
@@ -235,7 +235,7 @@ namespace LogicLayer
             //先查此操作员的操作级别
             string safeOpcode = opcode == null ? null : opcode.Replace("'", "''");
             string sql1 = string.Format(SqlSets.GetSql(SqlSets.ElectronicLabelPrint, SqlSets.OperLvl), safeOpcode);
-            DataTable dt1 = sto.ExecQuerySqlLocal(sql1, null, out sRet);
+            DataTable dt1 = sto.ExecQuerySqlLocal(sql1, null, ref sRet);
             // An unknown operator gets false and OutParameter is left untouched, so callers must
             // not read a stale result from it.
             if (dt1 == null ||dt1.Rows.Count == 0)
@@ -251,7 +251,7 @@ namespace LogicLayer
             { 
                 new SqlCeParameter(cnOperCode, opcode)
             };
-            bRet = sto.ExecQuerySql(sqlGet2, ps, out sRet, bXmlFormat, bWithSchema);
+            bRet = sto.ExecQuerySql(sqlGet2, ps, ref sRet, bXmlFormat, bWithSchema);
             }
             else if(v=="2")//2：则能查看操作员所在门店
             {
@@ -262,7 +262,7 @@ namespace LogicLayer
             { 
                 new SqlCeParameter(cnOperCode, opcode)
             };
-            bRet = sto.ExecQuerySql(sqlGet2, ps, out sRet, bXmlFormat, bWithSchema);
+            bRet = sto.ExecQuerySql(sqlGet2, ps, ref sRet, bXmlFormat, bWithSchema);
             }
             else
             {               
@@ -271,7 +271,7 @@ namespace LogicLayer
             { 
                 new SqlCeParameter(cnOperCode, opcode)
             };
-            bRet = sto.ExecQuerySql(sqlGet2, ps, out sRet, bXmlFormat, bWithSchema);            
+            bRet = sto.ExecQuerySql(sqlGet2, ps, ref sRet, bXmlFormat, bWithSchema);            
             }
             OutParameter = sRet;
             return bRet;
@@ -290,7 +290,7 @@ namespace LogicLayer
                 new SqlCeParameter(cnShopCode, shopcode)
             };
             Database.SqlDB sto = new Database.SqlDB();
-            bRet = sto.ExecQuerySql(sqlGet, ps, out sRet, bXmlFormat, bWithSchema);
+            bRet = sto.ExecQuerySql(sqlGet, ps, ref sRet, bXmlFormat, bWithSchema);
             OutParameter = sRet;
             return bRet;
         }
@@ -307,11 +307,11 @@ namespace LogicLayer
             {
                 // The connection is opened once so both CountNum calls share it; CloseDB in
                 // finally releases it even when a count throws.
-                sto.OpenDB(out sRet);
+                sto.OpenDB(ref sRet);
                 sto.SqlStr = sqlOn;
-                long sumOn = sto.CountNum(null, out sRet);
+                long sumOn = sto.CountNum(null, ref sRet);
                 sto.SqlStr = sqlDisOn;
-                long sumDisOn = sto.CountNum(null, out sRet);
+                long sumDisOn = sto.CountNum(null, ref sRet);
                 // The result is "online:distinct", e.g. 12 online and 15 distinct stores give
                 // "12:15"; callers split on the colon, so the order of the two counts matters.
                 OutParameter = string.Format("{0}:{1}", sumOn, sumDisOn);            
@@ -360,7 +360,7 @@ namespace LogicLayer
             // head the list.
             sqlGet += " ORDER BY [Status] DESC,DataUpTime Desc";
             Database.SqlDB sto = new Database.SqlDB();
-            bRet = sto.ExecQuerySql(sqlGet, pars, out sRet, bXmlFormat, bWithSchema);
+            bRet = sto.ExecQuerySql(sqlGet, pars, ref sRet, bXmlFormat, bWithSchema);
             OutParameter = sRet;
             return bRet;
         }
@@ -385,7 +385,7 @@ namespace LogicLayer
             Database.SqlDB sto = new Database.SqlDB();
             // Update-then-insert: when no row matches the code the same parameters are used for an
             // insert, so this call also creates new stores.
-            if (sto.ExecNonQuerySql(sql, parameters, out sRet) >= 1)
+            if (sto.ExecNonQuerySql(sql, parameters, ref sRet) >= 1)
             {
                 OutParameter = sRet;
                 CommonTool.UiSend(CommonTool.UiToSetCXOldPage);
@@ -399,7 +399,7 @@ namespace LogicLayer
             string sqlAdd = SqlSets.GetSql(SqlSets.ShopInfo, SqlSets.AddShopCode);
 
             // Unlike Add, this path never sets up bill numbers for a store it creates.
-            if (sto.ExecNonQuerySql(sqlAdd, parameters, out sRet) >= 1)
+            if (sto.ExecNonQuerySql(sqlAdd, parameters, ref sRet) >= 1)
             {
                 OutParameter = sRet;
                 CommonTool.UiSend(CommonTool.UiToSetCXOldPage);
@@ -448,7 +448,7 @@ namespace LogicLayer
             Database.SqlDB sto = new Database.SqlDB();
             // Zero rows updated means the code does not exist yet, and the method falls through to
             // the insert.
-            int iRetValue = sto.ExecNonQuerySql(sql, parameters, out sRet);
+            int iRetValue = sto.ExecNonQuerySql(sql, parameters, ref sRet);
             if (iRetValue >= 1)
             {
                 OutParameter = sRet;
@@ -462,7 +462,7 @@ namespace LogicLayer
 
             string sqlAdd = SqlSets.GetSql(SqlSets.ShopInfo, SqlSets.AddShopCode);
 
-            if (sto.ExecNonQuerySql(sqlAdd, parameters, out sRet) >= 1)
+            if (sto.ExecNonQuerySql(sqlAdd, parameters, ref sRet) >= 1)
             {
                 OutParameter = sRet;
                 CommonTool.UiSend(CommonTool.UiToSetCXOldPage);

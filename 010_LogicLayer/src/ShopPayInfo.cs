@@ -44,7 +44,7 @@ namespace LogicLayer
 
             Database.SqlDB db = new Database.SqlDB();
 
-            b_return = db.ExecQuerySql(strsql, csParams, out s_remsg, bXmlFormat, bWithSchema);
+            b_return = db.ExecQuerySql(strsql, csParams, ref s_remsg, bXmlFormat, bWithSchema);
 
             OutParameter = s_remsg;
 

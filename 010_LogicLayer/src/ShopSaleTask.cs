@@ -22,7 +22,7 @@ namespace LogicLayer
 			SqlCeParameter[] csParams = {new SqlCeParameter("@monthid",monthid)};
 
 			Database.SqlDB db = new Database.SqlDB();
-            b_return = db.ExecQuerySql(stmp,csParams,out s_remsg,bXmlFormat,bWithSchema);
+            b_return = db.ExecQuerySql(stmp,csParams,ref s_remsg,bXmlFormat,bWithSchema);
 
 			OutParameter = s_remsg;
 
@@ -44,7 +44,7 @@ namespace LogicLayer
 			Database.SqlDB db = new Database.SqlDB();
 
 			// Success needs at least one affected row; OutParameter is set only on success.
-			if(db.ExecNonQuerySql(stmp,csParam,out s_remsg)>=1)
+			if(db.ExecNonQuerySql(stmp,csParam,ref s_remsg)>=1)
 			{
 				OutParameter = s_remsg;
 
@@ -86,7 +86,7 @@ namespace LogicLayer
 
 				string s_errmsg = "";
 
-				bool blok = db.ExecSQLTran(out s_errmsg);
+				bool blok = db.ExecSQLTran(ref s_errmsg);
 
 				if(!blok)
 				{

@@ -35,7 +35,7 @@ namespace LogicLayer
             };
 
             Database.SqlDB db = new Database.SqlDB();
-            b_return = db.ExecQuerySql(stmp, sqlparam, out s_remsg, bXmlFormat, bWithSchema);
+            b_return = db.ExecQuerySql(stmp, sqlparam, ref s_remsg, bXmlFormat, bWithSchema);
 
             // When the per-shop query succeeds but yields one of these two messages, the call
             // falls back to a procedure with no shop parameter.
@@ -46,7 +46,7 @@ namespace LogicLayer
                 if (s_remsg == "没有取到数据" || s_remsg == "usp_tableverifyget")
                 {
                     stmp = "dbo.usp_wanttoviprefer";
-                    b_return = db.ExecQuerySql(stmp, null, out s_remsg, bXmlFormat, bWithSchema);
+                    b_return = db.ExecQuerySql(stmp, null, ref s_remsg, bXmlFormat, bWithSchema);
                 }
             }
 
@@ -97,7 +97,7 @@ namespace LogicLayer
 
 				// All queued statements commit or fail together; on failure errMsg goes to
 				// OutParameter.
-				bool blok = db.ExecSQLTran(out errMsg);
+				bool blok = db.ExecSQLTran(ref errMsg);
 
 				if(!blok)
 				{

@@ -101,7 +101,7 @@ namespace LogicLayer
             string strErrMsg = "";
             // The delete and the inserts commit together, so the old list stays if any insert
             // fails.
-            bool saveSuccess = db.ExecSQLTran(out strErrMsg);
+            bool saveSuccess = db.ExecSQLTran(ref strErrMsg);
             if (saveSuccess == false)
             {
                 this.OutParameter = strErrMsg;
@@ -144,7 +144,7 @@ namespace LogicLayer
             }
 
             SqlDB db = new SqlDB();
-            DataTable UsedTable = db.ExecQuerySqlLocal(strSql, parameters, out msg);
+            DataTable UsedTable = db.ExecQuerySqlLocal(strSql, parameters, ref msg);
             // A null table, from a query error, reads as "not used".
             if (UsedTable != null && UsedTable.Rows.Count > 0)
             {
@@ -172,7 +172,7 @@ namespace LogicLayer
             string sqlXml = "";
             string strSql = @"SELECT * FROM basedata";
             SqlDB db = new SqlDB();
-            getSuccess = db.ExecQuerySql(strSql, null, out sqlXml, bXmlFormat, bWithSchema);
+            getSuccess = db.ExecQuerySql(strSql, null, ref sqlXml, bXmlFormat, bWithSchema);
 
             this.OutParameter = sqlXml;
 
@@ -196,7 +196,7 @@ namespace LogicLayer
                 {
                     new SqlCeParameter("@parenttype", type)
                 };
-            getSuccess = db.ExecQuerySql(strSql, parameters, out sqlXml, bXmlFormat, bWithSchema);
+            getSuccess = db.ExecQuerySql(strSql, parameters, ref sqlXml, bXmlFormat, bWithSchema);
 
             this.OutParameter = sqlXml;
 
@@ -215,7 +215,7 @@ namespace LogicLayer
                     new SqlCeParameter("@parenttype", Int32.Parse(parentType))
                 };
             SqlDB db = new SqlDB();
-            getSuccess = db.ExecQuerySql(strSql, parameters, out sqlXml, bXmlFormat, bWithSchema);
+            getSuccess = db.ExecQuerySql(strSql, parameters, ref sqlXml, bXmlFormat, bWithSchema);
 
             this.OutParameter = sqlXml;
 
@@ -239,7 +239,7 @@ namespace LogicLayer
             {
                 new SqlCeParameter("@recvshopcode", shopcode)
             };
-            getSuccess = db.ExecQuerySql(strSql, parameters, out sqlXml, bXmlFormat, bWithSchema);
+            getSuccess = db.ExecQuerySql(strSql, parameters, ref sqlXml, bXmlFormat, bWithSchema);
 
             this.OutParameter = sqlXml;
 
@@ -320,7 +320,7 @@ namespace LogicLayer
 
             // Returns false when no row has the given Id; any database exception is left to the
             // caller.
-            if (db.ExecNonQuerySql(strSql, parameters, out strMsg) >= 1)
+            if (db.ExecNonQuerySql(strSql, parameters, ref strMsg) >= 1)
             {
                 this.OutParameter = strMsg;
                 bSuccess = true;

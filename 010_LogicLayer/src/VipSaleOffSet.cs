@@ -42,7 +42,7 @@ namespace LogicLayer
                     };
 
             SqlDB db = new SqlDB();
-            getSuccess = db.ExecQuerySql(sql, parameters, out strSqlLocal, bXmlFormat, bWithSchema);
+            getSuccess = db.ExecQuerySql(sql, parameters, ref strSqlLocal, bXmlFormat, bWithSchema);
 
             this.OutParameter = strSqlLocal;
 
@@ -90,7 +90,7 @@ namespace LogicLayer
                     };
 
             SqlDB db = new SqlDB();
-            getSuccess = db.ExecQuerySql(sql, parameters, out strSqlLocal, bXmlFormat, bWithSchema);
+            getSuccess = db.ExecQuerySql(sql, parameters, ref strSqlLocal, bXmlFormat, bWithSchema);
 
             this.OutParameter = strSqlLocal;
 
@@ -165,7 +165,7 @@ namespace LogicLayer
                 string strErrMsg = "";
                 // The delete and every insert run as one transaction, so a failed insert leaves
                 // the previous discounts in place.
-                bool saveSuccess = db.ExecSQLTran(out strErrMsg);
+                bool saveSuccess = db.ExecSQLTran(ref strErrMsg);
                 if (saveSuccess == false)
                 {
                     this.OutParameter = strErrMsg;

@@ -52,7 +52,7 @@ namespace LogicLayer
 
                 // True only when a row was written; OutParameter then holds the message returned
                 // by the database layer.
-                if (db.ExecNonQuerySql(strSql, parameters, out strMsg) >= 1)
+                if (db.ExecNonQuerySql(strSql, parameters, ref strMsg) >= 1)
                 {
                     this.OutParameter = strMsg;
                     bSuccess = true;
@@ -126,7 +126,7 @@ namespace LogicLayer
 
                 // A count of zero, which means the table was empty, returns false with
                 // OutParameter unchanged.
-                if (db.ExecNonQuerySql(strSql, parameters, out strMsg) >= 1)
+                if (db.ExecNonQuerySql(strSql, parameters, ref strMsg) >= 1)
                 {
                     this.OutParameter = strMsg;
                     bSuccess = true;
@@ -156,14 +156,14 @@ namespace LogicLayer
                 db = new Database.SqlDB();
                 string strErrMsg = "";
 
-                if (!db.OpenDB(out strErrMsg))
+                if (!db.OpenDB(ref strErrMsg))
                 {
                     Console.WriteLine(ProjectConst.STRING_OPEN_ERROR);
                     return false;
                 }
                 string strSql = @"SELECT COUNT(*) FROM config_VipScore2Cash ";
                 db.SqlStr = strSql;
-                if (db.CountNum(null, out strErrMsg) > 0)
+                if (db.CountNum(null, ref strErrMsg) > 0)
                 {
                     return true;
                 }
@@ -197,7 +197,7 @@ namespace LogicLayer
             string strSql = @"SELECT * FROM config_VipScore2Cash";
             SqlDB db = new SqlDB();
             // No parameters are needed; all settings rows are returned as text in OutParameter.
-            getSuccess = db.ExecQuerySql(strSql, null, out sqlXml, bXmlFormat, bWithSchema);
+            getSuccess = db.ExecQuerySql(strSql, null, ref sqlXml, bXmlFormat, bWithSchema);
 
             this.OutParameter = sqlXml;
 

@@ -37,6 +37,7 @@ namespace LogicLayer
             string strOut = "";
             string sql;
             SqlCeParameter[] parameter;
+            byte saleMode = 0;
             {
                 bRet = false;
                 strOut = "";
@@ -51,7 +52,7 @@ namespace LogicLayer
                             values(@classname,@classify,@salemode)";
                 // The sale mode text is mapped to a code. 拆零商品 gives 0, 不拆零商品 gives 1, and any
                 // other value, including null, gives 2.
-                byte saleMode = 0;
+                saleMode = 0;
                 if (salemode == "拆零商品")
                     saleMode = 0;
                 else if (salemode == "不拆零商品")

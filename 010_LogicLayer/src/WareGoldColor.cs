@@ -36,7 +36,7 @@ namespace LogicLayer
 				new SqlCeParameter("@goldcolorname",goldcolorname)
 			};
             SqlDB sqlDB = new SqlDB();
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("3");
                 bRet = true;
@@ -74,7 +74,7 @@ namespace LogicLayer
 				new SqlCeParameter("@goldcolorname",goldcolorname)
 			};
             SqlDB sqlDB = new SqlDB();
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("3");
                 bRet = true;
@@ -101,7 +101,7 @@ namespace LogicLayer
 				new SqlCeParameter("@goldcolorid",goldcolorid)
 			};
             SqlDB sqlDB = new SqlDB();
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("3");
                 bRet = true;
@@ -127,7 +127,7 @@ namespace LogicLayer
             string outPar = "";
             string sqlstr = "SELECT * FROM WareGoldColorInfo";
             SqlDB sqlDB = new SqlDB();
-            bRet = sqlDB.ExecQuerySql(sqlstr, (SqlCeParameter[])null, out outPar, this.bXmlFormat, this.bWithSchema);
+            bRet = sqlDB.ExecQuerySql(sqlstr, (SqlCeParameter[])null, ref outPar, this.bXmlFormat, this.bWithSchema);
             OutParameter = outPar;
             return bRet;
         }
@@ -142,7 +142,7 @@ namespace LogicLayer
 				new SqlCeParameter("@goldcolorname",goldcolorname)
 			};
             SqlDB sqlDB = new SqlDB();
-            bRet = sqlDB.ExecQuerySql(sqlstr, sqlPara, out outPar, this.bXmlFormat, this.bWithSchema);
+            bRet = sqlDB.ExecQuerySql(sqlstr, sqlPara, ref outPar, this.bXmlFormat, this.bWithSchema);
             OutParameter = outPar;
             return bRet;
         }
@@ -166,7 +166,7 @@ namespace LogicLayer
 			};
 
             SqlDB sqlDB = new SqlDB();
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("3");
                 bRet = true;

@@ -45,7 +45,7 @@ namespace LogicLayer
             SqlDB sqlDB = new SqlDB();
             // The result of this lookup only picks which INSERT runs. Its failure text in outPar
             // is overwritten by the write below.
-            DataTable dt = sqlDB.ExecQuerySqlLocal(sqlExit, araySqlPara, out outPar);
+            DataTable dt = sqlDB.ExecQuerySqlLocal(sqlExit, araySqlPara, ref outPar);
             if (dt != null && dt.Rows.Count >= 1)
             {
                 sqlstr = "insert into wareGoldPriceInfo (goldpricename,unitprice) values (@goldpricename,@unitprice)";
@@ -62,7 +62,7 @@ namespace LogicLayer
 
             // A write counts as done only when at least one row is affected. Otherwise the
             // database message is kept in OutParameter for the caller.
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("2");
                 bRet = true;
@@ -89,7 +89,7 @@ namespace LogicLayer
                 new SqlCeParameter("@goldpriceid",goldpriceid)
                 };
             SqlDB sqlDB = new SqlDB();
-            DataTable dt = sqlDB.ExecQuerySqlLocal(sqlExit, araySqlPara, out outPar);
+            DataTable dt = sqlDB.ExecQuerySqlLocal(sqlExit, araySqlPara, ref outPar);
             // A null table (the query failed) is treated the same as "id not found" and falls
             // through to the insert.
             if (dt != null && dt.Rows.Count >= 1)
@@ -107,7 +107,7 @@ namespace LogicLayer
 				new SqlCeParameter("@unitprice",unitprice)
 			};
 
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("2");
                 bRet = true;
@@ -132,7 +132,7 @@ namespace LogicLayer
 				new SqlCeParameter("@goldpriceid",goldpriceid)
 			};
             SqlDB sqlDB = new SqlDB();
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("2");
                 bRet = true;
@@ -165,7 +165,7 @@ namespace LogicLayer
             string outPar = "";
             string sqlstr = "SELECT * FROM wareGoldPriceInfo ";
             SqlDB sqlDB = new SqlDB();
-            bRet = sqlDB.ExecQuerySql(sqlstr, (SqlCeParameter[])null, out outPar, this.bXmlFormat, this.bWithSchema);
+            bRet = sqlDB.ExecQuerySql(sqlstr, (SqlCeParameter[])null, ref outPar, this.bXmlFormat, this.bWithSchema);
             OutParameter = outPar;
             return bRet;
         }
@@ -179,7 +179,7 @@ namespace LogicLayer
 				new SqlCeParameter("@goldpricename",goldpricename)
 			};
             SqlDB sqlDB = new SqlDB();
-            bRet = sqlDB.ExecQuerySql(sqlstr, sqlPara, out outPar, this.bXmlFormat, this.bWithSchema);
+            bRet = sqlDB.ExecQuerySql(sqlstr, sqlPara, ref outPar, this.bXmlFormat, this.bWithSchema);
             OutParameter = outPar;
             return bRet;
         }
@@ -206,7 +206,7 @@ namespace LogicLayer
 
 
             SqlDB sqlDB = new SqlDB();
-            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, out outPar) >= 1)
+            if (sqlDB.ExecNonQuerySql(sqlstr, sqlPara, ref outPar) >= 1)
             {
                 CommonTool.UiSend("2");
                 bRet = true;
@@ -358,7 +358,7 @@ namespace LogicLayer
                 string sqlOutPar = "";
                 // If the transaction fails, no statement takes effect and the UI gets no
                 // notification. Only OutParameter reports the error.
-                bool isAddOK = sqlDB.ExecSQLTran(out sqlOutPar);
+                bool isAddOK = sqlDB.ExecSQLTran(ref sqlOutPar);
                 if (!isAddOK)
                 {
                     this.OutParameter = sqlOutPar;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Database;
 using Utility;
-using GPFConstantDefinitionnamespace;
 using System.Data.SqlServerCe;
 using SystemConfignamespace;
 

@@ -7,7 +7,6 @@ using Utility;
 using Database;
 using RemoteClassAgent;
 using System.Data;
-using RemoteClass;
 using Win32API;
 using SystemConfignamespace;
 namespace LogicLayer
@@ -35,7 +34,7 @@ namespace LogicLayer
              
                 string tmpWareName = string.Empty;
                 string tmpAnotherWareCode = string.Empty;
-                int WareLength = StringDealer.ExtraNum(warecode, out tmpWareName, out tmpAnotherWareCode);
+                int WareLength = StringDealer.ExtraNum(warecode, ref tmpWareName, ref tmpAnotherWareCode);
                 // A negative result from ExtraNum, with a code that starts with the configured
                 // shop code, means the code is taken as the shop code followed by the item part.
                 // The alternate code puts the item part first. For example, with shop code "S1",
@@ -65,7 +64,7 @@ namespace LogicLayer
                 SqlDB sqldb = new SqlDB();
                 // OutParameter receives the result set in the format chosen by bXmlFormat and
                 // bWithSchema.
-                b = sqldb.ExecQuerySql(sql, parms.ToArray(), out strReturn, this.bXmlFormat, this.bWithSchema);
+                b = sqldb.ExecQuerySql(sql, parms.ToArray(), ref strReturn, this.bXmlFormat, this.bWithSchema);
                 OutParameter = strReturn;
             
             return b;
@@ -193,14 +192,14 @@ namespace LogicLayer
                     // The connection is opened only to read the old item's ware_store row. None of
                     // the statements queued with AddSQL have run yet, so this read still sees the
                     // stock as it was before the split.
-                    if (!conn.OpenDB(out strReturn))
+                    if (!conn.OpenDB(ref strReturn))
                     {
                         this.OutParameter = strReturn;
                         return false;
                     }
                     conn.SqlStr = sql1;
                     string tableName = "ware_store";
-                    DataSet ds = conn.GetDataSet(parm1, tableName, out strReturn);
+                    DataSet ds = conn.GetDataSet(parm1, tableName, ref strReturn);
                     if (ds != null)
                     {
                         DataTable temp_TB = ds.Tables[tableName];
@@ -303,7 +302,7 @@ namespace LogicLayer
                 // This runs every statement queued by AddSQL, in the order they were added, as one
                 // transaction. If any of them fails, OutParameter gets the error text and the
                 // method returns false.
-                bool bResult = conn.ExecSQLTran(out strError);
+                bool bResult = conn.ExecSQLTran(ref strError);
                 if (!bResult) this.OutParameter = strError;
                 return bResult;
             }
@@ -336,7 +335,7 @@ namespace LogicLayer
 
                 if (string.IsNullOrEmpty(warecode))
                 {
-                    bRult = sqldb.ExecQuerySql(str_sql, null, out strReturn, this.bXmlFormat, this.bWithSchema);            
+                    bRult = sqldb.ExecQuerySql(str_sql, null, ref strReturn, this.bXmlFormat, this.bWithSchema);            
                 }
                 else
                 {
@@ -345,7 +344,7 @@ namespace LogicLayer
                     str_sql = str_sql + " where warecode LIKE @warecode";
                     SqlCeParameter pWareCode = new SqlCeParameter("@warecode",warecode);
                     SqlCeParameter[] p = new SqlCeParameter[1] { pWareCode };
-                    bRult = sqldb.ExecQuerySql(str_sql, p, out strReturn, this.bXmlFormat, this.bWithSchema);            
+                    bRult = sqldb.ExecQuerySql(str_sql, p, ref strReturn, this.bXmlFormat, this.bWithSchema);            
                 }
                 
 
@@ -384,7 +383,7 @@ namespace LogicLayer
                 SqlCeParameter[] p = new SqlCeParameter[1] { pDate };
                 SqlDB sqldb = new SqlDB();
 
-                bRult = sqldb.ExecQuerySql(str_sql, p, out strReturn, this.bXmlFormat, this.bWithSchema);
+                bRult = sqldb.ExecQuerySql(str_sql, p, ref strReturn, this.bXmlFormat, this.bWithSchema);
 
 
 
@@ -410,7 +409,7 @@ namespace LogicLayer
                 SqlCeParameter pInbillnum = new SqlCeParameter("@inbillnum", inbillnum);
                 SqlCeParameter[] p = new SqlCeParameter[1] { pInbillnum};
 
-                bRult = sqldb.ExecQuerySql(str_sql, p, out strReturn, this.bXmlFormat, this.bWithSchema);
+                bRult = sqldb.ExecQuerySql(str_sql, p, ref strReturn, this.bXmlFormat, this.bWithSchema);
 
 
 
@@ -436,7 +435,7 @@ namespace LogicLayer
                 SqlCeParameter pInbillnum = new SqlCeParameter("@inbillnum",billnum);
                 SqlCeParameter[] p = new SqlCeParameter[1] { pInbillnum};
 
-                bRult = sqldb.ExecQuerySql(str_sql, p, out strReturn, this.bXmlFormat, this.bWithSchema);
+                bRult = sqldb.ExecQuerySql(str_sql, p, ref strReturn, this.bXmlFormat, this.bWithSchema);
 
 
 

@@ -9,7 +9,7 @@ namespace LogicLayer
     /// <summary>
     /// 此类为入库单提供方法集
     /// </summary>
-    public class WareInInfo : BussLogicBase
+    public partial class WareInInfo : BussLogicBase
     {
         #region 修改实际拙价
 
@@ -78,7 +78,7 @@ namespace LogicLayer
 
 
             string err = "";
-            bool ret = db.ExecSQLTran(out err);
+            bool ret = db.ExecSQLTran(ref err);
             if (!ret)
             {
                 OutParameter = err;
@@ -155,7 +155,7 @@ namespace LogicLayer
                         ";
             }
 
-            DataTable dt = db.ExecQuerySqlLocalLong(Sql, sqlparam, out strErr);
+            DataTable dt = db.ExecQuerySqlLocalLong(Sql, sqlparam, ref strErr);
 
             // Only the first row is read, so this covers both a real item row and the placeholder
             // row.
@@ -196,7 +196,7 @@ namespace LogicLayer
             // Only runs the lookup; the rows, formatted by bXmlFormat and bWithSchema, go back
             // through the query call. The countercode and amount parameters are not referenced in
             // the SQL.
-            bool boolret = db.ExecQuerySql(strSql, sqlParam, out strErr, bXmlFormat, bWithSchema);
+            bool boolret = db.ExecQuerySql(strSql, sqlParam, ref strErr, bXmlFormat, bWithSchema);
 
             OutParameter = strErr;
             return boolret;
@@ -220,7 +220,7 @@ namespace LogicLayer
 										};
 
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(strSql, sqlParam, out strErr);
+            DataTable dt = db.ExecQuerySqlLocal(strSql, sqlParam, ref strErr);
 
             // A missing item returns false and leaves OutParameter unchanged.
             if (dt != null && dt.Rows.Count >= 1)
@@ -266,7 +266,7 @@ namespace LogicLayer
 										new SqlCeParameter("@countercode", countercode)
 										};
             db.SqlStr = Sql;
-            DataSet dt = db.GetDataSet(sqlparam, "Ware", out strErr);
+            DataSet dt = db.GetDataSet(sqlparam, "Ware", ref strErr);
             // A missing item leaves all three outputs at 0 and returns false. The typecode is
             // narrowed to a byte.
             if (dt.Tables.Count > 0 && dt.Tables[0].Rows.Count > 0)
@@ -305,7 +305,7 @@ namespace LogicLayer
                 string strSql = @"select warecode ,ImageSavePath from ware where len(imagesavepath)>0 ";
 
                 SqlDB db = new SqlDB();
-                DataTable dt = db.ExecQuerySqlLocal(strSql, null, out strErr);
+                DataTable dt = db.ExecQuerySqlLocal(strSql, null, ref strErr);
 
                 if (dt == null || dt.Rows.Count == 0)
                 {
@@ -392,7 +392,7 @@ namespace LogicLayer
                                                 new SqlCeParameter("@imagesavepath", tmpFileSaveName),
                                                 new SqlCeParameter("@warecode", warecode)
                                                 };
-                    intr = db.ExecNonQuerySql(strSql, sqlParam, out strErr);
+                    intr = db.ExecNonQuerySql(strSql, sqlParam, ref strErr);
                     
 
                 }
@@ -422,7 +422,7 @@ namespace LogicLayer
                                                 };
                     }
 
-                    intr = db.ExecNonQuerySql(strSql, sqlParam, out strErr);
+                    intr = db.ExecNonQuerySql(strSql, sqlParam, ref strErr);
 
 
                 }

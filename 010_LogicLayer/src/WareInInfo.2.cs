@@ -414,7 +414,7 @@ namespace LogicLayer
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)] private bool updateWarecodeLocalDB(ref SqlDB sqlDB, string strBarcode, string strWarecode, out short nPallet)
+        [MethodImpl(MethodImplOptions.NoInlining)] private bool LoadPriceInfo(ref SqlDB sqlDB, string strBarcode, string strWarecode, out short nPallet)
         {
             nPallet = -1;
             string strErrorInfo = "";

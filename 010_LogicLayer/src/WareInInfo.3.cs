@@ -12,7 +12,7 @@ namespace LogicLayer
     /// </summary>
     public partial class WareInInfo : BussLogicBase
     {
-        private bool AddWareInDetailSql(ref SqlDB db, string[] billInfo, DataRow row)
+        private bool WareInDtl_BInsertDB(ref SqlDB db, string[] billInfo, DataRow row)
         {
             byte rowFlag;
             // The flag column is optional in the incoming table. Rows without it are stored with

@@ -5,14 +5,14 @@ using Database;
 
 namespace LogicLayer
 {
-    public class WareInInfo : BussLogicBase
+    public partial class WareInInfo : BussLogicBase
     {
         /// <summary>
         /// Reads one scanned row, computes the amounts and queues a single insert on sqlDB; nothing
         /// executes here. Always returns true. returnArray must hold at least 16 entries, since
         /// indexes up to 15 are read.
         /// </summary>
-        private bool CheckStorageLocation(ref SqlDB sqlDB, string[] returnArray, DataRow r1)
+        private bool WareInDtl_BInsertDbhgwg(ref SqlDB sqlDB, string[] returnArray, DataRow r1)
         {
             byte isDefault = 0;
             // Rows without the default column still go through and store isDefault as 0.

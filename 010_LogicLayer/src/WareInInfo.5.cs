@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Wrapper;
 using Utility;
 using System.Data.SqlServerCe;
 using Database;
@@ -16,7 +15,7 @@ namespace LogicLayer
         /// 15 are used. The statement only runs when the batch on db is executed.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        bool SaveProductSubDetailRowData(ref SqlDB db, string[] args, DataRow row)
+        bool WrioBillInsertDBKll_in(ref SqlDB db, string[] args, DataRow row)
         {
             // scks is optional in the source table; rows without that column are saved with tag 0.
             byte tag = 0;

@@ -14,7 +14,7 @@ namespace LogicLayer
 		/// column read here must be in row.Table, or the DataRow indexer throws. A null row throws
 		/// at row.Table.
 		/// </summary>
-		private bool InWareInfo(ref SqlDB db, string[] parms, DataRow row)
+		private bool Wrio_billInsertDB(ref SqlDB db, string[] parms, DataRow row)
 		{
 			byte num2;
 			num2 = 0;

@@ -5,14 +5,14 @@ using System.Data.SqlServerCe;
 using LogicLayer;
 namespace LogicLayer
 {
-    public class WareInInfo : BussLogicBase
+    public partial class WareInInfo : BussLogicBase
     {
         /// <summary>
         /// Builds the ware-in call for one outbound row. cmdTexts must hold at least 16 entries,
         /// since indexes 0 to 3, 5, 7 and 13 to 15 are read. An array that is too short throws
         /// before anything is queued.
         /// </summary>
-        private bool AddWFBuHe(ref SqlDB db,string[] cmdTexts, DataRow drSrc)
+        private bool Wrio_BillInsertDBDg(ref SqlDB db,string[] cmdTexts, DataRow drSrc)
         {
             int supid = 0;
             double bsprice = 0;

@@ -19,7 +19,7 @@ namespace LogicLayer
         /// <param name="values">values[0]==DJMXLB对应的表名</param>
         /// <param name="drv">值</param>
         /// <returns></returns>
-        private bool SaveDJMXLB(ref SqlDB sqlDB, string[] values,
+        private bool AddWareInInfo_StorePricing(ref SqlDB sqlDB, string[] values,
             DataRow drv,bool isInsert=true)
         {
 

@@ -10,7 +10,7 @@ namespace LogicLayer {
         /// <summary>
         /// This overload only returns true; it adds no statement to sqlDb.
         /// </summary>
-        private bool InsertInGoodsListSql(ref SqlDB sqlDb, string[] billInfo, DataRow row){
+        private bool AddWareInInfo_NoStorePricing(ref SqlDB sqlDb, string[] billInfo, DataRow row){
             return true;
         }
 
@@ -23,7 +23,7 @@ namespace LogicLayer {
         /// <param name="row">参照商品</param>
         /// <param name="memo">备注</param>
         /// <returns>true执行成功，false执行失败</returns>
-        private bool InsertInGoodsListSql(ref SqlDB sqlDb, string billNo, string userId, DataRow row, string memo){
+        private bool UpdateBillPriceStatus(ref SqlDB sqlDb, string billNo, string userId, DataRow row, string memo){
             int m_isendprice = 0;
             double m_zc_amount = 0;
             double m_amount = 0;
@@ -83,6 +83,14 @@ namespace LogicLayer {
             // This method therefore always reports true.
             sqlDb.AddSQL(sql, null);
             return true;
+        }
+
+        /// <summary>
+        /// 导入入库时写入库商品明细，与UpdateBillPriceStatus相同
+        /// </summary>
+        private bool ProductTask_BUpdateDB(ref SqlDB sqlDb, string billNo, string userId, DataRow row, string memo)
+        {
+            return UpdateBillPriceStatus(ref sqlDb, billNo, userId, row, memo);
         }
 
         /// <summary>
@@ -259,11 +267,11 @@ namespace LogicLayer {
                 int result1 = Utility.StringDealer.ExtraNum(strNum, ref strNum01, ref strNum02);
 
                 //判断是不是商店码，有一部分单号是有店码的
-                if (result1 < 0 && strNum.Length >= global::SystemConfig.SystemConfig.shopcode.Length
-                    && strNum.Substring(0, global::SystemConfig.SystemConfig.shopcode.Length) == global::SystemConfig.SystemConfig.shopcode)
+                if (result1 < 0 && strNum.Length >= SystemConfignamespace.SystemConfig.shopcode.Length
+                    && strNum.Substring(0, SystemConfignamespace.SystemConfig.shopcode.Length) == SystemConfignamespace.SystemConfig.shopcode)
                 {
-                    strNum02 = global::SystemConfig.SystemConfig.shopcode;
-                    strNum01 = strNum.Substring(global::SystemConfig.SystemConfig.shopcode.Length);
+                    strNum02 = SystemConfignamespace.SystemConfig.shopcode;
+                    strNum01 = strNum.Substring(SystemConfignamespace.SystemConfig.shopcode.Length);
                 }
 
                 if (isHasWhere)

@@ -15,6 +15,7 @@ namespace LogicLayer
         /// instance should post one bill at a time.
         /// </summary>
         private int shellWareInId = 0;
+        private int fbJBJbZwOG = 0;
 
         /// <summary>
         /// Inserts one WareIn row from the caller's values. True only when at least one row was

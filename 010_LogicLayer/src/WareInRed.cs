@@ -5,7 +5,6 @@ using System.Data.SqlServerCe;
 using System.Data.SqlClient;
 using Database;
 using Utility;
-using SystemConfig;
 
 namespace LogicLayer
 {

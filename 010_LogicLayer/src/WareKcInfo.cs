@@ -42,7 +42,7 @@ namespace LogicLayer
             string strResult = "";
             var qryStr = Resources.AppResource.GetString("SQL_GET_WARECODESUM");
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(qryStr, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(qryStr, null, ref strResult, bXmlFormat, bWithSchema);
             this.OutParameter = strResult;
             return bResult;
         }
@@ -58,7 +58,7 @@ namespace LogicLayer
             string strResult = "";
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_WAREINFO_BYCODELEN"), (int)EBusinessType.采购, (int)EBusinessType.采购退货, (int)EBusinessType.采购入库, (int)EBusinessType.首饰零售, (int)EBusinessType.首饰零售退货, codelen);
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             this.OutParameter = strResult;
             return bResult;
         }
@@ -78,7 +78,7 @@ namespace LogicLayer
             else
                 strQry = string.Format(Resources.AppResource.GetString("SQL_GET_MAXWARECODES"), warecodelen);
             var sqlDB = new SqlDB();
-            bool bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bool bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             this.OutParameter = strResult;
             return bResult;
         }
@@ -103,7 +103,7 @@ namespace LogicLayer
                 );
             var qryPars = new SqlCeParameter[] { new SqlCeParameter(Resources.AppResource.GetString("PARAM_WARECODE"), warecode) };
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, qryPars, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, qryPars, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -129,7 +129,7 @@ namespace LogicLayer
 
             var qryPars = new SqlCeParameter[] { new SqlCeParameter(Resources.AppResource.GetString("PARAM_WARECODE"), warecode) };
             var sqlDB = new SqlDB();
-            bool bResult = sqlDB.ExecQuerySql4BackupDb(strQry, qryPars, out strResult, bXmlFormat, bWithSchema);
+            bool bResult = sqlDB.ExecQuerySql4BackupDb(strQry, qryPars, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -231,7 +231,7 @@ namespace LogicLayer
             string strResult = "";
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_CERTSTYLENOBYWARECODE"), warecode);
             SqlDB sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -286,7 +286,7 @@ namespace LogicLayer
                     strQry = string.Format(Resources.AppResource.GetString("SQL_UPDATE_ASPNETWARE3"), realItemImage, styleno);
             }
             var sqlDB = new SqlDB();
-            if (sqlDB.ExecNonQuerySql(strQry, null, out strResult) >= 1)
+            if (sqlDB.ExecNonQuerySql(strQry, null, ref strResult) >= 1)
             {
                 OutParameter = realItemImage;
                 bResult = true;
@@ -320,7 +320,7 @@ namespace LogicLayer
 
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_SUMWAREIN1"), strTypeCondition);
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -354,7 +354,7 @@ namespace LogicLayer
                 (int)EBusinessType.采购退货);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -387,7 +387,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_SUMWAREIN1"), strTypeCondition);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -423,7 +423,7 @@ namespace LogicLayer
                 (int)EBusinessType.采购退货);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -488,9 +488,9 @@ namespace LogicLayer
 
             var sqlDB = new SqlDB();
             if (isBackupdb)
-                bResult = sqlDB.ExecQuerySql4BackupDb(strQry, parms, out strResult, bXmlFormat, bWithSchema); 
+                bResult = sqlDB.ExecQuerySql4BackupDb(strQry, parms, ref strResult, bXmlFormat, bWithSchema); 
             else
-                bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema); 
+                bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema); 
             OutParameter = strResult;
             return bResult;
         }
@@ -580,7 +580,7 @@ namespace LogicLayer
 
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -664,7 +664,7 @@ namespace LogicLayer
 
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -798,7 +798,7 @@ namespace LogicLayer
 
             var sqlDB = new SqlDB();
             string strResult = "";
-            bool bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bool bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             this.OutParameter = strResult;
             return bResult;
         }
@@ -876,7 +876,7 @@ namespace LogicLayer
                 strQryf = string.Format(Resources.AppResource.GetString("SQL_GET_SUMMARYKC_2_L1"), optcondition, (int)EBusinessType.采购, (int)EBusinessType.首饰零售退货, (int)EBusinessType.采购入库, strQry2, strQry, (int)EBusinessType.首饰零售, (int)EBusinessType.商品盘点及调整, (int)EBusinessType.采购退货);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQryf, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQryf, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -950,9 +950,9 @@ namespace LogicLayer
 
             var sqlDB = new SqlDB();
             if (isBackupdb)
-                bResult = sqlDB.ExecQuerySql4BackupDb(strQryf, parms, out strResult, bXmlFormat, bWithSchema);
+                bResult = sqlDB.ExecQuerySql4BackupDb(strQryf, parms, ref strResult, bXmlFormat, bWithSchema);
             else 
-                bResult = sqlDB.ExecQuerySql(strQryf, parms, out strResult, bXmlFormat, bWithSchema);
+                bResult = sqlDB.ExecQuerySql(strQryf, parms, ref strResult, bXmlFormat, bWithSchema);
             this.OutParameter = strResult;
             return bResult;
         }
@@ -1016,7 +1016,7 @@ namespace LogicLayer
 
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1041,7 +1041,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_STONEWAREKC"), optcondition);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1061,7 +1061,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_WAREKC"), (int)EWareStatus.入库, (int)EWareStatus.出库, optcondition);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1079,7 +1079,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_ALLWARECODE"));
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1096,7 +1096,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_ALLSHOPCODES"), warecode);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1115,7 +1115,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_WAREKCMODIFYPRICE"), optcondition);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1134,7 +1134,7 @@ namespace LogicLayer
             string SalePlaceId = string.Empty;
             string SerialNumber = string.Empty;
 
-            int nExsu = Utility.StringDealer.ExtraNum(warecode, out SerialNumber, out SalePlaceId);
+            int nExsu = Utility.StringDealer.ExtraNum(warecode, ref SerialNumber, ref SalePlaceId);
 
             if (nExsu < 0)  //没有生成柜组编码
             {
@@ -1156,7 +1156,7 @@ namespace LogicLayer
             string strSql = string.Format(Resources.AppResource.GetString("SQL_GET_WAREKCINFOBYCODE"), strQry);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strSql, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strSql, null, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1179,7 +1179,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_WAREKC4UPDATE"), optcondition);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1198,7 +1198,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_WAREKC4DETAIL"), optcondition);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1269,7 +1269,7 @@ namespace LogicLayer
                 strQry = strSpecQry + strFuzzyQry;
             else
                 strQry = strSpecQry;
-            bResult = sqlDB.ExecQuerySql(strQry, pars, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, pars, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1465,7 +1465,7 @@ namespace LogicLayer
             string strQry = Resources.AppResource.GetString("SQL_GET_W_WareDetail"); ;
             var Pars = new SqlCeParameter[] { new SqlCeParameter(Resources.AppResource.GetString("PARAM_WARECODE"), warecode), new SqlCeParameter(Resources.AppResource.GetString("PARAM_COUNTERID"), countercode) };
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, Pars, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, Pars, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1482,7 +1482,7 @@ namespace LogicLayer
             string strQry = Resources.AppResource.GetString("SQL_WAREEXIST");
             var Pars = new SqlCeParameter[] { new SqlCeParameter(Resources.AppResource.GetString("PARAM_WARECODE"), warecode) };
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, Pars, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, Pars, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1511,7 +1511,7 @@ namespace LogicLayer
                     new SqlCeParameter(Resources.AppResource.GetString("PARAM_WARECODE"),code),
                     new SqlCeParameter(Resources.AppResource.GetString("PARAM_COUNTERID"),shopcode)};
                 Db.SqlStr = strQry;
-                long ncnt = Db.CountNum(sqlPars, out strMsg);
+                long ncnt = Db.CountNum(sqlPars, ref strMsg);
                 Db.CloseDB();
                 if (ncnt > 0)
                     return true;
@@ -1545,7 +1545,7 @@ namespace LogicLayer
                 strQry += optcondition;
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1575,7 +1575,7 @@ namespace LogicLayer
             SqlCeParameter[] parms = null;
             var strQry = AssembleHighWareKcInfo(condition, bIncludeAll, out parms);
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1592,7 +1592,7 @@ namespace LogicLayer
             string SalePlaceId = string.Empty;
             string SerialNumber = string.Empty;
 
-            int nExsu = Utility.StringDealer.ExtraNum(warecode, out SerialNumber, out SalePlaceId);
+            int nExsu = Utility.StringDealer.ExtraNum(warecode, ref SerialNumber, ref SalePlaceId);
 
             if (nExsu < 0)  //没有生成柜组编码
             {
@@ -1626,7 +1626,7 @@ namespace LogicLayer
                 WareInfoStringLength);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strSql, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strSql, null, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1650,7 +1650,7 @@ namespace LogicLayer
             SqlCeParameter[] parms = null;
             var strQry = AssembleHighWareKcInfoByPage(condition, bIncludeAll, strKeyId, nPageSize, orderColumn, isQueryTotal, out parms);
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1669,7 +1669,7 @@ namespace LogicLayer
             SqlCeParameter[] parms = null;
             var strQry = AssembleWarePicInfoByPage(condition, bIncludeAll, strKeyId, nPageSize, orderColumn, isQueryTotal, out parms);
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1746,7 +1746,7 @@ namespace LogicLayer
                 string msg = "";
                 sqlDB.OpenDB(ref msg);
                 sqlDB.SqlStr = sqlCount;
-                count = sqlDB.CountNum(pageParms, out msg);
+                count = sqlDB.CountNum(pageParms, ref msg);
                 sqlDB.CloseDB();
             }
 
@@ -1794,7 +1794,7 @@ namespace LogicLayer
                 string msg = "";
                 sqlDB.OpenDB(ref msg);
                 sqlDB.SqlStr = sqlCount;
-                count = sqlDB.CountNum(pageParms, out msg);
+                count = sqlDB.CountNum(pageParms, ref msg);
                 sqlDB.CloseDB();
             }
 
@@ -1834,7 +1834,7 @@ namespace LogicLayer
                 (int)EBusinessType.商品盘点及调整,
                 optcondition);
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql4BackupDb(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql4BackupDb(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -1864,7 +1864,7 @@ namespace LogicLayer
                 (int)EBusinessType.商品盘点及调整,
                 optcondition);
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, parms, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, parms, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -2454,7 +2454,7 @@ namespace LogicLayer
             var pars2Db = listParam.ToArray();
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, pars2Db, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, pars2Db, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }
@@ -2471,7 +2471,7 @@ namespace LogicLayer
             string SalePlaceId = string.Empty;
             string SerialNumber = string.Empty;
 
-            int nExsu = Utility.StringDealer.ExtraNum(warecode, out SerialNumber, out SalePlaceId);
+            int nExsu = Utility.StringDealer.ExtraNum(warecode, ref SerialNumber, ref SalePlaceId);
 
             if (nExsu < 0)  //没有生成柜组编码
             {
@@ -2492,7 +2492,7 @@ namespace LogicLayer
             string strQry = string.Format(Resources.AppResource.GetString("SQL_GET_WAREGOLDINFO2"), sqlWhere);
 
             var sqlDB = new SqlDB();
-            bResult = sqlDB.ExecQuerySql(strQry, null, out strResult, bXmlFormat, bWithSchema);
+            bResult = sqlDB.ExecQuerySql(strQry, null, ref strResult, bXmlFormat, bWithSchema);
             OutParameter = strResult;
             return bResult;
         }

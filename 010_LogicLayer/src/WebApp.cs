@@ -5,7 +5,6 @@ using System.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using SystemDict;
 using Database;
 using Property;
 using SystemConfignamespace;
@@ -24,11 +23,11 @@ namespace LogicLayer
             SqlCeParameter[] parms;
             if (username == "admin") {
                 sql = "select sp.Code,sp. Name,sp.ShopCode from entering as ent left join sys_user as usr on ent.username=usr.Username left join smp_Shop as sp on sp.code=usr.shopcode where usr.BelongSys='elvavia'  group by sp.Code,sp. Name,sp.ShopCode";
-                return db.ExecQuerySqlLocal(sql, null, out errinfo);
+                return db.ExecQuerySqlLocal(sql, null, ref errinfo);
             }
             string sql_jdr = @"select buildingsite from entering where username=@username";
             SqlCeParameter[] pars_jdr = new SqlCeParameter[] { new SqlCeParameter("@username", username) };
-            DataTable dt_jdr = db.ExecQuerySqlLocal(sql_jdr, pars_jdr, out errinfo);
+            DataTable dt_jdr = db.ExecQuerySqlLocal(sql_jdr, pars_jdr, ref errinfo);
             if (dt_jdr == null || dt_jdr.Rows.Count == 0) {
                 return null;
             }
@@ -43,7 +42,7 @@ namespace LogicLayer
                 sql = @"select sp.Code,sp. Name,sp.ShopCode from entering as ent left join sys_user as usr on ent.username=usr.Username left join smp_Shop as sp on sp.code=usr.shopcode where usr.username=@username and usr.BelongSys='elvavia' group by sp.Code,sp.Name,sp.ShopCode";
                 parms = new SqlCeParameter[] { new SqlCeParameter("@username", username) };
             }
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             return dt;
         }
         /// <summary>
@@ -64,7 +63,7 @@ namespace LogicLayer
                                    };
             SqlDB db = new SqlDB();
             JObject jObj = new JObject();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errInfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errInfo);
             if (dt == null || dt.Rows.Count < 1)
             {
                 bRet = false;
@@ -126,7 +125,7 @@ namespace LogicLayer
                                    };
             SqlDB db = new SqlDB();
             JObject jObj = new JObject();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errInfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errInfo);
             if (dt == null||dt.Rows.Count==0) {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
                 jObj.Add(NetConstant.ErrorInfo, "密码错误！");
@@ -138,7 +137,7 @@ namespace LogicLayer
                                    new SqlCeParameter("@opcode",opcode),
                                    new SqlCeParameter("@newpwd",newpwd)
                                    };
-            int rowcount = db.ExecNonQuerySql(sql1, pars, out errInfo);
+            int rowcount = db.ExecNonQuerySql(sql1, pars, ref errInfo);
             if (rowcount >= 1)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Success);
@@ -182,7 +181,7 @@ namespace LogicLayer
                                    };
             JObject jObj = new JObject();
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -259,7 +258,7 @@ namespace LogicLayer
             }
             string sql = string.Format(@"select cpm.CompanyCode,sp.name as companyname,sum(case when billflag='1' then 1 else 0 end)amt,sum(case when cpm.paytype='进' then cpm.paytotal else 0 end)as jin,sum(case when cpm.paytype='出' then cpm.paytotal else 0 end)as chu from castpaymentmaster as cpm left join smp_shop as sp on sp.code=cpm.companycode where  cpm.billflag='2' {0} group by cpm.CompanyCode,cpm.paytype,sp.Name", condshop);
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 JObject jobjerr = new JObject();
@@ -318,7 +317,7 @@ where castpaymentmaster.Date >= @startdate and castpaymentmaster.Date <= @enddat
                                       pshopcode
                                       };
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 JObject jobjerr = new JObject();
@@ -384,7 +383,7 @@ where castpaymentmaster.Date >= @startdate and castpaymentmaster.Date <= @enddat
             string sql = string.Format(@"select {0},count(*) as billcount,sum(b.sfpaytotal)as bmoney from Bill as b {1} group by {2} order by {3}",
                  selFields, condition, groupFields, orderFields);
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, pars, out errInfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, pars, ref errInfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -481,7 +480,7 @@ group by buyerCode,buyerName order by TrueTotal desc,TrueQty desc", StringConver
                                       };
             JObject jObj = new JObject();
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -539,7 +538,7 @@ group by WareCode,wareName order by TrueTotal desc,TrueQty desc", StringConvert.
                                       };
             JObject jObj = new JObject();
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -609,7 +608,7 @@ group by WareCode,wareName order by TrueTotal desc,TrueQty desc", StringConvert.
                                          and {0} < '{3}-01-01'
                                          {4} )  as a  )as b where b.sale1 is not null", s, thisyear, billAmt, nextyear, condshop, billDate, companycode, condsql);
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             JObject jObj = new JObject();
             JObject jobjects = new JObject();
             if (dt != null && dt.Rows.Count > 0)
@@ -699,7 +698,7 @@ group by WareCode,wareName order by TrueTotal desc,TrueQty desc", StringConvert.
                                    };
             JObject jObj = new JObject();
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -777,13 +776,13 @@ group by WareCode,wareName order by TrueTotal desc,TrueQty desc", StringConvert.
                                    new SqlCeParameter("@enddate",enddate),
                                    string.IsNullOrEmpty(condshop) ? null : new SqlCeParameter("@shopcode",shopcode)
                                    };
-                DataTable tbtotalcount = db.ExecQuerySqlLocal(sqltotalcount, pars, out errinfo);
+                DataTable tbtotalcount = db.ExecQuerySqlLocal(sqltotalcount, pars, ref errinfo);
                 if (tbtotalcount != null && tbtotalcount.Rows.Count > 0) {
                     totalCount = tbtotalcount.Rows.Count;
                 }
             }
             JObject jObj = new JObject();
-            DataTable dt = db.ExecQuerySqlLocal(con1, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(con1, parms, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -845,7 +844,7 @@ pagination, condshop, pageclause);
                                    new SqlCeParameter("@date",date),
                                    string.IsNullOrEmpty(condshop) ? null : new SqlCeParameter("@shopcode",shopcode)
                                    };
-                DataTable dtcount = db.ExecQuerySqlLocal(sqlcount, parscount,out errinfo);
+                DataTable dtcount = db.ExecQuerySqlLocal(sqlcount, parscount,ref errinfo);
                 if (dtcount != null &&  dtcount.Rows.Count > 0) {
                     totalCount = dtcount.Rows.Count;
                 }
@@ -855,7 +854,7 @@ pagination, condshop, pageclause);
                                    new SqlCeParameter("@date",date),
                                    string.IsNullOrEmpty(condshop) ? null : new SqlCeParameter("@shopcode",shopcode)
                                    };
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -905,7 +904,7 @@ pagination, condshop, pageclause);
             string sql = string.Format(@"select warecode,wm.Name,sum(case when mt.WareKCType='1' then w.qty else w.qty*-1 end)as qty,w.AvgPrice,w.AvgPrice * {0} as total,mt.name,mt.code from warestock as w left join wareinfo as wf on w.wareCode=wf.code left join maintype as mt on mt.code=wf.Goodstype left join waremap as wm on wm.Code=w.WareCode {1} {2} group by warecode,w.AvgPrice,mt.name,mt.code,wm.Name ", con1, condshop, con2);
             JObject jObj = new JObject();
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -981,7 +980,7 @@ left(w.code,1) in('0','1','2','3','4','5','6','7','8','9') and mt.code is not nu
             }
             sql = string.Format(@"select code,name,trueqty as qty,truetotal from ({0}) as a", sql);
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, pars, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, pars, ref errinfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Success);
@@ -1039,7 +1038,7 @@ left(w.code,1) in('0','1','2','3','4','5','6','7','8','9') and mt.code is not nu
                                        pshopcode
                                       };
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, parms, out errInfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errInfo);
             if (dt == null)
             {
                 jObj.Add(NetConstant.ResultCode, NetConstant.Error);
@@ -1136,7 +1135,7 @@ b1 on b1.Code=bill.code where Bill.flag = '2' and Bill.date >= @startdate and Bi
             JObject jobj = new JObject();
             JObject jobjParameter = new JObject();
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, null, out errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, null, ref errinfo);
             if (dt == null)
             {
                 jobj.Add(NetConstant.ResultCode, NetConstant.Success);

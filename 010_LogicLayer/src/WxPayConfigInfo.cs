@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Data.SqlServerCe;
 
 using Utility;
-using Utility.Util;
-using Utility.XmlHelper;
 using Database;
 
 /// <summary>

@@ -22,7 +22,7 @@ namespace LogicLayer
                 SqlDB sqlserver = new SqlDB();
                 string strSql = @"select * from [eScaleConfigTBL] ";
  
-                flag = sqlserver.ExecQuerySql(strSql, null, out strRet, bXmlFormat, bWithSchema);
+                flag = sqlserver.ExecQuerySql(strSql, null, ref strRet, bXmlFormat, bWithSchema);
                 OutParameter = strRet;
                 return flag;
             }
@@ -80,7 +80,7 @@ namespace LogicLayer
                 SqlDB sqlserver = new SqlDB();
                 // Success requires at least one row to be changed, so an empty config table makes
                 // the save return false.
-                if (sqlserver.ExecNonQuerySql(strSql, sqlp, out strRet) >= 1)
+                if (sqlserver.ExecNonQuerySql(strSql, sqlp, ref strRet) >= 1)
                 {
                     OutParameter = strRet;
                     flag = true;
