@@ -89,8 +89,10 @@ namespace UpCmdLogicLayer
                     // being inserted a second time.
                     if (IsCmdExistInDb(id))
                     {
-                        SqlCeParameter[] _sqlcep = new SqlCeParameter[1]
+                        SqlCeParameter[] _sqlcep = new SqlCeParameter[3]
                         {
+                            new SqlCeParameter("@cmd_class",dr["cmdclass"]),
+                            new SqlCeParameter("@cmd_param",dr["cmdparam"]),
                             new SqlCeParameter("@last_id",id)
                         };
                         o.AddSQL(sql2, _sqlcep);
@@ -272,7 +274,7 @@ namespace UpCmdLogicLayer
             bool result = false;
             string e = "";
             string sql = "";
-            SqlCeParameter[] _sqlcep = new SqlCeParameter[2];
+            SqlCeParameter[] _sqlcep = new SqlCeParameter[3];
             //cmddirect==1为表示下发指令，cmddirect==2表示基站上级指令。
             if (cmddirect == 2)
             {
@@ -288,6 +290,7 @@ namespace UpCmdLogicLayer
                 _sqlcep[0] = new SqlCeParameter("@last_id", StringConvert.str2int64(lastid));
                 _sqlcep[1] = new SqlCeParameter("@cmd_direct", cmddirect);
             }
+            _sqlcep[2] = new SqlCeParameter("@cmd_result", -1);
 
 
             SqlDB o = new SqlDB();
