@@ -137,12 +137,16 @@ namespace Backend.Tests
             Assert.Equal("ab", Scalar("select LEFT('abcdef', 2)"));
             Assert.Equal("ef", Scalar("select RIGHT('abcdef', 2)"));
             Assert.Equal("[a]", Scalar("select '[' + cmd_class + ']' from [dbo].[sendcmdtobasehall] where last_id = 1"));
-            Assert.Equal(3L, Convert.ToInt64(Scalar("select count(*) from dbo.sendcmdtobasehall")));
+            Assert.Equal("aa1", Scalar("select cmd_class + cmd_class + CONVERT(nvarchar(10), last_id) from sendcmdtobasehall where last_id = 1"));
+            Assert.Equal(4L, Scalar("select last_id + cmd_direct + '1' from sendcmdtobasehall where last_id = 2"));
+            Assert.Equal(3L, Convert.ToInt64(Scalar("select count(*) from dbo.sendcmdtobasehall WITH (NOLOCK)")));
+            Assert.Equal(1, db.ExecNonQuerySql("INSERT sendcmdtobasehall(cmd_class, cmd_direct, last_id) VALUES('d', 2, 4)", null, ref err));
             DataTable top = Query("select TOP 2 cmd_class from sendcmdtobasehall order by last_id desc");
             Assert.Equal(2, top.Rows.Count);
-            Assert.Equal("c", top.Rows[0][0]);
+            Assert.Equal("d", top.Rows[0][0]);
             Assert.Equal("b", Scalar("select cmd_class from sendcmdtobasehall where last_id = (select TOP (1) last_id from sendcmdtobasehall where cmd_direct = 1 order by last_id desc)"));
-            Assert.Equal(1, db.ExecNonQuerySql("DELETE sendcmdtobasehall WHERE last_id = @id", new[] { new SqlCeParameter("@id", 3) }, ref err));
+            Assert.Equal(1L, Scalar("select count(*) from sendcmdtobasehall where cmd_class = 'D' COLLATE Chinese_PRC_CI_AS"));
+            Assert.Equal(2, db.ExecNonQuerySql("DELETE sendcmdtobasehall WHERE last_id >= @id", new[] { new SqlCeParameter("@id", 3) }, ref err));
             Assert.Equal(2L, Convert.ToInt64(Scalar("select count(*) from sendcmdtobasehall")));
         }
 

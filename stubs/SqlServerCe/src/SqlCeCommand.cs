@@ -71,7 +71,7 @@ namespace System.Data.SqlServerCe
                 using (SqliteCommand cmd = Build())
                     return cmd.ExecuteNonQuery();
             }
-            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException)
+            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
             {
                 throw Wrap(e);
             }
@@ -84,7 +84,7 @@ namespace System.Data.SqlServerCe
                 using (SqliteCommand cmd = Build())
                     return cmd.ExecuteScalar();
             }
-            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException)
+            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
             {
                 throw Wrap(e);
             }
@@ -102,7 +102,7 @@ namespace System.Data.SqlServerCe
             {
                 return new SqlCeDataReader(cmd, cmd.ExecuteReader(behavior));
             }
-            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException)
+            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
             {
                 cmd.Dispose();
                 throw Wrap(e);
@@ -136,7 +136,7 @@ namespace System.Data.SqlServerCe
                 using (SqliteDataAdapter a = new SqliteDataAdapter(cmd))
                     return a.Fill(table);
             }
-            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException)
+            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
             {
                 throw Wrap(e);
             }
@@ -155,7 +155,7 @@ namespace System.Data.SqlServerCe
                 using (SqliteDataAdapter a = new SqliteDataAdapter(cmd))
                     return a.Fill(dataSet, srcTable);
             }
-            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException)
+            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
             {
                 throw Wrap(e);
             }

@@ -23,7 +23,7 @@ namespace System.Data.SqlServerCe
             {
                 return inner.Read();
             }
-            catch (SqliteException e)
+            catch (Exception e) when (e is SqliteException || e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
             {
                 throw SqlCeCommand.Wrap(e);
             }

@@ -30,6 +30,8 @@ namespace System.Data.SqlServerCe
         {
             "SELECT", "FROM", "WHERE", "AND", "OR", "AS", "THEN", "ELSE", "WHEN", "END", "CASE", "ON", "SET",
             "VALUES", "ORDER", "GROUP", "BY", "HAVING", "LIKE", "IN", "NOT", "IS", "UNION", "JOIN", "INTO",
+            "BETWEEN", "ASC", "DESC", "DISTINCT", "EXISTS", "ESCAPE", "INNER", "OUTER", "CROSS", "FULL", "LEFT", "RIGHT",
+            "WITH", "DEFAULT", "ALL", "ANY", "SOME", "EXCEPT", "INTERSECT", "LIMIT",
             ",", "=", "<", ">", "<=", ">=", "<>", "!=", ";"
         };
 
@@ -41,6 +43,7 @@ namespace System.Data.SqlServerCe
             Functions(t);
             DateArithmetic(t);
             DeleteFrom(t);
+            TableHints(t);
             Top(t);
             Concatenation(t);
             StringBuilder sb = new StringBuilder();
@@ -204,7 +207,10 @@ namespace System.Data.SqlServerCe
                 throw new SqlCeException("There was an error parsing the query. [ Token in error = " + t[first].Text + " ]", 25501, null);
             for (int i = 0; i < t.Count; i++)
             {
-                if (t[i].Kind != K.Word)
+                if (t[i].Kind != K.Word || string.Equals(Bare(t[i].Text), "dbo", StringComparison.OrdinalIgnoreCase))
+                    continue;
+                int p0 = Prev(t, i);
+                if (p0 >= 0 && t[p0].Is("."))
                     continue;
                 int d1 = Next(t, i);
                 if (d1 < 0 || !t[d1].Is(".")) continue;
@@ -360,14 +366,45 @@ namespace System.Data.SqlServerCe
             }
         }
 
+        // DELETE without FROM, INSERT without INTO
         private static void DeleteFrom(List<Tok> t)
         {
             int first = Next(t, -1);
-            if (first < 0 || !t[first].Is("DELETE"))
+            if (first < 0)
                 return;
             int n = Next(t, first);
-            if (n >= 0 && !t[n].Is("FROM"))
+            if (n < 0)
+                return;
+            if (t[first].Is("DELETE") && !t[n].Is("FROM"))
                 t[first].Text = "DELETE FROM";
+            else if (t[first].Is("INSERT") && !t[n].Is("INTO"))
+                t[first].Text = "INSERT INTO";
+        }
+
+        private static readonly HashSet<string> LockHints = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "NOLOCK", "HOLDLOCK", "PAGLOCK", "ROWLOCK", "TABLOCK", "UPDLOCK", "XLOCK", ","
+        };
+
+        // table lock hints: WITH (NOLOCK) etc. have no meaning for SQLite
+        private static void TableHints(List<Tok> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("WITH"))
+                    continue;
+                int open = Next(t, i);
+                if (open < 0 || !t[open].Is("("))
+                    continue;
+                int close = Close(t, open);
+                bool hints = close > open + 1;
+                for (int j = open + 1; j < close; j++)
+                    if (t[j].Kind != K.Space && !LockHints.Contains(t[j].Text))
+                        hints = false;
+                if (hints)
+                    for (int j = i; j <= close; j++)
+                        t[j].Text = string.Empty;
+            }
         }
 
         // TOP n / TOP (n) becomes LIMIT n at the end of the same query block.
@@ -417,12 +454,13 @@ namespace System.Data.SqlServerCe
             }
         }
 
-        // '+' joins strings in T-SQL: in a run of '+' where one operand is a string literal or a
-        // string function, every '+' of that run becomes '||'.
+        // '+' adds numbers and joins strings in T-SQL, chosen by the operands' types at run time:
+        // a run of '+' (and '-') becomes SQLCE_ADD(...) calls, left to right. A run with an
+        // operand this cannot isolate (e.g. a CASE expression) keeps '+', turned into '||' when one
+        // operand is a string literal or a string function.
         private static void Concatenation(List<Tok> t)
         {
             int runStart = 0;
-            int depth = 0;
             Stack<int> starts = new Stack<int>();
             for (int i = 0; i <= t.Count; i++)
             {
@@ -431,16 +469,14 @@ namespace System.Data.SqlServerCe
                 {
                     starts.Push(runStart);
                     runStart = i + 1;
-                    depth++;
                     continue;
                 }
-                if (end || t[i].Is(")") || (t[i].Kind != K.Str && Delimiters.Contains(t[i].Text) && !IsCall(t, i)))
+                if (end || t[i].Is(")") || (t[i].Kind != K.Str && Delimiters.Contains(t[i].Text)))
                 {
                     FixRun(t, runStart, i);
                     if (!end && t[i].Is(")") && starts.Count > 0)
                     {
                         runStart = starts.Pop();
-                        depth--;
                         continue;
                     }
                     runStart = i + 1;
@@ -448,25 +484,76 @@ namespace System.Data.SqlServerCe
             }
         }
 
+        private static bool EndsOperand(Tok x)
+        {
+            return x.Kind == K.Word || x.Kind == K.Num || x.Kind == K.Str || x.Is(")");
+        }
+
         private static void FixRun(List<Tok> t, int from, int to)
         {
-            List<int> pluses = new List<int>();
-            bool stringy = false;
+            List<int> ops = new List<int>();
+            bool plus = false;
             int depth = 0;
+            Tok last = null;
             for (int j = from; j < to; j++)
             {
+                if (t[j].Kind == K.Space || t[j].Text.Length == 0)
+                    continue;
                 if (t[j].Is("(")) depth++;
                 else if (t[j].Is(")")) depth--;
-                else if (depth == 0 && t[j].Is("+"))
+                else if (depth == 0 && (t[j].Is("+") || t[j].Is("-")) && last != null && EndsOperand(last))
                 {
-                    pluses.Add(j);
-                    if (IsStringOperand(t, Prev(t, j), true) || IsStringOperand(t, Next(t, j), false))
-                        stringy = true;
+                    ops.Add(j);
+                    plus |= t[j].Is("+");
                 }
+                last = t[j];
             }
+            if (!plus)
+                return;
+            // operand bounds: first and last significant token of each operand
+            List<int[]> operands = new List<int[]>();
+            int a = from;
+            for (int k = 0; k <= ops.Count; k++)
+            {
+                int b = k < ops.Count ? ops[k] : to;
+                int f = -1, l = -1;
+                for (int j = a; j < b; j++)
+                    if (t[j].Kind != K.Space && t[j].Text.Length > 0) { if (f < 0) f = j; l = j; }
+                if (f < 0 || (k < ops.Count && Delimiters.Contains(t[l].Text)))
+                {
+                    Literal(t, ops);
+                    return;
+                }
+                if (k == ops.Count && l > f && t[l].Kind == K.Word && !IsCall(t, l))
+                {
+                    int p = Prev(t, l);
+                    if (p >= f && EndsOperand(t[p]))
+                        l = p; // a trailing alias without AS
+                }
+                operands.Add(new int[] { f, l });
+                a = b + 1;
+            }
+            StringBuilder prefix = new StringBuilder();
+            for (int k = ops.Count - 1; k >= 0; k--)
+                prefix.Append(t[ops[k]].Is("+") ? "SQLCE_ADD(" : "(");
+            t[operands[0][0]].Text = prefix + t[operands[0][0]].Text;
+            for (int k = 0; k < ops.Count; k++)
+            {
+                t[ops[k]].Text = t[ops[k]].Is("+") ? "," : "-";
+                t[operands[k + 1][1]].Text = t[operands[k + 1][1]].Text + ")";
+            }
+        }
+
+        private static void Literal(List<Tok> t, List<int> ops)
+        {
+            bool stringy = false;
+            foreach (int j in ops)
+                if (t[j].Is("+") && (IsStringOperand(t, Prev(t, j), true) || IsStringOperand(t, Next(t, j), false)))
+                    stringy = true;
             if (stringy)
-                foreach (int j in pluses)
-                    t[j].Text = "||";
+                foreach (int j in ops)
+                    if (t[j].Is("+"))
+                        t[j].Text = "||";
         }
 
         private static bool IsStringOperand(List<Tok> t, int j, bool left)

@@ -279,6 +279,58 @@ namespace System.Data.SqlServerCe
             }
         }
 
+        private static readonly Text.RegularExpressions.Regex StoredDate = new Text.RegularExpressions.Regex(@"^\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}(\.\d+)?$");
+
+        private static bool IsNumber(object v)
+        {
+            return v is long || v is double || v is int || v is decimal;
+        }
+
+        // T-SQL '+': numbers add, strings join, a string with a number is read as a number, a
+        // datetime with a number moves by days.
+        internal static object Add(object x, object y)
+        {
+            if (IsNull(x) || IsNull(y))
+                return DBNull.Value;
+            if (x is byte[] || y is byte[])
+                throw new FormatException("The data types are incompatible in the add operator.");
+            if (!IsNumber(x) && !IsNumber(y))
+                return Text(x) + Text(y);
+            if (IsNumber(x) && IsNumber(y))
+            {
+                if (x is long && y is long)
+                    return (long)x + (long)y;
+                return Convert.ToDouble(x, CultureInfo.InvariantCulture) + Convert.ToDouble(y, CultureInfo.InvariantCulture);
+            }
+            string s = IsNumber(x) ? Text(y) : Text(x);
+            object n = IsNumber(x) ? x : y;
+            if (StoredDate.IsMatch(s))
+                return Date(ToDate(s).Value.AddDays(Convert.ToDouble(n, CultureInfo.InvariantCulture)));
+            long l;
+            if (n is long && long.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
+                return l + (long)n;
+            double d;
+            if (!(n is long) && double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+                return d + Convert.ToDouble(n, CultureInfo.InvariantCulture);
+            throw new FormatException("Conversion failed when converting the nvarchar value '" + s + "' to data type " + (n is long ? "int" : "float") + ".");
+        }
+
+        [SqliteFunction(Name = "SQLCE_ADD", Arguments = 2, FuncType = FunctionType.Scalar)]
+        private sealed class AddF : SqliteFunction
+        {
+            public override object Invoke(object[] a) { return Add(a[0], a[1]); }
+        }
+
+        // the Chinese collation the SQL names: case-insensitive
+        [SqliteFunction(Name = "Chinese_PRC_CI_AS", FuncType = FunctionType.Collation)]
+        private sealed class ChineseCiAs : SqliteFunction
+        {
+            public override int Compare(string x, string y)
+            {
+                return string.Compare(x, y, StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
         [SqliteFunction(Name = "GETDATE", Arguments = 0, FuncType = FunctionType.Scalar)]
         private sealed class GetDate : SqliteFunction
         {
