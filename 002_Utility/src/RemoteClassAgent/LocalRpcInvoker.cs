@@ -9,7 +9,8 @@ namespace RemoteClassAgent
 {
     /// <summary>
     /// 在本进程中执行远程调用：调用名即业务逻辑层（LogicLayer 命名空间）某个类的公共方法名，
-    /// 该方法返回 bool，结果或错误信息在 OutParameter 中。参数串按竖线拆开，依次对应方法的参数。
+    /// 该方法返回 bool，结果或错误信息在 OutParameter 中。方法只有一个参数时整个参数串传给它；
+    /// 有多个参数时参数串按竖线（没有竖线时按 #）拆开，依次对应方法的参数。
     /// </summary>
     internal static class LocalRpcInvoker
     {
@@ -90,6 +91,8 @@ namespace RemoteClassAgent
             {
                 ParameterInfo[] ps = m.GetParameters();
                 string[] items = ps.Length <= 1 ? new[] { param } : (StringDealer.ParseStringParam_sx(param) ?? new string[0]);
+                if (ps.Length > 1 && items.Length == 1 && param.IndexOf('#') >= 0)
+                    items = param.Split('#');
                 object[] args = new object[ps.Length];
                 for (int i = 0; i < ps.Length; i++)
                 {
