@@ -1,0 +1,58 @@
+using System.Threading;
+using Utility;
+
+namespace ManagerServer
+{
+    /// <summary>
+    /// 门店信息线程：定时读取门店信息
+    /// </summary>
+    public class ShopInfo
+    {
+        private const int Interval = 60 * 1000;
+
+        private Thread thread;
+
+        /// <summary>
+        /// 本机是否已注册
+        /// </summary>
+        public static bool Registered = true;
+
+        /// <summary>
+        /// 最近一次读到的门店信息
+        /// </summary>
+        public static string ShopData = "";
+
+        public void start()
+        {
+            thread = new Thread(Run);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        private void Run()
+        {
+            while (true)
+            {
+                LogicLayer.ShopInfo shop = new LogicLayer.ShopInfo();
+                if (shop.Get())
+                {
+                    ShopData = shop.OutParameter;
+                }
+                else
+                {
+                    Log.Error("门店信息", shop.OutParameter);
+                }
+                Thread.Sleep(Interval);
+            }
+        }
+
+        /// <summary>
+        /// 本机未注册
+        /// </summary>
+        public static void NoReg()
+        {
+            Registered = false;
+            Log.Info("门店信息", "本机未注册");
+        }
+    }
+}
