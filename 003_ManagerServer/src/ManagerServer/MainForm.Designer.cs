@@ -1398,6 +1398,7 @@ namespace ManagerServer
             this.dockPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dockPanel1.DocumentStyle = WeifenLuo.WinFormsUI.Docking.DocumentStyle.DockingMdi;
             this.dockPanel1.Name = "dockPanel1";
+            this.dockPanel1.Theme = new UIForm.对话框.PlainDockTheme();
             this.dockPanel1.TabIndex = 5;
             // 
             // MainForm

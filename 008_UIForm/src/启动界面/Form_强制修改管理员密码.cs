@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SystemConfignamespace;
 using Utility;
 
 namespace UIForm.其他界面
