@@ -18,7 +18,7 @@ namespace Backend.Tests
         public void ResourcesFindTheirResourceSet()
         {
             Assert.NotNull(Resource.Properties.Resources.ResourceManager.GetResourceSet(System.Globalization.CultureInfo.InvariantCulture, true, false));
-            Assert.Null(Resource.Properties.Resources.BrandName);
+            Assert.Equal(string.Empty, Resource.Properties.Resources.BrandName);
         }
     }
 }
