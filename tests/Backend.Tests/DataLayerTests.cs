@@ -221,6 +221,29 @@ namespace Backend.Tests
             Assert.Equal("", SystemConfig.GetProductEdition());
         }
 
+        [Fact]
+        public void MaintenanceKeepsTheDataAndABackupFileMustExist()
+        {
+            string err = "";
+            SqlDB db = new SqlDB();
+            Assert.Equal(1, db.ExecNonQuerySql("insert into sendcmdtobasehall(cmd_class, cmd_direct, last_id) values('k', 1, 1)", null, ref err));
+            Assert.True(db.RepairDb(), db.ErrMsg);
+            Assert.True(db.ShrinkDb(), db.ErrMsg);
+            Assert.True(db.CompactDb(""), db.ErrMsg);
+            Assert.Equal("k", Scalar("select cmd_class from sendcmdtobasehall"));
+
+            string copy = Path.Combine(dir, "copy.sdf");
+            Assert.True(db.CreateSqlCeDatabaseFile("Password=pw1", copy), db.ErrMsg);
+            Assert.False(db.CreateSqlCeDatabaseFile("Password=pw1", copy));
+            SqlDB backup = new SqlDB();
+            backup.SetBackupDbConnectString(copy);
+            Assert.True(backup.OpenBackupDb(ref err), err);
+            backup.CloseDB();
+            backup.SetBackupDbConnectString(Path.Combine(dir, "missing.sdf"));
+            Assert.False(backup.OpenBackupDb(ref err));
+            Assert.False(File.Exists(Path.Combine(dir, "missing.sdf")));
+        }
+
         private static string B64(string s)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(s));
