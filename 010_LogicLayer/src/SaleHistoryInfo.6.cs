@@ -5,6 +5,7 @@ using System.Data.SqlServerCe;
 using RemoteClassAgent;
 using SystemDicts;
 using SystemConfignamespace;
+using StringPool;
 
 namespace LogicLayer
 {

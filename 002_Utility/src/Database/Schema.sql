@@ -93,3 +93,118 @@ CREATE TABLE VWithoutDel (
 GO
 INSERT INTO VWithoutDel (intervalday) VALUES (7)
 GO
+
+-- Logic layer (010): tables and columns its plain SQL uses.
+
+-- Stock-in records (WareInInfo) and the counters they go to.
+CREATE TABLE WareIn (
+    WareInID bigint NULL,
+    BillNum nvarchar(50) NULL,
+    BarCode nvarchar(50) NULL,
+    WareName nvarchar(100) NULL,
+    GoldCode int NULL,
+    StoneCode int NULL,
+    StyleCode int NULL,
+    Flag int NULL,
+    ClassCode int NULL,
+    GoldPriceID int NULL,
+    Amount numeric(18,4) NULL,
+    GoldWeight numeric(18,4) NULL,
+    GoldInPrice numeric(18,4) NULL,
+    PerInPrice numeric(18,4) NULL,
+    Fee numeric(18,4) NULL,
+    PerPrice numeric(18,4) NULL,
+    CounterCode nvarchar(50) NULL,
+    InDate datetime NULL,
+    OpCode nvarchar(50) NULL,
+    FactoryCode nvarchar(50) NULL,
+    ManagerCode nvarchar(50) NULL,
+    Remark nvarchar(255) NULL,
+    EvaluatePriceFlag int NULL
+)
+GO
+CREATE TABLE Counter (
+    CounterCode nvarchar(50) NOT NULL,
+    CounterName nvarchar(100) NULL,
+    ShopCode nvarchar(50) NULL
+)
+GO
+-- Retail sale lines (SaleHistoryInfo reports and bill print).
+CREATE TABLE shangping (
+    autoid int IDENTITY(1,1) NOT NULL,
+    salebillnum nvarchar(50) NULL,
+    customcode nvarchar(50) NULL,
+    paymode nvarchar(20) NULL,
+    datetime datetime NULL,
+    warecode nvarchar(50) NULL,
+    exStr nvarchar(100) NULL,
+    warename nvarchar(100) NULL,
+    bsloss numeric(18,4) NULL,
+    price numeric(18,4) NULL,
+    fprice numeric(18,4) NULL,
+    changeamount numeric(18,4) NULL,
+    quantity numeric(18,4) NULL,
+    salecount numeric(18,4) NULL,
+    salemoney numeric(18,4) NULL,
+    memid nvarchar(50) NULL,
+    jifenamt numeric(18,4) NULL,
+    zk numeric(18,4) NULL,
+    Sellflag nvarchar(10) NULL
+)
+GO
+-- Members (VipInfo), their card types, sales, prepaid balance and score history.
+CREATE TABLE vipinfo (
+    vipcardid nvarchar(50) NOT NULL,
+    vipname nvarchar(50) NULL,
+    pym nvarchar(50) NULL,
+    cardtype nvarchar(20) NULL,
+    telephone nvarchar(50) NULL,
+    Password nvarchar(100) NULL,
+    score numeric(18,4) NULL,
+    convert2Money numeric(18,4) NULL,
+    scoreCalType int NULL,
+    totalmoney numeric(18,4) NULL,
+    accounttype int NULL,
+    shopcodes nvarchar(255) NULL,
+    ShopCode nvarchar(50) NULL
+)
+GO
+CREATE TABLE cardtype (
+    cardtype nvarchar(20) NOT NULL,
+    cardname nvarchar(50) NULL
+)
+GO
+CREATE TABLE saleinfo (
+    billnum nvarchar(50) NULL,
+    vipcardid nvarchar(50) NULL,
+    saledate datetime NULL,
+    billstate int NULL
+)
+GO
+CREATE TABLE vipbyblock (
+    vipcardid nvarchar(50) NOT NULL,
+    residue numeric(18,4) NULL
+)
+GO
+CREATE TABLE scorechange (
+    serialid nvarchar(50) NULL,
+    billnum nvarchar(50) NULL,
+    vipcardid nvarchar(50) NULL,
+    subtotalscore numeric(18,4) NULL,
+    totalscore numeric(18,4) NULL,
+    saledate datetime NULL,
+    shopcode nvarchar(50) NULL,
+    opcode nvarchar(50) NULL,
+    remark nvarchar(255) NULL,
+    opdate datetime NULL
+)
+GO
+-- Ware categories (WareClassInfo).
+CREATE TABLE tb_jc_warecalssinfo (
+    classcode int IDENTITY(1,1) NOT NULL,
+    classname nvarchar(50) NULL,
+    classify nvarchar(50) NULL,
+    saleMode nvarchar(20) NULL,
+    left18 tinyint NULL
+)
+GO

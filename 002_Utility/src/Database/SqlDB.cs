@@ -502,6 +502,14 @@ namespace Database
         }
 
         /// <summary>
+        /// 执行不带参数的 SqlStr
+        /// </summary>
+        public int ExecNonQuerySql(ref string err)
+        {
+            return ExecNonQuerySql(SqlStr, null, ref err);
+        }
+
+        /// <summary>
         /// 加入事务队列
         /// </summary>
         public void AddSQL(string sql, params SqlCeParameter[] ps)

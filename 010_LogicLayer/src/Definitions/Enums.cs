@@ -58,10 +58,10 @@ namespace LogicLayer
     /// </summary>
     public static class Vip_Query_Type
     {
-        public const string TM = "TM";
-        public const string NAME = "NAME";
-        public const string PYM = "PYM";
-        public const string CARDYTPE = "CARDYTPE";
+        public const string TM = "vipCardid";
+        public const string NAME = "vipname";
+        public const string PYM = "pym";
+        public const string CARDYTPE = "cardtype";
     }
 
     public static class PosEnum
