@@ -16,7 +16,7 @@ namespace UIForm
 				return;
 			}
 			U7gsJWQ014L = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(System.Type.GetTypeFromHandle(CA8BeLtqmGf0Xumnv4.j50WADQg3GpV9UfiwY.uIWDIwQNac2RN(33555163)));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form_商品销售));
 			System.Windows.Forms.DataGridViewCellStyle alternatingRowsCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
 			System.Windows.Forms.DataGridViewCellStyle columnHeadersCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
 			System.Windows.Forms.DataGridViewCellStyle defaultCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
@@ -237,7 +237,7 @@ namespace UIForm
 			this.I1NsCU57C2R.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(294492);
 			this.toolTip1.SetToolTip(this.I1NsCU57C2R, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(294960));
 			this.I1NsCU57C2R.UseVisualStyleBackColor = false;
-			this.I1NsCU57C2R.Click += new System.EventHandler(this.pspsqcU2ADi);
+			//this.I1NsCU57C2R.Click += new System.EventHandler(this.pspsqcU2ADi);
 			this.ednsC5I8VnF.AutoSize = true;
 			this.ednsC5I8VnF.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.ednsC5I8VnF.Location = new System.Drawing.Point(892, 87);
@@ -263,7 +263,7 @@ namespace UIForm
 			this.flRsCpKLT5p.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295124);
 			this.toolTip1.SetToolTip(this.flRsCpKLT5p, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295142));
 			this.flRsCpKLT5p.UseVisualStyleBackColor = true;
-			this.flRsCpKLT5p.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			//this.flRsCpKLT5p.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.YcFsC2LLv29.Location = new System.Drawing.Point(18, 23);
 			this.YcFsC2LLv29.Margin = new System.Windows.Forms.Padding(0);
 			this.YcFsC2LLv29.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(157938);
@@ -273,7 +273,7 @@ namespace UIForm
 			this.YcFsC2LLv29.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295246);
 			this.toolTip1.SetToolTip(this.YcFsC2LLv29, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295264));
 			this.YcFsC2LLv29.UseVisualStyleBackColor = true;
-			this.YcFsC2LLv29.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			//this.YcFsC2LLv29.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.TkKsCdy0Qo9.Location = new System.Drawing.Point(18, 71);
 			this.TkKsCdy0Qo9.Margin = new System.Windows.Forms.Padding(0);
 			this.TkKsCdy0Qo9.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295288);
@@ -283,7 +283,7 @@ namespace UIForm
 			this.TkKsCdy0Qo9.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295304);
 			this.toolTip1.SetToolTip(this.TkKsCdy0Qo9, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295324));
 			this.TkKsCdy0Qo9.UseVisualStyleBackColor = true;
-			this.TkKsCdy0Qo9.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			//this.TkKsCdy0Qo9.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.QDMsCR4iodE.Location = new System.Drawing.Point(137, 71);
 			this.QDMsCR4iodE.Margin = new System.Windows.Forms.Padding(0);
 			this.QDMsCR4iodE.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295350);
@@ -293,7 +293,7 @@ namespace UIForm
 			this.QDMsCR4iodE.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295374);
 			this.toolTip1.SetToolTip(this.QDMsCR4iodE, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295392));
 			this.QDMsCR4iodE.UseVisualStyleBackColor = true;
-			this.QDMsCR4iodE.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			//this.QDMsCR4iodE.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.ustsCruLPeF.AutoSize = true;
 			this.ustsCruLPeF.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.ustsCruLPeF.Location = new System.Drawing.Point(924, 178);
@@ -320,7 +320,7 @@ namespace UIForm
 			this.NrAsgilJX6b.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295538);
 			this.toolTip1.SetToolTip(this.NrAsgilJX6b, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295556));
 			this.NrAsgilJX6b.UseVisualStyleBackColor = true;
-			this.NrAsgilJX6b.Click += new System.EventHandler(this.TAwsqsQC1Fk);
+			//this.NrAsgilJX6b.Click += new System.EventHandler(this.TAwsqsQC1Fk);
 			this.Pc0sgdyO1Ye.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.Pc0sgdyO1Ye.Location = new System.Drawing.Point(123, 5);
 			this.Pc0sgdyO1Ye.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295616);
@@ -329,7 +329,7 @@ namespace UIForm
 			this.Pc0sgdyO1Ye.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295640);
 			this.toolTip1.SetToolTip(this.Pc0sgdyO1Ye, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295656));
 			this.Pc0sgdyO1Ye.UseVisualStyleBackColor = true;
-			this.Pc0sgdyO1Ye.Click += new System.EventHandler(this.hxMsqxvKY7B);
+			//this.Pc0sgdyO1Ye.Click += new System.EventHandler(this.hxMsqxvKY7B);
 			this.pI5sCc6WYSy.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.pI5sCc6WYSy.Location = new System.Drawing.Point(229, 5);
 			this.pI5sCc6WYSy.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295690);
@@ -338,7 +338,7 @@ namespace UIForm
 			this.pI5sCc6WYSy.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(176532);
 			this.toolTip1.SetToolTip(this.pI5sCc6WYSy, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295712));
 			this.pI5sCc6WYSy.UseVisualStyleBackColor = true;
-			this.pI5sCc6WYSy.Click += new System.EventHandler(this.P6KsqjTZy6U);
+			//this.pI5sCc6WYSy.Click += new System.EventHandler(this.P6KsqjTZy6U);
 			this.iFZsgaFx4bk.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.iFZsgaFx4bk.Location = new System.Drawing.Point(1249, 5);
 			this.iFZsgaFx4bk.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295738);
@@ -346,7 +346,7 @@ namespace UIForm
 			this.iFZsgaFx4bk.TabIndex = 18;
 			this.iFZsgaFx4bk.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295760);
 			this.iFZsgaFx4bk.UseVisualStyleBackColor = true;
-			this.iFZsgaFx4bk.Click += new System.EventHandler(this.YCbstJv9Zm0);
+			//this.iFZsgaFx4bk.Click += new System.EventHandler(this.YCbstJv9Zm0);
 			this.r7wsgRgstgv.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.r7wsgRgstgv.Location = new System.Drawing.Point(328, 5);
 			this.r7wsgRgstgv.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295776);
@@ -355,7 +355,7 @@ namespace UIForm
 			this.r7wsgRgstgv.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295802);
 			this.toolTip1.SetToolTip(this.r7wsgRgstgv, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295814));
 			this.r7wsgRgstgv.UseVisualStyleBackColor = true;
-			this.r7wsgRgstgv.Click += new System.EventHandler(this.i4Asqul2WNB);
+			//this.r7wsgRgstgv.Click += new System.EventHandler(this.i4Asqul2WNB);
 			this.yhFsgBr2FFu.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.yhFsgBr2FFu.Location = new System.Drawing.Point(931, 5);
 			this.yhFsgBr2FFu.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295836);
@@ -364,7 +364,7 @@ namespace UIForm
 			this.yhFsgBr2FFu.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295858);
 			this.toolTip1.SetToolTip(this.yhFsgBr2FFu, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295878));
 			this.yhFsgBr2FFu.UseVisualStyleBackColor = true;
-			this.yhFsgBr2FFu.Click += new System.EventHandler(this.WVUstQY53UG);
+			//this.yhFsgBr2FFu.Click += new System.EventHandler(this.WVUstQY53UG);
 			this.TUusgpJLhcr.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.TUusgpJLhcr.Location = new System.Drawing.Point(427, 5);
 			this.TUusgpJLhcr.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295898);
@@ -373,7 +373,7 @@ namespace UIForm
 			this.TUusgpJLhcr.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(274886);
 			this.toolTip1.SetToolTip(this.TUusgpJLhcr, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295924));
 			this.TUusgpJLhcr.UseVisualStyleBackColor = true;
-			this.TUusgpJLhcr.Click += new System.EventHandler(this.P5UsqgaL2hs);
+			//this.TUusgpJLhcr.Click += new System.EventHandler(this.P5UsqgaL2hs);
 			this.n7isg20D6V6.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.n7isg20D6V6.Location = new System.Drawing.Point(526, 5);
 			this.n7isg20D6V6.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295948);
@@ -382,7 +382,7 @@ namespace UIForm
 			this.n7isg20D6V6.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(291846);
 			this.toolTip1.SetToolTip(this.n7isg20D6V6, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295970));
 			this.n7isg20D6V6.UseVisualStyleBackColor = true;
-			this.n7isg20D6V6.Click += new System.EventHandler(this.UAdstzTn4tJ);
+			//this.n7isg20D6V6.Click += new System.EventHandler(this.UAdstzTn4tJ);
 			this.igksg6Qy1uv.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.igksg6Qy1uv.Location = new System.Drawing.Point(625, 5);
 			this.igksg6Qy1uv.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295998);
@@ -391,7 +391,7 @@ namespace UIForm
 			this.igksg6Qy1uv.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(291860);
 			this.toolTip1.SetToolTip(this.igksg6Qy1uv, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296020));
 			this.igksg6Qy1uv.UseVisualStyleBackColor = true;
-			this.igksg6Qy1uv.Click += new System.EventHandler(this.vSpsqSn7C4b);
+			//this.igksg6Qy1uv.Click += new System.EventHandler(this.vSpsqSn7C4b);
 			this.uN9sgvNTMXC.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.uN9sgvNTMXC.Location = new System.Drawing.Point(828, 5);
 			this.uN9sgvNTMXC.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296046);
@@ -400,7 +400,7 @@ namespace UIForm
 			this.uN9sgvNTMXC.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296068);
 			this.toolTip1.SetToolTip(this.uN9sgvNTMXC, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296084));
 			this.uN9sgvNTMXC.UseVisualStyleBackColor = true;
-			this.uN9sgvNTMXC.Click += new System.EventHandler(this.oVrstmAN8UA);
+			//this.uN9sgvNTMXC.Click += new System.EventHandler(this.oVrstmAN8UA);
 			this.yDDsg9GYXyk.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
 			this.yDDsg9GYXyk.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.yDDsg9GYXyk.Location = new System.Drawing.Point(724, 5);
@@ -410,7 +410,7 @@ namespace UIForm
 			this.yDDsg9GYXyk.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296132);
 			this.toolTip1.SetToolTip(this.yDDsg9GYXyk, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296146));
 			this.yDDsg9GYXyk.UseVisualStyleBackColor = false;
-			this.yDDsg9GYXyk.Click += new System.EventHandler(this.g7JsqU7EBiA);
+			//this.yDDsg9GYXyk.Click += new System.EventHandler(this.g7JsqU7EBiA);
 			this.U2ysCETVLD8.ColumnCount = 3;
 			this.U2ysCETVLD8.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50f));
 			this.U2ysCETVLD8.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50f));
@@ -503,7 +503,7 @@ namespace UIForm
 			this.EZEsuxPVZ5L.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296264);
 			this.toolTip1.SetToolTip(this.EZEsuxPVZ5L, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296276));
 			this.EZEsuxPVZ5L.UseVisualStyleBackColor = true;
-			this.EZEsuxPVZ5L.Click += new System.EventHandler(this.ntGsJfTJrTO);
+			//this.EZEsuxPVZ5L.Click += new System.EventHandler(this.ntGsJfTJrTO);
 			this.uo3suVHciNa.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.uo3suVHciNa.Location = new System.Drawing.Point(1260, 119);
 			this.uo3suVHciNa.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(189450);
@@ -512,7 +512,7 @@ namespace UIForm
 			this.uo3suVHciNa.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296316);
 			this.toolTip1.SetToolTip(this.uo3suVHciNa, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296328));
 			this.uo3suVHciNa.UseVisualStyleBackColor = true;
-			this.uo3suVHciNa.Click += new System.EventHandler(this.trbsJ4ffVij);
+			//this.uo3suVHciNa.Click += new System.EventHandler(this.trbsJ4ffVij);
 			this.xBcsu0uFfx6.AutoSize = true;
 			this.xBcsu0uFfx6.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.xBcsu0uFfx6.Location = new System.Drawing.Point(1084, 12);
@@ -528,7 +528,7 @@ namespace UIForm
 			this.lSbsuwtpO6J.Size = new System.Drawing.Size(169, 102);
 			this.lSbsuwtpO6J.TabIndex = 61;
 			this.toolTip1.SetToolTip(this.lSbsuwtpO6J, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296424));
-			this.lSbsuwtpO6J.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.YEDsJxhl0Oi);
+			//this.lSbsuwtpO6J.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.YEDsJxhl0Oi);
 			this.KdSsubAN3vA.AutoSize = true;
 			this.KdSsubAN3vA.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.KdSsubAN3vA.Location = new System.Drawing.Point(894, 125);
@@ -581,9 +581,9 @@ namespace UIForm
 			this.xPhsCM14bkA.Size = new System.Drawing.Size(41, 22);
 			this.xPhsCM14bkA.TabIndex = 54;
 			this.xPhsCM14bkA.TabStop = false;
-			this.xPhsCM14bkA.SelectedIndexChanged += new System.EventHandler(this.x5dsqrhIMZ3);
-			this.xPhsCM14bkA.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			this.xPhsCM14bkA.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			//this.xPhsCM14bkA.SelectedIndexChanged += new System.EventHandler(this.x5dsqrhIMZ3);
+			//this.xPhsCM14bkA.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			//this.xPhsCM14bkA.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.YYesCYk3kDv.BackColor = System.Drawing.Color.White;
 			this.YYesCYk3kDv.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.YYesCYk3kDv.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
@@ -604,9 +604,9 @@ namespace UIForm
 			this.O88sCuwXx3M.Size = new System.Drawing.Size(132, 20);
 			this.O88sCuwXx3M.TabIndex = 53;
 			this.O88sCuwXx3M.TabStop = false;
-			this.O88sCuwXx3M.SelectedIndexChanged += new System.EventHandler(this.ITwsqy5qR4L);
-			this.O88sCuwXx3M.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			this.O88sCuwXx3M.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			//this.O88sCuwXx3M.SelectedIndexChanged += new System.EventHandler(this.ITwsqy5qR4L);
+			//this.O88sCuwXx3M.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			//this.O88sCuwXx3M.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.KSdsCFyCXsK.BackColor = System.Drawing.Color.White;
 			this.KSdsCFyCXsK.FormattingEnabled = true;
 			this.KSdsCFyCXsK.Location = new System.Drawing.Point(974, 13);
@@ -652,7 +652,7 @@ namespace UIForm
 			this.FhtsChcynfv.TabIndex = 13;
 			this.FhtsChcynfv.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(12260);
 			this.FhtsChcynfv.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.FhtsChcynfv.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
+			this.FhtsChcynfv.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
 			this.NKGsCLniJdM.AutoSize = true;
 			this.NKGsCLniJdM.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.NKGsCLniJdM.Location = new System.Drawing.Point(687, 125);
@@ -690,7 +690,7 @@ namespace UIForm
 			this.fspsCohYWad.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(267986);
 			this.fspsCohYWad.UseVisualStyleBackColor = true;
 			this.fspsCohYWad.Visible = false;
-			this.fspsCohYWad.Click += new System.EventHandler(this.cWGsqKbMwN1);
+			//this.fspsCohYWad.Click += new System.EventHandler(this.cWGsqKbMwN1);
 			this.VlysCDHifmC.BackColor = System.Drawing.Color.White;
 			this.VlysCDHifmC.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.VlysCDHifmC.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
@@ -700,8 +700,8 @@ namespace UIForm
 			this.VlysCDHifmC.TabIndex = 12;
 			this.VlysCDHifmC.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.VlysCDHifmC.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.VlysCDHifmC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.VlysCDHifmC.Validated += new System.EventHandler(this.FwTsJ3JYOtN);
+			this.VlysCDHifmC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			this.VlysCDHifmC.Validated += new System.EventHandler(this.RecalculateByWeight);
 			this.lhjsCtFBv9C.BackColor = System.Drawing.Color.White;
 			this.lhjsCtFBv9C.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.lhjsCtFBv9C.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
@@ -711,8 +711,8 @@ namespace UIForm
 			this.lhjsCtFBv9C.TabIndex = 11;
 			this.lhjsCtFBv9C.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.lhjsCtFBv9C.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.lhjsCtFBv9C.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.lhjsCtFBv9C.Validated += new System.EventHandler(this.fLAsqHvBwAg);
+			this.lhjsCtFBv9C.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			this.lhjsCtFBv9C.Validated += new System.EventHandler(this.TotalAmount_Changed);
 			this.TEYsCG4RCSb.BackColor = System.Drawing.SystemColors.ButtonHighlight;
 			this.TEYsCG4RCSb.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.TEYsCG4RCSb.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
@@ -734,8 +734,8 @@ namespace UIForm
 			this.mZ4sCbcELiR.TabIndex = 10;
 			this.mZ4sCbcELiR.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.mZ4sCbcELiR.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.mZ4sCbcELiR.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.mZ4sCbcELiR.Validated += new System.EventHandler(this.Ry7sJnAQ0Hf);
+			this.mZ4sCbcELiR.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			this.mZ4sCbcELiR.Validated += new System.EventHandler(this.RecalculateByWeight);
 			this.OdisCsBCTJ6.AutoSize = true;
 			this.OdisCsBCTJ6.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.OdisCsBCTJ6.Location = new System.Drawing.Point(687, 87);
@@ -752,8 +752,8 @@ namespace UIForm
 			this.IjPsCwLV1uI.TabIndex = 9;
 			this.IjPsCwLV1uI.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.IjPsCwLV1uI.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.IjPsCwLV1uI.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.IjPsCwLV1uI.Validated += new System.EventHandler(this.v9rsqNVCI5V);
+			this.IjPsCwLV1uI.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			//this.IjPsCwLV1uI.Validated += new System.EventHandler(this.v9rsqNVCI5V);
 			this.Dk9sC0jIWig.AutoSize = true;
 			this.Dk9sC0jIWig.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.Dk9sC0jIWig.Location = new System.Drawing.Point(687, 51);
@@ -771,7 +771,7 @@ namespace UIForm
 			this.kS7sCVZQYc6.TabIndex = 8;
 			this.kS7sCVZQYc6.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.kS7sCVZQYc6.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.kS7sCVZQYc6.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
+			this.kS7sCVZQYc6.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
 			this.LnbsCxCsi5C.AutoSize = true;
 			this.LnbsCxCsi5C.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.LnbsCxCsi5C.Location = new System.Drawing.Point(466, 87);
@@ -788,8 +788,8 @@ namespace UIForm
 			this.o9MsCZF5t62.TabIndex = 7;
 			this.o9MsCZF5t62.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.o9MsCZF5t62.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.o9MsCZF5t62.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.o9MsCZF5t62.Validated += new System.EventHandler(this.An4sqapOtri);
+			this.o9MsCZF5t62.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			//this.o9MsCZF5t62.Validated += new System.EventHandler(this.An4sqapOtri);
 			this.YPCsC4kiPN3.AutoSize = true;
 			this.YPCsC4kiPN3.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.YPCsC4kiPN3.Location = new System.Drawing.Point(466, 51);
@@ -806,8 +806,8 @@ namespace UIForm
 			this.cGgsCfVwDdb.TabIndex = 6;
 			this.cGgsCfVwDdb.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.cGgsCfVwDdb.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.cGgsCfVwDdb.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.cGgsCfVwDdb.Validated += new System.EventHandler(this.M9AsJhxJkrA);
+			this.cGgsCfVwDdb.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			this.cGgsCfVwDdb.Validated += new System.EventHandler(this.RecalculateByWeight);
 			this.AgGsCllg7ch.AutoSize = true;
 			this.AgGsCllg7ch.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.AgGsCllg7ch.Location = new System.Drawing.Point(257, 87);
@@ -824,8 +824,8 @@ namespace UIForm
 			this.KxDsCnPL4ZU.TabIndex = 5;
 			this.KxDsCnPL4ZU.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.KxDsCnPL4ZU.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.KxDsCnPL4ZU.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.KxDsCnPL4ZU.Validated += new System.EventHandler(this.Pd2sJLKiWuw);
+			this.KxDsCnPL4ZU.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			this.KxDsCnPL4ZU.Validated += new System.EventHandler(this.RecalculateByWeight);
 			this.YoXsC3i6gNu.AutoSize = true;
 			this.YoXsC3i6gNu.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.YoXsC3i6gNu.Location = new System.Drawing.Point(257, 51);
@@ -842,8 +842,8 @@ namespace UIForm
 			this.zGksgWk7nu3.TabIndex = 4;
 			this.zGksgWk7nu3.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(149002);
 			this.zGksgWk7nu3.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.zGksgWk7nu3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.zGksgWk7nu3.Validated += new System.EventHandler(this.lsOsqEptp01);
+			this.zGksgWk7nu3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			this.zGksgWk7nu3.Validated += new System.EventHandler(this.RecalculateByWeight);
 			this.dsNsgmg6xK5.AutoSize = true;
 			this.dsNsgmg6xK5.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.dsNsgmg6xK5.Location = new System.Drawing.Point(40, 87);
@@ -861,8 +861,8 @@ namespace UIForm
 			this.aCAsgzCjXrS.TabIndex = 3;
 			this.aCAsgzCjXrS.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(81594);
 			this.aCAsgzCjXrS.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.aCAsgzCjXrS.KeyDown += new System.Windows.Forms.KeyEventHandler(this.wOCsqRA7Xev);
-			this.aCAsgzCjXrS.Validated += new System.EventHandler(this.lCvsJ11awkr);
+			this.aCAsgzCjXrS.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CbxcyOrder_KeyDown);
+			this.aCAsgzCjXrS.Validated += new System.EventHandler(this.NetContent_Changed);
 			this.sGrsCTwksue.AutoSize = true;
 			this.sGrsCTwksue.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.sGrsCTwksue.Location = new System.Drawing.Point(40, 51);
@@ -965,7 +965,7 @@ namespace UIForm
 			this.sPDsuTVjvsd.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(293890);
 			this.toolTip1.SetToolTip(this.sPDsuTVjvsd, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297326));
 			this.sPDsuTVjvsd.UseVisualStyleBackColor = false;
-			this.sPDsuTVjvsd.Click += new System.EventHandler(this.aE7sJwki3Qv);
+			//this.sPDsuTVjvsd.Click += new System.EventHandler(this.aE7sJwki3Qv);
 			this.vJEsCaUeTyF.Controls.Add(this.flRsCpKLT5p);
 			this.vJEsCaUeTyF.Controls.Add(this.YcFsC2LLv29);
 			this.vJEsCaUeTyF.Controls.Add(this.fcNsCPLLvkf);
@@ -1003,7 +1003,7 @@ namespace UIForm
 			this.HuZsC6bGRmS.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297428);
 			this.toolTip1.SetToolTip(this.HuZsC6bGRmS, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297448));
 			this.HuZsC6bGRmS.UseVisualStyleBackColor = true;
-			this.HuZsC6bGRmS.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			//this.HuZsC6bGRmS.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.PSssC96wnmT.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.PSssC96wnmT.Location = new System.Drawing.Point(18, 19);
 			this.PSssC96wnmT.Margin = new System.Windows.Forms.Padding(0);
@@ -1013,7 +1013,7 @@ namespace UIForm
 			this.PSssC96wnmT.Tag = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(20034);
 			this.PSssC96wnmT.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297562);
 			this.PSssC96wnmT.UseVisualStyleBackColor = true;
-			this.PSssC96wnmT.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			//this.PSssC96wnmT.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.gVGsCNPoeYP.Location = new System.Drawing.Point(926, 103);
 			this.gVGsCNPoeYP.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297580);
 			this.gVGsCNPoeYP.Size = new System.Drawing.Size(140, 28);
@@ -1021,7 +1021,7 @@ namespace UIForm
 			this.gVGsCNPoeYP.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(43652);
 			this.toolTip1.SetToolTip(this.gVGsCNPoeYP, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297610));
 			this.gVGsCNPoeYP.UseVisualStyleBackColor = true;
-			this.gVGsCNPoeYP.Click += new System.EventHandler(this.ixpsJS84S5k);
+			//this.gVGsCNPoeYP.Click += new System.EventHandler(this.ixpsJS84S5k);
 			this.Lm7sCHOOoAr.BackColor = System.Drawing.Color.White;
 			this.Lm7sCHOOoAr.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.Lm7sCHOOoAr.FormattingEnabled = true;
@@ -1060,7 +1060,7 @@ namespace UIForm
 			this.mlmsgjchCab.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297870);
 			this.toolTip1.SetToolTip(this.mlmsgjchCab, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297886));
 			this.mlmsgjchCab.UseVisualStyleBackColor = true;
-			this.mlmsgjchCab.Click += new System.EventHandler(this.VWWsqItqkgY);
+			//this.mlmsgjchCab.Click += new System.EventHandler(this.VWWsqItqkgY);
 			this.MJ7sCJ57HxO.CalendarFont = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 10.5f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
 			this.MJ7sCJ57HxO.CalendarMonthBackground = System.Drawing.Color.White;
 			this.MJ7sCJ57HxO.CustomFormat = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(19516);
@@ -1077,8 +1077,8 @@ namespace UIForm
 			this.WJOsgTJtWco.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
 			this.WJOsgTJtWco.TabIndex = 2;
 			this.WJOsgTJtWco.TabStop = false;
-			this.WJOsgTJtWco.Click += new System.EventHandler(this.BKlsqBGk25L);
-			this.WJOsgTJtWco.DoubleClick += new System.EventHandler(this.pMKsqvv7gf6);
+			//this.WJOsgTJtWco.Click += new System.EventHandler(this.BKlsqBGk25L);
+			this.WJOsgTJtWco.DoubleClick += new System.EventHandler(this.PbqShopimg_DoubleClick);
 			this.XBKsgMMrTrZ.BackColor = System.Drawing.Color.White;
 			this.XBKsgMMrTrZ.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.XBKsgMMrTrZ.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
@@ -1089,10 +1089,10 @@ namespace UIForm
 			this.toolTip1.SetToolTip(this.XBKsgMMrTrZ, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297982));
 			this.XBKsgMMrTrZ.WaterTextTip = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298020);
 			this.XBKsgMMrTrZ.WaterTextTipColor = System.Drawing.Color.Gray;
-			this.XBKsgMMrTrZ.DoubleClick += new System.EventHandler(this.uV6stMyKj18);
-			this.XBKsgMMrTrZ.Enter += new System.EventHandler(this.CfJst8tVGBu);
-			this.XBKsgMMrTrZ.KeyDown += new System.Windows.Forms.KeyEventHandler(this.G9xst73rlGt);
-			this.XBKsgMMrTrZ.Leave += new System.EventHandler(this.hjBstIypqZi);
+			//this.XBKsgMMrTrZ.DoubleClick += new System.EventHandler(this.uV6stMyKj18);
+			//this.XBKsgMMrTrZ.Enter += new System.EventHandler(this.CfJst8tVGBu);
+			//this.XBKsgMMrTrZ.KeyDown += new System.Windows.Forms.KeyEventHandler(this.G9xst73rlGt);
+			//this.XBKsgMMrTrZ.Leave += new System.EventHandler(this.hjBstIypqZi);
 			this.iBTsgclm2rQ.AutoCompleteCustomSource.AddRange(new string[] {
             JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298042),
             JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298054),
@@ -1109,9 +1109,9 @@ namespace UIForm
 			this.iBTsgclm2rQ.Size = new System.Drawing.Size(121, 25);
 			this.iBTsgclm2rQ.TabIndex = 6;
 			this.iBTsgclm2rQ.TabStop = false;
-			this.iBTsgclm2rQ.Click += new System.EventHandler(this.oTrstO6NCoB);
-			this.iBTsgclm2rQ.KeyDown += new System.Windows.Forms.KeyEventHandler(this.EdXsqzdMiQI);
-			this.iBTsgclm2rQ.Validated += new System.EventHandler(this.awNsJTvB1MB);
+			//this.iBTsgclm2rQ.Click += new System.EventHandler(this.oTrstO6NCoB);
+			//this.iBTsgclm2rQ.KeyDown += new System.Windows.Forms.KeyEventHandler(this.EdXsqzdMiQI);
+			//this.iBTsgclm2rQ.Validated += new System.EventHandler(this.awNsJTvB1MB);
 			this.dMqsgEK9Krj.BackColor = System.Drawing.Color.White;
 			this.dMqsgEK9Krj.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.dMqsgEK9Krj.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
@@ -1122,10 +1122,10 @@ namespace UIForm
 			this.toolTip1.SetToolTip(this.dMqsgEK9Krj, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298146));
 			this.dMqsgEK9Krj.WaterTextTip = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298188);
 			this.dMqsgEK9Krj.WaterTextTipColor = System.Drawing.Color.Gray;
-			this.dMqsgEK9Krj.DoubleClick += new System.EventHandler(this.q3istWdgVXZ);
-			this.dMqsgEK9Krj.Enter += new System.EventHandler(this.CfJst8tVGBu);
-			this.dMqsgEK9Krj.KeyDown += new System.Windows.Forms.KeyEventHandler(this.KvJstpxrnDT);
-			this.dMqsgEK9Krj.Leave += new System.EventHandler(this.hjBstIypqZi);
+			//this.dMqsgEK9Krj.DoubleClick += new System.EventHandler(this.q3istWdgVXZ);
+			//this.dMqsgEK9Krj.Enter += new System.EventHandler(this.CfJst8tVGBu);
+			//this.dMqsgEK9Krj.KeyDown += new System.Windows.Forms.KeyEventHandler(this.KvJstpxrnDT);
+			//this.dMqsgEK9Krj.Leave += new System.EventHandler(this.hjBstIypqZi);
 			this.eBgsg7V0uIC.AutoCompleteCustomSource.AddRange(new string[] {
             JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298210),
             JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298226)});
@@ -1138,8 +1138,8 @@ namespace UIForm
 			this.eBgsg7V0uIC.Size = new System.Drawing.Size(121, 25);
 			this.eBgsg7V0uIC.TabIndex = 6;
 			this.eBgsg7V0uIC.TabStop = false;
-			this.eBgsg7V0uIC.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			this.eBgsg7V0uIC.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			//this.eBgsg7V0uIC.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			//this.eBgsg7V0uIC.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.AGDsgeqPDKv.AutoSize = true;
 			this.AGDsgeqPDKv.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.AGDsgeqPDKv.Location = new System.Drawing.Point(713, 178);
@@ -1171,9 +1171,9 @@ namespace UIForm
 			this.anTsJzP8cZ6.Size = new System.Drawing.Size(121, 25);
 			this.anTsJzP8cZ6.TabIndex = 1;
 			this.anTsJzP8cZ6.TabStop = false;
-			this.anTsJzP8cZ6.SelectedIndexChanged += new System.EventHandler(this.k8isqFOvtnG);
-			this.anTsJzP8cZ6.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			this.anTsJzP8cZ6.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			//this.anTsJzP8cZ6.SelectedIndexChanged += new System.EventHandler(this.k8isqFOvtnG);
+			//this.anTsJzP8cZ6.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			//this.anTsJzP8cZ6.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.QmusgkiJlkR.AutoSize = true;
 			this.QmusgkiJlkR.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.QmusgkiJlkR.Location = new System.Drawing.Point(727, 144);
@@ -1418,7 +1418,7 @@ namespace UIForm
 			this.RGisgYnaK5G.TabIndex = 20;
 			this.RGisgYnaK5G.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298692);
 			this.RGisgYnaK5G.UseVisualStyleBackColor = false;
-			this.RGisgYnaK5G.Click += new System.EventHandler(this.ModstLC7pnx);
+			//this.RGisgYnaK5G.Click += new System.EventHandler(this.ModstLC7pnx);
 			this.oeEsgOtUq6i.BackColor = System.Drawing.SystemColors.ButtonFace;
 			this.oeEsgOtUq6i.FlatAppearance.BorderColor = System.Drawing.Color.Red;
 			this.oeEsgOtUq6i.FlatAppearance.MouseDownBackColor = System.Drawing.Color.CornflowerBlue;
@@ -1431,7 +1431,7 @@ namespace UIForm
 			this.oeEsgOtUq6i.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298744);
 			this.toolTip1.SetToolTip(this.oeEsgOtUq6i, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298756));
 			this.oeEsgOtUq6i.UseVisualStyleBackColor = false;
-			this.oeEsgOtUq6i.Click += new System.EventHandler(this.ueOsth6VDuO);
+			//this.oeEsgOtUq6i.Click += new System.EventHandler(this.ueOsth6VDuO);
 			this.O7asgxiC8FX.BackColor = System.Drawing.SystemColors.ButtonFace;
 			this.O7asgxiC8FX.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.O7asgxiC8FX.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 10.5f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
@@ -1451,7 +1451,7 @@ namespace UIForm
 			this.tJCsJmafkjy.TabIndex = 0;
 			this.tJCsJmafkjy.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298844);
 			this.tJCsJmafkjy.UseVisualStyleBackColor = false;
-			this.tJCsJmafkjy.Click += new System.EventHandler(this.Fxsst3bPHRv);
+			//this.tJCsJmafkjy.Click += new System.EventHandler(this.Fxsst3bPHRv);
 			this.poIsgZlhxYt.AutoSize = true;
 			this.poIsgZlhxYt.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.poIsgZlhxYt.Location = new System.Drawing.Point(208, 184);
@@ -1552,7 +1552,7 @@ namespace UIForm
 			this.hNJsuZLpHyc.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(82934);
 			this.toolTip1.SetToolTip(this.hNJsuZLpHyc, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299034));
 			this.hNJsuZLpHyc.UseVisualStyleBackColor = true;
-			this.hNJsuZLpHyc.Click += new System.EventHandler(this.H8YsJl0SKvN);
+			//this.hNJsuZLpHyc.Click += new System.EventHandler(this.H8YsJl0SKvN);
 			this.ilssCKLAaX4.AutoSize = true;
 			this.ilssCKLAaX4.Location = new System.Drawing.Point(71, 40);
 			this.ilssCKLAaX4.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299054);
@@ -1574,7 +1574,7 @@ namespace UIForm
 			this.mfmsCj0vmKN.TabIndex = 33;
 			this.mfmsCj0vmKN.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299102);
 			this.mfmsCj0vmKN.UseVisualStyleBackColor = true;
-			this.mfmsCj0vmKN.CheckedChanged += new System.EventHandler(this.PylsJGmZp8Z);
+			//this.mfmsCj0vmKN.CheckedChanged += new System.EventHandler(this.PylsJGmZp8Z);
 			this.sXTsC7UDewu.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
@@ -1679,9 +1679,9 @@ namespace UIForm
 			this.dataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
 			this.dataGridView.Size = new System.Drawing.Size(1354, 151);
 			this.dataGridView.TabIndex = 6;
-			this.dataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.XcFsq0JkiSG);
-			this.dataGridView.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.VX1sJkwTkYH);
-			this.dataGridView.RowEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.LVMsqdA6Ijs);
+			this.dataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_CellDoubleClick);
+			this.dataGridView.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView_CellMouseDown);
+			//this.dataGridView.RowEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.LVMsqdA6Ijs);
 			rowIdCellStyle.BackColor = System.Drawing.Color.FromArgb(255, 224, 192);
 			rowIdCellStyle.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
 			rowIdCellStyle.ForeColor = System.Drawing.Color.Black;
@@ -1909,7 +1909,7 @@ namespace UIForm
 			this.jHisgGdTADa.Size = new System.Drawing.Size(53, 12);
 			this.jHisgGdTADa.TabIndex = 6;
 			this.jHisgGdTADa.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299538);
-			this.jHisgGdTADa.Click += new System.EventHandler(this.zKdsq6SuaJi);
+			//this.jHisgGdTADa.Click += new System.EventHandler(this.zKdsq6SuaJi);
 			this.j14sCWQ9imn.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
@@ -1941,7 +1941,7 @@ namespace UIForm
 			this.nLCsu3VDObt.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(85512);
 			this.toolTip1.SetToolTip(this.nLCsu3VDObt, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299550));
 			this.nLCsu3VDObt.UseVisualStyleBackColor = true;
-			this.nLCsu3VDObt.Click += new System.EventHandler(this.tKgsJUsaLSS);
+			//this.nLCsu3VDObt.Click += new System.EventHandler(this.tKgsJUsaLSS);
 			this.IPpsuSrlb3A.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.IPpsuSrlb3A.Location = new System.Drawing.Point(1150, 5);
 			this.IPpsuSrlb3A.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299574);
@@ -1950,7 +1950,7 @@ namespace UIForm
 			this.IPpsuSrlb3A.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(84210);
 			this.toolTip1.SetToolTip(this.IPpsuSrlb3A, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299598));
 			this.IPpsuSrlb3A.UseVisualStyleBackColor = true;
-			this.IPpsuSrlb3A.Click += new System.EventHandler(this.anksJ0uLWpI);
+			//this.IPpsuSrlb3A.Click += new System.EventHandler(this.anksJ0uLWpI);
 			this.kResufPyEuM.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.PNSsulis6M8,
             this.f2IsunUbcj3});
@@ -1959,11 +1959,11 @@ namespace UIForm
 			this.PNSsulis6M8.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299626);
 			this.PNSsulis6M8.Size = new System.Drawing.Size(148, 22);
 			this.PNSsulis6M8.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299676);
-			this.PNSsulis6M8.Click += new System.EventHandler(this.qsjsJeplVDa);
+			//this.PNSsulis6M8.Click += new System.EventHandler(this.qsjsJeplVDa);
 			this.f2IsunUbcj3.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299684);
 			this.f2IsunUbcj3.Size = new System.Drawing.Size(148, 22);
 			this.f2IsunUbcj3.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299738);
-			this.f2IsunUbcj3.Click += new System.EventHandler(this.SXJsJotGSmM);
+			//this.f2IsunUbcj3.Click += new System.EventHandler(this.SXJsJotGSmM);
 			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
 			base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.SystemColors.ButtonHighlight;
@@ -1975,11 +1975,11 @@ namespace UIForm
 			base.Margin = new System.Windows.Forms.Padding(4);
 			base.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299754);
 			this.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(42728);
-			this.Activated += new System.EventHandler(this.awBsJVYVdDm);
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.RGPsqil7LtH);
-			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DYystyxkXt3);
-			this.Load += new System.EventHandler(this.BkGstqgClJH);
-			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.aP6stgEKoRH);
+			//this.Activated += new System.EventHandler(this.awBsJVYVdDm);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form_商品销售_FormClosing);
+			//this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DYystyxkXt3);
+			this.Load += new System.EventHandler(this.Form_商品销售_Load);
+			//this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.aP6stgEKoRH);
 			this.U2ysCETVLD8.ResumeLayout(false);
 			this.aqIsgX7OOAU.ResumeLayout(false);
 			this.aqIsgX7OOAU.PerformLayout();

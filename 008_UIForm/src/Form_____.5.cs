@@ -7,16 +7,7 @@ using SystemConfignamespace;
 using Utility;
 using Resource;
 using UIForm.Controller;
-using UIForm.Model;
 using UIForm.对话框;
-using UIForm.商品信息;
-using UIForm.会员;
-using UIForm.设置;
-using UIForm.员工信息;
-using UIForm.F2FPayAPI;
-using UIForm.电子秤;
-using UIForm.省市区;
-using UIForm.商品调拨.入账单;
 using System.Collections.Concurrent;
 
 namespace UIForm
@@ -52,12 +43,12 @@ namespace UIForm
                 btnConfirm.Enabled = btnQuickSave.Enabled = btnSaveBill.Enabled = btnOpenBill.Enabled = PowerController.IsHasPower(Enum_Power.商品销售);
 
                 btn_Details.Enabled = PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单);
-                dtpSaleDate.Enabled = !PowerController.IsHasSpecialPower(Enum_SpecialPower.ForbiddenUpdateSaleTime);
+                MJ7sCJ57HxO.Enabled = !PowerController.IsHasSpecialPower(Enum_SpecialPower.ForbiddenUpdateSaleTime);
                 // A nonzero validmonth locks the sale date even for users whose power would
                 // otherwise allow editing it.
                 if (SystemConfig.validmonth != 0)
                 {
-                    dtpSaleDate.Enabled = false;
+                    MJ7sCJ57HxO.Enabled = false;
                 }
                 if (!PowerController.IsHasSpecialPower(Enum_SpecialPower.PifaRate))
                 {
@@ -137,7 +128,7 @@ namespace UIForm
                     scrollToRemarkMethod.SelectedItem = lastSaleItem;
                 }
                 cbQkType.SelectedIndex = 0;
-                tbVip.TabIndex = 0;
+                XBKsgMMrTrZ.TabIndex = 0;
                 {
                     string SR2;
                     opcode_right_dt = EmpRateRightSetController.GetOpcodeRightV2(LoginUser.UserCode, out SR2);
@@ -147,11 +138,11 @@ namespace UIForm
 
                     // The handlers are attached only after the combos are filled and preselected,
                     // so loading defaults does not fire them.
-                    SaleEmployee.Tag = "0";
+                    iBTsgclm2rQ.Tag = "0";
                     cbReport.SelectedIndexChanged += cbReport_SelectedIndexChanged;
                     scrollToRemarkMethod.SelectedIndexChanged += cbReport_SelectedIndexChanged2;
                     sourceUtil.SetCmb(cbx_pifa, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(22082), -1, true, false);
-                    cbx_pifa.SelectedValueChanged += new EventHandler(cbx_pifa_SelectedValueChanged);
+                    cbx_pifa.SelectedValueChanged += new EventHandler(CboSaleOffertInfo_SelectedIndexChanged);
                     {
                         DataTable dtPifaType = (DataTable)cbx_pifa.DataSource;                           
                         // A missing pricing-option table hides the combo and its label, whatever
@@ -209,9 +200,9 @@ namespace UIForm
                 }
                 isHadLoadingBill = true;
                 string tickettime = foundRows[0][("salertime")].ToString();
-                dtpSaleDate.Value = StringConvert.Str2DateTime(tickettime);
+                MJ7sCJ57HxO.Value = StringConvert.Str2DateTime(tickettime);
                 string ach001 = foundRows[0][("mediatorcode")].ToString();
-                tbVip.Text = ach001;
+                XBKsgMMrTrZ.Text = ach001;
                 string vipmessage;
                 DataTable mediatormessage;                                                    
                 // With a member code the customer is refilled from the member record; only without
@@ -221,7 +212,7 @@ namespace UIForm
                     vipmessage = "";
                     // If the member lookup returns no rows, the name and phone fields are left as
                     // they were.
-                    mediatormessage = VipInfoController.GetVipInfo("by_c_mediator_code", tbVip.Text.Trim(), out vipmessage);
+                    mediatormessage = VipInfoController.GetVipInfo("by_c_mediator_code", XBKsgMMrTrZ.Text.Trim(), out vipmessage);
                     if (mediatormessage != null && mediatormessage.Rows.Count > 0)
                     {
                         FillVipInfo(mediatormessage, mediatormessage.Rows[0]);

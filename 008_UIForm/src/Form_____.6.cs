@@ -4,14 +4,8 @@ using System.Drawing;
 using System.Data;
 using Resource;
 using Utility;
-using caobug.Windows.Forms;
 using UIForm.对话框;
-using SystemOptions;
 using SystemDicts;
-using AForge.Video;
-using AForge.Video.DirectShow;
-using AForge.Controls;
-using AForge;
 using System.Runtime.CompilerServices;
 
 namespace UIForm
@@ -259,31 +253,31 @@ namespace UIForm
                 }
                 if (table.Columns.Contains("cxcode"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[cxcode.Index].Value = row["cxcode"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[cxcode.Index].Value = row["cxcode"].ToString();
                 }
                 if (table.Columns.Contains("cxname"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[cxname.Index].Value = row["cxname"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[cxname.Index].Value = row["cxname"].ToString();
                 }
                 if (table.Columns.Contains("cxoffprice"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[cxoffprice.Index].Value = row["cxoffprice"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[cxoffprice.Index].Value = row["cxoffprice"].ToString();
                 }
                 if (table.Columns.Contains("cxnum"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[cxnum.Index].Value = row["cxnum"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[cxnum.Index].Value = row["cxnum"].ToString();
                 }
                 if (table.Columns.Contains("lostrate"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[lostrate.Index].Value = row["lostrate"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[lostrate.Index].Value = row["lostrate"].ToString();
                 }
                 if (table.Columns.Contains("totalotherprice"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[totalotherprice.Index].Value = row["totalotherprice"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[totalotherprice.Index].Value = row["totalotherprice"].ToString();
                 }
                 if (table.Columns.Contains("rate"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[rate.Index].Value = row["rate"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[rate.Index].Value = row["rate"].ToString();
                 }
                 if (table.Columns.Contains("imagesavepath"))
                 {
@@ -306,13 +300,13 @@ namespace UIForm
                                 System.IO.FileStream fs = new System.IO.FileStream(imagePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
                                 System.IO.BinaryReader reader = new System.IO.BinaryReader(fs);
                                 System.IO.MemoryStream ms = new System.IO.MemoryStream(reader.ReadBytes((int)fs.Length));
-                                pictureBox1.Image = System.Drawing.Image.FromStream(ms);
+                                WJOsgTJtWco.Image = System.Drawing.Image.FromStream(ms);
                                 //把此图像显示到PictureBox
                                 fs.Close();
                             }
                             catch (Exception)
                             {
-                                pictureBox1.Image = ImageManager.LoadImage("ic_cross");
+                                WJOsgTJtWco.Image = ImageManager.LoadImage("ic_cross");
                             }
                         }
                         
@@ -413,7 +407,7 @@ namespace UIForm
                 }
                 if (table.Columns.Contains("leftweightflag"))
                 {
-                    DataGrid.Rows[rowIndex].Cells[leftweightflag.Index].Value = row["leftweightflag"].ToString();
+                    dataGridView.Rows[rowIndex].Cells[leftweightflag.Index].Value = row["leftweightflag"].ToString();
                 }
                 if (table.Columns.Contains("billnum"))
                 {

@@ -115,7 +115,7 @@ namespace UIForm
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     //销售数据回放处理
-                    saleWare(form.dt, form.CurSelectedRows, true, 1);
+                    BindGridInfo(form.dt, form.CurSelectedRows, true, 1);
                     isSaveAllFee = false;
                     iszk = false;
                 }
@@ -145,7 +145,7 @@ namespace UIForm
                    , selectStr, out errMsg);
             if (dt != null && dt.Rows.Count >= 1)
             {
-                AddSaleRow(dt, dt.Rows[0], 1, 1);
+                AddWareToGrid(dt, dt.Rows[0], 1, 1);
                 this.salewarecode.Text = "";
 
             }
@@ -162,7 +162,7 @@ namespace UIForm
         /// </summary>
         private void EditRow_Click(object sender, System.EventArgs e)
         {
-            EditCurrentRow();
+            _mtbxgClick(null, null);
 
         }
 
@@ -205,7 +205,7 @@ namespace UIForm
                 if (dataGridView.Rows.Count == 0)
                 {
                     ClearWareInput();
-                    pic1.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
+                    WJOsgTJtWco.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
 
                 }
                 ReCalPrice(0);
@@ -567,10 +567,10 @@ namespace UIForm
 
             GuaDan_num++;
             label1.Text = string.Format(Analysis("zovE1b2l0JKP0bqj0Y6v"), GuaDan_num);
-            button7.Text = string.Format(Analysis("zovE1b2l0JKP0bqj0Y6v"), GuaDan_num);
+            btn_GuaDan_begin.Text = string.Format(Analysis("zovE1b2l0JKP0bqj0Y6v"), GuaDan_num);
 
             ClearWareInput();
-            pic1.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
+            WJOsgTJtWco.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
 
             BtnEnabled();
         }
@@ -581,7 +581,7 @@ namespace UIForm
         {
             foreach (System.Data.DataRow dataRow in this.dt_GuaDan.Rows)
             {
-                AddSaleRow(this.dt_GuaDan, dataRow, 1, 1);
+                AddWareToGrid(this.dt_GuaDan, dataRow, 1, 1);
 
 
             }

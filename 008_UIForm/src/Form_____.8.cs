@@ -86,10 +86,10 @@ namespace UIForm
             map1.SetValue(library.JkasadZj6aU(292664), Utility.StringDealer.GetSubItemValue_sx(iBTsgclm2rQ.Text, 0));
             map1.SetValue(library.JkasadZj6aU(292682), QoasCOpS6vg.Text);
             map1.SetValue(library.JkasadZj6aU(23422), Utility.LoginUser.UserCode);
-            map1.SetValue(library.JkasadZj6aU(292700), xvbsJjwuMND);
+            map1.SetValue(library.JkasadZj6aU(292700), txtTotalRealMoney.Text);
             map1.SetValue(library.JkasadZj6aU(292732), nZ1su4IEENd.Text);
 
-            double totalMoney = Utility.StringConvert.str2double2(xvbsJjwuMND);
+            double totalMoney = Utility.StringConvert.str2double2(txtTotalRealMoney.Text);
 
             double detailMoney = 0;
 

@@ -73,7 +73,7 @@ namespace UIForm
         //判断整单是否打折
         bool louZDzk()
         {
-            if (StringConvert.str2double(txtLouZdzk.Text) > 0.0)
+            if (StringConvert.str2double(txtRoundOff.Text) > 0.0)
                 return true;
 
             return false;
@@ -85,9 +85,9 @@ namespace UIForm
             // The whole-order wipe amount is added back to the amount received, and then the field
             // is cleared. For example, 980 received plus 20 wiped becomes 1000 and the wipe
             // becomes blank. This stops a later per-line edit or discount from counting it twice.
-            double zonge = StringConvert.str2double(txtTotalAmount.Text.ToString()) + StringConvert.str2double(txtLouZdzk.Text);
-            txtTotalAmount.Text = SystemConfig.ToMoney4Yuan(zonge, "f2");
-            txtLouZdzk.Text = "";
+            double zonge = StringConvert.str2double(txtTotalRealMoney.Text.ToString()) + StringConvert.str2double(txtRoundOff.Text);
+            txtTotalRealMoney.Text = SystemConfig.ToMoney4Yuan(zonge, "f2");
+            txtRoundOff.Text = "";
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace UIForm
             cbxStyleCode.SelectedValue = "" + curInfo.Cells[stylecode.Index].Value;        
             cbxStone.SelectedValue = "" + curInfo.Cells[stonecode.Index].Value;
             txtgoldchi.Text = "" + curInfo.Cells[rate.Index].Tag;
-            txtRemark.Text = "" + curInfo.Cells[remark.Index].Value;
+            rp5sCvHFns5.Text = "" + curInfo.Cells[remark.Index].Value;
             if ("" + curInfo.Cells[multiflag.Index].Value == "0")
             {
                 txtGoldWeight.Text = "" + curInfo.Cells[weight.Index].Value;
@@ -341,9 +341,9 @@ namespace UIForm
 
 			realmoney_all -= StringConvert.str2double(txtDisRMoney.Text); //折让
 
-            txtTotalAmount.Text = SystemConfig.ToMoney4Yuan(realmoney_all, "f2");     //实收金额
-			txtFeeCost.Text = SystemConfig.ToMoney4Yuan(labcost_all, "f2");       //补工费        
-            txtFeeCost2.Text = SystemConfig.ToMoney4Yuan(labcost2_all, "f2");     //批发工费
+            txtTotalRealMoney.Text = SystemConfig.ToMoney4Yuan(realmoney_all, "f2");     //实收金额
+			txtTotalFee.Text = SystemConfig.ToMoney4Yuan(labcost_all, "f2");       //补工费        
+            txtTotalFee2.Text = SystemConfig.ToMoney4Yuan(labcost2_all, "f2");     //批发工费
             txtTotalDisRMoney.Text = SystemConfig.ToMoney4Yuan(StringConvert.Diff(disformoney, temprealmoney), "f2");  //总折让    
 		}
 
@@ -387,8 +387,8 @@ namespace UIForm
 		{
             DateTime nowtime = DateTime.Now;
             string curdate = nowtime.ToString("yyyy-MM-dd");
-            string setdate = lbl_Date.Value.ToString("yyyy-MM-dd");
-            int diffday = CommonUtil.DateDiff(lbl_Date.Value, DateTime.Now);
+            string setdate = MJ7sCJ57HxO.Value.ToString("yyyy-MM-dd");
+            int diffday = CommonUtil.DateDiff(MJ7sCJ57HxO.Value, DateTime.Now);
             // A date after today is allowed only when pre-entry is checked. A date before today
             // always asks for confirmation.
             if ((!rbn_preenter.Checked && diffday > 0) || diffday < 0)   //日期与当前不同                   
@@ -405,12 +405,12 @@ namespace UIForm
                 return false;
             }
 
-            string username = lbl_ygmc.Text;
+            string username = iBTsgclm2rQ.Text;
 
             if (string.IsNullOrEmpty(username))
             {                 
                 DialogUtil.Show("没有填写营业员");
-                lbl_ygmc.Focus();
+                iBTsgclm2rQ.Focus();
                 return false;
             }
 

@@ -45,11 +45,11 @@ namespace UIForm
                     frmcxhd.classcode = string.Concat(dataGridView.Rows[rowindex].Cells[classcode.Index].Value);
                     frmcxhd.cxcode = string.Concat(dataGridView.Rows[rowindex].Cells["cxcode"].Value);
                     frmcxhd.cxname = string.Concat(dataGridView.Rows[rowindex].Cells["cxname"].Value);
-                    frmcxhd.cxmoney = string.Concat(dataGridView.Rows[rowindex].Cells["cxsalemoney"].Value);
+                    frmcxhd.cxmoney = string.Concat(dataGridView.Rows[rowindex].Cells["cxoffprice"].Value);
                     frmcxhd.cxnum = string.Concat(dataGridView.Rows[rowindex].Cells["cxnum"].Value);
-                    frmcxhd.weight = string.Concat(dataGridView.Rows[rowindex].Cells["weight_Sale"].Value);
-                    frmcxhd.saleprice = string.Concat(dataGridView.Rows[rowindex].Cells["saleprice_S"].Value);
-                    frmcxhd.weight = string.Concat(dataGridView.Rows[rowindex].Cells["weight_Sale"].Value);
+                    frmcxhd.weight = string.Concat(dataGridView.Rows[rowindex].Cells["weight"].Value);
+                    frmcxhd.saleprice = string.Concat(dataGridView.Rows[rowindex].Cells["salepriceone"].Value);
+                    frmcxhd.weight = string.Concat(dataGridView.Rows[rowindex].Cells["weight"].Value);
                     //显示总金額与总重量
 
                     frmcxhd.totalsaleprice = this.DmbTotalMoney.Text == null ? "" : this.DmbTotalMoney.Text;
@@ -89,16 +89,16 @@ namespace UIForm
                     }
                   
                     //记录原金額、实付金額
-                    double finalsalepriceone= StringConvert.str2double(string.Concat(DataGrid.Rows[rowindex].Cells[salepriceone.Index].Value));
+                    double finalsalepriceone= StringConvert.str2double(string.Concat(dataGridView.Rows[rowindex].Cells[salepriceone.Index].Value));
                     //实付金額
-                    double finalrealmoney = StringConvert.str2double(string.Concat(DataGrid.Rows[rowindex].Cells[realmoney.Index].Value));
+                    double finalrealmoney = StringConvert.str2double(string.Concat(dataGridView.Rows[rowindex].Cells[realmoney.Index].Value));
                     // Only OK and Cancel change the line. Abort has already returned, and any
                     // other result leaves the amounts as read and only rewrites them below.
                     if (dr == DialogResult.OK)            //确认使用促销活动
                     {
                         dataGridView.Rows[rowindex].Cells["cxcode"].Value = frmcxhd.cxcode;
                         dataGridView.Rows[rowindex].Cells["cxname"].Value = frmcxhd.cxname;
-                        dataGridView.Rows[rowindex].Cells["cxsalemoney"].Value = frmcxhd.cxmoney;
+                        dataGridView.Rows[rowindex].Cells["cxoffprice"].Value = frmcxhd.cxmoney;
                         dataGridView.Rows[rowindex].Cells["cxnum"].Value = frmcxhd.cxnum;
                         dataGridView.Rows[rowindex].Cells["cxnum"].Tag = frmcxhd.cxmode;
                         // Applying a promotion subtracts the recomputed discount from the current
@@ -112,8 +112,8 @@ namespace UIForm
                             // zero and the line is switched to sale type "自销" with tag 5. After
                             // that, double-clicking the line no longer opens the promotion dialog.
                             finalrealmoney = 0;
-                            DataGrid.Rows[rowindex].Cells[saletype.Index].Value = "自销";
-                            DataGrid.Rows[rowindex].Cells[saletype.Index].Tag = 5;
+                            dataGridView.Rows[rowindex].Cells[saletype.Index].Value = "自销";
+                            dataGridView.Rows[rowindex].Cells[saletype.Index].Tag = 5;
                         }
                     }
                     else if (dr == DialogResult.Cancel)   //取消使用促销活动
@@ -124,11 +124,11 @@ namespace UIForm
                         finalrealmoney = finalrealmoney + finaloffert;
                         dataGridView.Rows[rowindex].Cells["cxcode"].Value = "";
                         dataGridView.Rows[rowindex].Cells["cxname"].Value = "";
-                        dataGridView.Rows[rowindex].Cells["cxsalemoney"].Value = "";
+                        dataGridView.Rows[rowindex].Cells["cxoffprice"].Value = "";
                         dataGridView.Rows[rowindex].Cells["cxnum"].Value = "";
                         dataGridView.Rows[rowindex].Cells["cxnum"].Tag = "";
                     }
-                    DataGrid.Rows[rowindex].Cells[realmoney.Index].Value = finalrealmoney.ToString("0.00");
+                    dataGridView.Rows[rowindex].Cells[realmoney.Index].Value = finalrealmoney.ToString("0.00");
                     // The rate is expressed on a 10-point scale, so a paid amount of 800 against
                     // an original of 1000 stores 8.00. A line with no original amount keeps 10.
                     double finalrate = 10;
@@ -138,7 +138,7 @@ namespace UIForm
                         finalrate = (finalrealmoney / finalsalepriceone) * 10;
                     }
                     
-                    DataGrid.Rows[rowindex].Cells[rate.Index].Value = finalrate.ToString("0.00");
+                    dataGridView.Rows[rowindex].Cells[rate.Index].Value = finalrate.ToString("0.00");
                     // The line amounts change first and only then are the bill totals
                     // recalculated, so the totals always see the new paid amount.
                     ReCalPrice(0);
@@ -153,7 +153,7 @@ namespace UIForm
         private void IBTxiaoshoudanhao_SelectedIndexChanged(object sender, EventArgs e)
         {
             selectnobilltype = string.Concat(CboBillSource.SelectedItem);
-            IBTCustomCode.Focus();
+            XBKsgMMrTrZ.Focus();
         }
 
         private void Form_商品销售_FormClosing(object sender, FormClosingEventArgs e)
@@ -196,11 +196,11 @@ namespace UIForm
             }
         }
 
-        private void dataGridView_CellMouseDown(object sender, DataGridViewCellEventArgs e)
+        private void dataGridView_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             // Only a non-empty path that points to an existing file changes the preview. A path to
             // a missing file leaves the previous image showing.
-            string imagepath = string.Concat(dataGridView.Rows[e.RowIndex].Cells["imagepath"].Value);
+            string imagepath = string.Concat(dataGridView.Rows[e.RowIndex].Cells["imagesavepath"].Value);
 
             if (!string.IsNullOrEmpty(imagepath))
             {
@@ -213,19 +213,19 @@ namespace UIForm
                         // The bytes are copied into memory before the image is built, so the file
                         // is not held open by the picture afterwards.
                         System.IO.MemoryStream mstream = new System.IO.MemoryStream(br.ReadBytes((int)stream.Length));
-                        PbqShopimg.Image = Image.FromStream(mstream);
+                        WJOsgTJtWco.Image = Image.FromStream(mstream);
                         stream.Close();
                     }
                     catch (Exception)
                     {
                         // Any unreadable or non-image file falls back to the placeholder picture.
-                        PbqShopimg.Image = Resource.ImageManager.LoadImage("NoneImage");
+                        WJOsgTJtWco.Image = Resource.ImageManager.LoadImage("NoneImage");
                     }
                 }
             }
             else
             {
-                PbqShopimg.Image = Resource.ImageManager.LoadImage("NoneImage"); 
+                WJOsgTJtWco.Image = Resource.ImageManager.LoadImage("NoneImage"); 
             }
 
        }
@@ -241,7 +241,7 @@ namespace UIForm
         private bool SaveToDefaulSaletBillPage()
         {
             string serrmsg = "";
-            string reportPageType = string.Concat(CboBillTmpPageNo.SelectedValue);
+            string reportPageType = string.Concat(cbReport.SelectedValue);
             bool result = ReportFieldsConfigController.SetDefaultSaleBill(reportPageType, out serrmsg);
            
             return result;
@@ -262,7 +262,7 @@ namespace UIForm
         {
             // The large preview works from ImageLocation. An image set through Image alone, as the
             // grid preview does, does not enable it.
-            if (string.IsNullOrEmpty(PbqShopimg.ImageLocation))
+            if (string.IsNullOrEmpty(WJOsgTJtWco.ImageLocation))
             {
                 return;
             }
@@ -272,7 +272,7 @@ namespace UIForm
             {
                 pricturebig = new UIForm.日常业务.其他界面.Form_商品图片放大预览();
             }
-            pricturebig.DisplayPicName = PbqShopimg.ImageLocation;
+            pricturebig.DisplayPicName = WJOsgTJtWco.ImageLocation;
             pricturebig .Show();
         }
 
@@ -453,7 +453,7 @@ namespace UIForm
             // Focus passes through the button before it lands on the customer code box.
             o.Focus();
 
-            IBTCustomCode.Focus();
+            XBKsgMMrTrZ.Focus();
         }
 
         private void ToolMenuReverse_Click(object sender, EventArgs e)
@@ -488,7 +488,7 @@ namespace UIForm
 
         private void IBTCustomCode_Click(object sender, EventArgs e)
         {
-            IBTCustomCode.Focus();
+            XBKsgMMrTrZ.Focus();
         }
       
         private void CboAdditionalSalesman_MouseClick(object sender, MouseEventArgs e)
@@ -622,7 +622,7 @@ namespace UIForm
             UIForm.日常业务.Form_常用旧料列表查询 frmold = new UIForm.日常业务.Form_常用旧料列表查询(MainForm);
             if (frmold.ShowDialog() == DialogResult.OK)
             {
-                DealOfenUseOldGold(frmold.CurSelectedRows);
+                BindOldMaterialDetail(frmold.CurSelectedRows);
             }
             // The customer list is reloaded whenever the old-gold dialog made changes, even if it
             // was not closed with OK.
