@@ -47,7 +47,7 @@ CREATE TABLE systemconfig (
 )
 GO
 -- A deployed database on a service term: the licence checks decide whether it runs.
-INSERT INTO systemconfig (initstate, validmonth, licensemode) VALUES (1, 0, 0)
+INSERT INTO systemconfig (initstate, validmonth, licensemode, unittype) VALUES (1, 0, 0, '0')
 GO
 
 -- Feature switches (SoftFuncConfig).
@@ -92,4 +92,31 @@ CREATE TABLE VWithoutDel (
 )
 GO
 INSERT INTO VWithoutDel (intervalday) VALUES (7)
+GO
+
+-- Operators (EmployeeInfo). password is the MD5 of opcode and password together
+-- (SystemConfigMd5.MakeValueMd5); the administrator admin signs in with the password admin.
+CREATE TABLE CF_OpRight (
+    OpCODE nvarchar(20) NOT NULL PRIMARY KEY,
+    [password] nvarchar(64) NULL,
+    Username nvarchar(50) NULL,
+    Grp nvarchar(20) NULL,
+    Shopcode nvarchar(20) NULL,
+    PosID nvarchar(20) NULL,
+    Dempment nvarchar(50) NULL,
+    Area nvarchar(50) NULL,
+    netareaid int NULL,
+    Powerid nvarchar(20) NULL,
+    Recommendid nvarchar(20) NULL,
+    Starttime datetime NULL,
+    Endtime datetime NULL,
+    Remark nvarchar(255) NULL,
+    [TimeStamp] datetime NULL,
+    pym nvarchar(50) NULL,
+    roleid int NULL,
+    telphone nvarchar(30) NULL,
+    userlevel int NULL
+)
+GO
+INSERT INTO CF_OpRight (OpCODE, [password], Username, roleid) VALUES ('admin', 'f6fdffe48c908deb0f4c3bd36c032e72', '管理员', 1)
 GO
