@@ -119,6 +119,7 @@ CREATE TABLE CF_OpRight (
 )
 GO
 INSERT INTO CF_OpRight (OpCODE, [password], Username, roleid) VALUES ('admin', 'f6fdffe48c908deb0f4c3bd36c032e72', '管理员', 1)
+GO
 
 -- Logic layer (010): tables and columns its plain SQL uses.
 
