@@ -291,5 +291,19 @@ namespace Backend.Tests
             Assert.Equal("C", all.Rows[1]["cmd_class"]);
             Assert.Equal(2, all.Rows[1]["cmd_direct"]);
         }
+
+        [Fact]
+        public void ExpiredCommandsAreClearedAndRecentOnesKept()
+        {
+            string err = "";
+            Assert.Equal(1, new SqlDB().ExecNonQuerySql("insert into sendcmdtobasehall(cmd_class, cmd_direct, last_id, cmddatetime) values('old', 1, 1, @d)",
+                new[] { new SqlCeParameter("@d", DateTime.Now.AddDays(-40)) }, ref err));
+            TempCmdBackup queue = new TempCmdBackup();
+            Assert.True(queue.SendUpCmd(B64("new"), B64("p"), "2"));
+            Assert.True(queue.ClearExpiredCmd(30));
+            Assert.Equal("new", Scalar("select cmd_class from sendcmdtobasehall"));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from sendcmdtobasehall")));
+            Assert.False(queue.ClearExpiredCmd(30));
+        }
     }
 }
