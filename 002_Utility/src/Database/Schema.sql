@@ -235,3 +235,24 @@ CREATE TABLE tb_jc_warecalssinfo (
     left18 tinyint NULL
 )
 GO
+-- SMS history (SmsHistoryInfo): Save queues a message with status 0; SmsDealer sends the rows with
+-- status 0 and marks them by smsid (1 sent, 2 refused by the platform).
+CREATE TABLE T_Sms_History (
+    smsid bigint IDENTITY(1,1) PRIMARY KEY,
+    tID int NULL,
+    shopcode nvarchar(50) NULL,
+    telephone nvarchar(1000) NULL,
+    message nvarchar(4000) NULL,
+    status int NULL,
+    sendid nvarchar(50) NULL,
+    serverid int NULL,
+    cashier nvarchar(50) NULL,
+    maketime nvarchar(50) NULL,
+    thetime nvarchar(50) NULL,
+    type nvarchar(20) NULL,
+    failmessage nvarchar(255) NULL,
+    success int NULL,
+    sendtimes int NULL,
+    exectime datetime NULL
+)
+GO
