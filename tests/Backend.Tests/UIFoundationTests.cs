@@ -1,12 +1,117 @@
+using System;
+using System.Data;
+using System.Data.SqlServerCe;
+using System.IO;
 using System.Windows.Forms;
+using Database;
+using UIForm.Controller;
 using UIForm.对话框;
+using Utility;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace Backend.Tests
 {
-    public class UIFoundationTests
+    /// <summary>
+    /// The screens' base form, and the controllers and pick lists through which they reach the
+    /// logic layer, each on a fresh database made from the schema.
+    /// </summary>
+    public class UIFoundationTests : IDisposable
     {
+        private readonly string dbFile;
+        private readonly string user = LoginUser.UserCode;
+
+        public UIFoundationTests()
+        {
+            dbFile = Path.Combine(Path.GetTempPath(), "ui_" + Guid.NewGuid().ToString("N") + ".sdf");
+            SqlDB.InitMainDB("");
+            SqlDB.ChangeDatabase(dbFile);
+        }
+
+        public void Dispose()
+        {
+            LoginUser.UserCode = user;
+            PowerController.RefreshPower();
+            try { File.Delete(dbFile); } catch (IOException) { }
+        }
+
+        private static void Exec(string sql, params SqlCeParameter[] ps)
+        {
+            string err = "";
+            Assert.True(new SqlDB().ExecNonQuerySql(sql, ps, ref err) >= 0, err);
+        }
+
+        [Fact]
+        public void SaleBillControllerReturnsTheLinesOfTheBill()
+        {
+            foreach (string[] line in new[] { new[] { "XS01", "W1" }, new[] { "XS01", "W2" }, new[] { "XS02", "W3" } })
+                Exec("insert into shangping(salebillnum, warecode, salemoney, quantity) values(@b, @w, 10, 1)",
+                    new SqlCeParameter("@b", line[0]), new SqlCeParameter("@w", line[1]));
+
+            DataTable dt = SaleHistoryInfoController.LoadSaleBillData("XS01");
+
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal("W1", dt.Rows[0]["warecode"].ToString());
+        }
+
+        [Fact]
+        public void UserOpStatusControllerAnswersTheSignedInUsersLastChoice()
+        {
+            Exec("insert into userstatus(opcode, projectid, lastvalue) values('op1', 2, '金饰')");
+            Exec("insert into userstatus(opcode, projectid, lastvalue) values('op2', 2, '钻饰')");
+            LoginUser.UserCode = "op1";
+
+            Assert.Equal("金饰", UserOpStatusController.Get(2));
+            Assert.Equal("", UserOpStatusController.Get(4));
+        }
+
+        [Fact]
+        public void PowerControllerGrantsTheUsersRightsAndRefusesOthers()
+        {
+            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op1', 0, @q, '1')",
+                new SqlCeParameter("@q", ((int)Enum_Power.商品销售).ToString()));
+            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op1', 1, @q, '1')",
+                new SqlCeParameter("@q", ((int)Enum_SpecialPower.PifaRate).ToString()));
+            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op2', 0, @q, '1')",
+                new SqlCeParameter("@q", ((int)Enum_Power.商品历史销售单管理修改销售单).ToString()));
+            LoginUser.UserCode = "op1";
+
+            Assert.True(PowerController.IsHasPower(Enum_Power.商品销售));
+            Assert.False(PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单));
+            Assert.True(PowerController.IsHasSpecialPower(Enum_SpecialPower.PifaRate));
+            // Special rights are numbered apart: PifaRate = 5 is not the right numbered 5.
+            Assert.False(PowerController.IsHasPower((Enum_Power)(int)Enum_SpecialPower.PifaRate));
+
+            // A right granted on the server side counts once the rights are refreshed.
+            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op1', 0, @q, '1')",
+                new SqlCeParameter("@q", ((int)Enum_Power.商品历史销售单管理修改销售单).ToString()));
+            Assert.False(PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单));
+            PowerController.RefreshPower();
+            Assert.True(PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单));
+        }
+
+        [Fact]
+        public void DataSourceUtilFillsAComboBoxFromTheCategoryDictionary()
+        {
+            Exec("insert into tb_jc_warecalssinfo(classname) values('足金')");
+            Exec("insert into tb_jc_warecalssinfo(classname) values('铂金')");
+            DataSourceUtil util = new DataSourceUtil();
+            using (Form f = new Form())
+            {
+                ComboBox cmb = new ComboBox();
+                f.Controls.Add(cmb);
+                util.SetCmb(cmb, "category", -1, true, false);
+                f.Show();
+
+                Assert.Equal(2, cmb.Items.Count);
+                Assert.Equal(-1, cmb.SelectedIndex);
+                cmb.SelectedIndex = 1;
+                Assert.Equal("铂金", cmb.Text);
+                Assert.Equal("铂金", util.ConvertCodeToName("category", cmb.SelectedValue.ToString()));
+            }
+            Assert.Null(util.GetDataSourceHelper("no such list", true).SourceTable);
+        }
+
         [Fact]
         public void BaseFormShowsDockedInTheMainFormsDockPanel()
         {

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
+using UIForm.Controller;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace UIForm.对话框
@@ -11,6 +12,7 @@ namespace UIForm.对话框
     {
         private IContainer components;
         protected ToolTip toolTip1;
+        protected DataSourceUtil sourceUtil = new DataSourceUtil();
 
         public BaseForm()
         {
