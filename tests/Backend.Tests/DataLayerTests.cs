@@ -137,12 +137,16 @@ namespace Backend.Tests
             Assert.Equal("ab", Scalar("select LEFT('abcdef', 2)"));
             Assert.Equal("ef", Scalar("select RIGHT('abcdef', 2)"));
             Assert.Equal("[a]", Scalar("select '[' + cmd_class + ']' from [dbo].[sendcmdtobasehall] where last_id = 1"));
-            Assert.Equal(3L, Convert.ToInt64(Scalar("select count(*) from dbo.sendcmdtobasehall")));
+            Assert.Equal("aa1", Scalar("select cmd_class + cmd_class + CONVERT(nvarchar(10), last_id) from sendcmdtobasehall where last_id = 1"));
+            Assert.Equal(4L, Scalar("select last_id + cmd_direct + '1' from sendcmdtobasehall where last_id = 2"));
+            Assert.Equal(3L, Convert.ToInt64(Scalar("select count(*) from dbo.sendcmdtobasehall WITH (NOLOCK)")));
+            Assert.Equal(1, db.ExecNonQuerySql("INSERT sendcmdtobasehall(cmd_class, cmd_direct, last_id) VALUES('d', 2, 4)", null, ref err));
             DataTable top = Query("select TOP 2 cmd_class from sendcmdtobasehall order by last_id desc");
             Assert.Equal(2, top.Rows.Count);
-            Assert.Equal("c", top.Rows[0][0]);
+            Assert.Equal("d", top.Rows[0][0]);
             Assert.Equal("b", Scalar("select cmd_class from sendcmdtobasehall where last_id = (select TOP (1) last_id from sendcmdtobasehall where cmd_direct = 1 order by last_id desc)"));
-            Assert.Equal(1, db.ExecNonQuerySql("DELETE sendcmdtobasehall WHERE last_id = @id", new[] { new SqlCeParameter("@id", 3) }, ref err));
+            Assert.Equal(1L, Scalar("select count(*) from sendcmdtobasehall where cmd_class = 'D' COLLATE Chinese_PRC_CI_AS"));
+            Assert.Equal(2, db.ExecNonQuerySql("DELETE sendcmdtobasehall WHERE last_id >= @id", new[] { new SqlCeParameter("@id", 3) }, ref err));
             Assert.Equal(2L, Convert.ToInt64(Scalar("select count(*) from sendcmdtobasehall")));
         }
 
@@ -217,6 +221,29 @@ namespace Backend.Tests
             Assert.Equal("", SystemConfig.GetProductEdition());
         }
 
+        [Fact]
+        public void MaintenanceKeepsTheDataAndABackupFileMustExist()
+        {
+            string err = "";
+            SqlDB db = new SqlDB();
+            Assert.Equal(1, db.ExecNonQuerySql("insert into sendcmdtobasehall(cmd_class, cmd_direct, last_id) values('k', 1, 1)", null, ref err));
+            Assert.True(db.RepairDb(), db.ErrMsg);
+            Assert.True(db.ShrinkDb(), db.ErrMsg);
+            Assert.True(db.CompactDb(""), db.ErrMsg);
+            Assert.Equal("k", Scalar("select cmd_class from sendcmdtobasehall"));
+
+            string copy = Path.Combine(dir, "copy.sdf");
+            Assert.True(db.CreateSqlCeDatabaseFile("Password=pw1", copy), db.ErrMsg);
+            Assert.False(db.CreateSqlCeDatabaseFile("Password=pw1", copy));
+            SqlDB backup = new SqlDB();
+            backup.SetBackupDbConnectString(copy);
+            Assert.True(backup.OpenBackupDb(ref err), err);
+            backup.CloseDB();
+            backup.SetBackupDbConnectString(Path.Combine(dir, "missing.sdf"));
+            Assert.False(backup.OpenBackupDb(ref err));
+            Assert.False(File.Exists(Path.Combine(dir, "missing.sdf")));
+        }
+
         private static string B64(string s)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(s));
@@ -263,6 +290,20 @@ namespace Backend.Tests
             Assert.Equal(2, all.Rows[0]["cmd_origin"]);
             Assert.Equal("C", all.Rows[1]["cmd_class"]);
             Assert.Equal(2, all.Rows[1]["cmd_direct"]);
+        }
+
+        [Fact]
+        public void ExpiredCommandsAreClearedAndRecentOnesKept()
+        {
+            string err = "";
+            Assert.Equal(1, new SqlDB().ExecNonQuerySql("insert into sendcmdtobasehall(cmd_class, cmd_direct, last_id, cmddatetime) values('old', 1, 1, @d)",
+                new[] { new SqlCeParameter("@d", DateTime.Now.AddDays(-40)) }, ref err));
+            TempCmdBackup queue = new TempCmdBackup();
+            Assert.True(queue.SendUpCmd(B64("new"), B64("p"), "2"));
+            Assert.True(queue.ClearExpiredCmd(30));
+            Assert.Equal("new", Scalar("select cmd_class from sendcmdtobasehall"));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from sendcmdtobasehall")));
+            Assert.False(queue.ClearExpiredCmd(30));
         }
     }
 }

@@ -47,7 +47,7 @@ CREATE TABLE systemconfig (
 )
 GO
 -- A deployed database on a service term: the licence checks decide whether it runs.
-INSERT INTO systemconfig (initstate, validmonth, licensemode) VALUES (1, 0, 0)
+INSERT INTO systemconfig (initstate, validmonth, licensemode, unittype) VALUES (1, 0, 0, '0')
 GO
 
 -- Feature switches (SoftFuncConfig).
@@ -92,4 +92,146 @@ CREATE TABLE VWithoutDel (
 )
 GO
 INSERT INTO VWithoutDel (intervalday) VALUES (7)
+GO
+
+-- Operators (EmployeeInfo). password is the MD5 of opcode and password together
+-- (SystemConfigMd5.MakeValueMd5); the administrator admin signs in with the password admin.
+CREATE TABLE CF_OpRight (
+    OpCODE nvarchar(20) NOT NULL PRIMARY KEY,
+    [password] nvarchar(64) NULL,
+    Username nvarchar(50) NULL,
+    Grp nvarchar(20) NULL,
+    Shopcode nvarchar(20) NULL,
+    PosID nvarchar(20) NULL,
+    Dempment nvarchar(50) NULL,
+    Area nvarchar(50) NULL,
+    netareaid int NULL,
+    Powerid nvarchar(20) NULL,
+    Recommendid nvarchar(20) NULL,
+    Starttime datetime NULL,
+    Endtime datetime NULL,
+    Remark nvarchar(255) NULL,
+    [TimeStamp] datetime NULL,
+    pym nvarchar(50) NULL,
+    roleid int NULL,
+    telphone nvarchar(30) NULL,
+    userlevel int NULL
+)
+GO
+INSERT INTO CF_OpRight (OpCODE, [password], Username, roleid) VALUES ('admin', 'f6fdffe48c908deb0f4c3bd36c032e72', '管理员', 1)
+GO
+
+-- Logic layer (010): tables and columns its plain SQL uses.
+
+-- Stock-in records (WareInInfo) and the counters they go to.
+CREATE TABLE WareIn (
+    WareInID bigint NULL,
+    BillNum nvarchar(50) NULL,
+    BarCode nvarchar(50) NULL,
+    WareName nvarchar(100) NULL,
+    GoldCode int NULL,
+    StoneCode int NULL,
+    StyleCode int NULL,
+    Flag int NULL,
+    ClassCode int NULL,
+    GoldPriceID int NULL,
+    Amount numeric(18,4) NULL,
+    GoldWeight numeric(18,4) NULL,
+    GoldInPrice numeric(18,4) NULL,
+    PerInPrice numeric(18,4) NULL,
+    Fee numeric(18,4) NULL,
+    PerPrice numeric(18,4) NULL,
+    CounterCode nvarchar(50) NULL,
+    InDate datetime NULL,
+    OpCode nvarchar(50) NULL,
+    FactoryCode nvarchar(50) NULL,
+    ManagerCode nvarchar(50) NULL,
+    Remark nvarchar(255) NULL,
+    EvaluatePriceFlag int NULL
+)
+GO
+CREATE TABLE Counter (
+    CounterCode nvarchar(50) NOT NULL,
+    CounterName nvarchar(100) NULL,
+    ShopCode nvarchar(50) NULL
+)
+GO
+-- Retail sale lines (SaleHistoryInfo reports and bill print).
+CREATE TABLE shangping (
+    autoid int IDENTITY(1,1) NOT NULL,
+    salebillnum nvarchar(50) NULL,
+    customcode nvarchar(50) NULL,
+    paymode nvarchar(20) NULL,
+    datetime datetime NULL,
+    warecode nvarchar(50) NULL,
+    exStr nvarchar(100) NULL,
+    warename nvarchar(100) NULL,
+    bsloss numeric(18,4) NULL,
+    price numeric(18,4) NULL,
+    fprice numeric(18,4) NULL,
+    changeamount numeric(18,4) NULL,
+    quantity numeric(18,4) NULL,
+    salecount numeric(18,4) NULL,
+    salemoney numeric(18,4) NULL,
+    memid nvarchar(50) NULL,
+    jifenamt numeric(18,4) NULL,
+    zk numeric(18,4) NULL,
+    Sellflag nvarchar(10) NULL
+)
+GO
+-- Members (VipInfo), their card types, sales, prepaid balance and score history.
+CREATE TABLE vipinfo (
+    vipcardid nvarchar(50) NOT NULL,
+    vipname nvarchar(50) NULL,
+    pym nvarchar(50) NULL,
+    cardtype nvarchar(20) NULL,
+    telephone nvarchar(50) NULL,
+    Password nvarchar(100) NULL,
+    score numeric(18,4) NULL,
+    convert2Money numeric(18,4) NULL,
+    scoreCalType int NULL,
+    totalmoney numeric(18,4) NULL,
+    accounttype int NULL,
+    shopcodes nvarchar(255) NULL,
+    ShopCode nvarchar(50) NULL
+)
+GO
+CREATE TABLE cardtype (
+    cardtype nvarchar(20) NOT NULL,
+    cardname nvarchar(50) NULL
+)
+GO
+CREATE TABLE saleinfo (
+    billnum nvarchar(50) NULL,
+    vipcardid nvarchar(50) NULL,
+    saledate datetime NULL,
+    billstate int NULL
+)
+GO
+CREATE TABLE vipbyblock (
+    vipcardid nvarchar(50) NOT NULL,
+    residue numeric(18,4) NULL
+)
+GO
+CREATE TABLE scorechange (
+    serialid nvarchar(50) NULL,
+    billnum nvarchar(50) NULL,
+    vipcardid nvarchar(50) NULL,
+    subtotalscore numeric(18,4) NULL,
+    totalscore numeric(18,4) NULL,
+    saledate datetime NULL,
+    shopcode nvarchar(50) NULL,
+    opcode nvarchar(50) NULL,
+    remark nvarchar(255) NULL,
+    opdate datetime NULL
+)
+GO
+-- Ware categories (WareClassInfo).
+CREATE TABLE tb_jc_warecalssinfo (
+    classcode int IDENTITY(1,1) NOT NULL,
+    classname nvarchar(50) NULL,
+    classify nvarchar(50) NULL,
+    saleMode nvarchar(20) NULL,
+    left18 tinyint NULL
+)
 GO
