@@ -235,3 +235,20 @@ CREATE TABLE tb_jc_warecalssinfo (
     left18 tinyint NULL
 )
 GO
+-- Operator rights (PowerInfo): quxian is the right's number (UIForm Enum_Power / Enum_SpecialPower),
+-- qxlb its kind (0 right, 1 special right), qxmk where it applies (0 server, 1 client, 2 both).
+CREATE TABLE t_csrypriority (
+    csry_id nvarchar(50) NOT NULL,
+    qxlb tinyint NULL,
+    quxian nvarchar(50) NULL,
+    qxmk nvarchar(10) NULL,
+    managecode nvarchar(50) NULL
+)
+GO
+-- Each operator's last choice per function (UserOpStatusInfo).
+CREATE TABLE userstatus (
+    opcode nvarchar(50) NOT NULL,
+    projectid int NOT NULL,
+    lastvalue nvarchar(255) NULL
+)
+GO
