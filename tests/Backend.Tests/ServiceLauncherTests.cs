@@ -4,6 +4,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using P2PCommandRouting;
+using SystemDicts;
+using UpCommandServer;
 using Xunit;
 
 namespace Backend.Tests
@@ -59,6 +61,41 @@ namespace Backend.Tests
             adapter.add(new CommandRouter(server), server.stringToIdentity("CommandRouter"));
             adapter.activate();
             return port;
+        }
+
+        [Fact]
+        public void BootTestRoutesCommandsUntilServiceStops()
+        {
+            int port = (int)Enum_ApServicePort.命令服务端口;
+            var service = new MyService();
+            var boot = new Thread(() => service.Boot_test(new string[0], false));
+            boot.IsBackground = true;
+            boot.Start();
+            try
+            {
+                P2P.ServerP2PPrx router = null;
+                Client shop1 = null, shop2;
+                for (int i = 0; router == null; i++)
+                {
+                    try { router = LogIn(port, "s1", "shop01", out shop1); }
+                    catch (Ice.ConnectFailedException) when (i < 50) { Thread.Sleep(100); }
+                }
+                var sender = LogIn(port, "s2", "shop02", out shop2);
+
+                string message;
+                Assert.True(sender.SendCmd("调价", "shop01", "1", out message));
+                Assert.Equal("done shop01", message);
+                Assert.Equal(new[] { "调价,shop01,1" }, shop1.Received);
+                Assert.Empty(shop2.Received);
+
+                service.Stop();
+                Assert.True(boot.Join(5000));
+                Assert.Throws<Ice.ConnectFailedException>(() => LogIn(port, "s3", "shop03", out shop2));
+            }
+            finally
+            {
+                DestroyClients();
+            }
         }
 
         [Fact]
