@@ -252,3 +252,10 @@ CREATE TABLE userstatus (
     lastvalue nvarchar(255) NULL
 )
 GO
+-- Label templates (LabelModelDesign): configinfo holds the saved report template.
+CREATE TABLE Fp_NonWarewayCode (
+    labelname nvarchar(100) NOT NULL,
+    issel tinyint NULL,
+    configinfo ntext NULL
+)
+GO
