@@ -235,6 +235,30 @@ CREATE TABLE tb_jc_warecalssinfo (
     left18 tinyint NULL
 )
 GO
+-- Operator rights (PowerInfo): quxian is the right's number (UIForm Enum_Power / Enum_SpecialPower),
+-- qxlb its kind (0 right, 1 special right), qxmk where it applies (0 server, 1 client, 2 both).
+CREATE TABLE t_csrypriority (
+    csry_id nvarchar(50) NOT NULL,
+    qxlb tinyint NULL,
+    quxian nvarchar(50) NULL,
+    qxmk nvarchar(10) NULL,
+    managecode nvarchar(50) NULL
+)
+GO
+-- Each operator's last choice per function (UserOpStatusInfo).
+CREATE TABLE userstatus (
+    opcode nvarchar(50) NOT NULL,
+    projectid int NOT NULL,
+    lastvalue nvarchar(255) NULL
+)
+GO
+-- Label templates (LabelModelDesign): configinfo holds the saved report template.
+CREATE TABLE Fp_NonWarewayCode (
+    labelname nvarchar(100) NOT NULL,
+    issel tinyint NULL,
+    configinfo ntext NULL
+)
+GO
 -- SMS history (SmsHistoryInfo): Save queues a message with status 0; SmsDealer sends the rows with
 -- status 0 and marks them by smsid (1 sent, 2 refused by the platform).
 CREATE TABLE T_Sms_History (
