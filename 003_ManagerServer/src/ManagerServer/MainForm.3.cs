@@ -99,7 +99,7 @@ namespace ManagerServer
         /// </summary>
         private void ReloadBaseDataDic(string key)
         {
-            Log.Info("刷新基础数据", key);
+            new UIForm.Controller.DataSourceUtil().GetDataSourceHelper(key, true);
         }
 
         private void MdiForm_FormClosing(object sender, FormClosingEventArgs e)

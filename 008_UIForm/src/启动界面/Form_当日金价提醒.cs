@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
+using UIForm.Controller;
 using UIForm.对话框;
 
 namespace UIForm.日常业务.其他界面
@@ -23,11 +24,10 @@ namespace UIForm.日常业务.其他界面
 
         private void Form_当日金价提醒_Load(object sender, EventArgs e)
         {
-            string err = "";
-            DataTable dt = new Database.SqlDB().ExecQuerySqlLocal("SELECT goldpricename, unitprice FROM wareGoldPriceInfo", null, ref err);
+            DataTable dt = new DataSourceUtil().GetDataSourceHelper(DataSourceUtil.GoldPrice, true).SourceTable;
             if (dt == null)
             {
-                MessageBox.Show("读取金价失败:" + err);
+                MessageBox.Show("读取金价失败");
                 return;
             }
             dataGridView.DataSource = dt;
