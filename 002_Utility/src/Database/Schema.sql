@@ -47,7 +47,7 @@ CREATE TABLE systemconfig (
 )
 GO
 -- A deployed database on a service term: the licence checks decide whether it runs.
-INSERT INTO systemconfig (initstate, validmonth, licensemode) VALUES (1, 0, 0)
+INSERT INTO systemconfig (initstate, validmonth, licensemode, unittype) VALUES (1, 0, 0, '0')
 GO
 
 -- Feature switches (SoftFuncConfig).
@@ -92,6 +92,33 @@ CREATE TABLE VWithoutDel (
 )
 GO
 INSERT INTO VWithoutDel (intervalday) VALUES (7)
+GO
+
+-- Operators (EmployeeInfo). password is the MD5 of opcode and password together
+-- (SystemConfigMd5.MakeValueMd5); the administrator admin signs in with the password admin.
+CREATE TABLE CF_OpRight (
+    OpCODE nvarchar(20) NOT NULL PRIMARY KEY,
+    [password] nvarchar(64) NULL,
+    Username nvarchar(50) NULL,
+    Grp nvarchar(20) NULL,
+    Shopcode nvarchar(20) NULL,
+    PosID nvarchar(20) NULL,
+    Dempment nvarchar(50) NULL,
+    Area nvarchar(50) NULL,
+    netareaid int NULL,
+    Powerid nvarchar(20) NULL,
+    Recommendid nvarchar(20) NULL,
+    Starttime datetime NULL,
+    Endtime datetime NULL,
+    Remark nvarchar(255) NULL,
+    [TimeStamp] datetime NULL,
+    pym nvarchar(50) NULL,
+    roleid int NULL,
+    telphone nvarchar(30) NULL,
+    userlevel int NULL
+)
+GO
+INSERT INTO CF_OpRight (OpCODE, [password], Username, roleid) VALUES ('admin', 'f6fdffe48c908deb0f4c3bd36c032e72', '管理员', 1)
 GO
 
 -- Logic layer (010): tables and columns its plain SQL uses.
@@ -206,5 +233,50 @@ CREATE TABLE tb_jc_warecalssinfo (
     classify nvarchar(50) NULL,
     saleMode nvarchar(20) NULL,
     left18 tinyint NULL
+)
+GO
+-- Operator rights (PowerInfo): quxian is the right's number (UIForm Enum_Power / Enum_SpecialPower),
+-- qxlb its kind (0 right, 1 special right), qxmk where it applies (0 server, 1 client, 2 both).
+CREATE TABLE t_csrypriority (
+    csry_id nvarchar(50) NOT NULL,
+    qxlb tinyint NULL,
+    quxian nvarchar(50) NULL,
+    qxmk nvarchar(10) NULL,
+    managecode nvarchar(50) NULL
+)
+GO
+-- Each operator's last choice per function (UserOpStatusInfo).
+CREATE TABLE userstatus (
+    opcode nvarchar(50) NOT NULL,
+    projectid int NOT NULL,
+    lastvalue nvarchar(255) NULL
+)
+GO
+-- Label templates (LabelModelDesign): configinfo holds the saved report template.
+CREATE TABLE Fp_NonWarewayCode (
+    labelname nvarchar(100) NOT NULL,
+    issel tinyint NULL,
+    configinfo ntext NULL
+)
+GO
+-- SMS history (SmsHistoryInfo): Save queues a message with status 0; SmsDealer sends the rows with
+-- status 0 and marks them by smsid (1 sent, 2 refused by the platform).
+CREATE TABLE T_Sms_History (
+    smsid bigint IDENTITY(1,1) PRIMARY KEY,
+    tID int NULL,
+    shopcode nvarchar(50) NULL,
+    telephone nvarchar(1000) NULL,
+    message nvarchar(4000) NULL,
+    status int NULL,
+    sendid nvarchar(50) NULL,
+    serverid int NULL,
+    cashier nvarchar(50) NULL,
+    maketime nvarchar(50) NULL,
+    thetime nvarchar(50) NULL,
+    type nvarchar(20) NULL,
+    failmessage nvarchar(255) NULL,
+    success int NULL,
+    sendtimes int NULL,
+    exectime datetime NULL
 )
 GO
