@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Database;
+using UIForm;
+using Utility;
+using Xunit;
+
+namespace Backend.Tests
+{
+    /// <summary>
+    /// The sale counter screen, created behind the gate: signed in as an operator of the schema's
+    /// data, on a fresh database made from the schema.
+    /// </summary>
+    public class SaleCounterTests : IDisposable
+    {
+        private readonly string dbFile;
+        private readonly string user = LoginUser.UserCode;
+        private readonly string userName = LoginUser.UserName;
+        private readonly Form_商品销售 form;
+        private readonly List<string> messages = new List<string>();
+        private readonly Timer closer = new Timer { Interval = 100 };
+
+        public SaleCounterTests()
+        {
+            dbFile = Path.Combine(Path.GetTempPath(), "sale_" + Guid.NewGuid().ToString("N") + ".sdf");
+            SqlDB.InitMainDB("");
+            SqlDB.ChangeDatabase(dbFile);
+            string err = "";
+            DataTable op = new SqlDB().ExecQuerySqlLocal("select OpCODE, Username from CF_OpRight", null, ref err);
+            LoginUser.UserCode = op.Rows[0]["OpCODE"].ToString();
+            LoginUser.UserName = op.Rows[0]["Username"].ToString();
+
+            form = new Form_商品销售();
+            form.Show();
+            // Message boxes the screen raises are read and closed.
+            closer.Tick += (s, e) =>
+            {
+                List<Form> open = new List<Form>();
+                foreach (Form f in Application.OpenForms)
+                    open.Add(f);
+                foreach (Form f in open)
+                {
+                    if (f != form && f.Modal)
+                    {
+                        messages.Add(f.Text + "|" + string.Join("|", Texts(f)));
+                        f.Close();
+                    }
+                }
+            };
+            closer.Start();
+        }
+
+        public void Dispose()
+        {
+            closer.Stop();
+            form.Dispose();
+            LoginUser.UserCode = user;
+            LoginUser.UserName = userName;
+            try { File.Delete(dbFile); } catch (IOException) { }
+        }
+
+        private static IEnumerable<string> Texts(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k.Text;
+                foreach (string t in Texts(k))
+                    yield return t;
+            }
+        }
+
+        private T Field<T>(string name)
+        {
+            return (T)typeof(Form_商品销售).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+        }
+
+        private object Call(string name, params object[] args)
+        {
+            foreach (MethodInfo m in typeof(Form_商品销售).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                if (m.Name == name && m.GetParameters().Length == args.Length)
+                    return m.Invoke(form, args);
+            throw new MissingMethodException(name);
+        }
+
+        private static DataTable Goods()
+        {
+            DataTable t = new DataTable();
+            foreach (string c in new[] { "warecode", "warename", "amount", "salepriceone", "realmoney", "fee", "fee2", "countercode", "countername" })
+                t.Columns.Add(c);
+            t.Rows.Add("B0001", "足金戒指", "1", "1300", "1200", "50", "40", "C01", "黄金柜");
+            t.Rows.Add("B0002", "足金手链", "1", "900", "800", "30", "20", "C01", "黄金柜");
+            return t;
+        }
+
+        [Fact]
+        public void TwoGoodsRowsAddUpInTheBillTotals()
+        {
+            DataTable goods = Goods();
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            Call("AddWareToGrid", goods, goods.Rows[1], 1, 1);
+
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            Assert.Equal(2, grid.Rows.Count);
+            Assert.Equal("B0002", grid.Rows[1].Cells["warecode"].Value);
+            Assert.Equal(2000.0, StringConvert.str2double2(Field<TextBox>("txtTotalRealMoney").Text), 2);
+            Assert.Equal(80.0, StringConvert.str2double2(Field<TextBox>("txtTotalFee").Text), 2);
+            Assert.Equal(60.0, StringConvert.str2double2(Field<TextBox>("txtTotalFee2").Text), 2);
+        }
+
+        [Fact]
+        public void CheckBillDataRefusesAZeroQuantityLineAndABillWithoutClerk()
+        {
+            DataTable goods = Goods();
+            goods.Rows[1]["amount"] = "0";
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            Call("AddWareToGrid", goods, goods.Rows[1], 1, 1);
+
+            Assert.False((bool)Call("CheckBillData"));
+            Field<ComboBox>("iBTsgclm2rQ").Text = LoginUser.UserCode;
+            Assert.False((bool)Call("CheckBillData"));
+            Assert.Equal(2, messages.Count);
+
+            Field<DataGridView>("dataGridView").Rows[1].Cells["amount"].Value = "1";
+            Assert.True((bool)Call("CheckBillData"));
+        }
+
+        [Fact]
+        public void WholeOrderDiscountRepricesFixedAmountLines()
+        {
+            DataTable goods = Goods();
+            goods.Columns.Add("salepricemode");
+            goods.Rows[0]["salepriceone"] = "600";
+            goods.Rows[1]["salepriceone"] = "400";
+            goods.Rows[0]["salepricemode"] = goods.Rows[1]["salepricemode"] = "1";
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            Call("AddWareToGrid", goods, goods.Rows[1], 1, 1);
+
+            Call("checkPortsData", 8.0, 0.0, 10.0, 10.0);
+
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            Assert.Equal("480.00", grid.Rows[0].Cells["realmoney"].Value);
+            Assert.Equal("8.00", grid.Rows[1].Cells["rate"].Value);
+            Assert.Equal(800.0, StringConvert.str2double2(Field<TextBox>("txtTotalRealMoney").Text), 2);
+            Assert.Equal(200.0, StringConvert.str2double2(Field<TextBox>("txtTotalDisRMoney").Text), 2);
+        }
+    }
+}
