@@ -40,6 +40,24 @@ namespace Backend.Tests
             return XMLDataSetConverter.XMLToDataTable(logic.OutParameter);
         }
 
+        private static string Xml(string columns, params string[][] rows)
+        {
+            DataTable dt = new DataTable("Table");
+            foreach (string c in columns.Split(','))
+                dt.Columns.Add(c);
+            foreach (string[] r in rows)
+                dt.Rows.Add(r);
+            return XMLDataSetConverter.DataTableToXML(dt, true);
+        }
+
+        private static DataTable Query(string sql)
+        {
+            string err = "";
+            DataTable dt = new SqlDB().ExecQuerySqlLocal(sql, null, ref err);
+            Assert.True(dt != null, err);
+            return dt;
+        }
+
         [Fact]
         public void StockIn_AddedWareShowsInTheShopQuery()
         {
@@ -110,6 +128,133 @@ namespace Backend.Tests
             DataTable dt = Rows(cls);
             Assert.Single(dt.Rows);
             Assert.Equal("首饰", dt.Rows[0]["classify"].ToString());
+        }
+
+        [Fact]
+        public void BankCards_SaveReplacesTheListAndGetReadsIt()
+        {
+            BankInfo bank = new BankInfo { bWithSchema = true };
+            Assert.True(bank.SaveBankInfo(Xml("CardIndex,CardName", new[] { "1", "ICBC" }, new[] { "2", "BOC" })), bank.OutParameter);
+            Assert.True(bank.SaveBankInfo(Xml("CardIndex,CardName", new[] { "3", "CCB" })), bank.OutParameter);
+
+            Assert.True(bank.Get());
+            DataTable dt = Rows(bank);
+            Assert.Single(dt.Rows);
+            Assert.Equal("CCB", dt.Rows[0]["CardName"].ToString());
+        }
+
+        [Fact]
+        public void NoDiscountRules_SaveReplacesTheShopsRulesOnly()
+        {
+            NoSaleOffSet rules = new NoSaleOffSet { bWithSchema = true };
+            string one = Xml("category,typeid,pbm,minvalue,maxvalue,status", new[] { "1", "2", "W01", "0", "10", "1" });
+            Assert.True(rules.Save("S01", "op1", one), rules.OutParameter);
+            Assert.True(rules.Save("S02", "op1", one), rules.OutParameter);
+            Assert.True(rules.Save("S01", "op1", Xml("category,typeid,pbm,minvalue,maxvalue,status",
+                new[] { "1", "2", "W02", "0", "5", "1" }, new[] { "1", "3", "W03", "1", "9", "1" })), rules.OutParameter);
+
+            Assert.True(rules.GetAll("S01"), rules.OutParameter);
+            DataTable dt = Rows(rules);
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Single(dt.Select("pbm='W03'"));
+            Assert.True(rules.Get("S02"));
+            Assert.Equal("W01", Rows(rules).Rows[0]["itemcode"].ToString());
+        }
+
+        [Fact]
+        public void SmsTemplate_UpdateChangesAnExistingTemplateOnly()
+        {
+            Exec("insert into T_Sms_ModelConfig(id, name, content, enable) values(1, 'birthday', 'old', 0)");
+            SmsModelConfig sms = new SmsModelConfig { bWithSchema = true };
+            Xml2Map map = new Xml2Map();
+            map.SetValue("id", "1");
+            map.SetValue("name", "birthday");
+            map.SetValue("content", "Happy birthday");
+            map.SetValue("enable", "1");
+            map.SetValue("step", "2");
+            Assert.True(sms.UpdateSmsModel(map.ToXml()), sms.OutParameter);
+            map.SetValue("id", "2");
+            Assert.True(sms.UpdateSmsModel(map.ToXml()));
+
+            Assert.True(sms.GetSmsModelConfig(), sms.OutParameter);
+            DataTable dt = Rows(sms);
+            Assert.Single(dt.Rows);
+            Assert.Equal("Happy birthday", dt.Rows[0]["content"].ToString());
+            Assert.Equal("2", dt.Rows[0]["step"].ToString());
+        }
+
+        [Fact]
+        public void ScaleConfig_SaveNeedsTenFieldsAndTheConfigRow()
+        {
+            eScaleConfig scale = new eScaleConfig { bWithSchema = true };
+            string config = "127.0.0.1|4001|5|0|0|00-11-22|0|1|scale|1";
+            Assert.False(scale.SeteScaleConfig(config));
+            Assert.False(scale.SeteScaleConfig("127.0.0.1|4001"));
+
+            Exec("insert into eScaleConfigTBL(IP) values('')");
+            Assert.True(scale.SeteScaleConfig(config), scale.OutParameter);
+            Assert.True(scale.GeteScaleConfig(), scale.OutParameter);
+            DataTable dt = Rows(scale);
+            Assert.Equal("127.0.0.1", dt.Rows[0]["IP"].ToString());
+            Assert.Equal("scale", dt.Rows[0]["HostName"].ToString());
+        }
+
+        [Fact]
+        public void StockTakeArea_SavedPerNameAndShop()
+        {
+            CheckRangeSet range = new CheckRangeSet { bWithSchema = true };
+            Assert.True(range.SaveRangeDatas("A", Xml("ID,RangeName,ShopCode,CounterCode,Stocks", new[] { "1", "A", "S01", "C01", "1" }, new[] { "2", "A", "S01", "C02", "" })), range.OutParameter);
+            Assert.True(range.SaveRangeDatas("B", Xml("ID,RangeName,ShopCode,CounterCode,Sales", new[] { "3", "B", "S01", "C03", "1" })), range.OutParameter);
+
+            Assert.True(range.GetRangeData("A", "S01"), range.OutParameter);
+            Assert.Equal(2, Rows(range).Rows.Count);
+            Assert.True(range.GetRangeName("S01"));
+            Assert.Equal(2, Rows(range).Rows.Count);
+
+            Assert.True(range.DelRangeData("A", "S01"), range.OutParameter);
+            Assert.True(range.GetRangeName("S01"));
+            Assert.Equal("B", Rows(range).Rows[0]["RangeName"].ToString());
+        }
+
+        [Fact]
+        public void AccountingMonths_AreMadeForTheGivenYears()
+        {
+            Assert.True(FinanceMonthInfo.Add("20240115", "1"));
+            Assert.Equal(12, Query("select * from sstmonthaccInfo").Rows.Count);
+
+            FinanceMonthInfo months = new FinanceMonthInfo { bWithSchema = true };
+            Assert.True(months.GetFirst(), months.OutParameter);
+            DataRow first = Rows(months).Rows[0];
+            Assert.Equal("20240115", first["cStartDay"].ToString());
+            Assert.Equal(new DateTime(2024, 2, 14), Convert.ToDateTime(first["cEnd"]).Date);
+
+            Assert.True(months.Delete());
+            Assert.Empty(Query("select * from sstmonthaccInfo").Rows);
+        }
+
+        [Fact]
+        public void ServiceFees_SaveReplacesTheItems()
+        {
+            ServiceFeeProject fees = new ServiceFeeProject { bWithSchema = true };
+            Assert.True(fees.Save(Xml("fservicefeevalue,servicecode,servicename,bstopflag", new[] { "30", "F01", "清洗", "0" }, new[] { "80", "F02", "抛光", "0" })), fees.OutParameter);
+
+            Assert.True(fees.Get("F02"), fees.OutParameter);
+            DataTable dt = Rows(fees);
+            Assert.Single(dt.Rows);
+            Assert.Equal(80, Convert.ToInt32(dt.Rows[0]["fservicefeevalue"]));
+            Assert.True(fees.Get());
+            Assert.Equal(2, Rows(fees).Rows.Count);
+        }
+
+        [Fact]
+        public void ErrorLog_AddWritesARowForThisShop()
+        {
+            Assert.True(SysErrorLog.Add("disk full", 3));
+            DataTable dt = Query("select errorcode, errormessage, errorsource, thetime from T_Soft_ErrorLog");
+            Assert.Single(dt.Rows);
+            Assert.Equal("disk full", dt.Rows[0]["errormessage"].ToString());
+            Assert.Equal(-1, Convert.ToInt32(dt.Rows[0]["errorcode"]));
+            Assert.Equal(3, Convert.ToInt32(dt.Rows[0]["errorsource"]));
         }
 
         [Fact]

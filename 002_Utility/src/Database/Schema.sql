@@ -208,3 +208,83 @@ CREATE TABLE tb_jc_warecalssinfo (
     left18 tinyint NULL
 )
 GO
+-- Error log (SysErrorLog).
+CREATE TABLE T_Soft_ErrorLog (
+    thetime datetime NULL,
+    errorcode int NULL,
+    errormessage nvarchar(1000) NULL,
+    errorsource int NULL,
+    shopcode nvarchar(50) NULL
+)
+GO
+-- Bank cards of the pay modes (BankInfo).
+CREATE TABLE BankInfo (
+    CardIndex tinyint NULL,
+    CardName nvarchar(50) NULL
+)
+GO
+-- Wares or classes a shop sells without discount (NoSaleOffSet).
+CREATE TABLE Ord_NoSaleOff (
+    shopcode nvarchar(50) NULL,
+    category smallint NULL,
+    typeid smallint NULL,
+    itemcode nvarchar(50) NULL,
+    minvalue smallint NULL,
+    maxvalue smallint NULL,
+    status smallint NULL,
+    opcode nvarchar(50) NULL
+)
+GO
+-- SMS templates (SmsModelConfig).
+CREATE TABLE T_Sms_ModelConfig (
+    [id] int NOT NULL,
+    [name] nvarchar(50) NULL,
+    [content] nvarchar(500) NULL,
+    [enable] tinyint NULL,
+    [deviceid] nvarchar(50) NULL,
+    [ip] nvarchar(50) NULL,
+    [time] float NULL,
+    [timetype] tinyint NULL,
+    [step] smallint NULL
+)
+GO
+-- Electronic scale settings, one row (eScaleConfig).
+CREATE TABLE eScaleConfigTBL (
+    IP nvarchar(50) NULL,
+    Port nvarchar(10) NULL,
+    UdpPort tinyint NULL,
+    AD0 nvarchar(20) NULL,
+    AD1 nvarchar(20) NULL,
+    MacAddr nvarchar(50) NULL,
+    DHCP nvarchar(10) NULL,
+    UdpCtrl tinyint NULL,
+    HostName nvarchar(50) NULL,
+    GateWay tinyint NULL
+)
+GO
+-- Stock-take areas (CheckRangeSet).
+CREATE TABLE SaleCheckRangeSet (
+    ID int NULL,
+    RangeName nvarchar(50) NULL,
+    ShopCode nvarchar(50) NULL,
+    CounterCode nvarchar(50) NULL,
+    Stocks int NULL,
+    Sales int NULL
+)
+GO
+-- Accounting months (FinanceMonthInfo).
+CREATE TABLE sstmonthaccInfo (
+    cStartDay nvarchar(8) NULL,
+    cStart datetime NULL,
+    cEnd datetime NULL
+)
+GO
+-- Service fee items (ServiceFeeProject).
+CREATE TABLE t_dict_servicefeesetting (
+    fservicefeevalue int NULL,
+    servicecode nvarchar(50) NULL,
+    servicename nvarchar(50) NULL,
+    bstopflag float NULL,
+    islogistics nvarchar(50) NULL
+)
+GO
