@@ -247,6 +247,54 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void ScoreRules_SavedForEachShopGiven()
+        {
+            RemoteClassAgent.RPCParam shops = new RemoteClassAgent.RPCParam();
+            shops.Add("S01");
+            shops.Add("S02");
+            ScoreRuleSet rules = new ScoreRuleSet { bWithSchema = true };
+            Assert.True(rules.Save(shops.ToString(), "false", "true", "false",
+                Xml("ruleType,ruleCondit", new[] { "1", "100" }, new[] { "2", "0.5" })), rules.OutParameter);
+
+            Assert.True(rules.Get("S02"), rules.OutParameter);
+            DataTable dt = Rows(rules);
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal(0, Convert.ToInt32(dt.Rows[0]["bstopflag"]));
+            Assert.Equal(1, Convert.ToInt32(dt.Rows[0]["bisfee"]));
+            Assert.Equal(100.0, Convert.ToDouble(dt.Select("scoretypecode=1")[0]["ruleparam"]), 3);
+        }
+
+        [Fact]
+        public void PayConfig_SetKeyValueChangesAnExistingKeyOnly()
+        {
+            Exec("insert into PayConfig(AttName, AttValue) values('appid', '')");
+            WxPayConfigInfo pay = new WxPayConfigInfo { bWithSchema = true };
+            Assert.True(pay.SetKeyValue("appid", "wx123"));
+            Assert.False(pay.SetKeyValue("mchid", "9"));
+
+            string value;
+            Assert.True(pay.GetKeyValue("appid", out value), pay.OutParameter);
+            Assert.Equal("wx123", XMLDataSetConverter.XMLToDataTable(value).Rows[0]["AttValue"].ToString());
+        }
+
+        [Fact]
+        public void OldGoldRules_AddNeedsFourteenFieldsAndDeleteRemovesByName()
+        {
+            OldGoldBackSet set = new OldGoldBackSet { bWithSchema = true };
+            Assert.False(set.Add("1|2|3"));
+            Assert.True(set.Add("0|10|99|足金|1|90|99.9|5|0.5|20|1|0|1|回收"), set.OutParameter);
+
+            Assert.True(set.Get(), set.OutParameter);
+            DataTable dt = Rows(set);
+            Assert.Single(dt.Rows);
+            Assert.Equal("足金", dt.Rows[0]["goldkind"].ToString());
+            Assert.Equal("是", dt.Rows[0]["ifresetdesp"].ToString());
+
+            Assert.True(set.Delete("1"));
+            Assert.False(set.Delete("1"));
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

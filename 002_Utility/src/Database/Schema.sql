@@ -315,3 +315,38 @@ CREATE TABLE t_dict_servicefeesetting (
     islogistics nvarchar(50) NULL
 )
 GO
+-- Member score rules per shop (ScoreRuleSet).
+CREATE TABLE t_score_set (
+    shopcode nvarchar(50) NULL,
+    scoretypecode smallint NULL,
+    ruleparam float NULL,
+    bstopflag tinyint NULL,
+    bisfee tinyint NULL,
+    bbirth2score tinyint NULL
+)
+GO
+-- Payment settings (WxPayConfigInfo).
+CREATE TABLE PayConfig (
+    AttName nvarchar(50) NOT NULL,
+    AttValue nvarchar(255) NULL
+)
+GO
+-- Old gold buy-back rules (OldGoldBackSet).
+CREATE TABLE goldbacksetinfo (
+    opWtFrom smallint NULL,
+    opWtTo smallint NULL,
+    opWtMax smallint NULL,
+    goldkind nvarchar(50) NULL,
+    ctgrno smallint NULL,
+    qulitfrom tinyint NULL,
+    qulitto float NULL,
+    minGoldWage float NULL,
+    goldwagedotp float NULL,
+    maxGoldWage float NULL,
+    SetDate nvarchar(8) NULL,
+    ifReset tinyint NULL,
+    ifopemt tinyint NULL,
+    name nvarchar(50) NULL,
+    remark nvarchar(255) NULL
+)
+GO
