@@ -295,6 +295,46 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void LabelTemplates_AddSetDefaultAndRename()
+        {
+            LabelModelDesign labels = new LabelModelDesign { bWithSchema = true };
+            foreach (string name in new[] { "small", "large" })
+            {
+                RemoteClassAgent.RPCParam p = new RemoteClassAgent.RPCParam();
+                p.Add(name);
+                p.Add("<cfg>" + name + "</cfg>");
+                Assert.True(labels.AddLable(p.ToString()), labels.OutParameter);
+            }
+            Assert.True(labels.SetDefaultLabelModel("large"), labels.OutParameter);
+            Assert.True(labels.RenameLabelName("large", "big"), labels.OutParameter);
+            Assert.False(labels.RenameLabelName("none", "x"));
+
+            Assert.True(labels.GetLabelList(), labels.OutParameter);
+            DataTable dt = Rows(labels);
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal("big", dt.Rows[0]["labelname"].ToString());
+            Assert.Equal("<cfg>large</cfg>", dt.Rows[0]["configinfo"].ToString());
+            Assert.Equal("1", dt.Rows[0]["issel"].ToString());
+        }
+
+        [Fact]
+        public void RepairDevices_AddedRowsAreFoundByCondition()
+        {
+            CustomRepairInfo repair = new CustomRepairInfo { bWithSchema = true };
+            Assert.True(repair.AddDatas("WX01", Xml("Status,WholeLow,CreateTime", new[] { "1", "100.5", "2024-03-01 10:00:00" }, new[] { "2", "", "2024-03-02 10:00:00" })), repair.OutParameter);
+            Assert.Equal("WX01", repair.OutParameter);
+            Assert.False(repair.AddDatas("WX02", Xml("Status,bad name", new[] { "1", "x" })));
+
+            Assert.True(repair.Get("Status#=#2"), repair.OutParameter);
+            DataTable dt = Rows(repair);
+            Assert.Single(dt.Rows);
+            Assert.Equal("WX01", dt.Rows[0]["BillNum"].ToString());
+            Assert.True(dt.Rows[0].IsNull("WholeLow"));
+            Assert.True(repair.Get());
+            Assert.Equal(2, Rows(repair).Rows.Count);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -367,3 +367,34 @@ CREATE TABLE userstatus (
     lastvalue nvarchar(255) NULL
 )
 GO
+-- Label templates (LabelModelDesign).
+CREATE TABLE Fp_NonWarewayCode (
+    labelname nvarchar(50) NOT NULL,
+    configinfo ntext NULL,
+    issel tinyint NULL
+)
+GO
+-- Customers' devices taken in for repair (CustomRepairInfo).
+CREATE TABLE T_PreOwnedDevInfo (
+    BillNum nvarchar(50) NULL,
+    Settlement int NULL,
+    IntervalDays int NULL,
+    WholeMachine int NULL,
+    MainBoard int NULL,
+    ScreenModule int NULL,
+    SongYou int NULL,
+    Status int NULL,
+    WholeLow float NULL,
+    WholeHigh float NULL,
+    PartLow float NULL,
+    PartHigh float NULL,
+    WorkerLow float NULL,
+    WorkerHigh float NULL,
+    BackLow float NULL,
+    BackHigh float NULL,
+    CreateTime datetime NULL,
+    UpdateTime datetime NULL,
+    FilierTime datetime NULL,
+    OperateTime datetime NULL
+)
+GO
