@@ -367,13 +367,6 @@ CREATE TABLE userstatus (
     lastvalue nvarchar(255) NULL
 )
 GO
--- Label templates (LabelModelDesign).
-CREATE TABLE Fp_NonWarewayCode (
-    labelname nvarchar(50) NOT NULL,
-    configinfo ntext NULL,
-    issel tinyint NULL
-)
-GO
 -- Customers' devices taken in for repair (CustomRepairInfo).
 CREATE TABLE T_PreOwnedDevInfo (
     BillNum nvarchar(50) NULL,
@@ -396,5 +389,12 @@ CREATE TABLE T_PreOwnedDevInfo (
     UpdateTime datetime NULL,
     FilierTime datetime NULL,
     OperateTime datetime NULL
+)
+GO
+-- Label templates (LabelModelDesign): configinfo holds the saved report template.
+CREATE TABLE Fp_NonWarewayCode (
+    labelname nvarchar(100) NOT NULL,
+    issel tinyint NULL,
+    configinfo ntext NULL
 )
 GO
