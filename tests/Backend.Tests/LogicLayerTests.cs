@@ -335,6 +335,60 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void DbMaintenance_SyncedRowsAreQueriedAndChangedBySql()
+        {
+            dbMaintenance db = new dbMaintenance("true", "true");
+            Assert.True(db.TableDataSync("BankInfo", Xml("CardIndex,CardName", new[] { "1", "ICBC" }, new[] { "2", "BOC" })));
+            Assert.False(db.TableDataSync("BankInfo", Xml("CardIndex,CardName")));
+
+            Func<string, string> b64 = sql => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(sql));
+            Assert.True(db.DoSQL(b64("delete from BankInfo where CardIndex = 1")), db.OutParameter);
+            Assert.True(db.QuerySQL(b64("select CardName from BankInfo")), db.OutParameter);
+            DataTable dt = Rows(db);
+            Assert.Single(dt.Rows);
+            Assert.Equal("BOC", dt.Rows[0]["CardName"].ToString());
+            Assert.False(db.QuerySQL(b64("select * from NoSuchTable")));
+        }
+
+        [Fact]
+        public void SaleReports_TopSellerAndBillTotals()
+        {
+            foreach (string[] r in new[] { new[] { "B1", "I1", "2", "200" }, new[] { "B1", "I2", "1", "50" }, new[] { "B2", "I2", "5", "250" } })
+                Exec("insert into tblsaleitem(billid, itemcode, itemname, counter, salenum, xjmoney, yhkmoney, smmoney, occurtime, opcode) values(@b, @i, @i, 'C1', @n, @m, 0, 0, @t, 'S01')",
+                    new SqlCeParameter("@b", r[0]), new SqlCeParameter("@i", r[1]), new SqlCeParameter("@n", double.Parse(r[2])),
+                    new SqlCeParameter("@m", double.Parse(r[3])), new SqlCeParameter("@t", new DateTime(2024, 6, 1)));
+
+            SaleHistoryInfo sale = new SaleHistoryInfo("true", "true");
+            Assert.True(sale.GetStyleSaleTopN(1, "S01", "2024-05-01", "2024-07-01"), sale.OutParameter);
+            DataTable top = Rows(sale);
+            Assert.Single(top.Rows);
+            Assert.Equal("I2", top.Rows[0]["itemcode"].ToString());
+            Assert.Equal(6.0, Convert.ToDouble(top.Rows[0]["num"]), 3);
+
+            Assert.True(sale.GetSaleTypeByBillNum("B1"), sale.OutParameter);
+            Assert.Equal(250.0, Convert.ToDouble(Rows(sale).Rows[0]["xjmoney"]), 3);
+        }
+
+        [Fact]
+        public void SalePriceAdjustment_ChangesTheWarePriceAndKeepsTheBill()
+        {
+            Exec("insert into T_Warestock(WareId, publish_price) values('W1', 100)");
+            Exec("insert into T_Warestock(WareId, publish_price) values('W2', 100)");
+            InPriceModify modify = new InPriceModify();
+            string wares = Xml("ware_id,inTime,AUAdjustqty,AUCanUseNum,AUOutStoreQty,uSupplierId,useNum,uWareUprice,uWarePrice,AURealcost",
+                new[] { "W1", "2024-01-01", "1", "1", "0", "7", "2", "130", "120", "80" });
+            Assert.False(modify.ModifySalePrice("TJ01#2024-06-01#op1", wares));
+            Assert.True(modify.ModifySalePrice("TJ01#2024-06-01#op1#spring#7", wares), modify.OutParameter);
+
+            DataTable dt = Query("select WareId, publish_price from T_Warestock order by WareId");
+            Assert.Equal(120.0, Convert.ToDouble(dt.Rows[0]["publish_price"]), 3);
+            Assert.Equal(100.0, Convert.ToDouble(dt.Rows[1]["publish_price"]), 3);
+            DataTable bill = Query("select AuNum, employee_id, remark, formstate from A_Assetsadjust");
+            Assert.Equal("TJ01", bill.Rows[0]["AuNum"].ToString());
+            Assert.Equal("spring", bill.Rows[0]["remark"].ToString());
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -391,6 +391,44 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Sale lines of the retail reports (SaleHistoryInfo reports).
+CREATE TABLE tblsaleitem (
+    billid nvarchar(50) NULL,
+    itemcode nvarchar(50) NULL,
+    itemname nvarchar(100) NULL,
+    counter nvarchar(50) NULL,
+    salenum numeric(18,4) NULL,
+    xjmoney numeric(18,4) NULL,
+    yhkmoney numeric(18,4) NULL,
+    smmoney numeric(18,4) NULL,
+    totalmaoli numeric(18,4) NULL,
+    occurtime datetime NULL,
+    opcode nvarchar(50) NULL,
+    cstcode nvarchar(50) NULL,
+    sellingpoint nvarchar(50) NULL,
+    factorycode nvarchar(50) NULL
+)
+GO
+-- Price adjustment (InPriceModify.ModifySalePrice): stock lots, wares and the adjustment bill.
+CREATE TABLE T_Productstock (
+    PsID nvarchar(50) NULL,
+    PsPublishPrice numeric(18,4) NULL
+)
+GO
+CREATE TABLE T_Warestock (
+    WareId nvarchar(50) NULL,
+    publish_price numeric(18,4) NULL
+)
+GO
+CREATE TABLE A_Assetsadjust (
+    AuNum nvarchar(50) NULL,
+    time nvarchar(30) NULL,
+    employee_id nvarchar(50) NULL,
+    formstate nvarchar(10) NULL,
+    remark nvarchar(255) NULL,
+    supplier_id nvarchar(50) NULL
+)
+GO
 -- Label templates (LabelModelDesign): configinfo holds the saved report template.
 CREATE TABLE Fp_NonWarewayCode (
     labelname nvarchar(100) NOT NULL,
