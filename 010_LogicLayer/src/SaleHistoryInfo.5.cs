@@ -98,7 +98,7 @@ namespace LogicLayer
             string xmlSmsSave = "";
             Xml2Map g_xmlSmsSave = new Xml2Map();
             g_xmlSmsSave.SetValue("modelid", o.ModelId);
-            g_xmlSmsSave.SetValue("phone", o.TelPhone);
+            g_xmlSmsSave.SetValue("telephone", o.TelPhone);
             g_xmlSmsSave.SetValue("status", 0);
             g_xmlSmsSave.SetValue("message", m_message);
             g_xmlSmsSave.SetValue("number", 1);
