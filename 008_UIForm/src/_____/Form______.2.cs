@@ -94,7 +94,7 @@ namespace UIForm.标签设计器
 		/// 执行设计器动作（动作可用时）
 		/// </summary>
 		/// <param name="action"></param>
-		private void DoDesignerAction(grdes6Lib.GRDesignerAction action)
+		private void ExecuteDesignerAction(grdes6Lib.GRDesignerAction action)
 		{
 			if (ychGqWGwV7N.IsActionEnabled(action))
 			{
@@ -635,7 +635,7 @@ namespace UIForm.标签设计器
                         // The control is removed by its 1-based position. The method returns at
                         // once, so the loop never goes on over the shortened collection.
                         NToGJ4P6b7S.Controls.Remove(i);
-                        CDbG52QbXZM(ctrName, false);
+                        selectTextValue(ctrName, false);
                         return true;
                     }
                 }

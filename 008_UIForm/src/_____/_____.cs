@@ -111,7 +111,7 @@ namespace UIForm.标签设计器
                         {
                             ychGqWGwV7N.Post();
                         }
-                        NToGJ4P6b7S = GetFatherContentCell();
+                        NToGJ4P6b7S = GetDetailSection();
                         IGRMemoBox pText = NToGJ4P6b7S.Controls.Add(GRControlType.grctMemoBox).AsMemoBox;
 
                         CreateLabelTextObj(pText);
@@ -328,7 +328,7 @@ namespace UIForm.标签设计器
                         return;
                     int iSelect = x81Gt9a4vWA.SelectedRows[0].Index;
                     //选中报表样式
-                    KlAGJlVFsp9 = x81Gt9a4vWA.Rows[iSelect].Cells["colLabelName"].Value.ToString();
+                    KlAGJlVFsp9 = x81Gt9a4vWA.Rows[iSelect].Cells["labeltitle"].Value.ToString();
                     string str = x81Gt9a4vWA.Rows[iSelect].Cells["colContent"].Value.ToString();
                     // The current content is kept so it can be put back if the selected row's
                     // content fails to load, leaving the designer unchanged.
@@ -374,7 +374,7 @@ namespace UIForm.标签设计器
                 // All ticks are cleared first, so after a template switch only the memo boxes that
                 // exist in the loaded template end up ticked.
                 removeSelectLabelContent();
-                NToGJ4P6b7S = GetFatherContentCell();
+                NToGJ4P6b7S = GetDetailSection();
                 IGRControls pControls = NToGJ4P6b7S.Controls;
 
                 // The designer's control collection is indexed from 1, so the loop runs 1..Count
@@ -655,7 +655,7 @@ namespace UIForm.标签设计器
                 // The file name without extension becomes the template name; a name already in the
                 // list must be replaced before the template is added.
                 KlAGJlVFsp9 = Path.GetFileNameWithoutExtension(UVeGqXApdIi.FileName);
-                if (isNameExist(KlAGJlVFsp9))
+                if (ExistTemplateName(KlAGJlVFsp9))
                 {
                     //提示该标签已经存在
                     DialogUtil.Show("该标签已经存在,请重命名", "提示");
@@ -676,7 +676,7 @@ namespace UIForm.标签设计器
                 }
 
                 string updateSql;
-                string contentString = getContentString();
+                string contentString = XMLStrFromReport();
                 // The template is stored by the controller before the grid row is added, so a
                 // failed store leaves the grid unchanged.
                 b = LabelModelDesignController.AddLable(contentString, out updateSql);
@@ -689,7 +689,7 @@ namespace UIForm.标签设计器
                     int k = x81Gt9a4vWA.Rows.Count;
                     x81Gt9a4vWA.Rows.Insert(k, 1);
 
-                    x81Gt9a4vWA.Rows[k].Cells["colLabelName"].Value = KlAGJlVFsp9;
+                    x81Gt9a4vWA.Rows[k].Cells["labeltitle"].Value = KlAGJlVFsp9;
                     // The row keeps the designer's serialized content, which is what selecting the
                     // row later loads back.
                     x81Gt9a4vWA.Rows[k].Cells["colContent"].Value = xP0GJGEy8SV.SaveToStr();
@@ -871,7 +871,7 @@ namespace UIForm.标签设计器
             Form_输入标签名 form = new Form_输入标签名();
             form.Rename = true;
             // Appending "" turns a null cell value into an empty string rather than throwing.
-            string sOldName = x81Gt9a4vWA.Rows[sRow].Cells["colLabelName"].Value + "";
+            string sOldName = x81Gt9a4vWA.Rows[sRow].Cells["labeltitle"].Value + "";
             form.labelname = sOldName;
             if (form.ShowDialog() == DialogResult.OK)
             {
@@ -883,7 +883,7 @@ namespace UIForm.标签设计器
                 {
                     // The grid cell is changed only after the controller reports success, so grid
                     // and stored name stay in step.
-                    x81Gt9a4vWA.Rows[sRow].Cells["colLabelName"].Value = sNewName;
+                    x81Gt9a4vWA.Rows[sRow].Cells["labeltitle"].Value = sNewName;
                     DialogUtil.Show("重命名成功");
                 }
                 else
