@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Database;
+using gregn6Lib;
+using LogicLayer;
+using UIForm.标签设计器;
+using Utility;
+using Xunit;
+
+namespace Backend.Tests
+{
+    /// <summary>
+    /// The label designer and the sale-line edit dialog, opened by a signed-in user on a fresh
+    /// database made from the schema. Their modal dialogs are answered as a user would.
+    /// </summary>
+    public class SaleEditAndLabelTests : IDisposable
+    {
+        private readonly string dbFile;
+        private readonly string user = LoginUser.UserCode;
+
+        public SaleEditAndLabelTests()
+        {
+            dbFile = Path.Combine(Path.GetTempPath(), "labels_" + Guid.NewGuid().ToString("N") + ".sdf");
+            SqlDB.InitMainDB("");
+            SqlDB.ChangeDatabase(dbFile);
+            // The schema's administrator
+            LoginUser.UserCode = "admin";
+            LoginUser.UserName = "管理员";
+        }
+
+        public void Dispose()
+        {
+            LoginUser.UserCode = user;
+            try { File.Delete(dbFile); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// Runs the action while answering each modal window that opens: a window of type T gets
+        /// the answer, a message box is read and closed.
+        /// </summary>
+        private static List<string> Answering<T>(Action<T> answer, Action action) where T : Form
+        {
+            List<string> messages = new List<string>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f is T && f.Visible)
+                        answer((T)f);
+                    else if (f.GetType().FullName.Contains("MessageBox") && f.Visible)
+                    {
+                        messages.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return messages;
+        }
+
+        private static void Click(ToolStrip bar, string name)
+        {
+            bar.Items[name].PerformClick();
+        }
+
+        [Fact]
+        public void LabelTemplateWithABarcodeSavedRenamedAndFoundUnderTheNewName()
+        {
+            using (Form_标签设计器 form = new Form_标签设计器())
+            {
+                form.Show();
+                Application.DoEvents();
+                ToolStrip tools = form.Controls.OfType<ToolStrip>().First(t => t.Name == "e4wGtz6Tiiq");
+                ToolStrip commands = form.Controls.OfType<ToolStrip>().First(t => t.Name == "SFeGtNqVGET");
+                DataGridView grid = form.Controls.Find("x81Gt9a4vWA", true).OfType<DataGridView>().First();
+
+                Click(tools, "tm_BarCodeBtn");
+                Click(tools, "lineBtn");
+                Answering<Form_输入标签名>(f => { f.labelname = "金饰标签"; f.DialogResult = DialogResult.OK; },
+                    () => Click(commands, "saveTemplateToolStripMenuItem"));
+
+                Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal("金饰标签", grid.Rows[0].Cells["labeltitle"].Value);
+
+                // A second save overwrites the template under its name, without asking for one.
+                List<string> asked = new List<string>();
+                Answering<Form_输入标签名>(f => { asked.Add(f.labelname); f.Close(); },
+                    () => Click(commands, "saveTemplateToolStripMenuItem"));
+                Assert.Empty(asked);
+
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Answering<Form_输入标签名>(f => { Assert.True(f.Rename); f.labelname = "黄金标签"; f.DialogResult = DialogResult.OK; },
+                    () => Click(commands, "btnRename"));
+                Assert.Equal("黄金标签", grid.Rows[0].Cells["labeltitle"].Value);
+
+                LabelModelDesign labels = new LabelModelDesign();
+                Assert.True(labels.GetLabelDataByName("黄金标签"));
+                DataTable dt = XMLDataSetConverter.XMLToDataTable(labels.OutParameter);
+                Assert.Equal(1, dt.Rows.Count);
+                GridppReport saved = new GridppReport();
+                Assert.True(saved.LoadFromStr(dt.Rows[0]["configinfo"].ToString()));
+                IGRControls controls = saved.DetailGrid.ColumnContent.ContentCells[1].Controls;
+                Assert.Equal(2, controls.Count);
+                Assert.Equal(GRControlType.grctBarcode, controls[1].ControlType);
+                Assert.Equal("BarCode", controls[1].AsBarcode.DataField);
+                Assert.Equal(GRControlType.grctLine, controls[2].ControlType);
+
+                Assert.True(labels.GetLabelDataByName("金饰标签"));
+                Assert.Equal(0, XMLDataSetConverter.XMLToDataTable(labels.OutParameter).Rows.Count);
+                form.Close();
+            }
+        }
+    }
+}
