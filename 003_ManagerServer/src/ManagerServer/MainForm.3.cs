@@ -53,6 +53,14 @@ namespace ManagerServer
             return f;
         }
 
+        /// <summary>
+        /// 商品销售
+        /// </summary>
+        internal void OpenSales(object sender, EventArgs e)
+        {
+            this.ShowChildWindow<UIForm.Form_商品销售>(this, true);
+        }
+
         private void SetCompanyName(string companyname)
         {
             if (InvokeRequired)

@@ -292,6 +292,7 @@ namespace ManagerServer
             // 
             this.sales.Name = "sales";
             this.sales.Text = "商品销售";
+            this.sales.Click += new System.EventHandler(this.OpenSales);
             // 
             // purchaseOdd
             // 

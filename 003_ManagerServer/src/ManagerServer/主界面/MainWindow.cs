@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -9,6 +10,9 @@ namespace ManagerServer.主界面
     public partial class MainWindow : DockContent
     {
         private static MainWindow instance;
+
+        private MainForm owner;
+        private Button salesButton;
 
         public MainWindow()
         {
@@ -25,15 +29,32 @@ namespace ManagerServer.主界面
                     instance.MdiParent = owner;
                 }
             }
+            instance.owner = owner as MainForm;
             return instance;
+        }
+
+        private void salesButton_Click(object sender, EventArgs e)
+        {
+            if (owner != null)
+            {
+                owner.OpenSales(sender, e);
+            }
         }
 
         private void InitializeComponent()
         {
+            this.salesButton = new Button();
             this.SuspendLayout();
+            this.salesButton.Location = new System.Drawing.Point(30, 30);
+            this.salesButton.Name = "salesButton";
+            this.salesButton.Size = new System.Drawing.Size(120, 60);
+            this.salesButton.TabIndex = 0;
+            this.salesButton.Text = "商品销售";
+            this.salesButton.Click += new EventHandler(this.salesButton_Click);
             this.ClientSize = new System.Drawing.Size(800, 500);
             this.CloseButton = false;
             this.CloseButtonVisible = false;
+            this.Controls.Add(this.salesButton);
             this.Name = "MainWindow";
             this.Text = "主界面";
             this.ResumeLayout(false);
