@@ -112,6 +112,24 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void DeletingALineRenumbersTheRestAndRecomputesTheTotals()
+        {
+            DataTable goods = Goods();
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            Call("AddWareToGrid", goods, goods.Rows[1], 1, 1);
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+
+            Call("DeleteRow_Click", this, EventArgs.Empty);
+
+            Assert.Single(grid.Rows);
+            Assert.Equal("B0002", grid.Rows[0].Cells["warecode"].Value);
+            Assert.Equal(1, grid.Rows[0].Cells["rowid"].Value);
+            Assert.Equal(800.0, StringConvert.str2double2(Field<TextBox>("txtTotalRealMoney").Text), 2);
+            Assert.Equal(30.0, StringConvert.str2double2(Field<TextBox>("txtTotalFee").Text), 2);
+        }
+
+        [Fact]
         public void CheckBillDataRefusesAZeroQuantityLineAndABillWithoutClerk()
         {
             DataTable goods = Goods();
