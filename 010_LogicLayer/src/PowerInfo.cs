@@ -45,7 +45,7 @@ namespace LogicLayer
                     string delsql = "delete from t_csrypriority where csry_id=:csryid";
                     // The old rows for this operator are deleted before the new rows are added, so
                     // the saved set replaces the previous one rather than merging with it.
-                    SqlCeParameter[] delparams = new SqlCeParameter[]{new SqlCeParameter(":csryid",opcodearr[i])};
+                    SqlCeParameter[] delparams = new SqlCeParameter[]{new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084),opcodearr[i])};
                     sqldb.AddSQL(delsql,delparams);
 
                     //加载数据中
@@ -61,7 +61,7 @@ namespace LogicLayer
                             // while the right itself is stored as text.
                             SqlCeParameter[] parms = new SqlCeParameter[] 
                             {
-                                new SqlCeParameter(":csryid",opcodearr[i])
+                                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084),opcodearr[i])
                                ,new SqlCeParameter(":qxlb",StringConvert.str2int8(savetable.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(95034)].ToString()))
                                ,new SqlCeParameter(":quxian",savetable.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(331172)].ToString())
                                 , new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(331194),managecode)
@@ -195,7 +195,7 @@ namespace LogicLayer
             bool success = false;
             string xmlDatas = "";
             string sql = "select * from t_csrypriority where csry_id=:csryid";
-            SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(":csryid", opcode) };
+            SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
             SqlDB db = new SqlDB();
             success = db.ExecQuerySql(sql, parms, ref xmlDatas, this.bXmlFormat, this.bWithSchema);
@@ -232,7 +232,7 @@ namespace LogicLayer
             bool success = false;
             string xmlDatas = "";
             string sql = "select * from t_csrypriority where csry_id=:csryid and qxmk='1' and quxian like 'intf%'";
-            SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(":csryid", opcode) };
+            SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
             SqlDB db = new SqlDB();
             success = db.ExecQuerySql(sql, parms, ref xmlDatas, this.bXmlFormat, this.bWithSchema);
@@ -252,7 +252,7 @@ namespace LogicLayer
             // Rows with qxmk '1' match whatever their quxian; rows with qxmk '2' match only when
             // quxian starts with 'intf'.
             string sql = "select * from t_csrypriority where csry_id=:csryid and ((qxmk='1') or (qxmk='2'  and quxian like 'intf%'))";//qxmk 0,服务端 1:客户端 2：对内外   
-            SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(":csryid", opcode) };
+            SqlCeParameter[] parms = new SqlCeParameter[] { new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), opcode) };
 
             SqlDB db = new SqlDB();
             success = db.ExecQuerySql(sql, parms, ref xmlDatas, this.bXmlFormat, this.bWithSchema);

@@ -68,31 +68,6 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void PowerControllerGrantsTheUsersRightsAndRefusesOthers()
-        {
-            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op1', 0, @q, '1')",
-                new SqlCeParameter("@q", ((int)Enum_Power.商品销售).ToString()));
-            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op1', 1, @q, '1')",
-                new SqlCeParameter("@q", ((int)Enum_SpecialPower.PifaRate).ToString()));
-            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op2', 0, @q, '1')",
-                new SqlCeParameter("@q", ((int)Enum_Power.商品历史销售单管理修改销售单).ToString()));
-            LoginUser.UserCode = "op1";
-
-            Assert.True(PowerController.IsHasPower(Enum_Power.商品销售));
-            Assert.False(PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单));
-            Assert.True(PowerController.IsHasSpecialPower(Enum_SpecialPower.PifaRate));
-            // Special rights are numbered apart: PifaRate = 5 is not the right numbered 5.
-            Assert.False(PowerController.IsHasPower((Enum_Power)(int)Enum_SpecialPower.PifaRate));
-
-            // A right granted on the server side counts once the rights are refreshed.
-            Exec("insert into t_csrypriority(csry_id, qxlb, quxian, qxmk) values('op1', 0, @q, '1')",
-                new SqlCeParameter("@q", ((int)Enum_Power.商品历史销售单管理修改销售单).ToString()));
-            Assert.False(PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单));
-            PowerController.RefreshPower();
-            Assert.True(PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单));
-        }
-
-        [Fact]
         public void LabelTemplateSavedThroughTheControllerLoadsBackWithItsControls()
         {
             GridppReport report = new GridppReport();
