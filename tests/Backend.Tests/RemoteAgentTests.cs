@@ -26,6 +26,33 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void LocalCallRunsTheLogicLayerMethodOfThatName()
+        {
+            string dbFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rpc_" + Guid.NewGuid().ToString("N") + ".sdf");
+            Database.SqlDB.InitMainDB("");
+            Database.SqlDB.ChangeDatabase(dbFile);
+            try
+            {
+                string err = "";
+                new Database.SqlDB().ExecNonQuerySql("insert into Counter(CounterCode, ShopCode) values(@c, @s)",
+                    new[] { new System.Data.SqlServerCe.SqlCeParameter("@c", "C01"), new System.Data.SqlServerCe.SqlCeParameter("@s", "S01") }, ref err);
+                Assert.True(new LogicLayer.WareInInfo().Add(1, "RK001", "B0001", "足金戒指", 1, 0, 2, 0, 3, 1, 1m, 5.2m, 1500m, 288m,
+                    20m, 320m, "C01", new DateTime(2024, 5, 6), "op1", "F01", "M01", ""));
+
+                string msg;
+                System.Data.DataTable dt = LocalRPCProxyer.GetRPC("GetByShop", "S01", out msg);
+                Assert.True(dt != null, msg);
+                Assert.Single(dt.Rows);
+                Assert.Equal("B0001", dt.Rows[0]["BarCode"].ToString());
+                Assert.True(LocalRPCProxyer.bInit);
+            }
+            finally
+            {
+                try { System.IO.File.Delete(dbFile); } catch (System.IO.IOException) { }
+            }
+        }
+
+        [Fact]
         public void CallThatNoCodeAnswersFailsWithAMessage()
         {
             string msg;
