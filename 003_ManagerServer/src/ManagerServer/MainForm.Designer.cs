@@ -1407,8 +1407,8 @@ namespace ManagerServer
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1024, 728);
-            this.Controls.Add(this.dockPanel1);
             this.Controls.Add(this.quickLinkPanel);
+            this.Controls.Add(this.dockPanel1);
             this.Controls.Add(this.mainPanel);
             this.Controls.Add(this.demoPanel);
             this.Controls.Add(this.mainToolStrip);
