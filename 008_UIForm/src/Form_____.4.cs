@@ -6,12 +6,9 @@ using gregn6Lib;
 using Utility;
 using UIForm.辅助功能;
 using UIForm.客户管理;
-using DeviceInterface;
 using SystemConfignamespace;
 using UIForm.对话框;
 using System.Drawing.Printing;
-using UIForm.系统设置;
-using WxPayAPI;
 using UIForm.Controller;
 using UIForm.日常业务;
 

@@ -593,7 +593,7 @@ namespace UIForm
             // 
             // dataGridView
             // 
-            this.dataGridView.AllowUserToAddRows = false;
+            this.dataGridView.AllowUserToAddRows = true;
             this.dataGridView.AllowUserToDeleteRows = false;
             this.dataGridView.AllowUserToResizeColumns = false;
             this.dataGridView.AllowUserToResizeRows = false;

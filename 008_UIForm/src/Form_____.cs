@@ -4,13 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Utility;
 using UIForm;
-using UIForm.Business;
 using System.Runtime.CompilerServices;
 using UIForm.Controller;
-using UIForm.Class;
-using Model;
 using RemoteClassAgent;
-using UIForm.TDEngineProxy;
 using UIForm.对话框;
 namespace UIForm
 {
@@ -107,11 +103,9 @@ namespace UIForm
             for (int li_i = 0; li_i < dt_billdata.Rows.Count; li_i++)
             {
                 int row_index = 0;
-                dataGridView.Rows.Add();
-
-                // Rows.Add() with no arguments appends one row, so the last index is the new row.
-                // With an empty grid on the first pass, 1 - 1 = 0.
-                row_index = dataGridView.Rows.Count - 1;
+                // Rows.Add() with no arguments inserts one row before the new-row placeholder and
+                // returns its index.
+                row_index = dataGridView.Rows.Add();
                 // Defaults go in first, so every cell written below overwrites its default. Cells
                 // skipped because their column is absent keep the default value.
                 SetRowDefValue(dataGridView.Rows[row_index]);

@@ -54,5 +54,20 @@ namespace UIForm.Controller
             DataTable dt = LogicResult.Table(bl, bl.IsExistBillnum(billnum), out msg);
             return dt != null && dt.Rows.Count > 0;
         }
+
+        /// <summary>
+        /// 冲销入库单：取该单可冲的明细（WareInBillInfo.GetRedableDetail）后生成红冲单（WareInRed.Red）
+        /// </summary>
+        public static bool RedBill(string billnum, out string msg)
+        {
+            WareInBillInfo wb = new WareInBillInfo();
+            if (!wb.GetRedableDetail(billnum))
+            {
+                msg = wb.OutParameter;
+                return false;
+            }
+            WareInRed bl = new WareInRed();
+            return LogicResult.Done(bl, bl.Red(billnum, wb.OutParameter, Utility.LoginUser.UserCode, SystemConfignamespace.SystemConfig.shopcode), out msg);
+        }
     }
 }
