@@ -40,6 +40,24 @@ namespace Backend.Tests
             return XMLDataSetConverter.XMLToDataTable(logic.OutParameter);
         }
 
+        private static string Xml(string columns, params string[][] rows)
+        {
+            DataTable dt = new DataTable("Table");
+            foreach (string c in columns.Split(','))
+                dt.Columns.Add(c);
+            foreach (string[] r in rows)
+                dt.Rows.Add(r);
+            return XMLDataSetConverter.DataTableToXML(dt, true);
+        }
+
+        private static DataTable Query(string sql)
+        {
+            string err = "";
+            DataTable dt = new SqlDB().ExecQuerySqlLocal(sql, null, ref err);
+            Assert.True(dt != null, err);
+            return dt;
+        }
+
         [Fact]
         public void StockIn_AddedWareShowsInTheShopQuery()
         {
@@ -110,6 +128,275 @@ namespace Backend.Tests
             DataTable dt = Rows(cls);
             Assert.Single(dt.Rows);
             Assert.Equal("首饰", dt.Rows[0]["classify"].ToString());
+        }
+
+        [Fact]
+        public void BankCards_SaveReplacesTheListAndGetReadsIt()
+        {
+            BankInfo bank = new BankInfo { bWithSchema = true };
+            Assert.True(bank.SaveBankInfo(Xml("CardIndex,CardName", new[] { "1", "ICBC" }, new[] { "2", "BOC" })), bank.OutParameter);
+            Assert.True(bank.SaveBankInfo(Xml("CardIndex,CardName", new[] { "3", "CCB" })), bank.OutParameter);
+
+            Assert.True(bank.Get());
+            DataTable dt = Rows(bank);
+            Assert.Single(dt.Rows);
+            Assert.Equal("CCB", dt.Rows[0]["CardName"].ToString());
+        }
+
+        [Fact]
+        public void NoDiscountRules_SaveReplacesTheShopsRulesOnly()
+        {
+            NoSaleOffSet rules = new NoSaleOffSet { bWithSchema = true };
+            string one = Xml("category,typeid,pbm,minvalue,maxvalue,status", new[] { "1", "2", "W01", "0", "10", "1" });
+            Assert.True(rules.Save("S01", "op1", one), rules.OutParameter);
+            Assert.True(rules.Save("S02", "op1", one), rules.OutParameter);
+            Assert.True(rules.Save("S01", "op1", Xml("category,typeid,pbm,minvalue,maxvalue,status",
+                new[] { "1", "2", "W02", "0", "5", "1" }, new[] { "1", "3", "W03", "1", "9", "1" })), rules.OutParameter);
+
+            Assert.True(rules.GetAll("S01"), rules.OutParameter);
+            DataTable dt = Rows(rules);
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Single(dt.Select("pbm='W03'"));
+            Assert.True(rules.Get("S02"));
+            Assert.Equal("W01", Rows(rules).Rows[0]["itemcode"].ToString());
+        }
+
+        [Fact]
+        public void SmsTemplate_UpdateChangesAnExistingTemplateOnly()
+        {
+            Exec("insert into T_Sms_ModelConfig(id, name, content, enable) values(1, 'birthday', 'old', 0)");
+            SmsModelConfig sms = new SmsModelConfig { bWithSchema = true };
+            Xml2Map map = new Xml2Map();
+            map.SetValue("id", "1");
+            map.SetValue("name", "birthday");
+            map.SetValue("content", "Happy birthday");
+            map.SetValue("enable", "1");
+            map.SetValue("step", "2");
+            Assert.True(sms.UpdateSmsModel(map.ToXml()), sms.OutParameter);
+            map.SetValue("id", "2");
+            Assert.True(sms.UpdateSmsModel(map.ToXml()));
+
+            Assert.True(sms.GetSmsModelConfig(), sms.OutParameter);
+            DataTable dt = Rows(sms);
+            Assert.Single(dt.Rows);
+            Assert.Equal("Happy birthday", dt.Rows[0]["content"].ToString());
+            Assert.Equal("2", dt.Rows[0]["step"].ToString());
+        }
+
+        [Fact]
+        public void ScaleConfig_SaveNeedsTenFieldsAndTheConfigRow()
+        {
+            eScaleConfig scale = new eScaleConfig { bWithSchema = true };
+            string config = "127.0.0.1|4001|5|0|0|00-11-22|0|1|scale|1";
+            Assert.False(scale.SeteScaleConfig(config));
+            Assert.False(scale.SeteScaleConfig("127.0.0.1|4001"));
+
+            Exec("insert into eScaleConfigTBL(IP) values('')");
+            Assert.True(scale.SeteScaleConfig(config), scale.OutParameter);
+            Assert.True(scale.GeteScaleConfig(), scale.OutParameter);
+            DataTable dt = Rows(scale);
+            Assert.Equal("127.0.0.1", dt.Rows[0]["IP"].ToString());
+            Assert.Equal("scale", dt.Rows[0]["HostName"].ToString());
+        }
+
+        [Fact]
+        public void StockTakeArea_SavedPerNameAndShop()
+        {
+            CheckRangeSet range = new CheckRangeSet { bWithSchema = true };
+            Assert.True(range.SaveRangeDatas("A", Xml("ID,RangeName,ShopCode,CounterCode,Stocks", new[] { "1", "A", "S01", "C01", "1" }, new[] { "2", "A", "S01", "C02", "" })), range.OutParameter);
+            Assert.True(range.SaveRangeDatas("B", Xml("ID,RangeName,ShopCode,CounterCode,Sales", new[] { "3", "B", "S01", "C03", "1" })), range.OutParameter);
+
+            Assert.True(range.GetRangeData("A", "S01"), range.OutParameter);
+            Assert.Equal(2, Rows(range).Rows.Count);
+            Assert.True(range.GetRangeName("S01"));
+            Assert.Equal(2, Rows(range).Rows.Count);
+
+            Assert.True(range.DelRangeData("A", "S01"), range.OutParameter);
+            Assert.True(range.GetRangeName("S01"));
+            Assert.Equal("B", Rows(range).Rows[0]["RangeName"].ToString());
+        }
+
+        [Fact]
+        public void AccountingMonths_AreMadeForTheGivenYears()
+        {
+            Assert.True(FinanceMonthInfo.Add("20240115", "1"));
+            Assert.Equal(12, Query("select * from sstmonthaccInfo").Rows.Count);
+
+            FinanceMonthInfo months = new FinanceMonthInfo { bWithSchema = true };
+            Assert.True(months.GetFirst(), months.OutParameter);
+            DataRow first = Rows(months).Rows[0];
+            Assert.Equal("20240115", first["cStartDay"].ToString());
+            Assert.Equal(new DateTime(2024, 2, 14), Convert.ToDateTime(first["cEnd"]).Date);
+
+            Assert.True(months.Delete());
+            Assert.Empty(Query("select * from sstmonthaccInfo").Rows);
+        }
+
+        [Fact]
+        public void ServiceFees_SaveReplacesTheItems()
+        {
+            ServiceFeeProject fees = new ServiceFeeProject { bWithSchema = true };
+            Assert.True(fees.Save(Xml("fservicefeevalue,servicecode,servicename,bstopflag", new[] { "30", "F01", "清洗", "0" }, new[] { "80", "F02", "抛光", "0" })), fees.OutParameter);
+
+            Assert.True(fees.Get("F02"), fees.OutParameter);
+            DataTable dt = Rows(fees);
+            Assert.Single(dt.Rows);
+            Assert.Equal(80, Convert.ToInt32(dt.Rows[0]["fservicefeevalue"]));
+            Assert.True(fees.Get());
+            Assert.Equal(2, Rows(fees).Rows.Count);
+        }
+
+        [Fact]
+        public void ScoreRules_SavedForEachShopGiven()
+        {
+            RemoteClassAgent.RPCParam shops = new RemoteClassAgent.RPCParam();
+            shops.Add("S01");
+            shops.Add("S02");
+            ScoreRuleSet rules = new ScoreRuleSet { bWithSchema = true };
+            Assert.True(rules.Save(shops.ToString(), "false", "true", "false",
+                Xml("ruleType,ruleCondit", new[] { "1", "100" }, new[] { "2", "0.5" })), rules.OutParameter);
+
+            Assert.True(rules.Get("S02"), rules.OutParameter);
+            DataTable dt = Rows(rules);
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal(0, Convert.ToInt32(dt.Rows[0]["bstopflag"]));
+            Assert.Equal(1, Convert.ToInt32(dt.Rows[0]["bisfee"]));
+            Assert.Equal(100.0, Convert.ToDouble(dt.Select("scoretypecode=1")[0]["ruleparam"]), 3);
+        }
+
+        [Fact]
+        public void PayConfig_SetKeyValueChangesAnExistingKeyOnly()
+        {
+            Exec("insert into PayConfig(AttName, AttValue) values('appid', '')");
+            WxPayConfigInfo pay = new WxPayConfigInfo { bWithSchema = true };
+            Assert.True(pay.SetKeyValue("appid", "wx123"));
+            Assert.False(pay.SetKeyValue("mchid", "9"));
+
+            string value;
+            Assert.True(pay.GetKeyValue("appid", out value), pay.OutParameter);
+            Assert.Equal("wx123", XMLDataSetConverter.XMLToDataTable(value).Rows[0]["AttValue"].ToString());
+        }
+
+        [Fact]
+        public void OldGoldRules_AddNeedsFourteenFieldsAndDeleteRemovesByName()
+        {
+            OldGoldBackSet set = new OldGoldBackSet { bWithSchema = true };
+            Assert.False(set.Add("1|2|3"));
+            Assert.True(set.Add("0|10|99|足金|1|90|99.9|5|0.5|20|1|0|1|回收"), set.OutParameter);
+
+            Assert.True(set.Get(), set.OutParameter);
+            DataTable dt = Rows(set);
+            Assert.Single(dt.Rows);
+            Assert.Equal("足金", dt.Rows[0]["goldkind"].ToString());
+            Assert.Equal("是", dt.Rows[0]["ifresetdesp"].ToString());
+
+            Assert.True(set.Delete("1"));
+            Assert.False(set.Delete("1"));
+        }
+
+        [Fact]
+        public void LabelTemplates_AddSetDefaultAndRename()
+        {
+            LabelModelDesign labels = new LabelModelDesign { bWithSchema = true };
+            foreach (string name in new[] { "small", "large" })
+            {
+                RemoteClassAgent.RPCParam p = new RemoteClassAgent.RPCParam();
+                p.Add(name);
+                p.Add("<cfg>" + name + "</cfg>");
+                Assert.True(labels.AddLable(p.ToString()), labels.OutParameter);
+            }
+            Assert.True(labels.SetDefaultLabelModel("large"), labels.OutParameter);
+            Assert.True(labels.RenameLabelName("large", "big"), labels.OutParameter);
+            Assert.False(labels.RenameLabelName("none", "x"));
+
+            Assert.True(labels.GetLabelList(), labels.OutParameter);
+            DataTable dt = Rows(labels);
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal("big", dt.Rows[0]["labelname"].ToString());
+            Assert.Equal("<cfg>large</cfg>", dt.Rows[0]["configinfo"].ToString());
+            Assert.Equal("1", dt.Rows[0]["issel"].ToString());
+        }
+
+        [Fact]
+        public void RepairDevices_AddedRowsAreFoundByCondition()
+        {
+            CustomRepairInfo repair = new CustomRepairInfo { bWithSchema = true };
+            Assert.True(repair.AddDatas("WX01", Xml("Status,WholeLow,CreateTime", new[] { "1", "100.5", "2024-03-01 10:00:00" }, new[] { "2", "", "2024-03-02 10:00:00" })), repair.OutParameter);
+            Assert.Equal("WX01", repair.OutParameter);
+            Assert.False(repair.AddDatas("WX02", Xml("Status,bad name", new[] { "1", "x" })));
+
+            Assert.True(repair.Get("Status#=#2"), repair.OutParameter);
+            DataTable dt = Rows(repair);
+            Assert.Single(dt.Rows);
+            Assert.Equal("WX01", dt.Rows[0]["BillNum"].ToString());
+            Assert.True(dt.Rows[0].IsNull("WholeLow"));
+            Assert.True(repair.Get());
+            Assert.Equal(2, Rows(repair).Rows.Count);
+        }
+
+        [Fact]
+        public void DbMaintenance_SyncedRowsAreQueriedAndChangedBySql()
+        {
+            dbMaintenance db = new dbMaintenance("true", "true");
+            Assert.True(db.TableDataSync("BankInfo", Xml("CardIndex,CardName", new[] { "1", "ICBC" }, new[] { "2", "BOC" })));
+            Assert.False(db.TableDataSync("BankInfo", Xml("CardIndex,CardName")));
+
+            Func<string, string> b64 = sql => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(sql));
+            Assert.True(db.DoSQL(b64("delete from BankInfo where CardIndex = 1")), db.OutParameter);
+            Assert.True(db.QuerySQL(b64("select CardName from BankInfo")), db.OutParameter);
+            DataTable dt = Rows(db);
+            Assert.Single(dt.Rows);
+            Assert.Equal("BOC", dt.Rows[0]["CardName"].ToString());
+            Assert.False(db.QuerySQL(b64("select * from NoSuchTable")));
+        }
+
+        [Fact]
+        public void SaleReports_TopSellerAndBillTotals()
+        {
+            foreach (string[] r in new[] { new[] { "B1", "I1", "2", "200" }, new[] { "B1", "I2", "1", "50" }, new[] { "B2", "I2", "5", "250" } })
+                Exec("insert into tblsaleitem(billid, itemcode, itemname, counter, salenum, xjmoney, yhkmoney, smmoney, occurtime, opcode) values(@b, @i, @i, 'C1', @n, @m, 0, 0, @t, 'S01')",
+                    new SqlCeParameter("@b", r[0]), new SqlCeParameter("@i", r[1]), new SqlCeParameter("@n", double.Parse(r[2])),
+                    new SqlCeParameter("@m", double.Parse(r[3])), new SqlCeParameter("@t", new DateTime(2024, 6, 1)));
+
+            SaleHistoryInfo sale = new SaleHistoryInfo("true", "true");
+            Assert.True(sale.GetStyleSaleTopN(1, "S01", "2024-05-01", "2024-07-01"), sale.OutParameter);
+            DataTable top = Rows(sale);
+            Assert.Single(top.Rows);
+            Assert.Equal("I2", top.Rows[0]["itemcode"].ToString());
+            Assert.Equal(6.0, Convert.ToDouble(top.Rows[0]["num"]), 3);
+
+            Assert.True(sale.GetSaleTypeByBillNum("B1"), sale.OutParameter);
+            Assert.Equal(250.0, Convert.ToDouble(Rows(sale).Rows[0]["xjmoney"]), 3);
+        }
+
+        [Fact]
+        public void SalePriceAdjustment_ChangesTheWarePriceAndKeepsTheBill()
+        {
+            Exec("insert into T_Warestock(WareId, publish_price) values('W1', 100)");
+            Exec("insert into T_Warestock(WareId, publish_price) values('W2', 100)");
+            InPriceModify modify = new InPriceModify();
+            string wares = Xml("ware_id,inTime,AUAdjustqty,AUCanUseNum,AUOutStoreQty,uSupplierId,useNum,uWareUprice,uWarePrice,AURealcost",
+                new[] { "W1", "2024-01-01", "1", "1", "0", "7", "2", "130", "120", "80" });
+            Assert.False(modify.ModifySalePrice("TJ01#2024-06-01#op1", wares));
+            Assert.True(modify.ModifySalePrice("TJ01#2024-06-01#op1#spring#7", wares), modify.OutParameter);
+
+            DataTable dt = Query("select WareId, publish_price from T_Warestock order by WareId");
+            Assert.Equal(120.0, Convert.ToDouble(dt.Rows[0]["publish_price"]), 3);
+            Assert.Equal(100.0, Convert.ToDouble(dt.Rows[1]["publish_price"]), 3);
+            DataTable bill = Query("select AuNum, employee_id, remark, formstate from A_Assetsadjust");
+            Assert.Equal("TJ01", bill.Rows[0]["AuNum"].ToString());
+            Assert.Equal("spring", bill.Rows[0]["remark"].ToString());
+        }
+
+        [Fact]
+        public void ErrorLog_AddWritesARowForThisShop()
+        {
+            Assert.True(SysErrorLog.Add("disk full", 3));
+            DataTable dt = Query("select errorcode, errormessage, errorsource, thetime from T_Soft_ErrorLog");
+            Assert.Single(dt.Rows);
+            Assert.Equal("disk full", dt.Rows[0]["errormessage"].ToString());
+            Assert.Equal(-1, Convert.ToInt32(dt.Rows[0]["errorcode"]));
+            Assert.Equal(3, Convert.ToInt32(dt.Rows[0]["errorsource"]));
         }
 
         [Fact]
