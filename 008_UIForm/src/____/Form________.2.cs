@@ -5,12 +5,9 @@ using System.Text;
 using System.Windows.Forms;
 using UIForm.对话框;
 using Utility;
-using Service;
 using Business;
-using Words = Business.LocalLanguage.UIForm_Lang;
 using UIForm.Controller;
 using SystemConfignamespace;
-using DeviceInterface;
 
 namespace UIForm.日常业务
 {

@@ -27,32 +27,32 @@ namespace UIForm.日常业务
 
             // The promotion text and total are filled only when the row has a promotion code.
             // Otherwise the label keeps whatever it showed before.
-            if (!string.IsNullOrEmpty(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxcode.Index].Value)))
+            if (!string.IsNullOrEmpty(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxcode.Index].Value)))
             {
-                smeswPANnMr.Text = N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxnum.Index].Value + "件 " + N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxname.Index].Value;
-                int cishu = Utility.StringConvert.str2int32(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxnum.Index].Value));
-                double youhuijia = Utility.StringConvert.str2double(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxoffprice.Index].Value));
+                smeswPANnMr.Text = m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxnum.Index].Value + "件 " + m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxname.Index].Value;
+                int cishu = Utility.StringConvert.str2int32(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxnum.Index].Value));
+                double youhuijia = Utility.StringConvert.str2double(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxoffprice.Index].Value));
                 double zong = cishu * youhuijia;
                 // The promotion total is count times the offer price, kept as text in Tag. For
                 // example, 2 pieces at 15.5 give "31.00".
                 smeswPANnMr.Tag = zong.ToString("0.00");
             }
 
-            OvUswd0T93v.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.countername.Index].Value);
-            uE9swXa5YjC.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.warecode.Index].Value);
-            dB6swAh29OP.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.warename.Index].Value);
-            HJTswE4kbF2.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.rate.Index].Value);
-            fEPswp4yAW1.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salepriceone.Index].Value);
-            u0LswvPTgn9.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.amount.Index].Value);
-            u0LswvPTgn9.Tag = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldamount.Index].Value);
+            OvUswd0T93v.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.countername.Index].Value);
+            uE9swXa5YjC.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.warecode.Index].Value);
+            dB6swAh29OP.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.warename.Index].Value);
+            HJTswE4kbF2.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.rate.Index].Value);
+            sp_unitprice.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salepriceone.Index].Value);
+            sp_salenum.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.amount.Index].Value);
+            sp_salenum.Tag = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldamount.Index].Value);
             // The per-unit price is kept in Tag as a double. For example, 1200 over an amount of 3
             // gives 400.
-            fEPswp4yAW1.Tag = Utility.StringConvert.str2double(fEPswp4yAW1.Text) / Utility.StringConvert.str2double(u0LswvPTgn9.Text);
-            jfysw6v2nnG.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.rate.Index].Value);
+            sp_unitprice.Tag = Utility.StringConvert.str2double(sp_unitprice.Text) / Utility.StringConvert.str2double(sp_salenum.Text);
+            sp_rate.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.rate.Index].Value);
             //计算机应收
-            dvjswgD1MFL.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.realmoney.Index].Value);
+            sp_warefcprice.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.realmoney.Index].Value);
 
-            R9WswuoYGyy.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.remark.Index].Value);
+            sp_remark.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.remark.Index].Value);
         }
 
         void clickload2(bool a = false)
@@ -62,56 +62,56 @@ namespace UIForm.日常业务
             {
                 return;
             }
-            if (!string.IsNullOrEmpty(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxcode.Index].Value)))
+            if (!string.IsNullOrEmpty(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxcode.Index].Value)))
             {
-                YMos0uGLcp1.Text = N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxnum.Index].Value + "件 " + N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxname.Index].Value;
-                int cishu = Utility.StringConvert.str2int32(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxnum.Index].Value));
-                double youhuijia = Utility.StringConvert.str2double(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.cxoffprice.Index].Value));
+                YMos0uGLcp1.Text = m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxnum.Index].Value + "件 " + m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxname.Index].Value;
+                int cishu = Utility.StringConvert.str2int32(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxnum.Index].Value));
+                double youhuijia = Utility.StringConvert.str2double(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.cxoffprice.Index].Value));
                 double zong = cishu * youhuijia;
                 YMos0uGLcp1.Tag = zong.ToString("0.00");
             }
-            TL1s0AW5hix.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.lostrate.Index].Value);
-            jVUs0NWrK7E.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.totalotherprice.Index].Value);
-            L7Ms0O4qSvr.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.countername.Index].Value);
-            R8Js0yWfhwO.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.warecode.Index].Value);
-            R7Xs0JLGTQD.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.warename.Index].Value);
+            f2f_lostrate.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.lostrate.Index].Value);
+            f2f_totalotherprice.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.totalotherprice.Index].Value);
+            L7Ms0O4qSvr.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.countername.Index].Value);
+            R8Js0yWfhwO.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.warecode.Index].Value);
+            R7Xs0JLGTQD.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.warename.Index].Value);
             // The old* cells are preferred when they are set. The current weight, gold price and
             // fee are the fallback when a row has no saved original.
-            if (N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldweight.Index].Value == null)
+            if (m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldweight.Index].Value == null)
             {
-                aP6s05s0xOk.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.weight.Index].Value);
+                aP6s05s0xOk.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.weight.Index].Value);
             }
             else
             {
-                aP6s05s0xOk.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldweight.Index].Value);
+                aP6s05s0xOk.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldweight.Index].Value);
             }
-            if (N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldgoldprice.Index].Value == null)
+            if (m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldgoldprice.Index].Value == null)
             {
-                aAXs0o7pBr8.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salegoldprice.Index].Value);
+                f2f_oldgoldperzhi.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salegoldprice.Index].Value);
             }
             else
             {
-                aAXs0o7pBr8.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldgoldprice.Index].Value);
+                f2f_oldgoldperzhi.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldgoldprice.Index].Value);
             }
 
             // When there is no per-piece sale price, the received money is shown in its place.
-            if (N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salepriceone.Index].Value == null)
+            if (m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salepriceone.Index].Value == null)
             {
-                F8Vs0LANVSo.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.realmoney.Index].Value);
+                f2f_sumprice.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.realmoney.Index].Value);
             }
             else
             {
-                F8Vs0LANVSo.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salepriceone.Index].Value);
+                f2f_sumprice.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salepriceone.Index].Value);
             }
 
-            S4Es0bvcud6.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldfcsaleprice.Index].Value);
+            oldxs_salepriceone.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldfcsaleprice.Index].Value);
             //折扣比例
-            double fcsaleprice = Utility.StringConvert.str2double(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.fcsaleprice.Index].Value));
+            double fcsaleprice = Utility.StringConvert.str2double(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.fcsaleprice.Index].Value));
             // The discount is shown on a ten-point scale. For example, 900 over an original of
             // 1000 gives 9.00. A zero original shows 0.00 so that nothing is divided by zero.
-            if (Utility.StringConvert.str2double(S4Es0bvcud6.Text) != 0)
+            if (Utility.StringConvert.str2double(oldxs_salepriceone.Text) != 0)
             {
-                iWSs0DkAc9q.Text = (fcsaleprice / Utility.StringConvert.str2double(S4Es0bvcud6.Text) * 10).ToString("0.00");
+                iWSs0DkAc9q.Text = (fcsaleprice / Utility.StringConvert.str2double(oldxs_salepriceone.Text) * 10).ToString("0.00");
             }
             else
             {
@@ -120,19 +120,19 @@ namespace UIForm.日常业务
             double weighttemp = Utility.StringConvert.str2double(aP6s05s0xOk.Text);
             //工费计算
             double feetemp = 0;
-            if (N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldfee.Index].Value == null)
+            if (m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldfee.Index].Value == null)
             {
-                feetemp = Utility.StringConvert.str2double(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.fee.Index].Value));
+                feetemp = Utility.StringConvert.str2double(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.fee.Index].Value));
             }
             else
             {
-                feetemp = Utility.StringConvert.str2double(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.oldfee.Index].Value));
+                feetemp = Utility.StringConvert.str2double(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.oldfee.Index].Value));
             }
 
             // A fee unit of "0" means the fee is per piece. Any other value means per gram, and
             // the stored fee total is then divided by the weight. For example, a fee of 120 over 4
             // g gives 30.00. A zero weight shows 0.00.
-            if (Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salefeeunit.Index].Value) == "0")
+            if (Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salefeeunit.Index].Value) == "0")
             {
                 E04s0f855t1.Text = "工费:按件";
                 E04s0f855t1.Tag = "0";
@@ -154,18 +154,18 @@ namespace UIForm.日常业务
             // The cell Tag records the fee unit only the first time this row is loaded. Later
             // loads read the unit from Tag, so a unit changed in the dialog and written back into
             // Tag survives a reload.
-            if (N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salefeeunit.Index].Tag == null)
+            if (m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salefeeunit.Index].Tag == null)
             {
-                N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salefeeunit.Index].Tag = N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salefeeunit.Index].Value;
+                m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salefeeunit.Index].Tag = m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salefeeunit.Index].Value;
             }
 
             // The combo index comes from the stored Tag, not the current Value, so it matches the
             // unit recorded for this row.
-            ud0s0iEfd6B.SelectedIndex = Utility.StringConvert.str2int8(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salefeeunit.Index].Tag));
+            f2f_feeunit.SelectedIndex = Utility.StringConvert.str2int8(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salefeeunit.Index].Tag));
 
             // The fee text is filled again from the Tag unit. This overrides the value set from
             // the Value unit just above whenever the two differ.
-            if (Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salefeeunit.Index].Tag) == "0")
+            if (Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salefeeunit.Index].Tag) == "0")
             {
                 gkjs0le61FC.Text = feetemp.ToString("0.00");
             }
@@ -181,55 +181,55 @@ namespace UIForm.日常业务
                 }
             }
             //数量和件数
-            XuEs0VdhFXG.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.amount.Index].Value);
+            f2f_amount.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.amount.Index].Value);
             // These fields hold the current weight, gold price and sale price. The fields filled
             // above hold the old* originals.
-            TuJs0Fc2s37.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.weight.Index].Value);
-            uKos0SO9eh1.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salegoldprice.Index].Value);
-            Ip2s0nXkkIO.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.fcsaleprice.Index].Value);
+            f2f_totalsale.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.weight.Index].Value);
+            f2f_salegoldperzhi.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salegoldprice.Index].Value);
+            f2f_xs_warefcprice.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.fcsaleprice.Index].Value);
 
             #region 回填克工费计算
-            double fee = Utility.StringConvert.str2double(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.fee.Index].Value));
-            double weight = Utility.StringConvert.str2double(TuJs0Fc2s37.Text);
+            double fee = Utility.StringConvert.str2double(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.fee.Index].Value));
+            double weight = Utility.StringConvert.str2double(f2f_totalsale.Text);
             double temp = 1;
             // The fee cell Tag holds a rate. It is divided by 10 here and multiplied by 10 for
             // display. An empty or zero Tag falls back to 1, which shows as 10.00.
-            if (!string.IsNullOrEmpty(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.fee.Index].Tag)))
+            if (!string.IsNullOrEmpty(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.fee.Index].Tag)))
             {
-                temp = Utility.StringConvert.str2double(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.fee.Index].Tag)) / 10;
+                temp = Utility.StringConvert.str2double(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.fee.Index].Tag)) / 10;
             }
             if (temp == 0)
             {
                 temp = 1;
             }
-            QUcs0ZCBBDj.Text = (temp * 10).ToString("0.00");
+            txremark2.Text = (temp * 10).ToString("0.00");
             // The fee per unit comes from the current fee and weight, using the same Tag unit rule
             // as above.
-            if (Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salefeeunit.Index].Tag) == "0")
+            if (Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salefeeunit.Index].Tag) == "0")
             {
-                FUss01mbi98.Text = fee.ToString("0.00");
+                f2f_fee.Text = fee.ToString("0.00");
             }
             else
             {
                 if (weight != 0)
                 {
-                    FUss01mbi98.Text = (fee / weight).ToString("0.00");
+                    f2f_fee.Text = (fee / weight).ToString("0.00");
                 }
                 else
                 {
-                    FUss01mbi98.Text = 0.ToString("0.00");
+                    f2f_fee.Text = 0.ToString("0.00");
                 }
             }
             #endregion
 
-            OT9s0w0INFA.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.realmoney.Index].Value);
-            F3Pswz8E4Fl.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.remark.Index].Value);
+            f2f_realmoney.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.realmoney.Index].Value);
+            f2f_remark.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.remark.Index].Value);
         }
 
-        private void loadselectrow(bool a = false)
+        private void ShowCurrentRow(bool a = false)
         {
             // Nothing is loaded unless a grid cell is selected.
-            if (N9UssjZ2IRo.DataGrid.CurrentCell == null)
+            if (m_SaleForm.DataGrid.CurrentCell == null)
             {
                 return;
             }
@@ -238,28 +238,28 @@ namespace UIForm.日常业务
             {
                 // The row index is stored in a field that clickload, yAasstqJefW and clickload2
                 // all read. It must be set before any of them runs.
-                gU2ssp2OLDk = N9UssjZ2IRo.DataGrid.CurrentCell.RowIndex;
+                gU2ssp2OLDk = m_SaleForm.DataGrid.CurrentCell.RowIndex;
                 // A row whose sale type is empty cannot be edited. The user is told to cancel it,
                 // and no panel is changed.
-                if (N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.saletype.Index].Value == null)
+                if (m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.saletype.Index].Value == null)
                 {
                     Utility.DialogUtil.Show("当前记录销售类型被删,不能修改,请撤销记录!", "警告");
                     return;
                 }
 
                 //判定销售方式
-                IE6s0cLmeHR.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.waretypecode.Index].Value);
+                IE6s0cLmeHR.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.waretypecode.Index].Value);
                 // The pricing mode picks the panel: 0 is fixed price, 1 is tag price and 2 is
                 // price by weight.
-                IowssR0vjrS = Utility.StringConvert.str2int8(Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.salepricemode.Index].Value));
+                m_专柜标记 = Utility.StringConvert.str2int8(Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.salepricemode.Index].Value));
 
                 // The mode indexes TS1ssXIWMRb directly. A mode outside that array throws, and the
                 // catch below shows only the exception message.
-                this.hdhss9ZGYxC.Text = TS1ssXIWMRb[IowssR0vjrS];
-                this.hdhss9ZGYxC.Tag = IowssR0vjrS;
-                vNSss6hCDbb.Text = Convert.ToString(N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.saletype.Index].Value);
+                this.hdhss9ZGYxC.Text = TS1ssXIWMRb[m_专柜标记];
+                this.hdhss9ZGYxC.Tag = m_专柜标记;
+                tb_saletype.Text = Convert.ToString(m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.saletype.Index].Value);
                 //销售查询方式 一口价
-                if (IowssR0vjrS == 0)
+                if (m_专柜标记 == 0)
                 {
                     //显示
                     weysw3RaKoN.Visible = true;
@@ -267,62 +267,62 @@ namespace UIForm.日常业务
                     siJswm9CvqM.Visible = false;
                     // The loss-fee controls are switched only for the sale type "销售". For other
                     // types they keep their earlier visibility and text.
-                    if (vNSss6hCDbb.Text == "销售")
+                    if (tb_saletype.Text == "销售")
                     {
                         NrYs07ilrub.Visible = true;
-                        qY1s0ERSU7V.Visible = true;
-                        qY1s0ERSU7V.Text = N9UssjZ2IRo.GetLostFee();
+                        dj_oldrealmoney.Visible = true;
+                        dj_oldrealmoney.Text = m_SaleForm.GetLostFee();
 
                         pMXs0IwTSBU.Visible = false;
-                        H8Ps08WprbH.Visible = false;
+                        sp_salefee.Visible = false;
                         Gces0HCJBmO.Visible = false;
-                        i0Ss0rOoSjL.Visible = false;
+                        xs_warefcprice.Visible = false;
                     }
                     yAasstqJefW(a);
                 }
-                else if (IowssR0vjrS == 1)
+                else if (m_专柜标记 == 1)
                 {
                     //显示
                     weysw3RaKoN.Visible = false;
                     hA4swLqKekB.Visible = true;
                     siJswm9CvqM.Visible = false;
-                    if (vNSss6hCDbb.Text == "销售")
+                    if (tb_saletype.Text == "销售")
                     {
                         NrYs07ilrub.Visible = false;
-                        qY1s0ERSU7V.Visible = false;
+                        dj_oldrealmoney.Visible = false;
 
                         pMXs0IwTSBU.Visible = true;
-                        H8Ps08WprbH.Visible = true;
-                        H8Ps08WprbH.Text = N9UssjZ2IRo.GetLostFee();
+                        sp_salefee.Visible = true;
+                        sp_salefee.Text = m_SaleForm.GetLostFee();
                         Gces0HCJBmO.Visible = false;
-                        i0Ss0rOoSjL.Visible = false;
+                        xs_warefcprice.Visible = false;
                     }
                     clickload(a);
                 }
-                else if (IowssR0vjrS == 2)
+                else if (m_专柜标记 == 2)
                 {
                     //显示
                     weysw3RaKoN.Visible = false;
                     hA4swLqKekB.Visible = false;
                     siJswm9CvqM.Visible = true;
-                    if (vNSss6hCDbb.Text == "销售")
+                    if (tb_saletype.Text == "销售")
                     {
                         NrYs07ilrub.Visible = false;
-                        qY1s0ERSU7V.Visible = false;
+                        dj_oldrealmoney.Visible = false;
 
                         pMXs0IwTSBU.Visible = false;
-                        H8Ps08WprbH.Visible = false;
+                        sp_salefee.Visible = false;
                         Gces0HCJBmO.Visible = true;
-                        i0Ss0rOoSjL.Visible = true;
-                        i0Ss0rOoSjL.Text = N9UssjZ2IRo.GetLostFee();
+                        xs_warefcprice.Visible = true;
+                        xs_warefcprice.Text = m_SaleForm.GetLostFee();
                     }
                     clickload2(a);
                 }
 
                 // The class code looks up the item's rate row. When it is not found, the title
                 // shows an error and the title-building steps are skipped.
-                q5dswc6cK4t.Text = Convert.ToString(this.N9UssjZ2IRo.DataGrid.Rows[gU2ssp2OLDk].Cells[N9UssjZ2IRo.classcode.Index].Value);
-                F0MssirxyAZ = N9UssjZ2IRo.GetWareRate(q5dswc6cK4t.Text.Trim());
+                wzbh.Text = Convert.ToString(this.m_SaleForm.DataGrid.Rows[gU2ssp2OLDk].Cells[m_SaleForm.classcode.Index].Value);
+                F0MssirxyAZ = m_SaleForm.GetWareRate(wzbh.Text.Trim());
                 if (F0MssirxyAZ == null)
                 {
                     this.Text = "款账号未找到!";
@@ -355,7 +355,7 @@ namespace UIForm.日常业务
             StringBuilder sb = new StringBuilder();
             // The title starts with the permission state: "enough" when signer_right_dt is set,
             // otherwise "not enough".
-            if (N9UssjZ2IRo.signer_right_dt != null)
+            if (m_SaleForm.signer_right_dt != null)
             {
                 sb.Append("权限足够");
             }
