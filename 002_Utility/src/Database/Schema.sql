@@ -235,6 +235,121 @@ CREATE TABLE tb_jc_warecalssinfo (
     left18 tinyint NULL
 )
 GO
+-- Error log (SysErrorLog).
+CREATE TABLE T_Soft_ErrorLog (
+    thetime datetime NULL,
+    errorcode int NULL,
+    errormessage nvarchar(1000) NULL,
+    errorsource int NULL,
+    shopcode nvarchar(50) NULL
+)
+GO
+-- Bank cards of the pay modes (BankInfo).
+CREATE TABLE BankInfo (
+    CardIndex tinyint NULL,
+    CardName nvarchar(50) NULL
+)
+GO
+-- Wares or classes a shop sells without discount (NoSaleOffSet).
+CREATE TABLE Ord_NoSaleOff (
+    shopcode nvarchar(50) NULL,
+    category smallint NULL,
+    typeid smallint NULL,
+    itemcode nvarchar(50) NULL,
+    minvalue smallint NULL,
+    maxvalue smallint NULL,
+    status smallint NULL,
+    opcode nvarchar(50) NULL
+)
+GO
+-- SMS templates (SmsModelConfig).
+CREATE TABLE T_Sms_ModelConfig (
+    [id] int NOT NULL,
+    [name] nvarchar(50) NULL,
+    [content] nvarchar(500) NULL,
+    [enable] tinyint NULL,
+    [deviceid] nvarchar(50) NULL,
+    [ip] nvarchar(50) NULL,
+    [time] float NULL,
+    [timetype] tinyint NULL,
+    [step] smallint NULL
+)
+GO
+-- Electronic scale settings, one row (eScaleConfig).
+CREATE TABLE eScaleConfigTBL (
+    IP nvarchar(50) NULL,
+    Port nvarchar(10) NULL,
+    UdpPort tinyint NULL,
+    AD0 nvarchar(20) NULL,
+    AD1 nvarchar(20) NULL,
+    MacAddr nvarchar(50) NULL,
+    DHCP nvarchar(10) NULL,
+    UdpCtrl tinyint NULL,
+    HostName nvarchar(50) NULL,
+    GateWay tinyint NULL
+)
+GO
+-- Stock-take areas (CheckRangeSet).
+CREATE TABLE SaleCheckRangeSet (
+    ID int NULL,
+    RangeName nvarchar(50) NULL,
+    ShopCode nvarchar(50) NULL,
+    CounterCode nvarchar(50) NULL,
+    Stocks int NULL,
+    Sales int NULL
+)
+GO
+-- Accounting months (FinanceMonthInfo).
+CREATE TABLE sstmonthaccInfo (
+    cStartDay nvarchar(8) NULL,
+    cStart datetime NULL,
+    cEnd datetime NULL
+)
+GO
+-- Service fee items (ServiceFeeProject).
+CREATE TABLE t_dict_servicefeesetting (
+    fservicefeevalue int NULL,
+    servicecode nvarchar(50) NULL,
+    servicename nvarchar(50) NULL,
+    bstopflag float NULL,
+    islogistics nvarchar(50) NULL
+)
+GO
+-- Member score rules per shop (ScoreRuleSet).
+CREATE TABLE t_score_set (
+    shopcode nvarchar(50) NULL,
+    scoretypecode smallint NULL,
+    ruleparam float NULL,
+    bstopflag tinyint NULL,
+    bisfee tinyint NULL,
+    bbirth2score tinyint NULL
+)
+GO
+-- Payment settings (WxPayConfigInfo).
+CREATE TABLE PayConfig (
+    AttName nvarchar(50) NOT NULL,
+    AttValue nvarchar(255) NULL
+)
+GO
+-- Old gold buy-back rules (OldGoldBackSet).
+CREATE TABLE goldbacksetinfo (
+    opWtFrom smallint NULL,
+    opWtTo smallint NULL,
+    opWtMax smallint NULL,
+    goldkind nvarchar(50) NULL,
+    ctgrno smallint NULL,
+    qulitfrom tinyint NULL,
+    qulitto float NULL,
+    minGoldWage float NULL,
+    goldwagedotp float NULL,
+    maxGoldWage float NULL,
+    SetDate nvarchar(8) NULL,
+    ifReset tinyint NULL,
+    ifopemt tinyint NULL,
+    name nvarchar(50) NULL,
+    remark nvarchar(255) NULL
+)
+GO
 -- Operator rights (PowerInfo): quxian is the right's number (UIForm Enum_Power / Enum_SpecialPower),
 -- qxlb its kind (0 right, 1 special right), qxmk where it applies (0 server, 1 client, 2 both).
 CREATE TABLE t_csrypriority (
@@ -250,6 +365,68 @@ CREATE TABLE userstatus (
     opcode nvarchar(50) NOT NULL,
     projectid int NOT NULL,
     lastvalue nvarchar(255) NULL
+)
+GO
+-- Customers' devices taken in for repair (CustomRepairInfo).
+CREATE TABLE T_PreOwnedDevInfo (
+    BillNum nvarchar(50) NULL,
+    Settlement int NULL,
+    IntervalDays int NULL,
+    WholeMachine int NULL,
+    MainBoard int NULL,
+    ScreenModule int NULL,
+    SongYou int NULL,
+    Status int NULL,
+    WholeLow float NULL,
+    WholeHigh float NULL,
+    PartLow float NULL,
+    PartHigh float NULL,
+    WorkerLow float NULL,
+    WorkerHigh float NULL,
+    BackLow float NULL,
+    BackHigh float NULL,
+    CreateTime datetime NULL,
+    UpdateTime datetime NULL,
+    FilierTime datetime NULL,
+    OperateTime datetime NULL
+)
+GO
+-- Sale lines of the retail reports (SaleHistoryInfo reports).
+CREATE TABLE tblsaleitem (
+    billid nvarchar(50) NULL,
+    itemcode nvarchar(50) NULL,
+    itemname nvarchar(100) NULL,
+    counter nvarchar(50) NULL,
+    salenum numeric(18,4) NULL,
+    xjmoney numeric(18,4) NULL,
+    yhkmoney numeric(18,4) NULL,
+    smmoney numeric(18,4) NULL,
+    totalmaoli numeric(18,4) NULL,
+    occurtime datetime NULL,
+    opcode nvarchar(50) NULL,
+    cstcode nvarchar(50) NULL,
+    sellingpoint nvarchar(50) NULL,
+    factorycode nvarchar(50) NULL
+)
+GO
+-- Price adjustment (InPriceModify.ModifySalePrice): stock lots, wares and the adjustment bill.
+CREATE TABLE T_Productstock (
+    PsID nvarchar(50) NULL,
+    PsPublishPrice numeric(18,4) NULL
+)
+GO
+CREATE TABLE T_Warestock (
+    WareId nvarchar(50) NULL,
+    publish_price numeric(18,4) NULL
+)
+GO
+CREATE TABLE A_Assetsadjust (
+    AuNum nvarchar(50) NULL,
+    time nvarchar(30) NULL,
+    employee_id nvarchar(50) NULL,
+    formstate nvarchar(10) NULL,
+    remark nvarchar(255) NULL,
+    supplier_id nvarchar(50) NULL
 )
 GO
 -- Label templates (LabelModelDesign): configinfo holds the saved report template.
