@@ -25,6 +25,7 @@ namespace UIForm
         /// </summary>
         internal void ReCalPrice(double offMoney)
         {
+            m_LostFee = offMoney;
             double total = 0.0;
             double totalFee = 0.0;
             double totalFee2 = 0.0;

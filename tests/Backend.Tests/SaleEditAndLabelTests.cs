@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Database;
 using gregn6Lib;
 using LogicLayer;
+using UIForm;
+using UIForm.日常业务;
 using UIForm.标签设计器;
 using Utility;
 using Xunit;
@@ -75,6 +78,64 @@ namespace Backend.Tests
         private static void Click(ToolStrip bar, string name)
         {
             bar.Items[name].PerformClick();
+        }
+
+        private static object Member(object o, string name)
+        {
+            FieldInfo f = o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f != null)
+                return f.GetValue(o);
+            return o.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o, null);
+        }
+
+        private static void Call(object o, string name, params object[] args)
+        {
+            o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+        }
+
+        [Fact]
+        public void EditingALinesUnitPriceRepricesTheParentRowAndTotal()
+        {
+            using (Form_商品销售 sale = new Form_商品销售())
+            {
+                sale.Show();
+                DataTable goods = new DataTable();
+                foreach (string c in new[] { "warecode", "warename", "amount", "salepriceone", "realmoney", "fee", "fee2", "countername", "salepricemode", "rate" })
+                    goods.Columns.Add(c);
+                goods.Rows.Add("B0001", "钻石吊坠", "1", "1300", "1200", "0", "0", "钻石柜", "1", "10");
+                goods.Rows.Add("B0002", "钻石耳钉", "1", "900", "800", "0", "0", "钻石柜", "1", "10");
+                Call(sale, "AddWareToGrid", goods, goods.Rows[0], 1, 1);
+                Call(sale, "AddWareToGrid", goods, goods.Rows[1], 1, 1);
+                DataGridView grid = (DataGridView)Member(sale, "dataGridView");
+                // The operator's rights as the sale screen loads them at start
+                DataTable rights = new DataTable();
+                rights.Columns.Add("storerights");
+                rights.Columns.Add("tuikuang2");
+                rights.Rows.Add("T", "Y");
+                sale.GetType().GetField("cur_right_dt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sale, rights);
+                foreach (DataGridViewRow r in grid.Rows)
+                    r.Cells["saletype"].Value = "销售";
+                grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+
+                string rateShown = null;
+                using (Form_商品销售_修改 edit = new Form_商品销售_修改(sale))
+                {
+                    Answering<Form_商品销售_修改>(f =>
+                    {
+                        TextBox price = (TextBox)Member(f, "sp_unitprice");
+                        rateShown = ((TextBox)Member(f, "sp_rate")).Text;
+                        price.Text = "1500";
+                        Call(f, "Form_Key_KeyDown", f, new KeyEventArgs(Keys.F2));
+                        ((Button)Member(f, "btn_ok")).PerformClick();
+                    }, () => edit.ShowDialog());
+                }
+
+                Assert.Equal("10", rateShown);
+                Assert.Equal(1500.0, StringConvert.str2double2(grid.Rows[0].Cells["salepriceone"].Value + ""), 2);
+                Assert.Equal(1500.0, StringConvert.str2double2(grid.Rows[0].Cells["realmoney"].Value + ""), 2);
+                Assert.Equal(2300.0, StringConvert.str2double2(((TextBox)Member(sale, "txtTotalRealMoney")).Text), 2);
+            }
         }
 
         [Fact]

@@ -14,6 +14,8 @@ namespace UIForm.日常业务
         public Form_商品销售_修改(Form_商品销售 saleForm)
         {
             m_SaleForm = saleForm;
+            InitializeComponent();
+            ShowCurrentRow();
         }
     }
 }
