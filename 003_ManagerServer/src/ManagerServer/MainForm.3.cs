@@ -38,9 +38,9 @@ namespace ManagerServer
         /// <summary>
         /// 打开子窗口：停靠模式下停靠在dockPanel1中，否则（或固定对话框）浮动显示
         /// </summary>
-        public T ShowChildWindow<T>(Form owner, bool bMdiChild) where T : DockContent, new()
+        public T ShowChildWindow<T>(Form owner, bool bActivate) where T : DockContent, new()
         {
-            T f = SingletonForm<T>.CreateInstance(owner, bMdiChild);
+            T f = SingletonForm<T>.CreateInstance(owner, bActivate);
             if (!SystemConfig.IsDockingMdi() || f.FormBorderStyle == System.Windows.Forms.FormBorderStyle.FixedDialog)
             {
                 f.Show();
