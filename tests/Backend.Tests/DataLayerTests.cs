@@ -102,6 +102,11 @@ namespace Backend.Tests
             string bad = "";
             Assert.False(db.ExecQuerySql("select nothing from nowhere", null, ref bad, true, false));
             Assert.NotEqual("", bad);
+
+            // GetDataTable with only a WHERE clause selects from the table it names.
+            db.SqlStr = "WHERE cmd_direct = @d";
+            DataTable byWhere = db.GetDataTable(new[] { new SqlCeParameter("@d", 1) }, "sendcmdtobasehall", ref err);
+            Assert.Equal("x", ((DataRow)Assert.Single(byWhere.Rows))["cmd_class"]);
         }
 
         [Fact]

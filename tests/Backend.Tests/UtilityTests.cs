@@ -72,6 +72,8 @@ namespace Backend.Tests
         {
             Assert.Equal(1234.5, StringConvert.str2double2("¥1,234.50"));
             Assert.Equal(0, StringConvert.str2double("abc"));
+            // The screens write amounts as "N2", with thousands separators.
+            Assert.Equal(1300, StringConvert.str2double("1,300.00"));
             Assert.Equal(3, StringConvert.str2int32("3.7"));
             Assert.Equal("1.25", StringConvert.dstr2fstr2("1.2500", "0.00000000"));
             Assert.Equal(0.1, StringConvert.Diff(0.3, 0.2));
