@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlServerCe;
 using System.IO;
+using System.Linq;
 using Database;
 using LogicLayer;
 using Utility;
@@ -386,6 +387,35 @@ namespace Backend.Tests
             DataTable bill = Query("select AuNum, employee_id, remark, formstate from A_Assetsadjust");
             Assert.Equal("TJ01", bill.Rows[0]["AuNum"].ToString());
             Assert.Equal("spring", bill.Rows[0]["remark"].ToString());
+        }
+
+        [Fact]
+        public void StockAlarms_SavedLevelsAreGroupedAndDeleted()
+        {
+            KcAlermSet alarms = new KcAlermSet { bWithSchema = true };
+            Assert.True(alarms.AddDatas(Xml("xsxh,ID,Amount,IsMustInRate", new[] { "1", "1", "10", "0" }, new[] { "2", "2", "60", "1" }, new[] { "3", "3", "30", "1" })), alarms.OutParameter);
+
+            Assert.True(alarms.GetGroups("", "0", "100"), alarms.OutParameter);
+            DataTable dt = Rows(alarms);
+            Assert.Equal(new[] { 60.0, 30.0, 10.0 }, new[] { 0, 1, 2 }.Select(i => Convert.ToDouble(dt.Rows[i]["Amount"])).ToArray());
+            Assert.Equal(3, Convert.ToInt32(dt.Rows[0]["idx"]));
+
+            Assert.True(alarms.Delete("Amount > 50"));
+            Assert.False(alarms.Delete("Amount > 50"));
+            Assert.True(alarms.Get());
+            Assert.Equal(2, Rows(alarms).Rows.Count);
+        }
+
+        [Fact]
+        public void Operator_LoginChecksTheSignedPassword()
+        {
+            EmployeeInfo emp = new EmployeeInfo();
+            Assert.True(emp.UpdatePassword("admin", SystemConfigMd5.MakeValueMd5("admin", "1234")));
+            Assert.False(emp.UpdatePassword("nobody", "x"));
+
+            Assert.True(emp.Login("admin", "1234"));
+            Assert.Contains("管理员", emp.OutParameter);
+            Assert.False(new EmployeeInfo().Login("admin", "12345"));
         }
 
         [Fact]

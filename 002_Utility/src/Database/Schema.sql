@@ -391,6 +391,16 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Stock alarm levels (KcAlermSet).
+CREATE TABLE KcAlermSet (
+    ID int NULL,
+    spmc nvarchar(100) NULL,
+    Amount float NULL,
+    MinAmount float NULL,
+    MaxAmount float NULL,
+    IsMustInRate float NULL
+)
+GO
 -- Sale lines of the retail reports (SaleHistoryInfo reports).
 CREATE TABLE tblsaleitem (
     billid nvarchar(50) NULL,
