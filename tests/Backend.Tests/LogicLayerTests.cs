@@ -419,6 +419,58 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void OperatorProfitLimit_FirstSaveInsertsThenUpdates()
+        {
+            F3F4RightSet right = new F3F4RightSet { bWithSchema = true };
+            Assert.True(right.Save("op1", 1, 50, 0.1));
+            Assert.True(right.Save("op1", 0, 80, 0.2));
+            Assert.True(right.Save("op2", 1, 10, 0.5));
+
+            Assert.True(right.Get("op1"), right.OutParameter);
+            DataTable dt = Rows(right);
+            Assert.Single(dt.Rows);
+            Assert.Equal(0, Convert.ToInt32(dt.Rows[0]["ISNEEDLIMIT"]));
+            Assert.Equal(80.0, Convert.ToDouble(dt.Rows[0]["PROFITMONEY"]), 3);
+        }
+
+        [Fact]
+        public void Transfers_BillsAfterADateForOneShop()
+        {
+            Exec("insert into counter_transfer(billnum, chiefdate, outshopcode) values('D1', '2024-01-05', 'S01')");
+            Exec("insert into counter_transfer(billnum, chiefdate, outshopcode) values('D2', '2024-02-05', 'S01')");
+            Exec("insert into counter_transfer(billnum, chiefdate, outshopcode) values('D3', '2024-02-06', 'S02')");
+            DiaoboBillInfo transfer = new DiaoboBillInfo { bWithSchema = true };
+            Assert.True(transfer.GetBillsByDate("2024-02-01", "S01"), transfer.OutParameter);
+            DataTable dt = Rows(transfer);
+            Assert.Single(dt.Rows);
+            Assert.Equal("D2", dt.Rows[0]["billnum"].ToString());
+            Assert.True(transfer.GetBillsByDate("2024-01-01"));
+            Assert.Equal(3, Rows(transfer).Rows.Count);
+        }
+
+        [Fact]
+        public void StockInRed_CancelRedPutsTheMaterialBack()
+        {
+            Exec("insert into tbOpBill(Billnum, Status) values('R1', 2)");
+            Exec("insert into tbRedin(Billnum, Auditid, Irednum, Outvaluation) values('R1', 0, 3, 40)");
+            Exec("insert into tbRedin(Billnum, Auditid, Irednum, Outvaluation) values('R1', 0, 2, 60)");
+            Exec("insert into tbDownloadInfo(Parameter, DataType, Auditid) values('R1', 0, 0)");
+            Exec("insert into tbRedinLivecard(Billnum, Warecode) values('R1', 'M1')");
+            Exec("insert into tbDeclare(Warecode, CurrAmount) values('M1', 10)");
+            Exec("insert into tbDeclare(Warecode, CurrAmount) values('M2', 10)");
+            Exec("insert into tbMinPremiu(billnum, Billtype, Amount) values('R1', '0', 1)");
+
+            Assert.True(new WareInRed().CancelRed("R1"));
+
+            Assert.Equal(1, Convert.ToInt32(Query("select Status from tbOpBill").Rows[0][0]));
+            Assert.Equal(1, Convert.ToInt32(Query("select Auditid from tbDownloadInfo").Rows[0][0]));
+            DataTable stock = Query("select Warecode, CurrAmount from tbDeclare order by Warecode");
+            Assert.Equal(15.0, Convert.ToDouble(stock.Rows[0]["CurrAmount"]), 3);
+            Assert.Equal(10.0, Convert.ToDouble(stock.Rows[1]["CurrAmount"]), 3);
+            Assert.Equal(101.0, Convert.ToDouble(Query("select Amount from tbMinPremiu").Rows[0][0]), 3);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -391,6 +391,60 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Transfers between counters (DiaoboBillInfo).
+CREATE TABLE counter_transfer (
+    billnum nvarchar(50) NULL,
+    chiefdate datetime NULL,
+    outshopcode nvarchar(50) NULL,
+    inshopcode nvarchar(50) NULL
+)
+GO
+-- Red reversal of stock-in bills (WareInRed): the bill, its red lines, the download queue,
+-- material stock, the cards of the red lines and the premium balance.
+CREATE TABLE tbOpBill (
+    Billnum nvarchar(50) NULL,
+    Status int NULL
+)
+GO
+CREATE TABLE tbRedin (
+    Billnum nvarchar(50) NULL,
+    Auditid int NULL,
+    Irednum float NULL,
+    Invaluation float NULL,
+    AmountNum float NULL,
+    Outvaluation float NULL
+)
+GO
+CREATE TABLE tbDownloadInfo (
+    Parameter nvarchar(50) NULL,
+    DataType int NULL,
+    Auditid int NULL
+)
+GO
+CREATE TABLE tbDeclare (
+    Warecode nvarchar(50) NULL,
+    CurrAmount float NULL
+)
+GO
+CREATE TABLE tbRedinLivecard (
+    Billnum nvarchar(50) NULL,
+    Warecode nvarchar(50) NULL
+)
+GO
+CREATE TABLE tbMinPremiu (
+    billnum nvarchar(50) NULL,
+    Billtype nvarchar(10) NULL,
+    Amount float NULL
+)
+GO
+-- Operators' discount and profit limits (F3F4RightSet).
+CREATE TABLE F3F4TBL (
+    OPCODE nvarchar(20) NOT NULL,
+    ISNEEDLIMIT tinyint NULL,
+    PROFITMONEY float NULL,
+    PROFITPERCENT float NULL
+)
+GO
 -- Stock alarm levels (KcAlermSet).
 CREATE TABLE KcAlermSet (
     ID int NULL,
