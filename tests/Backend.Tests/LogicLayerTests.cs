@@ -471,6 +471,46 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void FactoryReturns_SummaryCountsReturnsOfTheShop()
+        {
+            foreach (string[] r in new[] { new[] { "T1", "S01", "W1", "2", "0" }, new[] { "T1", "S01", "W2", "1", "2" }, new[] { "T2", "S01", "W3", "5", "1" }, new[] { "T3", "S02", "W4", "1", "0" } })
+                Exec("insert into T_WareBack(BackBillNum, CurrShopCode, WareCode, amt, BackType) values(@b, @s, @w, @a, @t)",
+                    new SqlCeParameter("@b", r[0]), new SqlCeParameter("@s", r[1]), new SqlCeParameter("@w", r[2]),
+                    new SqlCeParameter("@a", double.Parse(r[3])), new SqlCeParameter("@t", int.Parse(r[4])));
+
+            WareBackFactory back = new WareBackFactory { bWithSchema = true };
+            Assert.True(back.GetSummary("CurrShopCode#=#S01"), back.OutParameter);
+            DataTable dt = Rows(back);
+            Assert.Single(dt.Rows);
+            Assert.Equal(2, Convert.ToInt32(dt.Rows[0]["RecCount"]));
+            Assert.Equal(3.0, Convert.ToDouble(dt.Rows[0]["Qty"]), 3);
+
+            Assert.True(back.GetDetail("T2"));
+            Assert.Equal("W3", Rows(back).Rows[0]["WareCode"].ToString());
+        }
+
+        [Fact]
+        public void SaleDataSettings_EditKeepsOneSettingRow()
+        {
+            SaleDataConfig config = new SaleDataConfig { bWithSchema = true };
+            foreach (string percent in new[] { "60", "40" })
+            {
+                Xml2Map map = new Xml2Map();
+                map.SetValue("action", "hide");
+                map.SetValue("deldays", "30");
+                map.SetValue("hidepercent", percent);
+                map.SetValue("zjunit", "1");
+                Assert.True(config.EditConfig(map.ToXml()), config.OutParameter);
+            }
+
+            Assert.True(config.Get(""), config.OutParameter);
+            DataTable dt = Rows(config);
+            Assert.Single(dt.Rows);
+            Assert.Equal(40, Convert.ToInt32(dt.Rows[0]["hidepercent"]));
+            Assert.Equal("hide", dt.Rows[0]["action"].ToString());
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -391,6 +391,25 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Sales data hiding and purging settings (SaleDataConfig).
+CREATE TABLE ZL_SaleDataConfig (
+    hsfxshop nvarchar(50) NULL,
+    action nvarchar(20) NULL,
+    deldays int NULL,
+    hidepercent smallint NULL,
+    zjunit tinyint NULL
+)
+GO
+-- Wares returned to the factory (WareBackFactory).
+CREATE TABLE T_WareBack (
+    BackBillNum nvarchar(50) NULL,
+    CurrShopCode nvarchar(50) NULL,
+    WareCode nvarchar(50) NULL,
+    amt float NULL,
+    BackType int NULL,
+    BackDate datetime NULL
+)
+GO
 -- Transfers between counters (DiaoboBillInfo).
 CREATE TABLE counter_transfer (
     billnum nvarchar(50) NULL,
