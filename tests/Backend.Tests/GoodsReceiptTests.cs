@@ -176,5 +176,20 @@ namespace Backend.Tests
             Assert.Equal(new[] { "第2行和第1行的条码重复,无法操作" }, messages);
             Assert.Equal(3, Grid.Rows.Count);
         }
+
+        [Fact]
+        public void FillDownOfTheRateRepricesEveryLine()
+        {
+            AddLine("JZ0001", "钻石戒指", "2.5", "3000");
+            AddLine("JZ0002", "钻石吊坠", "1.2", "1800");
+            Grid.Rows[0].Cells["rate"].Value = "1.5";
+            Grid.CurrentCell = Grid.Rows[0].Cells["rate"];
+
+            Field<Button>("button_copy").PerformClick();
+
+            Assert.Equal("1.5", Grid.Rows[1].Cells["rate"].Value + "");
+            Assert.Equal("4500.00", Grid.Rows[0].Cells["salepriceone"].Value + "");
+            Assert.Equal("2700.00", Grid.Rows[1].Cells["salepriceone"].Value + "");
+        }
     }
 }
