@@ -511,6 +511,40 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void ConsumablesStock_FilteredByShopAndEmptyStock()
+        {
+            Exec("insert into cgoodskc(cgoodscode, shopcode, amount) values('C2', 'S01', 5)");
+            Exec("insert into cgoodskc(cgoodscode, shopcode, amount) values('C1', 'S01', 0)");
+            Exec("insert into cgoodskc(cgoodscode, shopcode, amount) values('C1', 'S02', 3)");
+            CGoodsIn stock = new CGoodsIn { bWithSchema = true };
+            Assert.True(stock.GetcGoodsKc("S01", "", "是"), stock.OutParameter);
+            DataTable dt = Rows(stock);
+            Assert.Single(dt.Rows);
+            Assert.Equal("C2", dt.Rows[0]["cgoodscode"].ToString());
+            Assert.True(stock.GetcGoodsKc("", "C1", "否"));
+            Assert.Equal(2, Rows(stock).Rows.Count);
+        }
+
+        [Fact]
+        public void GiftStock_AlarmAndShortageChecks()
+        {
+            Exec("insert into gift_fullinfo(GiftCode, ShopCode, Amount, SmallAmount) values('G1', 'S01', 5, 5)");
+            Exec("insert into gift_fullinfo(GiftCode, ShopCode, Amount, SmallAmount) values('G2', 'S01', 9, 5)");
+            Exec("insert into gift_fullinfo(GiftCode, ShopCode, Amount, SmallAmount) values('G3', 'S02', 1, 5)");
+            GiftIn gift = new GiftIn { bWithSchema = true };
+            Assert.True(gift.GetAlarmGift("S01"), gift.OutParameter);
+            DataTable dt = Rows(gift);
+            Assert.Single(dt.Rows);
+            Assert.Equal("G1", dt.Rows[0]["GiftCode"].ToString());
+
+            Assert.True(gift.CheckGiftKC("G2", 10));
+            Assert.Single(Rows(gift).Rows);
+            Assert.True(gift.CheckGiftKC("G2", 9));
+            DataTable enough = Rows(gift);
+            Assert.True(enough == null || enough.Rows.Count == 0);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

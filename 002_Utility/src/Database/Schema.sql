@@ -391,6 +391,22 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Consumables stock per shop (CGoodsIn).
+CREATE TABLE cgoodskc (
+    cgoodscode nvarchar(50) NULL,
+    shopcode nvarchar(50) NULL,
+    amount float NULL
+)
+GO
+-- Gifts with their stock per shop (GiftIn).
+CREATE TABLE gift_fullinfo (
+    GiftCode nvarchar(50) NULL,
+    PetName nvarchar(50) NULL,
+    ShopCode nvarchar(50) NULL,
+    Amount float NULL,
+    SmallAmount float NULL
+)
+GO
 -- Sales data hiding and purging settings (SaleDataConfig).
 CREATE TABLE ZL_SaleDataConfig (
     hsfxshop nvarchar(50) NULL,
