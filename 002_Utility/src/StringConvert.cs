@@ -20,7 +20,7 @@ namespace Utility
         public static double str2double(string str)
         {
             double d;
-            if (double.TryParse((str ?? "").Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+            if (double.TryParse((str ?? "").Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
                 return d;
             return 0;
         }

@@ -94,47 +94,118 @@ namespace Backend.Tests
                 .First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
         }
 
-        [Fact]
-        public void EditingALinesUnitPriceRepricesTheParentRowAndTotal()
+        /// <summary>
+        /// The sale screen with two fixed-price lines of the "销售" type, the first one current;
+        /// with rights, the operator's rights as the screen loads them at start.
+        /// </summary>
+        private static Form_商品销售 SaleWithTwoLines(bool withRights, out DataGridView grid)
         {
-            using (Form_商品销售 sale = new Form_商品销售())
+            Form_商品销售 sale = new Form_商品销售();
+            sale.Show();
+            DataTable goods = new DataTable();
+            foreach (string c in new[] { "warecode", "warename", "amount", "salepriceone", "realmoney", "fee", "fee2", "countername", "salepricemode", "rate" })
+                goods.Columns.Add(c);
+            goods.Rows.Add("B0001", "钻石吊坠", "1", "1300", "1200", "0", "0", "钻石柜", "1", "10");
+            goods.Rows.Add("B0002", "钻石耳钉", "1", "900", "800", "0", "0", "钻石柜", "1", "10");
+            Call(sale, "AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            Call(sale, "AddWareToGrid", goods, goods.Rows[1], 1, 1);
+            grid = (DataGridView)Member(sale, "dataGridView");
+            if (withRights)
             {
-                sale.Show();
-                DataTable goods = new DataTable();
-                foreach (string c in new[] { "warecode", "warename", "amount", "salepriceone", "realmoney", "fee", "fee2", "countername", "salepricemode", "rate" })
-                    goods.Columns.Add(c);
-                goods.Rows.Add("B0001", "钻石吊坠", "1", "1300", "1200", "0", "0", "钻石柜", "1", "10");
-                goods.Rows.Add("B0002", "钻石耳钉", "1", "900", "800", "0", "0", "钻石柜", "1", "10");
-                Call(sale, "AddWareToGrid", goods, goods.Rows[0], 1, 1);
-                Call(sale, "AddWareToGrid", goods, goods.Rows[1], 1, 1);
-                DataGridView grid = (DataGridView)Member(sale, "dataGridView");
-                // The operator's rights as the sale screen loads them at start
                 DataTable rights = new DataTable();
                 rights.Columns.Add("storerights");
                 rights.Columns.Add("tuikuang2");
                 rights.Rows.Add("T", "Y");
                 sale.GetType().GetField("cur_right_dt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sale, rights);
-                foreach (DataGridViewRow r in grid.Rows)
-                    r.Cells["saletype"].Value = "销售";
-                grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+            }
+            foreach (DataGridViewRow r in grid.Rows)
+                r.Cells["saletype"].Value = "销售";
+            grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+            return sale;
+        }
 
+        private static double Total(Form_商品销售 sale)
+        {
+            return StringConvert.str2double2(((TextBox)Member(sale, "txtTotalRealMoney")).Text);
+        }
+
+        private static double Cell(DataGridView grid, int row, string column)
+        {
+            return StringConvert.str2double2(grid.Rows[row].Cells[column].Value + "");
+        }
+
+        [Fact]
+        public void EditingALinesUnitPriceRepricesTheParentRowAndTotal()
+        {
+            DataGridView grid;
+            using (Form_商品销售 sale = SaleWithTwoLines(true, out grid))
+            using (Form_商品销售_修改 edit = new Form_商品销售_修改(sale))
+            {
                 string rateShown = null;
-                using (Form_商品销售_修改 edit = new Form_商品销售_修改(sale))
+                Answering<Form_商品销售_修改>(f =>
                 {
-                    Answering<Form_商品销售_修改>(f =>
-                    {
-                        TextBox price = (TextBox)Member(f, "sp_unitprice");
-                        rateShown = ((TextBox)Member(f, "sp_rate")).Text;
-                        price.Text = "1500";
-                        Call(f, "Form_Key_KeyDown", f, new KeyEventArgs(Keys.F2));
-                        ((Button)Member(f, "btn_ok")).PerformClick();
-                    }, () => edit.ShowDialog());
-                }
+                    rateShown = ((TextBox)Member(f, "sp_rate")).Text;
+                    ((TextBox)Member(f, "sp_unitprice")).Text = "1500";
+                    Call(f, "Form_Key_KeyDown", f, new KeyEventArgs(Keys.F2));
+                    ((Button)Member(f, "btn_ok")).PerformClick();
+                }, () => edit.ShowDialog());
 
                 Assert.Equal("10", rateShown);
-                Assert.Equal(1500.0, StringConvert.str2double2(grid.Rows[0].Cells["salepriceone"].Value + ""), 2);
-                Assert.Equal(1500.0, StringConvert.str2double2(grid.Rows[0].Cells["realmoney"].Value + ""), 2);
-                Assert.Equal(2300.0, StringConvert.str2double2(((TextBox)Member(sale, "txtTotalRealMoney")).Text), 2);
+                Assert.Equal(1500.0, Cell(grid, 0, "salepriceone"), 2);
+                Assert.Equal(1500.0, Cell(grid, 0, "realmoney"), 2);
+                Assert.Equal(2300.0, Total(sale), 2);
+            }
+        }
+
+        [Fact]
+        public void TypingTheSalePriceSetsTheRateAndF8SavesTheLineAndShowsTheNext()
+        {
+            DataGridView grid;
+            using (Form_商品销售 sale = SaleWithTwoLines(true, out grid))
+            using (Form_商品销售_修改 edit = new Form_商品销售_修改(sale))
+            {
+                string rate = null, nextPrice = null;
+                Answering<Form_商品销售_修改>(f =>
+                {
+                    TextBox salePrice = (TextBox)Member(f, "sp_warefcprice");
+                    salePrice.Text = "1040";
+                    // leaving the box recalculates from it
+                    Call(f, "bornts_Click", salePrice, EventArgs.Empty);
+                    rate = ((TextBox)Member(f, "sp_rate")).Text;
+                    Call(f, "Form_Key_KeyDown", f, new KeyEventArgs(Keys.F8));
+                    nextPrice = ((TextBox)Member(f, "sp_unitprice")).Text;
+                    f.Close();
+                }, () => edit.ShowDialog());
+
+                // 1040 of a 1300 line is a rate of 8 on the scale of 10
+                Assert.Equal(8.0, StringConvert.str2double(rate), 2);
+                Assert.Equal(900.0, StringConvert.str2double(nextPrice), 2);
+                Assert.Equal(1, grid.CurrentCell.RowIndex);
+                Assert.Equal(1040.0, Cell(grid, 0, "realmoney"), 2);
+                Assert.Equal(8.0, Cell(grid, 0, "rate"), 2);
+                Assert.Equal(800.0, Cell(grid, 1, "realmoney"), 2);
+                Assert.Equal(1840.0, Total(sale), 2);
+            }
+        }
+
+        [Fact]
+        public void WithoutRightsTheEditChangesNothing()
+        {
+            DataGridView grid;
+            using (Form_商品销售 sale = SaleWithTwoLines(false, out grid))
+            using (Form_商品销售_修改 edit = new Form_商品销售_修改(sale))
+            {
+                double total = Total(sale);
+                Answering<Form_商品销售_修改>(f =>
+                {
+                    ((TextBox)Member(f, "sp_unitprice")).Text = "1500";
+                    ((TextBox)Member(f, "sp_warefcprice")).Text = "1500";
+                    ((Button)Member(f, "btn_ok")).PerformClick();
+                }, () => edit.ShowDialog());
+
+                Assert.Equal(1300.0, Cell(grid, 0, "salepriceone"), 2);
+                Assert.Equal(1200.0, Cell(grid, 0, "realmoney"), 2);
+                Assert.Equal(total, Total(sale), 2);
             }
         }
 
