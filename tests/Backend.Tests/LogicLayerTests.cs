@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlServerCe;
 using System.IO;
+using System.Linq;
 using Database;
 using LogicLayer;
 using Utility;
@@ -386,6 +387,161 @@ namespace Backend.Tests
             DataTable bill = Query("select AuNum, employee_id, remark, formstate from A_Assetsadjust");
             Assert.Equal("TJ01", bill.Rows[0]["AuNum"].ToString());
             Assert.Equal("spring", bill.Rows[0]["remark"].ToString());
+        }
+
+        [Fact]
+        public void StockAlarms_SavedLevelsAreGroupedAndDeleted()
+        {
+            KcAlermSet alarms = new KcAlermSet { bWithSchema = true };
+            Assert.True(alarms.AddDatas(Xml("xsxh,ID,Amount,IsMustInRate", new[] { "1", "1", "10", "0" }, new[] { "2", "2", "60", "1" }, new[] { "3", "3", "30", "1" })), alarms.OutParameter);
+
+            Assert.True(alarms.GetGroups("", "0", "100"), alarms.OutParameter);
+            DataTable dt = Rows(alarms);
+            Assert.Equal(new[] { 60.0, 30.0, 10.0 }, new[] { 0, 1, 2 }.Select(i => Convert.ToDouble(dt.Rows[i]["Amount"])).ToArray());
+            Assert.Equal(3, Convert.ToInt32(dt.Rows[0]["idx"]));
+
+            Assert.True(alarms.Delete("Amount > 50"));
+            Assert.False(alarms.Delete("Amount > 50"));
+            Assert.True(alarms.Get());
+            Assert.Equal(2, Rows(alarms).Rows.Count);
+        }
+
+        [Fact]
+        public void Operator_LoginChecksTheSignedPassword()
+        {
+            EmployeeInfo emp = new EmployeeInfo();
+            Assert.True(emp.UpdatePassword("admin", SystemConfigMd5.MakeValueMd5("admin", "1234")));
+            Assert.False(emp.UpdatePassword("nobody", "x"));
+
+            Assert.True(emp.Login("admin", "1234"));
+            Assert.Contains("管理员", emp.OutParameter);
+            Assert.False(new EmployeeInfo().Login("admin", "12345"));
+        }
+
+        [Fact]
+        public void OperatorProfitLimit_FirstSaveInsertsThenUpdates()
+        {
+            F3F4RightSet right = new F3F4RightSet { bWithSchema = true };
+            Assert.True(right.Save("op1", 1, 50, 0.1));
+            Assert.True(right.Save("op1", 0, 80, 0.2));
+            Assert.True(right.Save("op2", 1, 10, 0.5));
+
+            Assert.True(right.Get("op1"), right.OutParameter);
+            DataTable dt = Rows(right);
+            Assert.Single(dt.Rows);
+            Assert.Equal(0, Convert.ToInt32(dt.Rows[0]["ISNEEDLIMIT"]));
+            Assert.Equal(80.0, Convert.ToDouble(dt.Rows[0]["PROFITMONEY"]), 3);
+        }
+
+        [Fact]
+        public void Transfers_BillsAfterADateForOneShop()
+        {
+            Exec("insert into counter_transfer(billnum, chiefdate, outshopcode) values('D1', '2024-01-05', 'S01')");
+            Exec("insert into counter_transfer(billnum, chiefdate, outshopcode) values('D2', '2024-02-05', 'S01')");
+            Exec("insert into counter_transfer(billnum, chiefdate, outshopcode) values('D3', '2024-02-06', 'S02')");
+            DiaoboBillInfo transfer = new DiaoboBillInfo { bWithSchema = true };
+            Assert.True(transfer.GetBillsByDate("2024-02-01", "S01"), transfer.OutParameter);
+            DataTable dt = Rows(transfer);
+            Assert.Single(dt.Rows);
+            Assert.Equal("D2", dt.Rows[0]["billnum"].ToString());
+            Assert.True(transfer.GetBillsByDate("2024-01-01"));
+            Assert.Equal(3, Rows(transfer).Rows.Count);
+        }
+
+        [Fact]
+        public void StockInRed_CancelRedPutsTheMaterialBack()
+        {
+            Exec("insert into tbOpBill(Billnum, Status) values('R1', 2)");
+            Exec("insert into tbRedin(Billnum, Auditid, Irednum, Outvaluation) values('R1', 0, 3, 40)");
+            Exec("insert into tbRedin(Billnum, Auditid, Irednum, Outvaluation) values('R1', 0, 2, 60)");
+            Exec("insert into tbDownloadInfo(Parameter, DataType, Auditid) values('R1', 0, 0)");
+            Exec("insert into tbRedinLivecard(Billnum, Warecode) values('R1', 'M1')");
+            Exec("insert into tbDeclare(Warecode, CurrAmount) values('M1', 10)");
+            Exec("insert into tbDeclare(Warecode, CurrAmount) values('M2', 10)");
+            Exec("insert into tbMinPremiu(billnum, Billtype, Amount) values('R1', '0', 1)");
+
+            Assert.True(new WareInRed().CancelRed("R1"));
+
+            Assert.Equal(1, Convert.ToInt32(Query("select Status from tbOpBill").Rows[0][0]));
+            Assert.Equal(1, Convert.ToInt32(Query("select Auditid from tbDownloadInfo").Rows[0][0]));
+            DataTable stock = Query("select Warecode, CurrAmount from tbDeclare order by Warecode");
+            Assert.Equal(15.0, Convert.ToDouble(stock.Rows[0]["CurrAmount"]), 3);
+            Assert.Equal(10.0, Convert.ToDouble(stock.Rows[1]["CurrAmount"]), 3);
+            Assert.Equal(101.0, Convert.ToDouble(Query("select Amount from tbMinPremiu").Rows[0][0]), 3);
+        }
+
+        [Fact]
+        public void FactoryReturns_SummaryCountsReturnsOfTheShop()
+        {
+            foreach (string[] r in new[] { new[] { "T1", "S01", "W1", "2", "0" }, new[] { "T1", "S01", "W2", "1", "2" }, new[] { "T2", "S01", "W3", "5", "1" }, new[] { "T3", "S02", "W4", "1", "0" } })
+                Exec("insert into T_WareBack(BackBillNum, CurrShopCode, WareCode, amt, BackType) values(@b, @s, @w, @a, @t)",
+                    new SqlCeParameter("@b", r[0]), new SqlCeParameter("@s", r[1]), new SqlCeParameter("@w", r[2]),
+                    new SqlCeParameter("@a", double.Parse(r[3])), new SqlCeParameter("@t", int.Parse(r[4])));
+
+            WareBackFactory back = new WareBackFactory { bWithSchema = true };
+            Assert.True(back.GetSummary("CurrShopCode#=#S01"), back.OutParameter);
+            DataTable dt = Rows(back);
+            Assert.Single(dt.Rows);
+            Assert.Equal(2, Convert.ToInt32(dt.Rows[0]["RecCount"]));
+            Assert.Equal(3.0, Convert.ToDouble(dt.Rows[0]["Qty"]), 3);
+
+            Assert.True(back.GetDetail("T2"));
+            Assert.Equal("W3", Rows(back).Rows[0]["WareCode"].ToString());
+        }
+
+        [Fact]
+        public void SaleDataSettings_EditKeepsOneSettingRow()
+        {
+            SaleDataConfig config = new SaleDataConfig { bWithSchema = true };
+            foreach (string percent in new[] { "60", "40" })
+            {
+                Xml2Map map = new Xml2Map();
+                map.SetValue("action", "hide");
+                map.SetValue("deldays", "30");
+                map.SetValue("hidepercent", percent);
+                map.SetValue("zjunit", "1");
+                Assert.True(config.EditConfig(map.ToXml()), config.OutParameter);
+            }
+
+            Assert.True(config.Get(""), config.OutParameter);
+            DataTable dt = Rows(config);
+            Assert.Single(dt.Rows);
+            Assert.Equal(40, Convert.ToInt32(dt.Rows[0]["hidepercent"]));
+            Assert.Equal("hide", dt.Rows[0]["action"].ToString());
+        }
+
+        [Fact]
+        public void ConsumablesStock_FilteredByShopAndEmptyStock()
+        {
+            Exec("insert into cgoodskc(cgoodscode, shopcode, amount) values('C2', 'S01', 5)");
+            Exec("insert into cgoodskc(cgoodscode, shopcode, amount) values('C1', 'S01', 0)");
+            Exec("insert into cgoodskc(cgoodscode, shopcode, amount) values('C1', 'S02', 3)");
+            CGoodsIn stock = new CGoodsIn { bWithSchema = true };
+            Assert.True(stock.GetcGoodsKc("S01", "", "是"), stock.OutParameter);
+            DataTable dt = Rows(stock);
+            Assert.Single(dt.Rows);
+            Assert.Equal("C2", dt.Rows[0]["cgoodscode"].ToString());
+            Assert.True(stock.GetcGoodsKc("", "C1", "否"));
+            Assert.Equal(2, Rows(stock).Rows.Count);
+        }
+
+        [Fact]
+        public void GiftStock_AlarmAndShortageChecks()
+        {
+            Exec("insert into gift_fullinfo(GiftCode, ShopCode, Amount, SmallAmount) values('G1', 'S01', 5, 5)");
+            Exec("insert into gift_fullinfo(GiftCode, ShopCode, Amount, SmallAmount) values('G2', 'S01', 9, 5)");
+            Exec("insert into gift_fullinfo(GiftCode, ShopCode, Amount, SmallAmount) values('G3', 'S02', 1, 5)");
+            GiftIn gift = new GiftIn { bWithSchema = true };
+            Assert.True(gift.GetAlarmGift("S01"), gift.OutParameter);
+            DataTable dt = Rows(gift);
+            Assert.Single(dt.Rows);
+            Assert.Equal("G1", dt.Rows[0]["GiftCode"].ToString());
+
+            Assert.True(gift.CheckGiftKC("G2", 10));
+            Assert.Single(Rows(gift).Rows);
+            Assert.True(gift.CheckGiftKC("G2", 9));
+            DataTable enough = Rows(gift);
+            Assert.True(enough == null || enough.Rows.Count == 0);
         }
 
         [Fact]
