@@ -61,6 +61,14 @@ namespace ManagerServer
             this.ShowChildWindow<UIForm.Form_商品销售>(this, true);
         }
 
+        /// <summary>
+        /// 商品入库
+        /// </summary>
+        internal void OpenPurchase(object sender, EventArgs e)
+        {
+            this.ShowChildWindow<UIForm.Form_商品入库>(this, true);
+        }
+
         private void SetCompanyName(string companyname)
         {
             if (InvokeRequired)

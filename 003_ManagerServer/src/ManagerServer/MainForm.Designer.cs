@@ -298,6 +298,7 @@ namespace ManagerServer
             // 
             this.purchaseOdd.Name = "purchaseOdd";
             this.purchaseOdd.Text = "商品入库";
+            this.purchaseOdd.Click += new System.EventHandler(this.OpenPurchase);
             // 
             // backGoldOdd
             // 

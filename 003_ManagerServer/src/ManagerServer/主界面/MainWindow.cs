@@ -13,6 +13,7 @@ namespace ManagerServer.主界面
 
         private MainForm owner;
         private Button salesButton;
+        private Button purchaseButton;
 
         public MainWindow()
         {
@@ -41,9 +42,18 @@ namespace ManagerServer.主界面
             }
         }
 
+        private void purchaseButton_Click(object sender, EventArgs e)
+        {
+            if (owner != null)
+            {
+                owner.OpenPurchase(sender, e);
+            }
+        }
+
         private void InitializeComponent()
         {
             this.salesButton = new Button();
+            this.purchaseButton = new Button();
             this.SuspendLayout();
             this.salesButton.Location = new System.Drawing.Point(30, 30);
             this.salesButton.Name = "salesButton";
@@ -51,10 +61,17 @@ namespace ManagerServer.主界面
             this.salesButton.TabIndex = 0;
             this.salesButton.Text = "商品销售";
             this.salesButton.Click += new EventHandler(this.salesButton_Click);
+            this.purchaseButton.Location = new System.Drawing.Point(170, 30);
+            this.purchaseButton.Name = "purchaseButton";
+            this.purchaseButton.Size = new System.Drawing.Size(120, 60);
+            this.purchaseButton.TabIndex = 1;
+            this.purchaseButton.Text = "商品入库";
+            this.purchaseButton.Click += new EventHandler(this.purchaseButton_Click);
             this.ClientSize = new System.Drawing.Size(800, 500);
             this.CloseButton = false;
             this.CloseButtonVisible = false;
             this.Controls.Add(this.salesButton);
+            this.Controls.Add(this.purchaseButton);
             this.Name = "MainWindow";
             this.Text = "主界面";
             this.ResumeLayout(false);
