@@ -183,17 +183,24 @@ namespace Database
                 string tmp = file + ".creating";
                 if (File.Exists(tmp))
                     File.Delete(tmp);
-                string tmpConn = connStr.Replace(Quote(file), Quote(tmp));
-                using (SqlCeEngine engine = new SqlCeEngine(tmpConn))
-                    engine.CreateDatabase();
-                using (SqlCeConnection c = new SqlCeConnection(tmpConn))
-                {
-                    c.Open();
-                    foreach (string sql in SchemaStatements())
-                        using (SqlCeCommand cmd = new SqlCeCommand(sql, c))
-                            cmd.ExecuteNonQuery();
-                }
+                CreateFromSchema(connStr.Replace(Quote(file), Quote(tmp)));
                 File.Move(tmp, file);
+            }
+        }
+
+        /// <summary>
+        /// 建立数据库文件并按 Schema.sql 建表
+        /// </summary>
+        private static void CreateFromSchema(string connStr)
+        {
+            using (SqlCeEngine engine = new SqlCeEngine(connStr))
+                engine.CreateDatabase();
+            using (SqlCeConnection c = new SqlCeConnection(connStr))
+            {
+                c.Open();
+                foreach (string sql in SchemaStatements())
+                    using (SqlCeCommand cmd = new SqlCeCommand(sql, c))
+                        cmd.ExecuteNonQuery();
             }
         }
 
@@ -316,17 +323,11 @@ namespace Database
             }
         }
 
-        internal static string Serialize(DataTable dt, bool bXmlFormat, bool bWithSchema)
+        private static string Serialize(DataTable dt, bool bXmlFormat, bool bWithSchema)
         {
             if (!bXmlFormat)
                 return JsonConvert.SerializeObject(dt);
-            DataSet ds = new DataSet("NewDataSet");
-            ds.Tables.Add(dt);
-            using (StringWriter sw = new StringWriter())
-            {
-                ds.WriteXml(sw, bWithSchema ? XmlWriteMode.WriteSchema : XmlWriteMode.IgnoreSchema);
-                return sw.ToString();
-            }
+            return Utility.XMLDataSetConverter.DataTableToXML(dt, bWithSchema);
         }
 
         private static DataTable Fill(string sql, SqlCeParameter[] ps, SqlCeConnection c, string table)
@@ -366,9 +367,7 @@ namespace Database
         {
             try
             {
-                // A SqlStr that is only a WHERE clause selects from the named table.
-                string sql = SqlStr.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase) ? "SELECT * FROM " + tableName + " " + SqlStr : SqlStr;
-                return Run(connectString, c => Fill(sql, ps, c, tableName));
+                return Run(connectString, c => Fill(SqlStr, ps, c, tableName));
             }
             catch (Exception ex)
             {
@@ -574,16 +573,7 @@ namespace Database
         {
             try
             {
-                string connStr = string.Format("Data Source={0};{1}", Quote(fileName), createString);
-                using (SqlCeEngine engine = new SqlCeEngine(connStr))
-                    engine.CreateDatabase();
-                using (SqlCeConnection c = new SqlCeConnection(connStr))
-                {
-                    c.Open();
-                    foreach (string sql in SchemaStatements())
-                        using (SqlCeCommand cmd = new SqlCeCommand(sql, c))
-                            cmd.ExecuteNonQuery();
-                }
+                CreateFromSchema(string.Format("Data Source={0};{1}", Quote(fileName), createString));
                 return true;
             }
             catch (Exception ex)
