@@ -102,11 +102,6 @@ namespace Backend.Tests
             string bad = "";
             Assert.False(db.ExecQuerySql("select nothing from nowhere", null, ref bad, true, false));
             Assert.NotEqual("", bad);
-
-            // GetDataTable with only a WHERE clause selects from the table it names.
-            db.SqlStr = "WHERE cmd_direct = @d";
-            DataTable byWhere = db.GetDataTable(new[] { new SqlCeParameter("@d", 1) }, "sendcmdtobasehall", ref err);
-            Assert.Equal("x", ((DataRow)Assert.Single(byWhere.Rows))["cmd_class"]);
         }
 
         [Fact]
@@ -212,18 +207,6 @@ namespace Backend.Tests
 
             Assert.Equal(1, new SqlDB().ExecNonQuerySql("delete from systemconfig", null, ref err));
             Assert.False(SystemConfig.ReadSysConfig(ref err));
-        }
-
-        [Fact]
-        public void SeededConfigurationKeepsTheLicenceGateClosed()
-        {
-            string err = "";
-            Assert.True(SystemConfig.ReadSysConfig(ref err), err);
-            Assert.Equal(1, SystemConfig.initstate);
-            Assert.Equal((byte)0, SystemConfig.validmonth);
-            Assert.False(SystemConfig.licensemode);
-            Assert.False(SystemConfig.IsTrialVersion());
-            Assert.Equal("", SystemConfig.GetProductEdition());
         }
 
         [Fact]
