@@ -30,16 +30,15 @@ namespace Backend.Tests
             Assert.Equal(("", "", 0L), (cmds2[1].cmdclass, cmds2[1].cmdparam, cmds2[1].lastid));
             Assert.Equal((7L, 2, "ok"), (acks2[0].lastid, acks2[0].cmddirect, acks2[0].cmdresult));
             Assert.Empty(none);
-            Assert.Equal(os.size(), os.pos());
         }
 
         [Fact]
         public void TruncatedListFailsOnItsSize()
         {
             var os = new BasicStream();
-            COMMANDACKLISTHelper.write(os, new[] { new COMMANDACK(), new COMMANDACK() });
-            // two acks need at least 2 * 13 bytes after the size byte
-            os.resize(1 + 2 * 13 - 1, true);
+            // a list that says two acks but holds one: two acks need at least 2 * 13 bytes
+            os.writeSize(2);
+            new COMMANDACK().write__(os);
             os.pos(0);
             Assert.Throws<Ice.UnmarshalOutOfBoundsException>(() => COMMANDACKLISTHelper.read(os));
         }

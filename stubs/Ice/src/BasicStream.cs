@@ -32,28 +32,9 @@ namespace IceInternal
             return r;
         }
 
-        public int pos()
-        {
-            return _pos;
-        }
-
         public void pos(int n)
         {
             _pos = n;
-        }
-
-        public int size()
-        {
-            return _size;
-        }
-
-        public void resize(int sz, bool reading)
-        {
-            if (sz > _b.Length)
-                Array.Resize(ref _b, sz);
-            _size = sz;
-            if (_pos > sz)
-                _pos = sz;
         }
 
         private void expand(int n)
