@@ -26,7 +26,6 @@ namespace System.Data.SqlServerCe
 
         public string CommandText { get; set; }
         public CommandType CommandType { get; set; } = CommandType.Text;
-        public int CommandTimeout { get; set; }
         public SqlCeConnection Connection { get; set; }
         public SqlCeTransaction Transaction { get; set; }
 
@@ -60,8 +59,7 @@ namespace System.Data.SqlServerCe
             SqlCeException ce = e as SqlCeException;
             if (ce != null)
                 return ce;
-            SqliteException se = e as SqliteException;
-            return new SqlCeException(e.Message, se != null ? (int)se.ErrorCode : 0, e);
+            return new SqlCeException(e.Message, e);
         }
 
         public int ExecuteNonQuery()

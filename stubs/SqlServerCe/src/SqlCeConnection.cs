@@ -69,7 +69,7 @@ namespace System.Data.SqlServerCe
             if (string.IsNullOrEmpty(file))
                 throw new ArgumentException("The connection string does not name a data source.");
             if (!File.Exists(file))
-                throw new SqlCeException("The database file cannot be found. Check the path to the database. [ Data Source = " + file + " ]", 25046, null);
+                throw new SqlCeException("The database file cannot be found. Check the path to the database. [ Data Source = " + file + " ]", null);
             SqliteConnection c = OpenFile(file);
             try
             {
@@ -94,7 +94,7 @@ namespace System.Data.SqlServerCe
             catch (SqliteException e)
             {
                 c.Dispose();
-                throw new SqlCeException("The database file may be corrupted. [ Data Source = " + file + " ] " + e.Message, 25017, e);
+                throw new SqlCeException("The database file may be corrupted. [ Data Source = " + file + " ] " + e.Message, e);
             }
             return c;
         }
@@ -116,10 +116,10 @@ namespace System.Data.SqlServerCe
             }
             catch (SqliteException e)
             {
-                throw new SqlCeException("The file is not a valid database file. [ Data Source = " + file + " ] " + e.Message, 25017, e);
+                throw new SqlCeException("The file is not a valid database file. [ Data Source = " + file + " ] " + e.Message, e);
             }
             if (hash == null || Hash(salt, password) != hash)
-                throw new SqlCeException("The specified password does not match the database password. [ Data Source = " + file + " ]", 25028, null);
+                throw new SqlCeException("The specified password does not match the database password. [ Data Source = " + file + " ]", null);
         }
 
         internal static void SetPassword(SqliteConnection c, string password)
@@ -152,11 +152,6 @@ namespace System.Data.SqlServerCe
             if (State != ConnectionState.Open)
                 throw new InvalidOperationException("The connection is not open.");
             return new SqlCeTransaction(this, Inner.BeginTransaction());
-        }
-
-        public SqlCeCommand CreateCommand()
-        {
-            return new SqlCeCommand(string.Empty, this);
         }
 
         public void Close()

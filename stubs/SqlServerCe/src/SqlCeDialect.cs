@@ -173,7 +173,7 @@ namespace System.Data.SqlServerCe
                 if (t[j].Is("(")) depth++;
                 else if (t[j].Is(")")) { depth--; if (depth == 0) return j; }
             }
-            throw new SqlCeException("There was an error parsing the query. [ Token in error = ( ]", 25501, null);
+            throw new SqlCeException("There was an error parsing the query. [ Token in error = ( ]", null);
         }
 
         private static int Open(List<Tok> t, int close)
@@ -201,10 +201,10 @@ namespace System.Data.SqlServerCe
                 return;
             string w = t[first].Text.ToUpperInvariant();
             if (w == "EXEC" || w == "EXECUTE" || w == "DECLARE" || w == "IF" || w == "BEGIN" || w == "WHILE" || w == "PRINT")
-                throw new SqlCeException("There was an error parsing the query. [ Token in error = " + t[first].Text + " ]", 25501, null);
+                throw new SqlCeException("There was an error parsing the query. [ Token in error = " + t[first].Text + " ]", null);
             if (t[first].Kind == K.Word && w != "SELECT" && w != "INSERT" && w != "UPDATE" && w != "DELETE" && w != "CREATE"
                 && w != "ALTER" && w != "DROP" && w != "(")
-                throw new SqlCeException("There was an error parsing the query. [ Token in error = " + t[first].Text + " ]", 25501, null);
+                throw new SqlCeException("There was an error parsing the query. [ Token in error = " + t[first].Text + " ]", null);
             for (int i = 0; i < t.Count; i++)
             {
                 if (t[i].Kind != K.Word || string.Equals(Bare(t[i].Text), "dbo", StringComparison.OrdinalIgnoreCase))
@@ -220,7 +220,7 @@ namespace System.Data.SqlServerCe
                 if (d2 < 0 || !t[d2].Is(".")) continue;
                 int w3 = Next(t, d2);
                 if (w3 >= 0 && (t[w3].Kind == K.Word || t[w3].Is("*")))
-                    throw new SqlCeException("There was an error parsing the query. [ Token in error = " + t[i].Text + " ]", 25501, null);
+                    throw new SqlCeException("There was an error parsing the query. [ Token in error = " + t[i].Text + " ]", null);
             }
         }
 

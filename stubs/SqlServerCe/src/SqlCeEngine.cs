@@ -33,7 +33,7 @@ namespace System.Data.SqlServerCe
         {
             string file = File0;
             if (File.Exists(file))
-                throw new SqlCeException("The database file already exists. [ Data Source = " + file + " ]", 25114, null);
+                throw new SqlCeException("The database file already exists. [ Data Source = " + file + " ]", null);
             string dir = Path.GetDirectoryName(Path.GetFullPath(file));
             if (!Directory.Exists(dir))
                 Directory.CreateDirectory(dir);
@@ -64,7 +64,7 @@ namespace System.Data.SqlServerCe
         public void Repair(string connectionString, RepairOption options)
         {
             if (!Verify() && options == RepairOption.RecoverAllOrFail)
-                throw new SqlCeException("The database file is corrupted and could not be recovered. [ Data Source = " + File0 + " ]", 25017, null);
+                throw new SqlCeException("The database file is corrupted and could not be recovered. [ Data Source = " + File0 + " ]", null);
             Run("REINDEX; VACUUM;");
         }
 
@@ -91,7 +91,7 @@ namespace System.Data.SqlServerCe
                     return;
                 }
                 if (File.Exists(dest))
-                    throw new SqlCeException("The database file already exists. [ Data Source = " + dest + " ]", 25114, null);
+                    throw new SqlCeException("The database file already exists. [ Data Source = " + dest + " ]", null);
                 using (SqliteCommand cmd = new SqliteCommand("VACUUM INTO @f;", c.Inner))
                 {
                     cmd.Parameters.Add(new SqliteParameter("@f", dest));

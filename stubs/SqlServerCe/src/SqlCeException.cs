@@ -6,18 +6,8 @@ namespace System.Data.SqlServerCe
     [Serializable]
     public sealed class SqlCeException : DbException
     {
-        private readonly int nativeError;
-
-        public SqlCeException(string message) : this(message, 0, null) { }
-
-        public SqlCeException(string message, int nativeError, Exception inner) : base(message, inner)
+        public SqlCeException(string message, Exception inner) : base(message, inner)
         {
-            this.nativeError = nativeError;
-        }
-
-        public int NativeError
-        {
-            get { return nativeError; }
         }
     }
 }

@@ -214,11 +214,6 @@ namespace System.Data.SqlServerCe
             return p;
         }
 
-        public SqlCeParameter AddWithValue(string name, object value)
-        {
-            return Add(new SqlCeParameter(name, value));
-        }
-
         public void AddRange(SqlCeParameter[] ps)
         {
             if (ps == null)
