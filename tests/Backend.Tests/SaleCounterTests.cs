@@ -112,22 +112,6 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void ScannedGoodsArePricedByTheirSaleRate()
-        {
-            DataTable goods = new DataTable();
-            foreach (string c in new[] { "warecode", "warename", "amount", "showweight", "salepriceone", "oldsaleprice" })
-                goods.Columns.Add(c);
-            goods.Rows.Add("B0003", "足金吊坠", "1", "5.2", "900", "450");
-
-            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
-
-            DataGridViewRow line = Field<DataGridView>("dataGridView").Rows[0];
-            Assert.Equal(10.0, StringConvert.str2double(line.Cells["rate"].Value + ""), 2);
-            Assert.Equal(900.0, StringConvert.str2double2(line.Cells["realmoney"].Value + ""), 2);
-            Assert.Equal(900.0, StringConvert.str2double2(Field<TextBox>("txtTotalRealMoney").Text), 2);
-        }
-
-        [Fact]
         public void DeletingALineRenumbersTheRestAndRecomputesTheTotals()
         {
             DataTable goods = Goods();

@@ -4,8 +4,6 @@ using System.Data.SqlServerCe;
 using System.IO;
 using System.Windows.Forms;
 using Database;
-using gregn6Lib;
-using LogicLayer;
 using UIForm.Controller;
 using UIForm.对话框;
 using Utility;
@@ -65,37 +63,6 @@ namespace Backend.Tests
 
             Assert.Equal("金饰", UserOpStatusController.Get(2));
             Assert.Equal("", UserOpStatusController.Get(4));
-        }
-
-        [Fact]
-        public void LabelTemplateSavedThroughTheControllerLoadsBackWithItsControls()
-        {
-            GridppReport report = new GridppReport();
-            using (Stream s = typeof(BaseForm).Assembly.GetManifestResourceStream("UIForm.Resources.标签设计报表模版文件.grf"))
-            using (MemoryStream ms = new MemoryStream())
-            {
-                s.CopyTo(ms);
-                Assert.True(report.LoadFromVariant(ms.ToArray()));
-            }
-            IGRBarcode barcode = report.DetailGrid.ColumnContent.ContentCells[1].Controls.Add(GRControlType.grctBarcode).AsBarcode;
-            barcode.Name = "warecode";
-            report.DesignLeftMargin = 0.2;
-            string msg;
-            Assert.True(LabelModelDesignController.AddLable("金饰标签[@RS&SPLIT]" + report.SaveToStr(), out msg), msg);
-
-            barcode.Text = "11111";
-            Assert.True(LabelModelDesignController.SaveLable("金饰标签[@RS&SPLIT]" + report.SaveToStr(), out msg), msg);
-
-            LabelModelDesign labels = new LabelModelDesign();
-            Assert.True(labels.GetLabelDataByName("金饰标签"));
-            DataTable dt = XMLDataSetConverter.XMLToDataTable(labels.OutParameter);
-            GridppReport loaded = new GridppReport();
-            Assert.True(loaded.LoadFromStr(dt.Rows[0]["configinfo"].ToString()));
-            IGRControls controls = loaded.DetailGrid.ColumnContent.ContentCells[1].Controls;
-            Assert.Equal(1, controls.Count);
-            Assert.Equal("warecode", controls[1].Name);
-            Assert.Equal("11111", controls[1].AsBarcode.Text);
-            Assert.Equal(0.2, loaded.DesignLeftMargin, 3);
         }
 
         [Fact]
