@@ -43,7 +43,7 @@ namespace Backend.Tests
 
         /// <summary>
         /// Runs the action while answering each modal window that opens: a window of type T gets
-        /// the answer, a message box is read and closed.
+        /// the answer, a message box is read and closed (a question is answered Yes).
         /// </summary>
         private static List<string> Answering<T>(Action<T> answer, Action action) where T : Form
         {
@@ -58,7 +58,11 @@ namespace Backend.Tests
                     else if (f.GetType().FullName.Contains("MessageBox") && f.Visible)
                     {
                         messages.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-                        f.Close();
+                        Button yes = f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes);
+                        if (yes != null)
+                            yes.PerformClick();
+                        else
+                            f.Close();
                     }
                 }
             };
@@ -252,6 +256,45 @@ namespace Backend.Tests
                 Assert.Equal(GRControlType.grctLine, controls[2].ControlType);
 
                 Assert.True(labels.GetLabelDataByName("金饰标签"));
+                Assert.Equal(0, XMLDataSetConverter.XMLToDataTable(labels.OutParameter).Rows.Count);
+                form.Close();
+            }
+        }
+        [Fact]
+        public void PaperSizeLaysOutTheLabelsOnThePaperAndADeletedTemplateIsGone()
+        {
+            using (Form_标签设计器 form = new Form_标签设计器())
+            {
+                form.Show();
+                Application.DoEvents();
+                ToolStrip commands = form.Controls.OfType<ToolStrip>().First(t => t.Name == "SFeGtNqVGET");
+                DataGridView grid = form.Controls.Find("x81Gt9a4vWA", true).OfType<DataGridView>().First();
+
+                // margins 2 mm, labels 30 x 40 mm, three a row 2 mm apart
+                Answering<Form_标签纸大小设置>(f =>
+                {
+                    List<NumericUpDown> inputs = f.Controls.OfType<NumericUpDown>().ToList();
+                    decimal[] values = { 2, 2, 30, 40, 2, 3 };
+                    for (int i = 0; i < values.Length; i++)
+                        inputs[i].Value = values[i];
+                    f.Controls.OfType<Button>().First(b => b.Text == "确定").PerformClick();
+                }, () => Click(commands, "lableTestToolStripMenuItem"));
+                Answering<Form_输入标签名>(f => { f.labelname = "三联标签"; f.DialogResult = DialogResult.OK; },
+                    () => Click(commands, "saveTemplateToolStripMenuItem"));
+
+                LabelModelDesign labels = new LabelModelDesign();
+                Assert.True(labels.GetLabelDataByName("三联标签"));
+                GridppReport saved = new GridppReport();
+                Assert.True(saved.LoadFromStr(XMLDataSetConverter.XMLToDataTable(labels.OutParameter).Rows[0]["configinfo"].ToString()));
+                Assert.Equal(3, saved.DetailGrid.PageColumnCount);
+                // 0.2 + 3 x 4 + 2 x 0.2 + 0.2 cm wide, 0.2 + 3 + 0.2 cm long
+                Assert.Equal(12.8, saved.DesignPaperWidth, 3);
+                Assert.Equal(3.4, saved.DesignPaperLength, 3);
+
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Answering<Form_输入标签名>(f => { }, () => Click(commands, "delTemplateToolStripMenuItem"));
+                Assert.Equal(0, grid.Rows.Count);
+                Assert.True(labels.GetLabelDataByName("三联标签"));
                 Assert.Equal(0, XMLDataSetConverter.XMLToDataTable(labels.OutParameter).Rows.Count);
                 form.Close();
             }
