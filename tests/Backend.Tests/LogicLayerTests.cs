@@ -545,6 +545,24 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void SystemConfig_OnlyASignedValueIsWritten()
+        {
+            Exec("insert into config(name, value, hash, sortvalue) values('VALID_DAYS', '7', @h, 2)",
+                new SqlCeParameter("@h", SystemConfigMd5.MakeValueMd5("VALID_DAYS", "30")));
+            Exec("insert into config(name, value, hash, sortvalue) values('shopname', 'A', '', 1)");
+            SystemConfigInfo config = new SystemConfigInfo { bWithSchema = true };
+
+            Assert.False(config.SetConfigInfo("VALID_DAYS=365"));
+            Assert.False(config.SetConfigItemValue("VALID_DAYS", "365"));
+            Assert.True(config.SetConfigInfo("VALID_DAYS=30"));
+
+            Assert.True(config.GetConfigInfo(), config.OutParameter);
+            DataTable dt = Rows(config);
+            Assert.Equal("shopname", dt.Rows[0]["name"].ToString());
+            Assert.Equal("30", dt.Rows[1]["value"].ToString());
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

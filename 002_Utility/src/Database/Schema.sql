@@ -391,6 +391,15 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Signed configuration items (SystemConfigInfo): hash signs name and value.
+CREATE TABLE config (
+    name nvarchar(50) NOT NULL,
+    value nvarchar(255) NULL,
+    hash nvarchar(64) NULL,
+    sortvalue int NULL,
+    modifytime datetime NULL
+)
+GO
 -- Consumables stock per shop (CGoodsIn).
 CREATE TABLE cgoodskc (
     cgoodscode nvarchar(50) NULL,
