@@ -305,13 +305,13 @@ namespace LogicLayer
                     {
                         md5shopcode = SystemConfig.shopregsv;
                         nregtype = 2;
-                        sql3 = "select regcnt from systemconfig";
+                        sql3 = "select regcnt,updatetm from systemconfig";
                     }
                     else
                     {
                         md5shopcode = SystemConfig.adminregsv;
                         nregtype = 1;
-                        sql3 = "select appnumber from systemconfig";
+                        sql3 = "select appnumber,updatetm from systemconfig";
                     }
 
                     DataTable dt3 = sqldb.ExecQuerySqlLocal(sql3, null, ref errinfo);
@@ -628,13 +628,13 @@ namespace LogicLayer
                     {
                         md5shopcode = SystemConfig.shopregsv;
                         nregtype = 2;
-                        sql3 = "select regcnt from systemconfig";
+                        sql3 = "select regcnt,updatetm from systemconfig";
                     }
                     else
                     {
                         md5shopcode = SystemConfig.adminregsv;
                         nregtype = 1;
-                        sql3 = "select appnumber from systemconfig";
+                        sql3 = "select appnumber,updatetm from systemconfig";
                     }
 
                     DataTable dt3 = sqldb.ExecQuerySqlLocal(sql3, null, ref errinfo);

@@ -563,6 +563,24 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void MachineRegistration_RefusedWithoutAValidRegistration()
+        {
+            string unittype = SystemConfignamespace.SystemConfig.unittype;
+            try
+            {
+                SystemConfignamespace.SystemConfig.unittype = "1";
+                MachineInfo machine = new MachineInfo();
+                Assert.False(machine.RegisterMachine("MC-0001", "front desk", "S01", "2024-01-01|1"));
+                Assert.StartsWith("注册码被修改", machine.OutParameter);
+                Assert.Empty(Query("select * from regshop").Rows);
+            }
+            finally
+            {
+                SystemConfignamespace.SystemConfig.unittype = unittype;
+            }
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -23,6 +23,7 @@ CREATE TABLE systemconfig (
     usernumber int NULL,
     regcnt int NULL,
     cryptoinfo nvarchar(50) NULL,
+    updatetm nvarchar(50) NULL,
     shopregsv nvarchar(100) NULL,
     adminregsv nvarchar(100) NULL,
     weightprecision int NULL,
@@ -389,6 +390,18 @@ CREATE TABLE T_PreOwnedDevInfo (
     UpdateTime datetime NULL,
     FilierTime datetime NULL,
     OperateTime datetime NULL
+)
+GO
+-- Registered shop machines (MachineInfo); their number is bounded by the licensed seat count.
+CREATE TABLE regshop (
+    machinecode nvarchar(100) NULL,
+    cryptoinfo nvarchar(100) NULL,
+    remark nvarchar(255) NULL,
+    shopcode nvarchar(50) NULL,
+    machinetype int NULL,
+    netmode tinyint NULL,
+    softver nvarchar(20) NULL,
+    dbver nvarchar(20) NULL
 )
 GO
 -- Signed configuration items (SystemConfigInfo): hash signs name and value.
