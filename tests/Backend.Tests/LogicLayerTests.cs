@@ -581,6 +581,32 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Member_AddedWithOpeningScoreIsFoundAndItsPasswordChecked()
+        {
+            Exec("insert into cardtype(cardtype, cardname) values('1', 'gold')");
+            RemoteClassAgent.RPCParam info = new RemoteClassAgent.RPCParam();
+            foreach (string v in new[] { "V09", "王小明", "1", "0", "13800000000", "路1号", "1990-05-06", "", "", "pw9", "0", "op1", "S01", "", "50", "开卡", "" })
+                info.Add(v);
+            VipInfo vip = new VipInfo { bWithSchema = true };
+            Assert.True(vip.Add(info.ToString()), vip.OutParameter);
+            Assert.True(vip.Add(info.ToString()));
+            Assert.Contains("已存在", vip.OutParameter);
+
+            Assert.True(vip.GetByCardNo("V09"), vip.OutParameter);
+            DataRow row = Rows(vip).Rows[0];
+            Assert.Equal("wxm", row["pym"].ToString().ToLower());
+            Assert.Equal(50.0, Convert.ToDouble(row["score"]), 3);
+            Assert.Equal(new DateTime(1990, 5, 6), Convert.ToDateTime(row["birthday"]).Date);
+            Assert.Equal(50.0, Convert.ToDouble(Query("select subtotalscore from scorechange where vipcardid='V09'").Rows[0][0]), 3);
+
+            Assert.True(vip.VerifyPayPasswd("V09", "pw9"));
+            Assert.Single(Rows(vip).Rows);
+            Assert.True(vip.VerifyPayPasswd("V09", "bad"));
+            DataTable none = Rows(vip);
+            Assert.True(none == null || none.Rows.Count == 0);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -194,7 +194,20 @@ CREATE TABLE vipinfo (
     totalmoney numeric(18,4) NULL,
     accounttype int NULL,
     shopcodes nvarchar(255) NULL,
-    ShopCode nvarchar(50) NULL
+    ShopCode nvarchar(50) NULL,
+    pwd nvarchar(100) NULL,
+    opcode nvarchar(50) NULL,
+    Address nvarchar(255) NULL,
+    money nvarchar(50) NULL,
+    charge tinyint NULL,
+    opdate datetime NULL,
+    saveDate datetime NULL,
+    savemoney numeric(18,4) NULL,
+    remark nvarchar(255) NULL,
+    birthday datetime NULL,
+    marrayday datetime NULL,
+    personid nvarchar(50) NULL,
+    materialtype tinyint NULL
 )
 GO
 CREATE TABLE cardtype (
@@ -224,7 +237,9 @@ CREATE TABLE scorechange (
     shopcode nvarchar(50) NULL,
     opcode nvarchar(50) NULL,
     remark nvarchar(255) NULL,
-    opdate datetime NULL
+    opdate datetime NULL,
+    toCode nvarchar(10) NULL,
+    pricescore numeric(18,4) NULL
 )
 GO
 -- Ware categories (WareClassInfo).
