@@ -330,7 +330,7 @@ namespace LogicLayer
                 if (autoid <= 0)
                 {
                     //若不存在对应记录，则先插入然后再查询
-                    string tmpstr = "insert into mst_autocode(codetype,shopcode,lastcodeid,codeend) values(1,shopcode,1,0)";
+                    string tmpstr = "insert into mst_autocode(codetype,shopcode,lastcodeid,codeend) values(1,@shopcode,1,0)";
                     db.SqlStr = tmpstr;
                     db.ExecNonQuerySql(ceparams, ref strDbErr);
                     // When no row was found, numbering starts from 1.
@@ -449,8 +449,6 @@ namespace LogicLayer
                         }
                         else
                         {
-                            // Here SQL text refers to @lastid2, but the parameter list below
-                            // supplies only @lastid and @shopcode.
                             strUpdate = @"update mst_autocode set lastcodeid=@lastid , truecodeid = @lastid2 where codetype = 1 and shopcode = @shopcode";
                         }
                         strFlagCode = shopcode;
@@ -477,14 +475,14 @@ namespace LogicLayer
                         }
                         else
                         {
-                            // This text targets code type 2, not 4.
-                            strUpdate = @"update mst_autocode set lastcodeid=@lastid  where codetype = 2 and shopcode = @shopcode";
+                            strUpdate = @"update mst_autocode set lastcodeid=@lastid  where codetype = 4 and shopcode = @shopcode";
                         }
                         strFlagCode = "HX" + shopcode;
                         break;
                     }
             }
 
+            int truelastid = lastid;
             //转换为范围以内大小的流水号
             if (autocodenum != 12)
             {
@@ -500,6 +498,7 @@ namespace LogicLayer
 
             SqlCeParameter[] ceparams ={
                                            new SqlCeParameter ("@lastid", lastid),
+                                           new SqlCeParameter ("@lastid2", truelastid),
                                            new SqlCeParameter ("@shopcode", shopcode)
                                        };
 
@@ -534,7 +533,7 @@ namespace LogicLayer
                     }
                     // This inserts a type-1 row starting at 1, not at lastid. The method still
                     // returns true whatever the insert did.
-                    string tmpstr = "insert into mst_autocode(codetype,shopcode,lastcodeid,codeend) values(1,shopcode,1,0)";
+                    string tmpstr = "insert into mst_autocode(codetype,shopcode,lastcodeid,codeend) values(1,@shopcode,1,0)";
                     db.SqlStr = tmpstr;
                     db.ExecNonQuerySql(ceparamsadd, ref strDbErr);
                 }

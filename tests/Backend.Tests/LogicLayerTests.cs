@@ -607,6 +607,29 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void StatementCodes_StartAtOneAndFollowTheStoredCounter()
+        {
+            SysCodeMaker maker = new SysCodeMaker();
+            Assert.True(maker.GetAutoWareCode("S01", 10));
+            Assert.Equal("S010000001", maker.OutParameter);
+
+            Assert.True(maker.UpdateAutoWareCode("42", 10, "S01"));
+            Assert.True(maker.GetAutoWareCode("S01", 10));
+            Assert.Equal("S010000042", maker.OutParameter);
+
+            Assert.True(maker.UpdateAutoWareCode("12345", 12, "S01"));
+            DataTable wc = Query("select lastcodeid, truecodeid from mst_autocode where codetype = 1");
+            Assert.Equal(2345, Convert.ToInt32(wc.Rows[0]["lastcodeid"]));
+            Assert.Equal(12345, Convert.ToInt32(wc.Rows[0]["truecodeid"]));
+
+            Exec("insert into mst_autocode(codetype, shopcode, lastcodeid) values(2, 'S01', 5)");
+            Exec("insert into mst_autocode(codetype, shopcode, lastcodeid) values(4, 'S01', 5)");
+            Assert.True(SysCodeMaker.update_autocode(SysCodeMaker.CODE_TYPE.HX_CODE, 7, 12, "S01"));
+            Assert.Equal(5, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 2").Rows[0][0]));
+            Assert.Equal(7, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 4").Rows[0][0]));
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -407,6 +407,15 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Running numbers of statement, purchase and write-off codes per shop (SysCodeMaker).
+CREATE TABLE mst_autocode (
+    codetype int NULL,
+    shopcode nvarchar(50) NULL,
+    lastcodeid int NULL,
+    truecodeid int NULL,
+    codeend int NULL
+)
+GO
 -- Registered shop machines (MachineInfo); their number is bounded by the licensed seat count.
 CREATE TABLE regshop (
     machinecode nvarchar(100) NULL,
