@@ -630,6 +630,23 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void MemberDiscounts_SavedPerShopAndLevel()
+        {
+            VipSaleOffSet offset = new VipSaleOffSet { bWithSchema = true };
+            string cols = "billnum,classstyle,sendpoint,offset,TechOffset,IsUsePer";
+            Assert.True(offset.Save("S01", "2", "op1", Xml(cols, new[] { "Z1", "足金", "10", "9.5", "0.9", "True" }, new[] { "Z2", "钻石", "0", "8", "0.8", "false" })), offset.OutParameter);
+            Assert.True(offset.Save("S01", "3", "op1", Xml(cols, new[] { "Z3", "足金", "0", "9", "0.9", "false" })), offset.OutParameter);
+            Assert.True(offset.Save("S01", "2", "op1", Xml(cols, new[] { "Z4", "足金", "5", "9.8", "1", "false" })), offset.OutParameter);
+
+            Assert.True(offset.Get("S01", "2"), offset.OutParameter);
+            DataTable dt = Rows(offset);
+            Assert.Single(dt.Rows);
+            Assert.Equal("9.8", dt.Rows[0]["offset"].ToString());
+            Assert.True(offset.Get("S01", ""));
+            Assert.Equal(2, Rows(offset).Rows.Count);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

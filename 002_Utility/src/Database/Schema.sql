@@ -407,6 +407,18 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Member level discounts per shop (VipSaleOffSet).
+CREATE TABLE vipOffSetConfig (
+    recvshopcode nvarchar(50) NULL,
+    billnum nvarchar(50) NULL,
+    vipclassid tinyint NULL,
+    classstyle nvarchar(50) NULL,
+    sendpoint int NULL,
+    offset nvarchar(20) NULL,
+    TechOffset float NULL,
+    opcode nvarchar(50) NULL
+)
+GO
 -- Running numbers of statement, purchase and write-off codes per shop (SysCodeMaker).
 CREATE TABLE mst_autocode (
     codetype int NULL,

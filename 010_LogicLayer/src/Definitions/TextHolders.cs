@@ -161,7 +161,7 @@ namespace LogicLayer
         public static string SALEBILLTABLE_COUNTERCODE = string.Empty;
         public static string STRING_FALSE = string.Empty;
         public static string STRING_OPEN_ERROR = string.Empty;
-        public static string STRING_TRUE = string.Empty;
+        public static string STRING_TRUE = "true";
         public static string SUPPLIERTABLE_SUPPLIERCODE = string.Empty;
         public static string SYSTEMDICT_AREA = string.Empty;
         public static string SYSTEMDICT_BASECLASS = string.Empty;
@@ -195,7 +195,7 @@ namespace LogicLayer
         public static string SYSTEMDICT_SUBCLASS = string.Empty;
         public static string SYSTEMDICT_SUPPLIER = string.Empty;
         public static string SYSTEMDICT_TSL = string.Empty;
-        public static string VIPCLASSID = string.Empty;
+        public static string VIPCLASSID = "@vipclassid";
     }
     public static class DefineConst
     {
