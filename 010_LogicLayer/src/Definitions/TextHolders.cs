@@ -1,7 +1,8 @@
 namespace LogicLayer
 {
     // SQL, message and name tables whose text the source does not carry. Each text is empty, so a
-    // job that runs on them stops with an SQL error or an empty result (see README).
+    // job that runs on them stops with an SQL error or an empty result (see README); only a name
+    // whose value its own name and the SQL beside it show is filled in.
     public static class StringArray
     {
         public static string flag_orientation = string.Empty;
@@ -427,8 +428,8 @@ namespace LogicLayer
     {
         public static class PublicFieldName
         {
-            public static string UserID = string.Empty;
-            public static string WareCode = string.Empty;
+            public static string UserID = "UserID";
+            public static string WareCode = "WareCode";
         }
     }
     public static class ConstDefine
