@@ -647,6 +647,26 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void SaleBills_DateChangeAndCountsPerDay()
+        {
+            foreach (string b in new[] { "E2024-03-01001", "O2024-03-01002", "R2024-03-01003", "E2024-03-02001" })
+                Exec("insert into tblsalemain(billid, occurtime, opcode) values(@b, '2024-03-01', 'S01')", new SqlCeParameter("@b", b));
+
+            SaleHistoryInfo sale = new SaleHistoryInfo("true", "true");
+            Assert.True(sale.UpdateOccurtime("R2024-03-01003", "2024-03-05"));
+            Assert.False(sale.UpdateOccurtime("X1", "2024-03-05"));
+            Assert.Equal(new DateTime(2024, 3, 5), Convert.ToDateTime(Query("select occurtime from tblsalemain where billid='R2024-03-01003'").Rows[0][0]).Date);
+
+            Assert.True(sale.GetBillsByDate("2024-03", "S01"), sale.OutParameter);
+            DataTable dt = Rows(sale);
+            DataRow day1 = dt.Select("billdate='2024-03-01'")[0];
+            Assert.Equal(1, Convert.ToInt32(day1["num1"]));
+            Assert.Equal(1, Convert.ToInt32(day1["num2"]));
+            Assert.Equal(2, Convert.ToInt32(day1["numall"]));
+            Assert.Equal(2, dt.Rows.Count);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -407,6 +407,13 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Retail sale bills (SaleHistoryInfo): billid is a type letter followed by the date.
+CREATE TABLE tblsalemain (
+    billid nvarchar(50) NULL,
+    occurtime datetime NULL,
+    opcode nvarchar(50) NULL
+)
+GO
 -- Member level discounts per shop (VipSaleOffSet).
 CREATE TABLE vipOffSetConfig (
     recvshopcode nvarchar(50) NULL,
