@@ -667,6 +667,17 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void DiscountLookup_AWareWithoutDiscountKeepsFullPrice()
+        {
+            Exec("insert into sstWareSF(cWareCode) values('W1')");
+            SaleOffRate rate = new SaleOffRate();
+            Assert.True(rate.GetWareRate("W1", "100", "2", "", "S01", ""), rate.OutParameter);
+            Assert.Equal("10", rate.OutParameter);
+            Assert.True(rate.GetWareRate("W2", "100", "2", "", "S01", ""), rate.OutParameter);
+            Assert.Equal("10.00,0,0", rate.OutParameter);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

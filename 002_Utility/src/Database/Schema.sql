@@ -407,6 +407,38 @@ CREATE TABLE T_PreOwnedDevInfo (
     OperateTime datetime NULL
 )
 GO
+-- Discount lookups (SaleOffRate): wares sold without discount, ware rates, member level rates
+-- and promotion rates with their validity dates.
+CREATE TABLE sstWareSF (
+    cWareCode nvarchar(50) NULL
+)
+GO
+CREATE TABLE sstWareJY (
+    cWareCode nvarchar(50) NULL,
+    dValidBegin datetime NULL,
+    dValidEnd datetime NULL,
+    dRate float NULL,
+    cOffType tinyint NULL
+)
+GO
+CREATE TABLE sstWareVipJY (
+    cWareCode nvarchar(50) NULL,
+    cVipClassId nvarchar(20) NULL,
+    dValidBegin datetime NULL,
+    dValidEnd datetime NULL,
+    dRate float NULL,
+    cOffType tinyint NULL,
+    cState tinyint NULL
+)
+GO
+CREATE TABLE sstWareCardJY (
+    cWareCode nvarchar(50) NULL,
+    dValidBegin datetime NULL,
+    dValidEnd datetime NULL,
+    dRate float NULL,
+    cOffType tinyint NULL
+)
+GO
 -- Retail sale bills (SaleHistoryInfo): billid is a type letter followed by the date.
 CREATE TABLE tblsalemain (
     billid nvarchar(50) NULL,
