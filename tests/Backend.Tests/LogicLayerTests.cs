@@ -545,6 +545,139 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void SystemConfig_OnlyASignedValueIsWritten()
+        {
+            Exec("insert into config(name, value, hash, sortvalue) values('VALID_DAYS', '7', @h, 2)",
+                new SqlCeParameter("@h", SystemConfigMd5.MakeValueMd5("VALID_DAYS", "30")));
+            Exec("insert into config(name, value, hash, sortvalue) values('shopname', 'A', '', 1)");
+            SystemConfigInfo config = new SystemConfigInfo { bWithSchema = true };
+
+            Assert.False(config.SetConfigInfo("VALID_DAYS=365"));
+            Assert.False(config.SetConfigItemValue("VALID_DAYS", "365"));
+            Assert.True(config.SetConfigInfo("VALID_DAYS=30"));
+
+            Assert.True(config.GetConfigInfo(), config.OutParameter);
+            DataTable dt = Rows(config);
+            Assert.Equal("shopname", dt.Rows[0]["name"].ToString());
+            Assert.Equal("30", dt.Rows[1]["value"].ToString());
+        }
+
+        [Fact]
+        public void MachineRegistration_RefusedWithoutAValidRegistration()
+        {
+            string unittype = SystemConfignamespace.SystemConfig.unittype;
+            try
+            {
+                SystemConfignamespace.SystemConfig.unittype = "1";
+                MachineInfo machine = new MachineInfo();
+                Assert.False(machine.RegisterMachine("MC-0001", "front desk", "S01", "2024-01-01|1"));
+                Assert.StartsWith("注册码被修改", machine.OutParameter);
+                Assert.Empty(Query("select * from regshop").Rows);
+            }
+            finally
+            {
+                SystemConfignamespace.SystemConfig.unittype = unittype;
+            }
+        }
+
+        [Fact]
+        public void Member_AddedWithOpeningScoreIsFoundAndItsPasswordChecked()
+        {
+            Exec("insert into cardtype(cardtype, cardname) values('1', 'gold')");
+            RemoteClassAgent.RPCParam info = new RemoteClassAgent.RPCParam();
+            foreach (string v in new[] { "V09", "王小明", "1", "0", "13800000000", "路1号", "1990-05-06", "", "", "pw9", "0", "op1", "S01", "", "50", "开卡", "" })
+                info.Add(v);
+            VipInfo vip = new VipInfo { bWithSchema = true };
+            Assert.True(vip.Add(info.ToString()), vip.OutParameter);
+            Assert.True(vip.Add(info.ToString()));
+            Assert.Contains("已存在", vip.OutParameter);
+
+            Assert.True(vip.GetByCardNo("V09"), vip.OutParameter);
+            DataRow row = Rows(vip).Rows[0];
+            Assert.Equal("wxm", row["pym"].ToString().ToLower());
+            Assert.Equal(50.0, Convert.ToDouble(row["score"]), 3);
+            Assert.Equal(new DateTime(1990, 5, 6), Convert.ToDateTime(row["birthday"]).Date);
+            Assert.Equal(50.0, Convert.ToDouble(Query("select subtotalscore from scorechange where vipcardid='V09'").Rows[0][0]), 3);
+
+            Assert.True(vip.VerifyPayPasswd("V09", "pw9"));
+            Assert.Single(Rows(vip).Rows);
+            Assert.True(vip.VerifyPayPasswd("V09", "bad"));
+            DataTable none = Rows(vip);
+            Assert.True(none == null || none.Rows.Count == 0);
+        }
+
+        [Fact]
+        public void StatementCodes_StartAtOneAndFollowTheStoredCounter()
+        {
+            SysCodeMaker maker = new SysCodeMaker();
+            Assert.True(maker.GetAutoWareCode("S01", 10));
+            Assert.Equal("S010000001", maker.OutParameter);
+
+            Assert.True(maker.UpdateAutoWareCode("42", 10, "S01"));
+            Assert.True(maker.GetAutoWareCode("S01", 10));
+            Assert.Equal("S010000042", maker.OutParameter);
+
+            Assert.True(maker.UpdateAutoWareCode("12345", 12, "S01"));
+            DataTable wc = Query("select lastcodeid, truecodeid from mst_autocode where codetype = 1");
+            Assert.Equal(2345, Convert.ToInt32(wc.Rows[0]["lastcodeid"]));
+            Assert.Equal(12345, Convert.ToInt32(wc.Rows[0]["truecodeid"]));
+
+            Exec("insert into mst_autocode(codetype, shopcode, lastcodeid) values(2, 'S01', 5)");
+            Exec("insert into mst_autocode(codetype, shopcode, lastcodeid) values(4, 'S01', 5)");
+            Assert.True(SysCodeMaker.update_autocode(SysCodeMaker.CODE_TYPE.HX_CODE, 7, 12, "S01"));
+            Assert.Equal(5, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 2").Rows[0][0]));
+            Assert.Equal(7, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 4").Rows[0][0]));
+        }
+
+        [Fact]
+        public void MemberDiscounts_SavedPerShopAndLevel()
+        {
+            VipSaleOffSet offset = new VipSaleOffSet { bWithSchema = true };
+            string cols = "billnum,classstyle,sendpoint,offset,TechOffset,IsUsePer";
+            Assert.True(offset.Save("S01", "2", "op1", Xml(cols, new[] { "Z1", "足金", "10", "9.5", "0.9", "True" }, new[] { "Z2", "钻石", "0", "8", "0.8", "false" })), offset.OutParameter);
+            Assert.True(offset.Save("S01", "3", "op1", Xml(cols, new[] { "Z3", "足金", "0", "9", "0.9", "false" })), offset.OutParameter);
+            Assert.True(offset.Save("S01", "2", "op1", Xml(cols, new[] { "Z4", "足金", "5", "9.8", "1", "false" })), offset.OutParameter);
+
+            Assert.True(offset.Get("S01", "2"), offset.OutParameter);
+            DataTable dt = Rows(offset);
+            Assert.Single(dt.Rows);
+            Assert.Equal("9.8", dt.Rows[0]["offset"].ToString());
+            Assert.True(offset.Get("S01", ""));
+            Assert.Equal(2, Rows(offset).Rows.Count);
+        }
+
+        [Fact]
+        public void SaleBills_DateChangeAndCountsPerDay()
+        {
+            foreach (string b in new[] { "E2024-03-01001", "O2024-03-01002", "R2024-03-01003", "E2024-03-02001" })
+                Exec("insert into tblsalemain(billid, occurtime, opcode) values(@b, '2024-03-01', 'S01')", new SqlCeParameter("@b", b));
+
+            SaleHistoryInfo sale = new SaleHistoryInfo("true", "true");
+            Assert.True(sale.UpdateOccurtime("R2024-03-01003", "2024-03-05"));
+            Assert.False(sale.UpdateOccurtime("X1", "2024-03-05"));
+            Assert.Equal(new DateTime(2024, 3, 5), Convert.ToDateTime(Query("select occurtime from tblsalemain where billid='R2024-03-01003'").Rows[0][0]).Date);
+
+            Assert.True(sale.GetBillsByDate("2024-03", "S01"), sale.OutParameter);
+            DataTable dt = Rows(sale);
+            DataRow day1 = dt.Select("billdate='2024-03-01'")[0];
+            Assert.Equal(1, Convert.ToInt32(day1["num1"]));
+            Assert.Equal(1, Convert.ToInt32(day1["num2"]));
+            Assert.Equal(2, Convert.ToInt32(day1["numall"]));
+            Assert.Equal(2, dt.Rows.Count);
+        }
+
+        [Fact]
+        public void DiscountLookup_AWareWithoutDiscountKeepsFullPrice()
+        {
+            Exec("insert into sstWareSF(cWareCode) values('W1')");
+            SaleOffRate rate = new SaleOffRate();
+            Assert.True(rate.GetWareRate("W1", "100", "2", "", "S01", ""), rate.OutParameter);
+            Assert.Equal("10", rate.OutParameter);
+            Assert.True(rate.GetWareRate("W2", "100", "2", "", "S01", ""), rate.OutParameter);
+            Assert.Equal("10.00,0,0", rate.OutParameter);
+        }
+
+        [Fact]
         public void ErrorLog_AddWritesARowForThisShop()
         {
             Assert.True(SysErrorLog.Add("disk full", 3));

@@ -292,11 +292,13 @@ namespace ManagerServer
             // 
             this.sales.Name = "sales";
             this.sales.Text = "商品销售";
+            this.sales.Click += new System.EventHandler(this.OpenSales);
             // 
             // purchaseOdd
             // 
             this.purchaseOdd.Name = "purchaseOdd";
             this.purchaseOdd.Text = "商品入库";
+            this.purchaseOdd.Click += new System.EventHandler(this.OpenPurchase);
             // 
             // backGoldOdd
             // 
@@ -1406,8 +1408,8 @@ namespace ManagerServer
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1024, 728);
-            this.Controls.Add(this.dockPanel1);
             this.Controls.Add(this.quickLinkPanel);
+            this.Controls.Add(this.dockPanel1);
             this.Controls.Add(this.mainPanel);
             this.Controls.Add(this.demoPanel);
             this.Controls.Add(this.mainToolStrip);
