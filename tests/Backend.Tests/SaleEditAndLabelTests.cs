@@ -214,7 +214,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void LabelTemplateWithABarcodeSavedRenamedAndFoundUnderTheNewName()
+        public void LabelTemplateWithABarcodeLineAndTextSavedRenamedAndFoundUnderTheNewName()
         {
             using (Form_标签设计器 form = new Form_标签设计器())
             {
@@ -226,6 +226,7 @@ namespace Backend.Tests
 
                 Click(tools, "tm_BarCodeBtn");
                 Click(tools, "lineBtn");
+                Click(tools, "InsertControlBtn");
                 Answering<Form_输入标签名>(f => { f.labelname = "金饰标签"; f.DialogResult = DialogResult.OK; },
                     () => Click(commands, "saveTemplateToolStripMenuItem"));
 
@@ -250,10 +251,11 @@ namespace Backend.Tests
                 GridppReport saved = new GridppReport();
                 Assert.True(saved.LoadFromStr(dt.Rows[0]["configinfo"].ToString()));
                 IGRControls controls = saved.DetailGrid.ColumnContent.ContentCells[1].Controls;
-                Assert.Equal(2, controls.Count);
+                Assert.Equal(3, controls.Count);
                 Assert.Equal(GRControlType.grctBarcode, controls[1].ControlType);
                 Assert.Equal("BarCode", controls[1].AsBarcode.DataField);
                 Assert.Equal(GRControlType.grctLine, controls[2].ControlType);
+                Assert.Equal("文本", controls[3].AsMemoBox.Text);
 
                 Assert.True(labels.GetLabelDataByName("金饰标签"));
                 Assert.Equal(0, XMLDataSetConverter.XMLToDataTable(labels.OutParameter).Rows.Count);
