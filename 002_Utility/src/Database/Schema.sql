@@ -23,6 +23,7 @@ CREATE TABLE systemconfig (
     usernumber int NULL,
     regcnt int NULL,
     cryptoinfo nvarchar(50) NULL,
+    updatetm nvarchar(50) NULL,
     shopregsv nvarchar(100) NULL,
     adminregsv nvarchar(100) NULL,
     weightprecision int NULL,
@@ -193,7 +194,20 @@ CREATE TABLE vipinfo (
     totalmoney numeric(18,4) NULL,
     accounttype int NULL,
     shopcodes nvarchar(255) NULL,
-    ShopCode nvarchar(50) NULL
+    ShopCode nvarchar(50) NULL,
+    pwd nvarchar(100) NULL,
+    opcode nvarchar(50) NULL,
+    Address nvarchar(255) NULL,
+    money nvarchar(50) NULL,
+    charge tinyint NULL,
+    opdate datetime NULL,
+    saveDate datetime NULL,
+    savemoney numeric(18,4) NULL,
+    remark nvarchar(255) NULL,
+    birthday datetime NULL,
+    marrayday datetime NULL,
+    personid nvarchar(50) NULL,
+    materialtype tinyint NULL
 )
 GO
 CREATE TABLE cardtype (
@@ -223,7 +237,9 @@ CREATE TABLE scorechange (
     shopcode nvarchar(50) NULL,
     opcode nvarchar(50) NULL,
     remark nvarchar(255) NULL,
-    opdate datetime NULL
+    opdate datetime NULL,
+    toCode nvarchar(10) NULL,
+    pricescore numeric(18,4) NULL
 )
 GO
 -- Ware categories (WareClassInfo).
@@ -389,6 +405,87 @@ CREATE TABLE T_PreOwnedDevInfo (
     UpdateTime datetime NULL,
     FilierTime datetime NULL,
     OperateTime datetime NULL
+)
+GO
+-- Discount lookups (SaleOffRate): wares sold without discount, ware rates, member level rates
+-- and promotion rates with their validity dates.
+CREATE TABLE sstWareSF (
+    cWareCode nvarchar(50) NULL
+)
+GO
+CREATE TABLE sstWareJY (
+    cWareCode nvarchar(50) NULL,
+    dValidBegin datetime NULL,
+    dValidEnd datetime NULL,
+    dRate float NULL,
+    cOffType tinyint NULL
+)
+GO
+CREATE TABLE sstWareVipJY (
+    cWareCode nvarchar(50) NULL,
+    cVipClassId nvarchar(20) NULL,
+    dValidBegin datetime NULL,
+    dValidEnd datetime NULL,
+    dRate float NULL,
+    cOffType tinyint NULL,
+    cState tinyint NULL
+)
+GO
+CREATE TABLE sstWareCardJY (
+    cWareCode nvarchar(50) NULL,
+    dValidBegin datetime NULL,
+    dValidEnd datetime NULL,
+    dRate float NULL,
+    cOffType tinyint NULL
+)
+GO
+-- Retail sale bills (SaleHistoryInfo): billid is a type letter followed by the date.
+CREATE TABLE tblsalemain (
+    billid nvarchar(50) NULL,
+    occurtime datetime NULL,
+    opcode nvarchar(50) NULL
+)
+GO
+-- Member level discounts per shop (VipSaleOffSet).
+CREATE TABLE vipOffSetConfig (
+    recvshopcode nvarchar(50) NULL,
+    billnum nvarchar(50) NULL,
+    vipclassid tinyint NULL,
+    classstyle nvarchar(50) NULL,
+    sendpoint int NULL,
+    offset nvarchar(20) NULL,
+    TechOffset float NULL,
+    opcode nvarchar(50) NULL
+)
+GO
+-- Running numbers of statement, purchase and write-off codes per shop (SysCodeMaker).
+CREATE TABLE mst_autocode (
+    codetype int NULL,
+    shopcode nvarchar(50) NULL,
+    lastcodeid int NULL,
+    truecodeid int NULL,
+    codeend int NULL
+)
+GO
+-- Registered shop machines (MachineInfo); their number is bounded by the licensed seat count.
+CREATE TABLE regshop (
+    machinecode nvarchar(100) NULL,
+    cryptoinfo nvarchar(100) NULL,
+    remark nvarchar(255) NULL,
+    shopcode nvarchar(50) NULL,
+    machinetype int NULL,
+    netmode tinyint NULL,
+    softver nvarchar(20) NULL,
+    dbver nvarchar(20) NULL
+)
+GO
+-- Signed configuration items (SystemConfigInfo): hash signs name and value.
+CREATE TABLE config (
+    name nvarchar(50) NOT NULL,
+    value nvarchar(255) NULL,
+    hash nvarchar(64) NULL,
+    sortvalue int NULL,
+    modifytime datetime NULL
 )
 GO
 -- Consumables stock per shop (CGoodsIn).

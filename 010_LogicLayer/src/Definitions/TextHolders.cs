@@ -1,7 +1,8 @@
 namespace LogicLayer
 {
     // SQL, message and name tables whose text the source does not carry. Each text is empty, so a
-    // job that runs on them stops with an SQL error or an empty result (see README).
+    // job that runs on them stops with an SQL error or an empty result (see README); only a name
+    // whose value its own name and the SQL beside it show is filled in.
     public static class StringArray
     {
         public static string flag_orientation = string.Empty;
@@ -161,7 +162,7 @@ namespace LogicLayer
         public static string SALEBILLTABLE_COUNTERCODE = string.Empty;
         public static string STRING_FALSE = string.Empty;
         public static string STRING_OPEN_ERROR = string.Empty;
-        public static string STRING_TRUE = string.Empty;
+        public static string STRING_TRUE = "true";
         public static string SUPPLIERTABLE_SUPPLIERCODE = string.Empty;
         public static string SYSTEMDICT_AREA = string.Empty;
         public static string SYSTEMDICT_BASECLASS = string.Empty;
@@ -195,7 +196,7 @@ namespace LogicLayer
         public static string SYSTEMDICT_SUBCLASS = string.Empty;
         public static string SYSTEMDICT_SUPPLIER = string.Empty;
         public static string SYSTEMDICT_TSL = string.Empty;
-        public static string VIPCLASSID = string.Empty;
+        public static string VIPCLASSID = "@vipclassid";
     }
     public static class DefineConst
     {
@@ -427,8 +428,8 @@ namespace LogicLayer
     {
         public static class PublicFieldName
         {
-            public static string UserID = string.Empty;
-            public static string WareCode = string.Empty;
+            public static string UserID = "UserID";
+            public static string WareCode = "WareCode";
         }
     }
     public static class ConstDefine
