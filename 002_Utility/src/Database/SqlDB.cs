@@ -367,7 +367,9 @@ namespace Database
         {
             try
             {
-                return Run(connectString, c => Fill(SqlStr, ps, c, tableName));
+                // A SqlStr that is only a WHERE clause selects from the named table.
+                string sql = SqlStr.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase) ? "SELECT * FROM " + tableName + " " + SqlStr : SqlStr;
+                return Run(connectString, c => Fill(sql, ps, c, tableName));
             }
             catch (Exception ex)
             {
