@@ -12,16 +12,6 @@ namespace ManagerServer
 
         private Thread thread;
 
-        /// <summary>
-        /// 本机是否已注册
-        /// </summary>
-        public static bool Registered = true;
-
-        /// <summary>
-        /// 最近一次读到的门店信息
-        /// </summary>
-        public static string ShopData = "";
-
         public void start()
         {
             thread = new Thread(Run);
@@ -34,11 +24,7 @@ namespace ManagerServer
             while (true)
             {
                 LogicLayer.ShopInfo shop = new LogicLayer.ShopInfo();
-                if (shop.Get())
-                {
-                    ShopData = shop.OutParameter;
-                }
-                else
+                if (!shop.Get())
                 {
                     Log.Error("门店信息", shop.OutParameter);
                 }
@@ -51,7 +37,6 @@ namespace ManagerServer
         /// </summary>
         public static void NoReg()
         {
-            Registered = false;
             Log.Info("门店信息", "本机未注册");
         }
     }
