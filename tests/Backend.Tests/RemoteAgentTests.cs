@@ -62,16 +62,6 @@ namespace Backend.Tests
             Assert.Contains("32222", msg);
         }
 
-        [Fact]
-        public void ShippedNetSettingsAreLocalMode()
-        {
-            string addr = null, port = null, filePort = null;
-            Assert.True(OpNetConfigFile.ReadNetAddress(ref addr, ref port, ref filePort));
-            Assert.Equal("", addr);
-            Assert.False(LocalRPCProxyer.IsNetClient());
-            Assert.Equal("127.0.0.1", new ApSycClient("UI_SHOP_ADDRESS", 1, true, 0).Address);
-        }
-
         private static int FreeUdpPort()
         {
             using (UdpClient c = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))

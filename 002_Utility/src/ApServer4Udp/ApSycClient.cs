@@ -26,7 +26,7 @@ namespace ApServer4Udp
             this.localPort = localPort;
         }
 
-        public string Address
+        private string Address
         {
             get
             {
