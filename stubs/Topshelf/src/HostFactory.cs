@@ -10,10 +10,8 @@ namespace Topshelf
     public sealed class HostConfigurator
     {
         internal Func<ServiceControl> ServiceFactory;
-        internal string Description;
         internal string DisplayName;
         internal string ServiceName;
-        internal bool DelayedAutoStart;
         internal bool CanPauseAndContinue;
 
         internal HostConfigurator()
@@ -25,9 +23,9 @@ namespace Topshelf
             ServiceFactory = () => new T();
         }
 
+        /// <summary>The description goes to a service manager; there is none here.</summary>
         public void SetDescription(string description)
         {
-            Description = description;
         }
 
         public void SetDisplayName(string displayName)
@@ -40,9 +38,9 @@ namespace Topshelf
             ServiceName = serviceName;
         }
 
+        /// <summary>Start-up mode of an installed service; there is no service manager here.</summary>
         public void StartAutomaticallyDelayed()
         {
-            DelayedAutoStart = true;
         }
 
         public void EnablePauseAndContinue()
