@@ -50,8 +50,7 @@ namespace UIForm
                 
                 if (curindex == rate.Index)//色级
                 {
-                    // Rows.Count - 1 leaves out the last grid row, which is taken to be the
-                    // new-row placeholder; a grid without one never has its last real row filled.
+                    // Rows.Count - 1 leaves out the last grid row, the new-row placeholder.
                     for (int i = 0; i < dataGridView.Rows.Count - 1; i++)
                     {
                         // EditedFormattedValue is copied so that text still being typed in the
