@@ -18,6 +18,10 @@ namespace UIForm.对话框
         {
             components = new Container();
             toolTip1 = new ToolTip(components);
+            // A screen's name is its class name and its title that name without "Form_"; a designer
+            // that sets its own overrides both.
+            Name = GetType().Name;
+            Text = Name.StartsWith("Form_") ? Name.Substring(5) : Name;
         }
 
         /// <summary>

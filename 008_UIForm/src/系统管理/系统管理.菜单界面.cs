@@ -5,11 +5,5 @@ namespace UIForm.系统管理
     public partial class Form_操作权限管理 : BaseForm
     {
         public System.Windows.Forms.MenuStrip menuStrip_normal;
-
-        public Form_操作权限管理()
-        {
-            this.Name = "Form_操作权限管理";
-            this.Text = "操作权限管理";
-        }
     }
 }

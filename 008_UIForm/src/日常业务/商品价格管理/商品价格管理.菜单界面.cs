@@ -4,10 +4,5 @@ namespace UIForm.日常业务.商品价格管理
 {
     public partial class Form_单品金价工费调整 : BaseForm
     {
-        public Form_单品金价工费调整()
-        {
-            this.Name = "Form_单品金价工费调整";
-            this.Text = "单品金价工费调整";
-        }
     }
 }
