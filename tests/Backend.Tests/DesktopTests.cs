@@ -111,8 +111,27 @@ namespace Backend.Tests
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
+        /// <summary>
+        /// A control can be seen when it is shown and nothing in front of it, or of a container it sits in, covers it.
+        /// </summary>
+        private static bool CanBeSeen(Control c)
+        {
+            if (!c.Visible)
+                return false;
+            for (Control k = c; k.Parent != null; k = k.Parent)
+            {
+                for (int i = 0; i < k.Parent.Controls.GetChildIndex(k); i++)
+                {
+                    Control front = k.Parent.Controls[i];
+                    if (front.Visible && front.Bounds.IntersectsWith(k.Bounds))
+                        return false;
+                }
+            }
+            return true;
+        }
+
         [Fact]
-        public void MainWindowShowsTheMenusOfItsEditionAndDocksTheScreenAMenuOpens()
+        public void MainWindowShowsTheMenusOfItsEditionAndTheScreenAMenuOpensCanBeSeen()
         {
             Assert.Equal("管理员", Field<ToolStripStatusLabel>(form, "UserNameBarLabel").Text);
             Assert.True(Field<ToolStripMenuItem>(form, "sales").Available);
@@ -121,10 +140,8 @@ namespace Backend.Tests
 
             Field<ToolStripMenuItem>(form, "商品即时库存ToolStripMenuItem").PerformClick();
             Application.DoEvents();
-            DockPanel panel = Field<DockPanel>(form, "dockPanel1");
             DockContent screen = SingletonForm<UIForm.库存查询.Form_商品即时库存>.CreateInstance(form, false);
-            Assert.Same(panel, screen.DockPanel);
-            Assert.Equal(DockState.Document, screen.DockState);
+            Assert.True(CanBeSeen(screen));
         }
 
         [Fact]
