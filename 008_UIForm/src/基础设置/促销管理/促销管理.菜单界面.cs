@@ -13,8 +13,4 @@ namespace UIForm.基础设置.促销管理
     public partial class Form_单品优惠设置 : BaseForm
     {
     }
-
-    public partial class Form_长期不优惠商品设置 : BaseForm
-    {
-    }
 }
