@@ -73,6 +73,10 @@ namespace LogicLayer
                     if (string.IsNullOrEmpty(strField) || string.IsNullOrEmpty(strValue))
                         return false;
 
+                    // This drops the leading comma, as CheckRangeSet.SaveRangeDatas does.
+                    strField = strField.Substring(1);
+                    strValue = strValue.Substring(1);
+
                     strSql = string.Format(@"INSERT INTO [SaleCheckRecordSet]( {0} ) VALUES ( {1} )", strField, strValue);
                     SqlCeParameter[] pars = list.ToArray();
                     sqlDB.AddSQL(strSql, pars);

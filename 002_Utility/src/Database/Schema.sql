@@ -653,3 +653,190 @@ CREATE TABLE T_Sms_History (
     exectime datetime NULL
 )
 GO
+-- Menu screens (日常业务, 日常业务.商品价格管理, 日常业务.日常盘点): tables and columns their logic reads.
+-- 商品成本调整 (InPriceModify.ModifyCostPrice): the lot's cost and the ware's cost price.
+ALTER TABLE T_Productstock ADD PsCost numeric(18,4) NULL
+GO
+ALTER TABLE T_Productstock ADD PsCostMoney numeric(18,4) NULL
+GO
+ALTER TABLE T_Warestock ADD CostPrice numeric(18,4) NULL
+GO
+-- 图片导入 (WareInInfo.MoveOnePic): a ware's picture path.
+CREATE TABLE ware (
+    warecode nvarchar(50) NULL,
+    imagesavepath nvarchar(255) NULL
+)
+GO
+-- 标签打印 (WareInInfo.QueryWareInfo4LabelPrint): the ware dictionary the labels print from.
+CREATE TABLE t_dict_ware (
+    warecode nvarchar(50) NULL,
+    warename nvarchar(100) NULL,
+    wareclasscode nvarchar(50) NULL,
+    chrismasstreesflag nvarchar(10) NULL,
+    nonwhitepage nvarchar(10) NULL,
+    feedcontent nvarchar(255) NULL,
+    wareshortname nvarchar(50) NULL,
+    basicunit nvarchar(20) NULL,
+    downunit nvarchar(20) NULL,
+    specif nvarchar(100) NULL,
+    productunit nvarchar(100) NULL,
+    proddate nvarchar(30) NULL,
+    prodyield nvarchar(50) NULL,
+    costprice numeric(18,4) NULL,
+    pf_price numeric(18,4) NULL,
+    optimizeprice numeric(18,4) NULL,
+    brand nvarchar(50) NULL,
+    ishighvalue nvarchar(10) NULL,
+    entershopdate nvarchar(30) NULL,
+    lineprice numeric(18,4) NULL,
+    manufacturingid nvarchar(50) NULL,
+    batchnumber nvarchar(50) NULL,
+    packquantity int NULL,
+    serialnumber nvarchar(50) NULL,
+    avgsaleamt numeric(18,4) NULL,
+    stockupperlimit numeric(18,4) NULL,
+    lowerlimit numeric(18,4) NULL,
+    bccode nvarchar(50) NULL,
+    sccode nvarchar(50) NULL,
+    approvecode nvarchar(50) NULL,
+    barcode nvarchar(50) NULL,
+    buyercode nvarchar(50) NULL,
+    download nvarchar(10) NULL,
+    relationcode nvarchar(50) NULL
+)
+GO
+-- 商品维修出库 (WareRepaireOut.AddDatas): the repair bill, its wares, and the wares it releases.
+CREATE TABLE wWareRepaire (
+    billnum nvarchar(50) NULL,
+    staffno nvarchar(50) NULL,
+    deptcode nvarchar(50) NULL,
+    wrepaireflag nvarchar(20) NULL,
+    remark nvarchar(255) NULL
+)
+GO
+CREATE TABLE wWareRepaireRecord (
+    billnum nvarchar(50) NULL,
+    WareType nvarchar(50) NULL,
+    WareId nvarchar(50) NULL,
+    SecObjId nvarchar(50) NULL,
+    statflag nvarchar(30) NULL
+)
+GO
+CREATE TABLE wCheckWare (
+    wareid nvarchar(50) NULL,
+    secobjid nvarchar(50) NULL
+)
+GO
+CREATE TABLE wArmyWare (
+    wareid nvarchar(50) NULL
+)
+GO
+-- 日常点数, 盘点数据导入, 盘点记录查询 (CheckRangeSet2): counts per shop and range, and imported count bills.
+CREATE TABLE ccDeptPdRangeSet2 (
+    DEPTCODE nvarchar(50) NULL,
+    PDRANGE nvarchar(50) NULL,
+    AMOUNT float NULL,
+    REALAMOUNT float NULL,
+    ZAMOUNT float NULL,
+    OPCODE nvarchar(50) NULL,
+    WAREMINPRICE numeric(18,4) NULL,
+    WAREMAXPRICE numeric(18,4) NULL,
+    CTIME datetime NULL,
+    MTIME datetime NULL,
+    DYN_CREATETIME datetime NULL,
+    DYN_MODIFYTIME datetime NULL
+)
+GO
+CREATE TABLE ccDeptPdRangeSet3 (
+    BPCODE nvarchar(50) NULL,
+    DEPTCODE nvarchar(50) NULL,
+    CHECKFLAG nvarchar(10) NULL,
+    TOTALNUM float NULL,
+    REALTOTALNUM float NULL,
+    WAREPRICE numeric(18,4) NULL,
+    REALWAREPRICE numeric(18,4) NULL,
+    OPCODE nvarchar(50) NULL,
+    CTIME datetime NULL,
+    MTIME datetime NULL,
+    DYN_CREATETIME datetime NULL,
+    DYN_MODIFYTIME datetime NULL
+)
+GO
+-- 商品盘点准备 (CheckRecordInfo.CheckReady): count buffer, stock snapshots and the stock they copy.
+CREATE TABLE CheckTemp (
+    ShopCode nvarchar(50) NULL
+)
+GO
+CREATE TABLE CheckOldStock (
+    ShopCode nvarchar(50) NULL,
+    Stock float NULL,
+    Cost numeric(18,4) NULL,
+    CheckDate nvarchar(30) NULL
+)
+GO
+CREATE TABLE CheckOldStockTmp (
+    ShopCode nvarchar(50) NULL,
+    Stock float NULL,
+    Cost numeric(18,4) NULL
+)
+GO
+CREATE TABLE CheckRangeSet (
+    GoldCode nvarchar(50) NULL,
+    ShopCode nvarchar(50) NULL,
+    Sales float NULL,
+    TtlSales float NULL,
+    Stocks float NULL
+)
+GO
+CREATE TABLE vi_Inv (
+    ShopCode nvarchar(50) NULL,
+    GoldCode nvarchar(50) NULL,
+    Stock float NULL,
+    Cost numeric(18,4) NULL
+)
+GO
+CREATE TABLE vi_SaleDetail (
+    GoldCode nvarchar(50) NULL,
+    SaleTotal float NULL
+)
+GO
+-- 使用扫描枪进行盘点 (CheckRecordInfo.SaveRangeRecordDatas): the scanned wares, one row per ware.
+CREATE TABLE SaleCheckRecordSet (
+    Serial int NULL,
+    ShopCode nvarchar(50) NULL,
+    GoldCode nvarchar(50) NULL,
+    CheckNum float NULL
+)
+GO
+-- 生成差额盘点表 (CheckRecordInfo.GetCheckDataByCondition): stock against counted quantity per ware.
+CREATE TABLE SaleCheckDataShow (
+    GoldCode nvarchar(50) NULL,
+    Pdt_Name nvarchar(100) NULL,
+    Pdt_Unit nvarchar(20) NULL,
+    Pdt_State nvarchar(20) NULL,
+    Pdt_Spec nvarchar(50) NULL,
+    Pdt_Style nvarchar(50) NULL,
+    SalesPrice numeric(18,4) NULL,
+    RetailPrice numeric(18,4) NULL,
+    InWareDate datetime NULL,
+    Stock float NULL,
+    CheckNum float NULL,
+    DiffNum float NULL,
+    Sales float NULL,
+    BarCode nvarchar(50) NULL,
+    Memo nvarchar(255) NULL,
+    ShopCode nvarchar(50) NULL,
+    CheckDate datetime NULL
+)
+GO
+-- 盘点记录查询 (CheckRecordInfo.GetRangeRecordData): an area's amounts.
+ALTER TABLE SaleCheckRangeSet ADD Amount float NULL
+GO
+ALTER TABLE SaleCheckRangeSet ADD Cost numeric(18,4) NULL
+GO
+ALTER TABLE SaleCheckRangeSet ADD Weight float NULL
+GO
+ALTER TABLE SaleCheckRangeSet ADD IsStock int NULL
+GO
+ALTER TABLE SaleCheckRangeSet ADD Flag nvarchar(10) NULL
+GO

@@ -5,8 +5,4 @@ namespace UIForm
     public partial class Form_会员资料管理 : BaseForm
     {
     }
-
-    public partial class Form_商品维修出库 : BaseForm
-    {
-    }
 }
