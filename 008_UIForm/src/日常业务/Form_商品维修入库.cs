@@ -25,7 +25,7 @@ namespace UIForm.日常业务
             AddButton("保存", Save_Click);
             grid.ReadOnly = false;
             grid.AllowUserToAddRows = true;
-            ShowTable(grid, new DataTable(), "", "warecode", "skucode", "inrnum", "quantity", "retainNum");
+            ShowTable(grid, new DataTable(), "", "warecode", "skucode", "outbillnum", "inrnum", "quantity", "retainNum");
         }
 
         /// <summary>
