@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 using LogicLayer;
 using RemoteClassAgent;
@@ -27,7 +28,7 @@ namespace UIForm.日常业务
             AddButton("保存", Save_Click);
             grid.ReadOnly = false;
             grid.AllowUserToAddRows = true;
-            ShowTable(grid, new System.Data.DataTable(), "", "usercode", "pi_id", "ware_taxnum", "ware_retprice", "ware_status");
+            ShowTable(grid, new DataTable(), "", "usercode", "pi_id", "ware_taxnum", "ware_retprice", "ware_status");
         }
 
         /// <summary>
