@@ -151,6 +151,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void OffsetFetchPagesAnOrderedQuery()
+        {
+            SqlDB db = new SqlDB();
+            for (int i = 1; i <= 4; i++)
+                db.AddSQL("insert into sendcmdtobasehall(cmd_class, cmd_direct, last_id) values('c" + i + "', 1, " + i + ")");
+            string err = "";
+            Assert.True(db.ExecSQLTran(ref err), err);
+            DataTable page = Query("select cmd_class from sendcmdtobasehall order by last_id desc offset @skip rows fetch next 2 rows only", new SqlCeParameter("@skip", 1));
+            Assert.Equal(new[] { "c3", "c2" }, new[] { page.Rows[0][0], page.Rows[1][0] });
+            Assert.Equal(3, Query("select cmd_class from sendcmdtobasehall order by last_id OFFSET 1 ROW").Rows.Count);
+        }
+
+        [Fact]
         public void WhatSqlServerCompactRefusesIsRefused()
         {
             SqlDB db = new SqlDB();

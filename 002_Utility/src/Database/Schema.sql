@@ -653,3 +653,83 @@ CREATE TABLE T_Sms_History (
     exectime datetime NULL
 )
 GO
+-- Menu screens (销售查询, 库存查询): tables and columns their logic reads.
+ALTER TABLE shangping ADD ShopCode nvarchar(50) NULL
+GO
+ALTER TABLE shangping ADD Class_Code nvarchar(50) NULL
+GO
+ALTER TABLE shangping ADD Banci int NULL
+GO
+CREATE TABLE shangping_se (
+    sale_time nvarchar(30) NULL,
+    paymode nvarchar(20) NULL,
+    sellflag nvarchar(10) NULL,
+    salecount numeric(18,4) NULL,
+    Salemoney numeric(18,4) NULL,
+    number_fields1 int NULL
+)
+GO
+CREATE TABLE payment (
+    paymode nvarchar(20) NULL
+)
+GO
+CREATE TABLE tblhands (
+    handscode nvarchar(50) NULL,
+    handsname nvarchar(50) NULL
+)
+GO
+CREATE TABLE bck_counter (
+    code nvarchar(50) NULL,
+    name nvarchar(100) NULL,
+    shopcode nvarchar(50) NULL
+)
+GO
+CREATE TABLE bck_principal (
+    warecode nvarchar(50) NULL,
+    counter nvarchar(50) NULL,
+    goldcode nvarchar(50) NULL,
+    goldweight numeric(18,4) NULL,
+    principalweight numeric(18,4) NULL,
+    assistgoldweight numeric(18,4) NULL,
+    boundloss numeric(18,4) NULL,
+    storageloss numeric(18,4) NULL,
+    basecost numeric(18,4) NULL,
+    cost numeric(18,4) NULL,
+    totalprincipal numeric(18,4) NULL,
+    totalprice numeric(18,4) NULL,
+    markettotalprice numeric(18,4) NULL
+)
+GO
+CREATE TABLE bas_gold_base (
+    code nvarchar(50) NULL,
+    name nvarchar(100) NULL
+)
+GO
+CREATE TABLE bck_realstock (
+    warecode nvarchar(50) NULL,
+    counter nvarchar(50) NULL,
+    totalprincipal numeric(18,4) NULL
+)
+GO
+CREATE TABLE t_dict_ware (
+    warecode nvarchar(50) NULL,
+    wareshortname nvarchar(100) NULL,
+    wareclasscode nvarchar(50) NULL,
+    wareclass_sjclasscode nvarchar(50) NULL,
+    proddate nvarchar(30) NULL,
+    entershopdate nvarchar(30) NULL,
+    banlisource nvarchar(50) NULL,
+    brand nvarchar(50) NULL,
+    specif nvarchar(50) NULL,
+    approvecode nvarchar(50) NULL,
+    warestate nvarchar(10) NULL,
+    stockupperlimit numeric(18,4) NULL,
+    isbejsp int NULL
+)
+GO
+CREATE TABLE T_Dict_WareClass (
+    wareclasscode nvarchar(50) NULL,
+    sjwareclasscode nvarchar(50) NULL,
+    wareclassname nvarchar(100) NULL
+)
+GO

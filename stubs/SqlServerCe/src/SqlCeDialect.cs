@@ -45,6 +45,7 @@ namespace System.Data.SqlServerCe
             DeleteFrom(t);
             TableHints(t);
             Top(t);
+            OffsetFetch(t);
             Concatenation(t);
             StringBuilder sb = new StringBuilder();
             foreach (Tok x in t)
@@ -452,6 +453,45 @@ namespace System.Data.SqlServerCe
                 }
                 t.Insert(at, new Tok(K.Space, " LIMIT " + count + " "));
             }
+        }
+
+        // ORDER BY … OFFSET n ROW[S] [FETCH FIRST|NEXT m ROW[S] ONLY] becomes LIMIT m OFFSET n.
+        private static void OffsetFetch(List<Tok> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                int rows = t[i].Is("OFFSET") ? RowsAfter(t, i) : -1;
+                if (rows < 0)
+                    continue;
+                string limit = "-1";
+                int end = rows;
+                int fetch = Next(t, rows);
+                int only = fetch >= 0 && t[fetch].Is("FETCH") ? Next(t, RowsAfter(t, Next(t, fetch))) : -1;
+                if (only >= 0 && t[only].Is("ONLY"))
+                {
+                    limit = Join(t, Next(t, fetch) + 1, Prev(t, only));
+                    end = only;
+                }
+                string offset = Join(t, i + 1, rows);
+                for (int j = i; j <= end; j++)
+                    t[j].Text = string.Empty;
+                t[i] = new Tok(K.Space, " LIMIT " + limit + " OFFSET " + offset + " ");
+            }
+        }
+
+        // the ROW or ROWS that ends the count expression after token i, or -1
+        private static int RowsAfter(List<Tok> t, int i)
+        {
+            for (int j = Next(t, i); j >= 0; j = Next(t, j))
+            {
+                if (t[j].Is("ROW") || t[j].Is("ROWS"))
+                    return j;
+                if (t[j].Is("("))
+                    j = Close(t, j);
+                else if (t[j].Is(")") || (t[j].Kind != K.Str && Delimiters.Contains(t[j].Text)))
+                    return -1;
+            }
+            return -1;
         }
 
         // '+' adds numbers and joins strings in T-SQL, chosen by the operands' types at run time:
