@@ -159,6 +159,7 @@ namespace Backend.Tests
             string err = "";
             Assert.True(db.ExecSQLTran(ref err), err);
             DataTable page = Query("select cmd_class from sendcmdtobasehall order by last_id desc offset @skip rows fetch next 2 rows only", new SqlCeParameter("@skip", 1));
+            Assert.Equal(2, page.Rows.Count);
             Assert.Equal(new[] { "c3", "c2" }, new[] { page.Rows[0][0], page.Rows[1][0] });
             Assert.Equal(3, Query("select cmd_class from sendcmdtobasehall order by last_id OFFSET 1 ROW").Rows.Count);
         }
