@@ -263,7 +263,7 @@ namespace UIForm
 			this.flRsCpKLT5p.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295124);
 			this.toolTip1.SetToolTip(this.flRsCpKLT5p, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295142));
 			this.flRsCpKLT5p.UseVisualStyleBackColor = true;
-			//this.flRsCpKLT5p.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			this.flRsCpKLT5p.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.YcFsC2LLv29.Location = new System.Drawing.Point(18, 23);
 			this.YcFsC2LLv29.Margin = new System.Windows.Forms.Padding(0);
 			this.YcFsC2LLv29.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(157938);
@@ -273,7 +273,7 @@ namespace UIForm
 			this.YcFsC2LLv29.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295246);
 			this.toolTip1.SetToolTip(this.YcFsC2LLv29, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295264));
 			this.YcFsC2LLv29.UseVisualStyleBackColor = true;
-			//this.YcFsC2LLv29.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			this.YcFsC2LLv29.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.TkKsCdy0Qo9.Location = new System.Drawing.Point(18, 71);
 			this.TkKsCdy0Qo9.Margin = new System.Windows.Forms.Padding(0);
 			this.TkKsCdy0Qo9.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295288);
@@ -283,7 +283,7 @@ namespace UIForm
 			this.TkKsCdy0Qo9.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295304);
 			this.toolTip1.SetToolTip(this.TkKsCdy0Qo9, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295324));
 			this.TkKsCdy0Qo9.UseVisualStyleBackColor = true;
-			//this.TkKsCdy0Qo9.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			this.TkKsCdy0Qo9.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.QDMsCR4iodE.Location = new System.Drawing.Point(137, 71);
 			this.QDMsCR4iodE.Margin = new System.Windows.Forms.Padding(0);
 			this.QDMsCR4iodE.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295350);
@@ -293,7 +293,7 @@ namespace UIForm
 			this.QDMsCR4iodE.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295374);
 			this.toolTip1.SetToolTip(this.QDMsCR4iodE, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295392));
 			this.QDMsCR4iodE.UseVisualStyleBackColor = true;
-			//this.QDMsCR4iodE.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			this.QDMsCR4iodE.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.ustsCruLPeF.AutoSize = true;
 			this.ustsCruLPeF.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.ustsCruLPeF.Location = new System.Drawing.Point(924, 178);
@@ -382,7 +382,7 @@ namespace UIForm
 			this.n7isg20D6V6.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(291846);
 			this.toolTip1.SetToolTip(this.n7isg20D6V6, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295970));
 			this.n7isg20D6V6.UseVisualStyleBackColor = true;
-			//this.n7isg20D6V6.Click += new System.EventHandler(this.UAdstzTn4tJ);
+			this.n7isg20D6V6.Click += new System.EventHandler(this.UAdstzTn4tJ);
 			this.igksg6Qy1uv.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.igksg6Qy1uv.Location = new System.Drawing.Point(625, 5);
 			this.igksg6Qy1uv.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(295998);
@@ -391,7 +391,7 @@ namespace UIForm
 			this.igksg6Qy1uv.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(291860);
 			this.toolTip1.SetToolTip(this.igksg6Qy1uv, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296020));
 			this.igksg6Qy1uv.UseVisualStyleBackColor = true;
-			//this.igksg6Qy1uv.Click += new System.EventHandler(this.vSpsqSn7C4b);
+			this.igksg6Qy1uv.Click += new System.EventHandler(this.vSpsqSn7C4b);
 			this.uN9sgvNTMXC.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.uN9sgvNTMXC.Location = new System.Drawing.Point(828, 5);
 			this.uN9sgvNTMXC.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296046);
@@ -503,7 +503,7 @@ namespace UIForm
 			this.EZEsuxPVZ5L.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296264);
 			this.toolTip1.SetToolTip(this.EZEsuxPVZ5L, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296276));
 			this.EZEsuxPVZ5L.UseVisualStyleBackColor = true;
-			//this.EZEsuxPVZ5L.Click += new System.EventHandler(this.ntGsJfTJrTO);
+			this.EZEsuxPVZ5L.Click += new System.EventHandler(this.ntGsJfTJrTO);
 			this.uo3suVHciNa.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.uo3suVHciNa.Location = new System.Drawing.Point(1260, 119);
 			this.uo3suVHciNa.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(189450);
@@ -512,7 +512,7 @@ namespace UIForm
 			this.uo3suVHciNa.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296316);
 			this.toolTip1.SetToolTip(this.uo3suVHciNa, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(296328));
 			this.uo3suVHciNa.UseVisualStyleBackColor = true;
-			//this.uo3suVHciNa.Click += new System.EventHandler(this.trbsJ4ffVij);
+			this.uo3suVHciNa.Click += new System.EventHandler(this.trbsJ4ffVij);
 			this.xBcsu0uFfx6.AutoSize = true;
 			this.xBcsu0uFfx6.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.xBcsu0uFfx6.Location = new System.Drawing.Point(1084, 12);
@@ -582,8 +582,8 @@ namespace UIForm
 			this.xPhsCM14bkA.TabIndex = 54;
 			this.xPhsCM14bkA.TabStop = false;
 			//this.xPhsCM14bkA.SelectedIndexChanged += new System.EventHandler(this.x5dsqrhIMZ3);
-			//this.xPhsCM14bkA.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			//this.xPhsCM14bkA.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			this.xPhsCM14bkA.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			this.xPhsCM14bkA.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.YYesCYk3kDv.BackColor = System.Drawing.Color.White;
 			this.YYesCYk3kDv.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.YYesCYk3kDv.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
@@ -605,8 +605,8 @@ namespace UIForm
 			this.O88sCuwXx3M.TabIndex = 53;
 			this.O88sCuwXx3M.TabStop = false;
 			//this.O88sCuwXx3M.SelectedIndexChanged += new System.EventHandler(this.ITwsqy5qR4L);
-			//this.O88sCuwXx3M.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			//this.O88sCuwXx3M.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			this.O88sCuwXx3M.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			this.O88sCuwXx3M.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.KSdsCFyCXsK.BackColor = System.Drawing.Color.White;
 			this.KSdsCFyCXsK.FormattingEnabled = true;
 			this.KSdsCFyCXsK.Location = new System.Drawing.Point(974, 13);
@@ -1003,7 +1003,7 @@ namespace UIForm
 			this.HuZsC6bGRmS.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297428);
 			this.toolTip1.SetToolTip(this.HuZsC6bGRmS, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297448));
 			this.HuZsC6bGRmS.UseVisualStyleBackColor = true;
-			//this.HuZsC6bGRmS.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			this.HuZsC6bGRmS.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.PSssC96wnmT.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.PSssC96wnmT.Location = new System.Drawing.Point(18, 19);
 			this.PSssC96wnmT.Margin = new System.Windows.Forms.Padding(0);
@@ -1013,7 +1013,7 @@ namespace UIForm
 			this.PSssC96wnmT.Tag = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(20034);
 			this.PSssC96wnmT.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297562);
 			this.PSssC96wnmT.UseVisualStyleBackColor = true;
-			//this.PSssC96wnmT.Click += new System.EventHandler(this.CD0sJs7Hgov);
+			this.PSssC96wnmT.Click += new System.EventHandler(this.CD0sJs7Hgov);
 			this.gVGsCNPoeYP.Location = new System.Drawing.Point(926, 103);
 			this.gVGsCNPoeYP.Name = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297580);
 			this.gVGsCNPoeYP.Size = new System.Drawing.Size(140, 28);
@@ -1060,7 +1060,7 @@ namespace UIForm
 			this.mlmsgjchCab.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297870);
 			this.toolTip1.SetToolTip(this.mlmsgjchCab, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(297886));
 			this.mlmsgjchCab.UseVisualStyleBackColor = true;
-			//this.mlmsgjchCab.Click += new System.EventHandler(this.VWWsqItqkgY);
+			this.mlmsgjchCab.Click += new System.EventHandler(this.VWWsqItqkgY);
 			this.MJ7sCJ57HxO.CalendarFont = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(92416), 10.5f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
 			this.MJ7sCJ57HxO.CalendarMonthBackground = System.Drawing.Color.White;
 			this.MJ7sCJ57HxO.CustomFormat = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(19516);
@@ -1091,7 +1091,7 @@ namespace UIForm
 			this.XBKsgMMrTrZ.WaterTextTipColor = System.Drawing.Color.Gray;
 			//this.XBKsgMMrTrZ.DoubleClick += new System.EventHandler(this.uV6stMyKj18);
 			//this.XBKsgMMrTrZ.Enter += new System.EventHandler(this.CfJst8tVGBu);
-			//this.XBKsgMMrTrZ.KeyDown += new System.Windows.Forms.KeyEventHandler(this.G9xst73rlGt);
+			this.XBKsgMMrTrZ.KeyDown += new System.Windows.Forms.KeyEventHandler(this.G9xst73rlGt);
 			//this.XBKsgMMrTrZ.Leave += new System.EventHandler(this.hjBstIypqZi);
 			this.iBTsgclm2rQ.AutoCompleteCustomSource.AddRange(new string[] {
             JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298042),
@@ -1122,9 +1122,9 @@ namespace UIForm
 			this.toolTip1.SetToolTip(this.dMqsgEK9Krj, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298146));
 			this.dMqsgEK9Krj.WaterTextTip = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298188);
 			this.dMqsgEK9Krj.WaterTextTipColor = System.Drawing.Color.Gray;
-			//this.dMqsgEK9Krj.DoubleClick += new System.EventHandler(this.q3istWdgVXZ);
+			this.dMqsgEK9Krj.DoubleClick += new System.EventHandler(this.q3istWdgVXZ);
 			//this.dMqsgEK9Krj.Enter += new System.EventHandler(this.CfJst8tVGBu);
-			//this.dMqsgEK9Krj.KeyDown += new System.Windows.Forms.KeyEventHandler(this.KvJstpxrnDT);
+			this.dMqsgEK9Krj.KeyDown += new System.Windows.Forms.KeyEventHandler(this.KvJstpxrnDT);
 			//this.dMqsgEK9Krj.Leave += new System.EventHandler(this.hjBstIypqZi);
 			this.eBgsg7V0uIC.AutoCompleteCustomSource.AddRange(new string[] {
             JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(298210),
@@ -1138,8 +1138,8 @@ namespace UIForm
 			this.eBgsg7V0uIC.Size = new System.Drawing.Size(121, 25);
 			this.eBgsg7V0uIC.TabIndex = 6;
 			this.eBgsg7V0uIC.TabStop = false;
-			//this.eBgsg7V0uIC.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			//this.eBgsg7V0uIC.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			this.eBgsg7V0uIC.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			this.eBgsg7V0uIC.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.AGDsgeqPDKv.AutoSize = true;
 			this.AGDsgeqPDKv.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.AGDsgeqPDKv.Location = new System.Drawing.Point(713, 178);
@@ -1172,8 +1172,8 @@ namespace UIForm
 			this.anTsJzP8cZ6.TabIndex = 1;
 			this.anTsJzP8cZ6.TabStop = false;
 			//this.anTsJzP8cZ6.SelectedIndexChanged += new System.EventHandler(this.k8isqFOvtnG);
-			//this.anTsJzP8cZ6.Click += new System.EventHandler(this.XLBsqWYRTfo);
-			//this.anTsJzP8cZ6.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
+			this.anTsJzP8cZ6.Click += new System.EventHandler(this.XLBsqWYRTfo);
+			this.anTsJzP8cZ6.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.wRasqPnS1qK);
 			this.QmusgkiJlkR.AutoSize = true;
 			this.QmusgkiJlkR.Font = new System.Drawing.Font(JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(79092), 10.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 			this.QmusgkiJlkR.Location = new System.Drawing.Point(727, 144);
@@ -1574,7 +1574,7 @@ namespace UIForm
 			this.mfmsCj0vmKN.TabIndex = 33;
 			this.mfmsCj0vmKN.Text = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(299102);
 			this.mfmsCj0vmKN.UseVisualStyleBackColor = true;
-			//this.mfmsCj0vmKN.CheckedChanged += new System.EventHandler(this.PylsJGmZp8Z);
+			this.mfmsCj0vmKN.CheckedChanged += new System.EventHandler(this.PylsJGmZp8Z);
 			this.sXTsC7UDewu.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));

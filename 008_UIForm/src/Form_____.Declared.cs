@@ -16,7 +16,10 @@ namespace UIForm
 		private TextBox txtTotalFee = new TextBox();
 		private TextBox txtTotalFee2 = new TextBox();
 		private TextBox txtTotalRealMoney = new TextBox();
-		private TextBox salewarecode = new TextBox();
+		/// <summary>
+		/// 按编码录入读、清的商品编码：即商品编码框
+		/// </summary>
+		private TextBox salewarecode { get { return dMqsgEK9Krj; } }
 		private TextBox startdate = new TextBox();
 		private TextBox enddate = new TextBox();
 		private TextBox txtFee = new TextBox();

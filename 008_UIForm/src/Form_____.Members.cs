@@ -187,6 +187,113 @@ namespace UIForm
         private void InitFormOffSetinfo(double bfororderMinOff, double bfororderMaxOff, double avgMinOff, double avgMaxOff) { }
         private void button清空_Click(object sender, EventArgs e) { }
 
+        // 以下为设计器 NuhsJDDNPl2 绑定、未见定义的事件处理，各调用做同一件事的可读方法
+
+        /// <summary>
+        /// 商品编码框回车：按编码录入，框空时按销售记录录入
+        /// </summary>
+        private void KvJstpxrnDT(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+                InputBySaleRecord();
+        }
+
+        /// <summary>
+        /// 商品编码框双击：同回车
+        /// </summary>
+        private void q3istWdgVXZ(object sender, EventArgs e)
+        {
+            InputBySaleRecord();
+        }
+
+        /// <summary>
+        /// 会员编号框回车：按编号查会员并填入（同 LoadSaleBill）
+        /// </summary>
+        private void G9xst73rlGt(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Enter || string.IsNullOrEmpty(XBKsgMMrTrZ.Text.Trim()))
+                return;
+            string vipmessage;
+            DataTable mediatormessage = VipInfoController.GetVipInfo("by_c_mediator_code", XBKsgMMrTrZ.Text.Trim(), out vipmessage);
+            if (mediatormessage != null && mediatormessage.Rows.Count > 0)
+                FillVipInfo(mediatormessage, mediatormessage.Rows[0]);
+        }
+
+        /// <summary>
+        /// 销售类型按钮（六个）：当前行的销售类型取按钮的 Tag（CheckBillData 比较的类型码），再重算合计
+        /// </summary>
+        private void CD0sJs7Hgov(object sender, EventArgs e)
+        {
+            if (dataGridView.CurrentRow == null)
+                return;
+            dataGridView.CurrentRow.Cells[saletype.Index].Tag = ((Control)sender).Tag;
+            ReCalPrice(0);
+        }
+
+        /// <summary>
+        /// 补录框：勾选时补录选项可用（InitSaleForm 为 cbBuRu 写的同一规则）
+        /// </summary>
+        private void PylsJGmZp8Z(object sender, EventArgs e)
+        {
+            TWlsCAQimuG.Enabled = ilssCKLAaX4.Enabled = hNJsuZLpHyc.Enabled = mfmsCj0vmKN.Checked;
+        }
+
+        /// <summary>
+        /// 营业员旁的按钮：选择副推营业员
+        /// </summary>
+        private void VWWsqItqkgY(object sender, EventArgs e)
+        {
+            SelectAssistantClerk(sender, e);
+        }
+
+        /// <summary>
+        /// 旧料录入栏：确认
+        /// </summary>
+        private void ntGsJfTJrTO(object sender, EventArgs e)
+        {
+            button确认销售_Click(sender, e);
+        }
+
+        /// <summary>
+        /// 旧料录入栏：重置
+        /// </summary>
+        private void trbsJ4ffVij(object sender, EventArgs e)
+        {
+            button重置_Click(sender, e);
+        }
+
+        /// <summary>
+        /// 四个下拉框：不接受键入
+        /// </summary>
+        private void wRasqPnS1qK(object sender, KeyPressEventArgs e)
+        {
+            Form_商品销售_KeyPress(sender, e);
+        }
+
+        /// <summary>
+        /// 四个下拉框：单击即展开列表
+        /// </summary>
+        private void XLBsqWYRTfo(object sender, EventArgs e)
+        {
+            CboBillSource_DropDown(sender, e);
+        }
+
+        /// <summary>
+        /// 底栏：挂单
+        /// </summary>
+        private void UAdstzTn4tJ(object sender, EventArgs e)
+        {
+            HangBill_Click(sender, e);
+        }
+
+        /// <summary>
+        /// 底栏：调单
+        /// </summary>
+        private void vSpsqSn7C4b(object sender, EventArgs e)
+        {
+            _mtdTabChange(sender, e);
+        }
+
         /// <summary>
         /// 计重商品的计算：作用不明，返回 2 时调用处按净含量乘折扣计算
         /// </summary>

@@ -186,6 +186,7 @@ namespace UIForm
         void dataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             _mtbxgClick(null, null);
+            dataGridView_CellDoubleClick(sender, (EventArgs)e);
         }
 
 		void checkPortsData(double RetailMade, double GoldRate, double LabCharRate, double LabCharRate2)  //修改整单折扣

@@ -46,7 +46,8 @@ namespace Backend.Tests
                 {
                     if (f != form && f.Modal)
                     {
-                        messages.Add(f.Text + "|" + string.Join("|", Texts(f)));
+                        FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        messages.Add(f.Text + "|" + (text == null ? "" : text.GetValue(f) + "|") + string.Join("|", Texts(f)));
                         f.Close();
                     }
                 }
@@ -94,6 +95,11 @@ namespace Backend.Tests
             t.Rows.Add("B0001", "足金戒指", "1", "1300", "1200", "50", "40", "C01", "黄金柜");
             t.Rows.Add("B0002", "足金手链", "1", "900", "800", "30", "20", "C01", "黄金柜");
             return t;
+        }
+
+        private static void Key(Control c, string method, EventArgs e)
+        {
+            c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
 
         [Fact]
@@ -164,6 +170,110 @@ namespace Backend.Tests
             Assert.Equal("8.00", grid.Rows[1].Cells["rate"].Value);
             Assert.Equal(800.0, StringConvert.str2double2(Field<TextBox>("txtTotalRealMoney").Text), 2);
             Assert.Equal(200.0, StringConvert.str2double2(Field<TextBox>("txtTotalDisRMoney").Text), 2);
+        }
+    
+
+        [Fact]
+        public void ATradeInLineConfirmedInThePanelAppearsInTheGridWithTheTotals()
+        {
+            DataTable pick = new DataTable();
+            pick.Columns.Add("code");
+            pick.Rows.Add("C01");
+            foreach (string box in new[] { "alGsCCs2wjh", "m4HsCgylJsZ" })
+            {
+                ComboBox c = Field<ComboBox>(box);
+                c.DisplayMember = c.ValueMember = "code";
+                c.DataSource = pick.Copy();
+            }
+            Field<ComboBox>("B1vsCyVmETo").Text = "足金";
+            Field<ComboBox>("KSdsCFyCXsK").Text = "光面";
+            Field<ComboBox>("anTsJzP8cZ6").SelectedIndex = 2;
+            Field<ComboBox>("O88sCuwXx3M").SelectedIndex = 1;
+            Field<TextBox>("dMqsgEK9Krj").Text = "J0001";
+            Field<TextBox>("FhtsChcynfv").Text = "1";
+            Field<TextBox>("aCAsgzCjXrS").Text = "500";
+            Field<TextBox>("IjPsCwLV1uI").Text = "500";
+            Field<TextBox>("VlysCDHifmC").Text = "20";
+            Field<TextBox>("lhjsCtFBv9C").Text = "30";
+            Field<TextBox>("zGksgWk7nu3").Text = "10";
+
+            Field<Button>("EZEsuxPVZ5L").PerformClick();
+
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            Assert.Single(grid.Rows);
+            Assert.Equal("J0001", grid.Rows[0].Cells["warecode"].Value);
+            Assert.Equal(450.0, StringConvert.str2double2(Field<TextBox>("txtTotalRealMoney").Text), 2);
+            Assert.Equal(30.0, StringConvert.str2double2(Field<TextBox>("txtTotalFee").Text), 2);
+            Assert.Equal(20.0, StringConvert.str2double2(Field<TextBox>("txtTotalFee2").Text), 2);
+        }
+
+        [Fact]
+        public void ASaleTypeButtonSetsTheLineTypeThatCheckBillDataReads()
+        {
+            DataTable goods = Goods();
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            Field<ComboBox>("iBTsgclm2rQ").Text = LoginUser.UserCode;
+            Assert.True((bool)Call("CheckBillData"));
+
+            Button button = Field<Button>("YcFsC2LLv29");
+            button.PerformClick();
+
+            Assert.Same(button.Tag, Field<DataGridView>("dataGridView").Rows[0].Cells["saletype"].Tag);
+            Assert.False((bool)Call("CheckBillData"));
+        }
+
+        [Fact]
+        public void EnterInTheMemberBoxFillsTheMemberOfThatCode()
+        {
+            string err = "";
+            foreach (string code in new[] { "V001", "V002" })
+                new SqlDB().ExecNonQuerySql("insert into vipinfo (vipcardid) values ('" + code + "')", null, ref err);
+            TextBox box = Field<TextBox>("XBKsgMMrTrZ");
+            box.Text = "V002 ";
+            Key(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Assert.Equal("V002", box.Text);
+        }
+
+        [Fact]
+        public void TheBackEntryBoxEnablesItsOptionsWhileChecked()
+        {
+            CheckBox backEntry = Field<CheckBox>("mfmsCj0vmKN");
+            backEntry.Checked = true;
+            Assert.True(Field<Button>("hNJsuZLpHyc").Enabled);
+            backEntry.Checked = false;
+            Assert.False(Field<Button>("hNJsuZLpHyc").Enabled);
+            Assert.False(Field<RadioButton>("TWlsCAQimuG").Enabled);
+        }
+
+        [Fact]
+        public void RecallWithNothingHeldSaysSo()
+        {
+            Field<Button>("igksg6Qy1uv").PerformClick();
+            Assert.Equal("出错提示|没有挂单的信息可以被检索|OK", Assert.Single(messages));
+        }
+
+        [Fact]
+        public void DoubleClickOnAPromotionLineOpensTheLineEditAndThePromotionDialog()
+        {
+            DataTable goods = Goods();
+            goods.Columns.Add("counterpaytype");
+            goods.Rows[0]["counterpaytype"] = "促销";
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+
+            Key(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
+
+            Assert.Contains(messages, m => m.StartsWith("修改销售明细"));
+            Assert.Contains(messages, m => m.StartsWith("促销活动"));
+        }
+
+        [Fact]
+        public void TheSaleTypeComboSwallowsTyping()
+        {
+            KeyPressEventArgs press = new KeyPressEventArgs('a');
+            Key(Field<ComboBox>("anTsJzP8cZ6"), "OnKeyPress", press);
+            Assert.True(press.Handled);
         }
     }
 }
