@@ -97,7 +97,7 @@ namespace Backend.Tests
             return t;
         }
 
-        private static void Key(Control c, string method, EventArgs e)
+        private static void Raise(Control c, string method, EventArgs e)
         {
             c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
@@ -171,7 +171,6 @@ namespace Backend.Tests
             Assert.Equal(800.0, StringConvert.str2double2(Field<TextBox>("txtTotalRealMoney").Text), 2);
             Assert.Equal(200.0, StringConvert.str2double2(Field<TextBox>("txtTotalDisRMoney").Text), 2);
         }
-    
 
         [Fact]
         public void ATradeInLineConfirmedInThePanelAppearsInTheGridWithTheTotals()
@@ -230,7 +229,7 @@ namespace Backend.Tests
                 new SqlDB().ExecNonQuerySql("insert into vipinfo (vipcardid) values ('" + code + "')", null, ref err);
             TextBox box = Field<TextBox>("XBKsgMMrTrZ");
             box.Text = "V002 ";
-            Key(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Raise(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
             Assert.Equal("V002", box.Text);
         }
 
@@ -262,18 +261,46 @@ namespace Backend.Tests
             DataGridView grid = Field<DataGridView>("dataGridView");
             grid.CurrentCell = grid.Rows[0].Cells["warecode"];
 
-            Key(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
+            Raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
 
             Assert.Contains(messages, m => m.StartsWith("修改销售明细"));
             Assert.Contains(messages, m => m.StartsWith("促销活动"));
         }
 
         [Fact]
-        public void TheSaleTypeComboSwallowsTyping()
+        public void TheSaleTypeComboSwallowsTypingAndOpensOnClick()
         {
+            ComboBox combo = Field<ComboBox>("anTsJzP8cZ6");
             KeyPressEventArgs press = new KeyPressEventArgs('a');
-            Key(Field<ComboBox>("anTsJzP8cZ6"), "OnKeyPress", press);
+            Raise(combo, "OnKeyPress", press);
             Assert.True(press.Handled);
+
+            Raise(combo, "OnClick", EventArgs.Empty);
+            Assert.True(combo.DroppedDown);
+        }
+
+        [Fact]
+        public void TheAssistantClerkTypedInTheDialogIsKeptBesideTheClerk()
+        {
+            closer.Stop();
+            Timer typist = new Timer { Interval = 100 };
+            typist.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is UIForm.日常业务.Form_商品销售_选择副推营业员)
+                    {
+                        typist.Stop();
+                        f.Controls[0].Text = "E01#张三";
+                        ((Button)f.AcceptButton).PerformClick();
+                        return;
+                    }
+            };
+            typist.Start();
+
+            Field<Button>("mlmsgjchCab").PerformClick();
+
+            Assert.Equal("E01", Field<TextBox>("QoasCOpS6vg").Text);
+            Assert.Equal("张三", Field<TextBox>("QoasCOpS6vg").Tag);
         }
     }
 }
