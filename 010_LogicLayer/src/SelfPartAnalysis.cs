@@ -22,7 +22,7 @@ namespace LogicLayer
             string strErr = "";
             // type "0" bands on fcounter, "1" on fcostprice, and any other value on fprice.
             string typeField = type.Equals("0") ? "fcounter" : (type.Equals("1") ? "fcostprice" : "fprice");
-            string sql = @"SELECT SUM(fnum) AS fmulnum ";
+            string sql = @"SUM(fnum) AS fmulnum ";
             // Limits are taken in the given order and are not sorted, so they must be ascending
             // for the bands to be disjoint.
             string[] sectionInfo = SplitSections(parts);

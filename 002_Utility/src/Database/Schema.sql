@@ -653,3 +653,116 @@ CREATE TABLE T_Sms_History (
     exectime datetime NULL
 )
 GO
+-- Menu screens (促销管理, 统计分析, 客户管理): tables and columns their logic reads.
+-- Single-item discounts per shop (OneSaleOffSet).
+CREATE TABLE branchsaleoffsetinfo (
+    shopcode nvarchar(50) NULL,
+    gdsheadCode nvarchar(50) NULL,
+    gdskind nvarchar(50) NULL,
+    [name] nvarchar(100) NULL,
+    serialfrom nvarchar(50) NULL,
+    serialto nvarchar(50) NULL,
+    pkgsaleoff float NULL,
+    lastmodityopcode nvarchar(50) NULL
+)
+GO
+-- Promotion methods and their rules (SaleModeRange, SaleModeSet).
+CREATE TABLE _Top_SaleModeRange (
+    SaleCode nvarchar(50) NULL,
+    SaleName nvarchar(100) NULL,
+    SaleShorthand nvarchar(50) NULL,
+    sortid int NULL
+)
+GO
+CREATE TABLE _Top_SaleModeSet (
+    Class_Code tinyint NULL,
+    saleCode nvarchar(50) NULL,
+    branch_Code nvarchar(50) NULL,
+    SalePriceBegin float NULL,
+    SalePriceEnd float NULL,
+    DiscountMemberType tinyint NULL,
+    DiscountScale float NULL,
+    DiscountWeight float NULL
+)
+GO
+-- Damage-bill summaries (WareBs.GetBillsByDate).
+CREATE TABLE VIP_WARE_SUM (
+    note_type nvarchar(50) NULL,
+    remark nvarchar(255) NULL,
+    employeecode nvarchar(50) NULL,
+    sum_note nvarchar(255) NULL,
+    extramark nvarchar(255) NULL,
+    note nvarchar(255) NULL,
+    sum_code nvarchar(50) NULL,
+    shop_code nvarchar(50) NULL,
+    sum_date datetime NULL,
+    property1 nvarchar(255) NULL,
+    property2 nvarchar(255) NULL,
+    property3 nvarchar(255) NULL,
+    property4 nvarchar(255) NULL,
+    property5 nvarchar(255) NULL,
+    property6 nvarchar(255) NULL
+)
+GO
+-- Shops of the sale lines and their types (SaleHistoryInfo.GetShopCounterMaoliSummary).
+CREATE TABLE tblshop (
+    opcode nvarchar(50) NULL,
+    typeflag nvarchar(50) NULL
+)
+GO
+CREATE TABLE tblOpType (
+    typeflag nvarchar(50) NULL,
+    spid nvarchar(50) NULL
+)
+GO
+-- Stock per shop banded by counter, cost or price, and the band limits per type (SelfPartAnalysis,
+-- SelfPartSetting: ftype 0 counter, 1 cost, 2 price).
+CREATE TABLE t_goodsstockview (
+    shopCode nvarchar(50) NULL,
+    fnum float NULL,
+    fcounter float NULL,
+    fcostprice float NULL,
+    fprice float NULL
+)
+GO
+CREATE TABLE t_dict_gd_analysisdbset (
+    ftype nvarchar(10) NULL,
+    fzonesection nvarchar(255) NULL
+)
+GO
+INSERT INTO t_dict_gd_analysisdbset (ftype, fzonesection) VALUES ('0', '')
+GO
+INSERT INTO t_dict_gd_analysisdbset (ftype, fzonesection) VALUES ('1', '')
+GO
+INSERT INTO t_dict_gd_analysisdbset (ftype, fzonesection) VALUES ('2', '')
+GO
+-- Members' prepaid charges, sale bill totals, card type names and limits, upgrade thresholds and
+-- the member columns VipInfo.Update writes (VipInfo).
+CREATE TABLE vipcharge (
+    vipcardid nvarchar(50) NULL,
+    realcost numeric(18,4) NULL,
+    savedate datetime NULL
+)
+GO
+ALTER TABLE saleinfo ADD totalmoney numeric(18,4) NULL
+GO
+ALTER TABLE saleinfo ADD getmoney numeric(18,4) NULL
+GO
+ALTER TABLE saleinfo ADD giveback numeric(18,4) NULL
+GO
+ALTER TABLE saleinfo ADD savedate datetime NULL
+GO
+ALTER TABLE cardtype ADD TypeName nvarchar(50) NULL
+GO
+ALTER TABLE cardtype ADD MinLimit tinyint NULL
+GO
+ALTER TABLE vipinfo ADD noinfoDay datetime NULL
+GO
+ALTER TABLE vipinfo ADD Email nvarchar(100) NULL
+GO
+CREATE TABLE vipUpdate (
+    cardType tinyint NULL,
+    minscore float NULL,
+    maxscore float NULL
+)
+GO

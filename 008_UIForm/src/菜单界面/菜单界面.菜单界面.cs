@@ -2,10 +2,6 @@ using UIForm.对话框;
 
 namespace UIForm
 {
-    public partial class Form_会员资料管理 : BaseForm
-    {
-    }
-
     public partial class Form_商品维修出库 : BaseForm
     {
     }
