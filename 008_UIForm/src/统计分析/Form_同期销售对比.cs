@@ -8,7 +8,8 @@ namespace UIForm.统计分析
 {
     /// <summary>
     /// 同期销售对比：本期与上期的销售对比（Analysis.GetSaleCompare）。
-    /// 其 SQL 用 PIVOT 与 COLLATE Chinese_PRC_CI_AS（SQL Server 专有）及 POS_SHOPSELL/POSSHOPHRL 表，查询失败
+    /// 其 SQL 在联接种类之后再写一个 join（“left join join”），且用 SQL Server Compact 不支持的 PIVOT 与
+    /// COLLATE Chinese_PRC_CI_AS，读的 POS_SHOPSELL/POSSHOPHRL 表也不在本库中，查询失败
     /// </summary>
     public partial class Form_同期销售对比 : GridScreen
     {

@@ -3,12 +3,13 @@ using System.Windows.Forms;
 using LogicLayer;
 using UIForm.Controller;
 using UIForm.对话框;
+using Utility;
 
 namespace UIForm.统计分析
 {
     /// <summary>
     /// 商品分类进销存统计：柜组或品种的进存汇总（WareKcInfo.GetSummaryKc）。
-    /// 其 SQL 与汇总方式取自资源文本 AppResource，源码中没有，查询失败
+    /// 其 SQL、字段名与汇总方式取自资源文本 AppResource，源码中没有：以空字段名替换条件时即抛出异常，查询失败
     /// </summary>
     public partial class Form_商品分类进销存统计 : GridScreen
     {
@@ -26,7 +27,15 @@ namespace UIForm.统计分析
         {
             WareKcInfo bl = new WareKcInfo { bWithSchema = true };
             string msg;
-            ShowTable(grid, LogicResult.Table(bl, bl.GetSummaryKc(group.Text, type.Text, ""), out msg), msg);
+            try
+            {
+                ShowTable(grid, LogicResult.Table(bl, bl.GetSummaryKc(group.Text, type.Text, ""), out msg), msg);
+            }
+            catch (ArgumentException ex)
+            {
+                // 以空的资源文本为被替换串时 string.Replace 抛出异常
+                DialogUtil.Show(ex.Message);
+            }
         }
     }
 }

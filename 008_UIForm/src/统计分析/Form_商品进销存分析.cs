@@ -8,8 +8,8 @@ namespace UIForm.统计分析
 {
     /// <summary>
     /// 商品进销存分析：一段时间按商品或厂家、按库存金额分段的结存（SelfPartAnalysis.GetJXCPartAnalysis）。
-    /// 其 SQL 在每个分支的 "and {3}" 处放条件，空条件与 ConditionHelper 给出的 " where …" 都使语句无效，
-    /// 且所读的进销存明细表不在本库中，查询失败
+    /// 其 SQL 写了两次 SELECT，在每个分支的 "and {3}" 处放条件（空条件与 ConditionHelper 给出的 " where …"
+    /// 都使语句无效），且所读的进销存明细表不在本库中，查询失败
     /// </summary>
     public partial class Form_商品进销存分析 : GridScreen
     {

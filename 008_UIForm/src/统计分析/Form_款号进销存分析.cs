@@ -8,7 +8,8 @@ namespace UIForm.统计分析
 {
     /// <summary>
     /// 款号进销存分析：一段时间各款号的进销存（Analysis.GetStylenoJxcReport）。
-    /// 其 SQL 读 POS_SHOPSELL/POSSHOPHRL（不在本库中），条件接在 "POS_SHOPSELL." 之后，查询失败
+    /// 其 SQL 把条件接在 "where POS_SHOPSELL." 之后（空条件时成了 "POS_SHOPSELL. and …"），
+    /// 读的 POS_SHOPSELL/POSSHOPHRL 表也不在本库中，查询失败
     /// </summary>
     public partial class Form_款号进销存分析 : GridScreen
     {

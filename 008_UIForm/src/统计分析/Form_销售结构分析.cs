@@ -8,7 +8,8 @@ namespace UIForm.统计分析
 {
     /// <summary>
     /// 销售结构分析：各门店销售按柜台、成本价或售价分段的件数（SelfPartAnalysis.GetSalePartAnalysis）。
-    /// 其 SQL 读表值函数 fn_Get_SaleGoodsAnalysis_zy()，SQL Server Compact 没有用户函数，查询失败
+    /// 其 SQL 写了两次 SELECT（"SELECT SELECT SUM(fnumber)…"），且读表值函数 fn_Get_SaleGoodsAnalysis_zy()，
+    /// SQL Server Compact 没有用户函数，查询失败
     /// </summary>
     public partial class Form_销售结构分析 : GridScreen
     {

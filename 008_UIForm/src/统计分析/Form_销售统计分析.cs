@@ -8,7 +8,8 @@ namespace UIForm.统计分析
 {
     /// <summary>
     /// 销售统计分析：按价格分段的销售统计（Analysis.GetSaleAnalysis）。
-    /// 其 SQL 用 COLLATE Chinese_PRC_CI_AS（SQL Server 专有）及 POS_SHOPSELL/POSSHOPHRL 表，查询失败
+    /// 其 SQL 把条件接在 "having min(…)=" 之后，空条件与 ConditionHelper 给出的 " where …" 都使语句无效，
+    /// 且用 COLLATE Chinese_PRC_CI_AS，读的 POS_SHOPSELL/POSSHOPHRL 表不在本库中，查询失败
     /// </summary>
     public partial class Form_销售统计分析 : GridScreen
     {

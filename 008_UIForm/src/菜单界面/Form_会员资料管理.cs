@@ -54,6 +54,7 @@ namespace UIForm
             info.Dock = DockStyle.Right;
             info.Width = 280;
             Controls.Add(info);
+            Controls.SetChildIndex(info, 1);
         }
 
         private void Query_Click(object sender, EventArgs e)
