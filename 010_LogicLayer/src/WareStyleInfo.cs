@@ -27,7 +27,7 @@ namespace LogicLayer
 
             // Duplicate names are rejected before inserting; single quotes are doubled so a name
             // like O'Brien stays one literal, and a null name is checked as an empty one.
-            if( CommonTool.IsExistRecord(String.Format("select count(*) from 形状表 where 名称='{0}'", (stylename ?? "").Replace("'", "''")),null)){
+            if( CommonTool.IsExistRecord(String.Format("select 1 from 形状表 where 名称='{0}'", (stylename ?? "").Replace("'", "''")),null)){
                 OutParameter = "记录已存在";
                 return false;
             }

@@ -653,3 +653,55 @@ CREATE TABLE T_Sms_History (
     exectime datetime NULL
 )
 GO
+-- Menu screens (赠品管理, 基础设置, 系统管理 / 报表设计器): tables and columns their logic reads.
+-- Gift movements (GiftIn bills: 入库, 出库, 退货); Checkin is the receiving shop of a transfer.
+CREATE TABLE gift_inout (
+    InOutBillID nvarchar(50) NULL,
+    GiftCode nvarchar(50) NULL,
+    Amount float NULL,
+    ShopCode nvarchar(50) NULL,
+    ActionType nvarchar(10) NULL,
+    OperDate datetime NULL,
+    OperType nvarchar(50) NULL,
+    Operator nvarchar(50) NULL,
+    Memo nvarchar(100) NULL,
+    Checkin nvarchar(50) NULL
+)
+GO
+ALTER TABLE gift_fullinfo ADD IsDeleted bit NOT NULL DEFAULT 0
+GO
+-- Ware dictionaries of 商品附属资料设置: metals with their price list, stones, styles, brands, gold prices.
+CREATE TABLE WareGold (
+    GoldCode int IDENTITY(1,1) NOT NULL,
+    GoldName nvarchar(50) NULL,
+    GoldPriceID int NULL,
+    GoldRate numeric(18,4) NULL
+)
+GO
+CREATE TABLE BasPriceList (
+    PriceListID int NULL,
+    PriceName nvarchar(50) NULL
+)
+GO
+CREATE TABLE WareStone (
+    StoneCode int IDENTITY(1,1) NOT NULL,
+    StoneName nvarchar(50) NULL
+)
+GO
+CREATE TABLE 形状表 (
+    代码 int IDENTITY(1,1) NOT NULL,
+    名称 nvarchar(50) NULL,
+    单位年龄 nvarchar(20) NULL
+)
+GO
+CREATE TABLE tb_jc_warebrandinfo (
+    brandcode int IDENTITY(1,1) NOT NULL,
+    brandname nvarchar(50) NULL
+)
+GO
+CREATE TABLE wareGoldPriceInfo (
+    goldpriceid int IDENTITY(1,1) NOT NULL,
+    goldpricename nvarchar(50) NULL,
+    unitprice numeric(18,2) NULL
+)
+GO
