@@ -906,6 +906,8 @@ CREATE TABLE T_Dict_WareClass (
     wareclasscode nvarchar(50) NULL,
     sjwareclasscode nvarchar(50) NULL,
     wareclassname nvarchar(100) NULL
+)
+GO
 -- Menu screens (促销管理, 统计分析, 客户管理): tables and columns their logic reads.
 -- Single-item discounts per shop (OneSaleOffSet).
 CREATE TABLE branchsaleoffsetinfo (
@@ -1017,6 +1019,8 @@ CREATE TABLE vipUpdate (
     cardType tinyint NULL,
     minscore float NULL,
     maxscore float NULL
+)
+GO
 -- Menu screens (赠品管理, 基础设置, 系统管理 / 报表设计器): tables and columns their logic reads.
 -- Gift movements (GiftIn bills: 入库, 出库, 退货); Checkin is the receiving shop of a transfer.
 CREATE TABLE gift_inout (
