@@ -95,7 +95,6 @@ namespace Backend.Tests
             Form_商品维修出库 f = Open<Form_商品维修出库>();
             Set(f, "单号", "WX01");
             Set(f, "部门", "D1");
-            // The logic records every ware row but the last one.
             AddRow(Grid(f), "WareId", "W1", "SecObjId", "S1");
             AddRow(Grid(f), "WareId", "W2", "SecObjId", "S2");
             Press(f, "保存");
@@ -104,7 +103,7 @@ namespace Backend.Tests
             DataRow bill = Query("select deptcode, wrepaireflag from wWareRepaire where billnum = 'WX01'").Rows[0];
             Assert.Equal("D1", bill["deptcode"]);
             Assert.Equal("待进", bill["wrepaireflag"]);
-            Assert.Equal("W1", Query("select WareId from wWareRepaireRecord where billnum = 'WX01'").Rows[0][0]);
+            Assert.Equal(2, Query("select WareId from wWareRepaireRecord where billnum = 'WX01'").Rows.Count);
             Assert.Equal(DBNull.Value, Query("select secobjid from wCheckWare").Rows[0][0]);
         }
 

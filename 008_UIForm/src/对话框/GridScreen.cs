@@ -113,13 +113,19 @@ namespace UIForm.对话框
         }
 
         /// <summary>
-        /// 表格中的行，作为业务层写入所读的 XML（带架构，空列也在）
+        /// 表格中的行，作为业务层写入所读的 XML（带架构，空列也在）。
+        /// withNewRow：业务层不读最后一行（原表格末尾的新行）时，随表格的行送一空行
         /// </summary>
-        protected static string GridXml(DataGridView g)
+        protected static string GridXml(DataGridView g, bool withNewRow = false)
         {
             g.EndEdit();
             DataTable dt = g.DataSource as DataTable ?? new DataTable();
             dt.AcceptChanges();
+            if (withNewRow)
+            {
+                dt = dt.Copy();
+                dt.Rows.Add();
+            }
             return XMLDataSetConverter.DataTableToXML(dt, true);
         }
 

@@ -39,7 +39,7 @@ namespace UIForm
                 Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(remark.Text.Trim())), billnum.Text.Trim());
             WareRepaireOut bl = new WareRepaireOut();
             string msg;
-            ShowDone(LogicResult.Done(bl, bl.AddDatas(sumInfos, GridXml(grid)), out msg), msg, "保存成功");
+            ShowDone(LogicResult.Done(bl, bl.AddDatas(sumInfos, GridXml(grid, true)), out msg), msg, "保存成功");
         }
     }
 }

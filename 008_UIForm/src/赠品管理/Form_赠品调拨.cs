@@ -34,12 +34,7 @@ namespace UIForm.赠品管理
 
         private void Save_Click(object sender, EventArgs e)
         {
-            // 业务层不读最后一行（原表格末尾的新行），故随表格的行送一空行
-            grid.EndEdit();
-            DataTable dt = ((DataTable)grid.DataSource).Copy();
-            dt.Rows.Add();
-            dt.AcceptChanges();
-            string xml = XMLDataSetConverter.DataTableToXML(dt, true);
+            string xml = GridXml(grid, true);
             GiftIn bl = new GiftIn();
             string param = string.Join("|", shop.Text.Trim(), toShop.Text.Trim(), memo.Text, bill.Text.Trim());
             string msg;
