@@ -8,17 +8,16 @@ namespace UIForm.销售查询
 {
     /// <summary>
     /// 销售日报（Type 0）与销售月报（Type 1）：某日或某月的销售记录（shangping）；
-    /// 主窗口在显示前设置 Type，显示时据此选择日报或月报
+    /// 主窗口在显示前设置 Type，据此为日报或月报
     /// </summary>
     public partial class Form_销售日报 : GridScreen
     {
-        public int Type;
+        private int type;
         private readonly DateTimePicker date;
         private readonly TextBox shop;
         private readonly ComboBox sellflag;
         private readonly TextBox classcode;
         private readonly TextBox banci;
-        private int shownType = -1;
 
         public Form_销售日报()
         {
@@ -28,26 +27,21 @@ namespace UIForm.销售查询
             classcode = AddText("大类", "", 60);
             banci = AddText("班次", "0", 40);
             AddButton("查询", Query_Click);
-            Application.Idle += ShowType;
         }
 
         /// <summary>
-        /// 主窗口在显示前设置 Type（窗口已打开时只改 Type 再激活）：显示后按 Type 切换为日报或月报
+        /// 0 日报，1 月报：同一窗体作销售日报与销售月报，主窗口每次显示前设置，标题与日期格式随之
         /// </summary>
-        private void ShowType(object sender, EventArgs e)
+        public int Type
         {
-            if (!Visible || shownType == Type)
-                return;
-            shownType = Type;
-            Text = Type == 1 ? "销售月报" : "销售日报";
-            date.CustomFormat = Type == 1 ? "yyyy-MM" : "yyyy-MM-dd";
-            date.Invalidate();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            Application.Idle -= ShowType;
-            base.Dispose(disposing);
+            get { return type; }
+            set
+            {
+                type = value;
+                Text = value == 1 ? "销售月报" : "销售日报";
+                date.CustomFormat = value == 1 ? "yyyy-MM" : "yyyy-MM-dd";
+                date.Invalidate();
+            }
         }
 
         private void Query_Click(object sender, EventArgs e)
