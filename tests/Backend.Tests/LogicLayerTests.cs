@@ -41,7 +41,7 @@ namespace Backend.Tests
             return XMLDataSetConverter.XMLToDataTable(logic.OutParameter);
         }
 
-        private static string Xml(string columns, params string[][] rows)
+        internal static string Xml(string columns, params string[][] rows)
         {
             DataTable dt = new DataTable("Table");
             foreach (string c in columns.Split(','))

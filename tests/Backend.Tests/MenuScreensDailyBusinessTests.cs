@@ -7,7 +7,6 @@ using UIForm;
 using UIForm.日常业务;
 using UIForm.日常业务.商品价格管理;
 using UIForm.日常业务.日常盘点;
-using Utility;
 using Xunit;
 
 namespace Backend.Tests
@@ -17,16 +16,6 @@ namespace Backend.Tests
     /// </summary>
     public class MenuScreensDailyBusinessTests : MenuScreenTestBase
     {
-        private static string Xml(string columns, params string[][] rows)
-        {
-            DataTable dt = new DataTable("Table");
-            foreach (string c in columns.Split(','))
-                dt.Columns.Add(c);
-            foreach (string[] r in rows)
-                dt.Rows.Add(r);
-            return XMLDataSetConverter.DataTableToXML(dt, true);
-        }
-
         private static double Number(string sql)
         {
             return Convert.ToDouble(Query(sql).Rows[0][0]);
@@ -123,7 +112,7 @@ namespace Backend.Tests
         [Fact]
         public void DailyCounting_SavesNewRowsUnderTheChosenRange()
         {
-            new CheckRangeSet2.CheckRecordInfo().SaveCheck("op", "S02", Xml("PDRANGE,AMOUNT,REALAMOUNT,ZAMOUNT", new[] { "B区", "5", "5", "0" }));
+            new CheckRangeSet2.CheckRecordInfo().SaveCheck("op", "S02", LogicLayerTests.Xml("PDRANGE,AMOUNT,REALAMOUNT,ZAMOUNT", new[] { "B区", "5", "5", "0" }));
             Form_日常点数 f = Open<Form_日常点数>();
             Set(f, "门店", "S01");
             Press(f, "查询");
@@ -217,8 +206,8 @@ namespace Backend.Tests
         [Fact]
         public void CountRecordQuery_ShowsTheShopsAreasAndTheCounts()
         {
-            new CheckRangeSet().SaveRangeDatas("A", Xml("ID,RangeName,ShopCode,Stocks,Cost", new[] { "1", "A", "S01", "2", "10" }));
-            new CheckRangeSet2.CheckRecordInfo().SaveCheck("op", "S01", Xml("PDRANGE,AMOUNT,REALAMOUNT,ZAMOUNT", new[] { "A", "3", "2", "1" }));
+            new CheckRangeSet().SaveRangeDatas("A", LogicLayerTests.Xml("ID,RangeName,ShopCode,Stocks,Cost", new[] { "1", "A", "S01", "2", "10" }));
+            new CheckRangeSet2.CheckRecordInfo().SaveCheck("op", "S01", LogicLayerTests.Xml("PDRANGE,AMOUNT,REALAMOUNT,ZAMOUNT", new[] { "A", "3", "2", "1" }));
             Form_盘点记录查询 f = Open<Form_盘点记录查询>();
             Set(f, "门店", "S01");
             Set(f, "开始", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
