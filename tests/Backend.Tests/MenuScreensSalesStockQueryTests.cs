@@ -1,7 +1,9 @@
 using System;
 using System.Data;
 using System.Linq;
+using dbVersion;
 using LogicLayer;
+using SystemConfignamespace;
 using UIForm.库存查询;
 using UIForm.销售查询;
 using Xunit;
@@ -64,6 +66,8 @@ namespace Backend.Tests
             Exec("insert into shangping_se(sale_time, sellflag, salecount, Salemoney) values('2024-03', 'W_', 2, 300)");
             Exec("insert into shangping_se(sale_time, sellflag, salecount, Salemoney) values('2024-03', 'R_', 1, 100)");
             Exec("insert into shangping_se(sale_time, sellflag, salecount, Salemoney) values('2024-04', 'W_', 1, 50)");
+            // The database is at the version the program upgrades it to; the summary then adds the raw-material revenue.
+            SystemConfig.dbversion = VersionInfo.DbVer;
             Form_时段销售汇总表 f = Open<Form_时段销售汇总表>();
             Set(f, "汇总方式", "月");
             Press(f, "查询");

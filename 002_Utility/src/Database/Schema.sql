@@ -857,7 +857,8 @@ CREATE TABLE shangping_se (
     sellflag nvarchar(10) NULL,
     salecount numeric(18,4) NULL,
     Salemoney numeric(18,4) NULL,
-    number_fields1 int NULL
+    number_fields1 int NULL,
+    RawIngredientRevenue numeric(18,4) NULL
 )
 GO
 CREATE TABLE payment (
