@@ -5,12 +5,13 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Database;
+using SystemConfignamespace;
 using Utility;
 
 namespace Backend.Tests
 {
     /// <summary>
-    /// Menu screens on a fresh database made from the schema, signed in as its operator: a screen is opened,
+    /// Menu screens on a fresh database made from the schema, its config read and signed in as its operator: a screen is opened,
     /// its inputs are set and its buttons pressed by the names they show; message boxes are read and closed.
     /// </summary>
     public abstract class MenuScreenTestBase : IDisposable
@@ -29,6 +30,8 @@ namespace Backend.Tests
             dbFile = Path.Combine(Path.GetTempPath(), "screen_" + Guid.NewGuid().ToString("N") + ".sdf");
             SqlDB.InitMainDB("");
             SqlDB.ChangeDatabase(dbFile);
+            string err = "";
+            SystemConfig.ReadSysConfig(ref err);
             LoginUser.UserCode = Query("select OpCODE from CF_OpRight").Rows[0][0].ToString();
             closer.Tick += delegate
             {
