@@ -159,21 +159,21 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void StockWarningSettings_SavedLevelsAreListedAndDeletingAnUnsavedOneIsRefused()
+        public void StockWarningSettings_SavedLevelsGetAnIdAndDeleteRemovesTheChosenOneOnly()
         {
             Form_库存预警设置 f = Open<Form_库存预警设置>();
             Press(f, "查询");
-            AddRow(Grid(f), "ID", "1", "Amount", "10");
-            AddRow(Grid(f), "ID", "2", "Amount", "30");
+            AddRow(Grid(f), "spmc", "足金戒指", "Amount", "5", "MinAmount", "2", "MaxAmount", "20");
+            AddRow(Grid(f), "spmc", "足金手链", "Amount", "3", "MinAmount", "1", "MaxAmount", "10");
             Press(f, "保存");
             Press(f, "查询");
-            Assert.Equal(new[] { "1", "2" }, Column(Table(f), "ID"));
+            Assert.Equal(new[] { "足金戒指", "足金手链" }, Column(Table(f), "spmc"));
 
             Grid(f).CurrentCell = Grid(f).Rows[0].Cells[0];
             Press(f, "删除");
-            Assert.Equal(new[] { "2" }, Column(Table(f), "ID"));
+            Assert.Equal(new[] { "足金手链" }, Column(Table(f), "spmc"));
 
-            AddRow(Grid(f), "ID", "3", "Amount", "50");
+            AddRow(Grid(f), "spmc", "足金项链", "Amount", "50");
             Grid(f).CurrentCell = Grid(f).Rows[1].Cells[0];
             Press(f, "删除");
             Assert.Equal(new[] { "保存成功", "删除成功", "操作失败" }, messages);

@@ -579,7 +579,7 @@ CREATE TABLE F3F4TBL (
 GO
 -- Stock alarm levels (KcAlermSet).
 CREATE TABLE KcAlermSet (
-    ID int NULL,
+    ID int IDENTITY(1,1) PRIMARY KEY,
     spmc nvarchar(100) NULL,
     Amount float NULL,
     MinAmount float NULL,
