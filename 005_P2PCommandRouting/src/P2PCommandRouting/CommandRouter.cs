@@ -77,7 +77,7 @@ namespace P2PCommandRouting
         {
             try
             {
-                foreach (DictionaryEntry cls in clients)
+                foreach (DictionaryEntry cls in (Hashtable)clients.Clone())
                 {
                     P2P.ClientP2PPrx cl = (P2P.ClientP2PPrx)cls.Value;
                     if (cl == null)
@@ -86,14 +86,21 @@ namespace P2PCommandRouting
                         continue;
                     }
                     string message;
-                    bool b = cl.DoCmd(CMD, "", state, out message);
-                    if (b)
+                    try
                     {
-                        Utility.Log.Debug("TCPD DoCmdResponseTask", "发送命令到" + cls.Key + "成功");
+                        bool b = cl.DoCmd(CMD, "", state, out message);
+                        if (b)
+                        {
+                            Utility.Log.Debug("TCPD DoCmdResponseTask", "发送命令到" + cls.Key + "成功");
+                        }
+                        else
+                        {
+                            Utility.Log.Debug("TCPD DoCmdResponseTask", "发送命令到" + cls.Key + "失败");
+                        }
                     }
-                    else
+                    catch (System.Exception ex)
                     {
-                        Utility.Log.Debug("TCPD DoCmdResponseTask", "发送命令到" + cls.Key + "失败");
+                        Utility.Log.Debug("TCPD DoCmdResponseTask", "发送命令到" + cls.Key + "失败: " + ex.Message);
                     }
                 }
 
@@ -108,7 +115,7 @@ namespace P2PCommandRouting
         {
             try
             {
-                foreach (DictionaryEntry cls in _clients_udpd)
+                foreach (DictionaryEntry cls in (Hashtable)_clients_udpd.Clone())
                 {
                     P2P.ClientP2PPrx cl = (P2P.ClientP2PPrx)cls.Value;
                     if (cl == null)
@@ -123,14 +130,21 @@ namespace P2PCommandRouting
                         continue;
                     }
                     string message;
-                    bool b = cl.DoCmd(CMD, "", state, out message);
-                    if (b)
+                    try
                     {
-                        Utility.Log.Debug("UDPD DoCmdResponseTask", "发送命令到" + cls.Key + "成功");
+                        bool b = cl.DoCmd(CMD, "", state, out message);
+                        if (b)
+                        {
+                            Utility.Log.Debug("UDPD DoCmdResponseTask", "发送命令到" + cls.Key + "成功");
+                        }
+                        else
+                        {
+                            Utility.Log.Debug("UDPD DoCmdResponseTask", "发送命令到" + cls.Key + "失败");
+                        }
                     }
-                    else
+                    catch (System.Exception ex)
                     {
-                        Utility.Log.Debug("UDPD DoCmdResponseTask", "发送命令到" + cls.Key + "失败");
+                        Utility.Log.Debug("UDPD DoCmdResponseTask", "发送命令到" + cls.Key + "失败: " + ex.Message);
                     }
                 }
 
@@ -144,7 +158,7 @@ namespace P2PCommandRouting
         {
             try
             {
-                foreach (DictionaryEntry cls in _clients_dxpd)
+                foreach (DictionaryEntry cls in (Hashtable)_clients_dxpd.Clone())
                 {
                     P2P.ClientP2PPrx cl = (P2P.ClientP2PPrx)cls.Value;
                     if (cl == null)
@@ -153,14 +167,21 @@ namespace P2PCommandRouting
                         continue;
                     }
                     string message;
-                    bool b = cl.DoCmd(CMD, "", state, out message);
-                    if (b)
+                    try
                     {
-                        Utility.Log.Debug("broadcast DoCmdResponseTask", "发送命令到" + cls.Key + "成功");
+                        bool b = cl.DoCmd(CMD, "", state, out message);
+                        if (b)
+                        {
+                            Utility.Log.Debug("broadcast DoCmdResponseTask", "发送命令到" + cls.Key + "成功");
+                        }
+                        else
+                        {
+                            Utility.Log.Debug("broadcast DoCmdResponseTask", "发送命令到" + cls.Key + "失败");
+                        }
                     }
-                    else
+                    catch (System.Exception ex)
                     {
-                        Utility.Log.Debug("broadcast DoCmdResponseTask", "发送命令到" + cls.Key + "失败");
+                        Utility.Log.Debug("broadcast DoCmdResponseTask", "发送命令到" + cls.Key + "失败: " + ex.Message);
                     }
                 }
 
