@@ -28,17 +28,21 @@ namespace UIForm
                 for (int i = 0; i < dataGridView.Rows.Count - 1; i++)
                 {
                     //金额要加单位
-                    string fee_content = dataGridView.Rows[i].Cells[fee.Index].Value.ToString();
+                    string fee_content = dataGridView.Rows[i].Cells[fee.Index].Value + "";
+                    string fee_clean = Regex.Replace(fee_content, @"[:@.<>{}'~!#%*+/\)\(\][^-a-z0-9A-Z_]", "");
                     // Order matters: the unit kept in the fee cell's Tag is moved to the unit
                     // column before that Tag is overwritten with the cleaned fee text.
-                    dataGridView.Rows[i].Cells[feeunit.Index].Value = dataGridView.Rows[i].Cells[fee.Index].Tag;
+                    if ((dataGridView.Rows[i].Cells[fee.Index].Tag + "") != fee_clean)
+                        dataGridView.Rows[i].Cells[feeunit.Index].Value = dataGridView.Rows[i].Cells[fee.Index].Tag;
                     // The Tag receives the fee text with the listed punctuation stripped, while
                     // the cell Value keeps what was typed.
-                    dataGridView.Rows[i].Cells[fee.Index].Tag = Regex.Replace(fee_content, @"[:@.<>{}'~!#%*+/\)\(\][^-a-z0-9A-Z_]", "");
+                    dataGridView.Rows[i].Cells[fee.Index].Tag = fee_clean;
 
-                    string salefee_content = dataGridView.Rows[i].Cells[salefee.Index].Value.ToString();
-                    dataGridView.Rows[i].Cells[salefeeunit.Index].Value = dataGridView.Rows[i].Cells[salefee.Index].Tag;
-                    dataGridView.Rows[i].Cells[salefee.Index].Tag = Regex.Replace(salefee_content, @"[:@.<>{}'~!#%*+/\)\(\][^-a-z0-9A-Z_]", "");
+                    string salefee_content = dataGridView.Rows[i].Cells[salefee.Index].Value + "";
+                    string salefee_clean = Regex.Replace(salefee_content, @"[:@.<>{}'~!#%*+/\)\(\][^-a-z0-9A-Z_]", "");
+                    if ((dataGridView.Rows[i].Cells[salefee.Index].Tag + "") != salefee_clean)
+                        dataGridView.Rows[i].Cells[salefeeunit.Index].Value = dataGridView.Rows[i].Cells[salefee.Index].Tag;
+                    dataGridView.Rows[i].Cells[salefee.Index].Tag = salefee_clean;
 
                     // Clearing the Tag means the base stone shape has to be filled in again if the
                     // user comes back to this row.
@@ -294,9 +298,8 @@ namespace UIForm
                 kYOs1PXVboQ.Focus();
                 return false;
             }
-            // The new-row placeholder is counted, so this check works only when that row is turned
-            // off.
-            if (dataGridView.Rows.Count == 0)
+            // A grid holding only the new-row placeholder also counts as empty.
+            if (dataGridView.Rows.Count == 0 || dataGridView.Rows[0].IsNewRow)
             {
                 Utility.DialogUtil.Show("请输入入库明细", "提示信息");
                 mdAse0pYmmf.Focus();
