@@ -322,9 +322,8 @@ namespace UIForm
                 }
                 string rateText;
                 byte rateFlag = 0;
-                // "-1" is the fallback when GetRealtimeRate is not called. With rateFlag still 0,
-                // the deduction below subtracts -1 from the combined fee whenever that value is at
-                // least -1.
+                // "-1" is the fallback when GetRealtimeRate is not called. A negative real-time
+                // fee is not deducted from the combined fee below.
                 string realtimeFee = "-1"; //实时工费
                 if (table.Columns.Contains("showweight") && table.Columns.Contains("salepriceone"))
                 {
@@ -344,7 +343,7 @@ namespace UIForm
                     rateText = "0";
                 }
                 //计算扣率
-                if (rateFlag == 0)
+                if (rateFlag == 0 && Utility.StringConvert.str2double(realtimeFee) >= 0)
                 {
                     // While rateFlag is 0, the real-time fee is taken off the combined fee shown
                     // in the salegoldprice cell. For example, 120.00 - 30.00 gives 90.00. If the
@@ -375,9 +374,9 @@ namespace UIForm
                 double salep;
                 if (table.Columns.Contains("realmoney"))
                 {
-                    // A realmoney value from the table is cut to a whole number by the int cast
-                    // before "N2" formatting. For example, 1234.56 is shown as 1,234.00.
-                    dataGridView.Rows[rowIndex].Cells[realmoney.Index].Value = ((int)Utility.StringConvert.str2double(row["realmoney"].ToString())).ToString("N2");
+                    // A realmoney value from the table is shown with "N2" formatting. For example,
+                    // 1234.56 is shown as 1,234.56.
+                    dataGridView.Rows[rowIndex].Cells[realmoney.Index].Value = Utility.StringConvert.str2double(row["realmoney"].ToString()).ToString("N2");
                 }
                 else
                 {
