@@ -437,7 +437,7 @@ namespace UIForm
                     // to 1. Only the last such row decides which of the two rules below applies.
                     inventoryType = 2;
                 }
-                else
+                if (curstyle != "1" && curstyle != "4")
                 {
                     // Quantity is truncated to an int, so amounts below 1 count as 0 and are
                     // rejected.
