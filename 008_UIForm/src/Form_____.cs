@@ -243,7 +243,7 @@ namespace UIForm
 
 
                 dataGridView.Rows[li_i].Cells["sstonename"].Value = dt_billdata.Rows[li_i]["stonename_fu"].ToString();
-                dataGridView.Rows[li_i].Cells["sstoneweight"].Value = dt_billdata.Rows[li_i]["wghwast_fu"].ToString();
+                dataGridView.Rows[li_i].Cells["sstoneweight"].Value = dt_billdata.Rows[li_i]["wghsale_fu"].ToString();
                 dataGridView.Rows[li_i].Cells["sstoneunit"].Value = dt_billdata.Rows[li_i]["wghwast_fu"].ToString();
                 dataGridView.Rows[li_i].Cells["sstonenum"].Value = dt_billdata.Rows[li_i]["numwast_fu"].ToString();//数量
 
