@@ -375,7 +375,7 @@ namespace UIForm.日常业务
         //费用变化时重新计算升水
         private void ChangePriceonfee( object obj )
         {
-            if( !m_SaleForm.CheckRightV2( Resourcesimpl.GetString( 6892 ), false ) )
+            if( m_SaleForm.CheckRightV2( Resourcesimpl.GetString( 6892 ), false ) )
             {
                 try
                 {
