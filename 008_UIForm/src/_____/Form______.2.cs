@@ -72,7 +72,7 @@ namespace UIForm.标签设计器
             // fire it.
             omeGt6TWDbj.SelectedIndexChanged += new EventHandler(FBcG5NT2vFg);
             DataTable labelGird = RemoteClassAgent.LocalRPCProxyer.GetRPC("32222", null, out  result, null);
-            if (labelGird != null)
+            if (labelGird != null && labelGird.Rows.Count > 0)
             {
                 // One grid row is added for each server row, and then the title and template text
                 // are copied into those rows by position.
@@ -157,12 +157,12 @@ namespace UIForm.标签设计器
             frm.labelwidth = (int)(xP0GJGEy8SV.DetailGrid.Columns[1].Width * 10);
             frm.gap = (int)(xP0GJGEy8SV.DetailGrid.PageColumnSpacing * 10);
             frm.labelnum = xP0GJGEy8SV.DetailGrid.PageColumnCount;
-            frm.ShowDialog();
+            if (frm.ShowDialog() != DialogResult.OK)
+                return;
             // Clearing this flag makes the next save ask for a new name and add the template
             // instead of overwriting the current one.
             YMQGJfBnRrd = false;
-            // These values are read back however the dialog was closed, because its result is not
-            // checked.
+            // These values are read back only when the dialog was confirmed.
             xP0GJGEy8SV.DetailGrid.ColumnContent.Height = frm.labelheight / 10.0;
             xP0GJGEy8SV.DetailGrid.Columns[1].Width = frm.labelwidth / 10.0;
             xP0GJGEy8SV.DetailGrid.PageColumnSpacing = frm.gap / 10.0;
@@ -610,13 +610,12 @@ namespace UIForm.标签设计器
             {
                 NToGJ4P6b7S = GetDetailSection();
                 gregn6Lib.IGRControls controls = NToGJ4P6b7S.Controls;
-                // Script text tied to memo boxes is removed for every memo box checked before the
-                // match is found, not only for the control being deleted.
+                // Script text tied to a memo box is removed only for the control being deleted.
                 for (int i = 1; i <= controls.Count; i++)
                 {
                     gregn6Lib.IGRControl control = controls[i];
                     gregn6Lib.GRControlType controlType = control.ControlType;
-                    if (controlType == gregn6Lib.GRControlType.grctMemoBox)
+                    if (controlType == gregn6Lib.GRControlType.grctMemoBox && string.Compare(control.Name, ctrName, true) == 0)
                     {
                         gregn6Lib.IGRMemoBox memoBox = control as gregn6Lib.IGRMemoBox;
                         if (memoBox.Tag != null)
