@@ -199,6 +199,7 @@ namespace UIForm.标签设计器
                     // event this call raises instead of treating it as a user click.
                     MqQGtmvS0eO = true;
                     omeGt6TWDbj.SetItemChecked(i, bChecked);
+                    MqQGtmvS0eO = false;
                     return;
                 }
             }
@@ -279,16 +280,8 @@ namespace UIForm.标签设计器
             else
             {
                 //移除选中节点
-                if (!delBarCode())
-                {
-                    // The item stays ticked after a removal that finds its box, and is unticked
-                    // when no box is found for it.
-                    e.NewValue = CheckState.Unchecked;
-                }
-                else
-                {
-                    e.NewValue = CheckState.Checked;
-                }
+                delBarCode();
+                e.NewValue = CheckState.Unchecked;
             }
 
         }
@@ -361,6 +354,7 @@ namespace UIForm.标签设计器
                 MqQGtmvS0eO = true;
                 omeGt6TWDbj.SetItemChecked(i, false);
             }
+            MqQGtmvS0eO = false;
         }
 
         /// <summary>
@@ -748,7 +742,7 @@ namespace UIForm.标签设计器
             }
             catch(Exception ee)
             {
-
+                DialogUtil.Show(ee.Message);
             }
         }
 
