@@ -150,7 +150,7 @@ namespace LogicLayer
             {
                 _strWhere = _strWhere.Replace("WHERE", "and");
             }
-            string _strSql = string.Format(GetMoneyInfo_1, parentcode, _strWhere);
+            string _strSql = string.Format(GetMoneyInfo_1, EscapeSqlText(parentcode), _strWhere);
             SqlDB _sqlDb = new SqlDB();
             _ret = _sqlDb.ExecQuerySql(_strSql, _cmdParms, ref _errMsg, bXmlFormat, bWithSchema);
             OutParameter = _errMsg;
@@ -302,7 +302,7 @@ namespace LogicLayer
                 SqlDB _sqlDB = new SqlDB();
                 for (int i = 0; i < _tbl.Rows.Count; i++)
                 {
-                    string _strSql = string.Format(SaveDisplayIndex_1,_tbl.Rows[i][ITEMCODECOLUMN],_tbl.Rows[i][ISSHOW]);
+                    string _strSql = string.Format(SaveDisplayIndex_1, EscapeSqlText(Convert.ToString(_tbl.Rows[i][ITEMCODECOLUMN])), EscapeSqlText(Convert.ToString(_tbl.Rows[i][ISSHOW])));
                     _sqlDB.AddSQL(_strSql, null);
                 }
                 string _msg = "";
@@ -317,6 +317,10 @@ namespace LogicLayer
             {
                 return false;
             }
+        }
+        private static string EscapeSqlText(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
         }
         /// <summary>
         /// 判断客户编码是否在资金账户使用过
