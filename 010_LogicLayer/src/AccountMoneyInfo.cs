@@ -73,13 +73,13 @@ namespace LogicLayer
                 new SqlCeParameter("@ShopCode", shopcode)
             };
 
-            // For year "2014" the window runs from '2014-12-31 18:00:00' to '2015-01-01 18:00:00',
+            // For year "2014" the window runs from '2014-01-01 18:00:00' to '2015-01-01 18:00:00',
             // both ends included. ISNULL around SUM makes an empty window return 0 instead of
             // NULL.
             string strsql = string.Format(@"SELECT ISNULL(SUM(ac.repayments_money),0) AS repayments_money,ISNULL(SUM(ac.lending_money),0) AS lending_money From
             (SELECT bm.billnum,ISNULL(bm.money_key,0.0) as repayments_money,ISNULL(bm.money_value,0.0) as lending_money
             FROM buss_money bm
-            WHERE bm.addtime BETWEEN '{0}-12-31 18:00:00' AND '{1}-01-01 18:00:00'{2}
+            WHERE bm.addtime BETWEEN '{0}-01-01 18:00:00' AND '{1}-01-01 18:00:00'{2}
             ) ac", iYear, iNextYear, sShopCondition);//条件已经固定
 
             SqlDB db = new SqlDB();
@@ -273,8 +273,8 @@ namespace LogicLayer
             bool ret = false;
             // Two forms of the shop filter are needed. sShop is appended after a clause and starts
             // with AND; sShopCondition is placed before "addtime" and ends with AND.
-            string sShop = string.IsNullOrEmpty(shopcode) ? "" : " AND bm.shopcode=@ShopCode";
-            string sShopCondition = string.IsNullOrEmpty(shopcode) ? "" : "bm.shopcode=@ShopCode AND";
+            string sShop = string.IsNullOrEmpty(shopcode) ? "" : " AND shopcode=@ShopCode";
+            string sShopCondition = string.IsNullOrEmpty(shopcode) ? "" : "shopcode=@ShopCode AND";
 
             string strOutParam = "";
             SqlCeParameter para = null;
@@ -331,8 +331,8 @@ namespace LogicLayer
         {
             bool ret = false;
 
-            string sShop = string.IsNullOrEmpty(shopcode) ? "" : " AND bm.shopcode=@ShopCode";
-            string sShopCondition = string.IsNullOrEmpty(shopcode) ? "" : "bm.shopcode=@ShopCode AND";
+            string sShop = string.IsNullOrEmpty(shopcode) ? "" : " AND shopcode=@ShopCode";
+            string sShopCondition = string.IsNullOrEmpty(shopcode) ? "" : "shopcode=@ShopCode AND";
 
             string strOutParam = "";
             SqlCeParameter para = null;
@@ -405,7 +405,7 @@ namespace LogicLayer
 	                                WHERE accounttype='103' AND addtime BETWEEN @StartTimePara AND @EndTimePara{0} 
 	                                UNION all 
 	                                SELECT tablecheck as money_key, (tablecheck-retmoney) as money_value
-	                                FROM buss_restaurant
+	                                FROM buss_restaurant bm
 	                                WHERE order_status='1' AND retail_type<>'3' AND addtime BETWEEN @StartTimePara AND @EndTimePara {0} 
 	                                UNION all 
 	                                SELECT money_key, money_value
@@ -839,7 +839,7 @@ namespace LogicLayer
                         SqlCeParameter[] paraMoney = new SqlCeParameter[] { 
                             new SqlCeParameter("@shopcodePara", shopCode),
                             new SqlCeParameter("@billNum", rowId),
-                            new SqlCeParameter("@CustomCodePara", StringConvert.str2int8(customCode)),
+                            new SqlCeParameter("@CustomCodePara", customCode),
                             new SqlCeParameter("@TranNamePara", tranType),
                             new SqlCeParameter("@MoneyValuePara",moneyValue),
                             new SqlCeParameter("@numBack",SystemConfig.ToMoney4Yuan(num,"0.00")),
@@ -1035,8 +1035,8 @@ addid,addname,addtime,isexchange,isdelete,sync_mark,remark,rowstatus) VALUES(@ro
                 SqlCeParameter[] paras = new SqlCeParameter[] { 
                                 new SqlCeParameter("@rowidPara", paraStrs[0]),
                                 new SqlCeParameter("@billnumPara", paraStrs[1]),
-                                new SqlCeParameter("@shortstrPara", StringConvert.str2int16(paraStrs[2])),
-                                new SqlCeParameter("@fullnamePara", StringConvert.str2int16(paraStrs[3])),
+                                new SqlCeParameter("@shortstrPara", paraStrs[2]),
+                                new SqlCeParameter("@fullnamePara", paraStrs[3]),
                                 new SqlCeParameter("@category1Para", StringConvert.str2int16(paraStrs[4])),
                                 new SqlCeParameter("@category2Para", StringConvert.str2int16(paraStrs[5])),
                                 new SqlCeParameter("@category3Para", StringConvert.str2int16(paraStrs[6])),
@@ -1060,12 +1060,12 @@ addid,addname,addtime,isexchange,isdelete,sync_mark,remark,rowstatus) VALUES(@ro
 
                 db.AddSQL(strAddInfoSQL, paras);
 
-                // The parent balance is rebuilt from scratch as the sum of money_key - money_value
+                // The parent balance is rebuilt from scratch as the sum of money_value - money_key
                 // over its entries. Deleted entries count as 0, and a parent with no entries gets
-                // 0. For example, entries of (key 100, value 30) and (key 20, value 50) give 70 +
-                // (-30) = 40.
+                // 0. For example, entries of (key 100, value 30) and (key 20, value 50) give -70 +
+                // 30 = -40.
                 string strUpdaeSQL = @"UPDATE buss_partners SET 
-balance=ISNULL((SELECT sum((case when isdelete=1 then 0 else money_key-money_value end)) FROM dbo.buss_money WHERE customcode=@parentCode),0)
+balance=ISNULL((SELECT sum((case when isdelete=1 then 0 else money_value-money_key end)) FROM dbo.buss_money WHERE customcode=@parentCode),0)
 WHERE partnerid=@parentCode";
 
                 paras = new SqlCeParameter[] { 
