@@ -47,19 +47,20 @@ namespace LogicLayer
                             (select * from pos_shopsell where saleflag>=0 and {0})  as pos_shopsell1
                             right join POS_SYS__F01 
                                 on POS_SYS__F01.C1=convert(bigint,datediff(second, '1970-01-01 00:00:00', ?))+8-1   and right(POS_SYS__F01.C2,8	)=pos_shopsell1.lastupdatetime collate Chinese_PRC_CI_AS
-                            where not POS_SYS__F01.C2 between ? and ?
+                            where POS_SYS__F01.C2 between ? and ?
                             order by POS_SYS__F01.C2", strSellCondition);
 
             //执行SQL查询所需要的Sql参数
 
-            int parCond = (null != paramSell) ? (paramSell.Length + 2) : 2;
+            int parCond = (null != paramSell) ? (paramSell.Length + 3) : 3;
             SqlCeParameter[] Sqlparam = new SqlCeParameter[parCond];
-            Sqlparam[0] = new SqlCeParameter("par1", startTime);
+            Sqlparam[parCond - 3] = new SqlCeParameter("par1", startTime);
+            Sqlparam[parCond - 2] = new SqlCeParameter("par2", startTime);
 
-            Sqlparam[1] = new SqlCeParameter("par2", endTime);
-            // This starts at 1 because it is incremented before use, so the first condition
-            // parameter lands in slot 2.
-            int indexParam = 1;
+            Sqlparam[parCond - 1] = new SqlCeParameter("par3", endTime);
+            // This starts at -1 because it is incremented before use, so the condition
+            // parameters fill the first slots, ahead of the three time parameters.
+            int indexParam = -1;
             if (null != paramSell)
             {
                 for (int i = 0; i < paramSell.Length; i++)
@@ -94,7 +95,7 @@ namespace LogicLayer
             // ambiguous column.
             if (strSellCondition.Contains("a."))
             {
-                strSellCondition+=" and SHOPSELL.SALEFLAG>=0";
+                strSellCondition+=" and POS_SHOPSELL.SALEFLAG>=0";
             }
             else
             {
@@ -111,7 +112,7 @@ namespace LogicLayer
 	                 else charindex('.',styleno)-1
 	                end)  )   as prestyleno  from posshophrl ) 
 	             as b  on  POS_SHOPSELL.styleno=prestyleno
-                where POS_SHOPSELL.{0}  order by POS_SHOPSELL.styleno", strSellCondition);            
+                where POS_SHOPSELL.lastupdatetime between ? and ? and POS_SHOPSELL.{0}  order by POS_SHOPSELL.styleno", strSellCondition);            
 
             // The two time parameters come first and the condition parameters follow. The total
             // must equal the number of placeholders.
@@ -152,11 +153,11 @@ namespace LogicLayer
             string strSellCondition = "";
             string strSellCondition2 = "";
             SqlCeParameter[] paramSell = ConditionHelper.GetParameters(condition, out strSellCondition);
-            // When no condition is given, only the sale flag filter applies, and strSellCondition2
-            // stays empty.
+            // When no condition is given, only the sale flag filter applies, in both branches.
             if (string.IsNullOrEmpty(strSellCondition))
             {
                 strSellCondition = " SALEFLAG>=0";
+                strSellCondition2 = " SALEFLAG>=0";
             }
             else
             {
@@ -175,18 +176,21 @@ namespace LogicLayer
                 select * from POS_SHOPSELL where {1}  
                 order by styleno", strSellCondition, strSellCondition2);
 
-            // The array holds 2 time parameters followed by the condition parameters.
-            int Sqlparamcount = (null != paramSell) ? (paramSell.Length + 2) : 2;
+            // The array holds the condition parameters, the 2 time parameters, and then the
+            // condition parameters again for the second branch.
+            int Sqlparamcount = (null != paramSell) ? (paramSell.Length * 2 + 2) : 2;
             SqlCeParameter[] Sqlparam = new SqlCeParameter[Sqlparamcount];
-            Sqlparam[0] = new SqlCeParameter("par1", startTime);
-            Sqlparam[1] = new SqlCeParameter("par2", endTime);
-            int indexParam = 1;
+            int timeIndex = (null != paramSell) ? paramSell.Length : 0;
+            Sqlparam[timeIndex] = new SqlCeParameter("par1", startTime);
+            Sqlparam[timeIndex + 1] = new SqlCeParameter("par2", endTime);
+            int indexParam = -1;
             if (null != paramSell)
             {
                 for (int i = 0; i < paramSell.Length; i++)
                 {
                     indexParam++;
                     Sqlparam[indexParam] = paramSell[i];
+                    Sqlparam[indexParam + paramSell.Length + 2] = (SqlCeParameter)((ICloneable)paramSell[i]).Clone();
                 }
             }
             ret = sqlDB.ExecQuerySql(strSql, Sqlparam, ref strOutput, bXmlFormat, this.bWithSchema);
@@ -245,7 +249,7 @@ namespace LogicLayer
                        {1} join POSSHOPHRL on SHOPSELL.STYLENO= POSSHOPHRL.STYLENO collate Chinese_PRC_CI_AS
                        where SELLDATE between ? and ? 
                        {2}
-                       group by {0} {3}"
+                       group by {0} () {3}"
                        , strGroup, strJoin, strCondition, strOrder);
 
             SqlDB sqlDB = new SqlDB();
@@ -382,9 +386,9 @@ namespace LogicLayer
                         sum(QTY) QTY
                         ,sum(QTY*price)   as  rrevenue
                         ,SUM(QTY*(PRICE-AGIO-HUIFEE - JIFENDIKOUAMT))  AS RNPREVENUE
-                        ,SELLDATE
+                        ,(case when SELLDATE between ? and ? then ? when SELLDATE between ? and ? then ? end) as SELLDATE
                         from POS_SHOPSELL SHOPSELL
-                        {1} join POSSHOPHRL on SHOPSELL.STYLENO=POSSHOPHRL.STYLENO collate Chinese_PRC_CI_AS
+                        {1} POSSHOPHRL on SHOPSELL.STYLENO=POSSHOPHRL.STYLENO collate Chinese_PRC_CI_AS
                         {2}
                         {6}
                         group by {0} SELLDATE
@@ -407,14 +411,16 @@ namespace LogicLayer
  {5}", strGroup, strJoin2, sqlCondition, (lasttartTime ?? "").Replace("]", "]]"), (startTime ?? "").Replace("]", "]]"), strOrder, strCondition);
 
             SqlDB sqlDB = new SqlDB();
-            // Four parameters are passed in this fixed order. Placeholder positions in the SQL
+            // Six parameters are passed in this fixed order. Placeholder positions in the SQL
             // must match it if the query is edited.
             SqlCeParameter[] param = new SqlCeParameter[]
             { 
                 new SqlCeParameter("par1",  startTime)
                 , new SqlCeParameter("par2",  endTime)
-                , new SqlCeParameter("par3",  lasttartTime)
-                , new SqlCeParameter("par4",  lastendTime)
+                , new SqlCeParameter("par3",  startTime)
+                , new SqlCeParameter("par4",  lasttartTime)
+                , new SqlCeParameter("par5",  lastendTime)
+                , new SqlCeParameter("par6",  lasttartTime)
             };
             ret = sqlDB.ExecQuerySql(sql, param, ref strOutput, bXmlFormat, this.bWithSchema);
             OutParameter = strOutput;
@@ -505,7 +511,7 @@ namespace LogicLayer
                 int countAmount = Utility.StringConvert.str2int32(splitnum);
                 // The band column name is chosen from groupType, and it is spliced into the SQL
                 // text unquoted.
-                string strFillterType = groupType.Equals("0") ? "数量" : (groupType.Equals("1") ? "额" : "营业额");
+                string strFillterType = groupType.Equals("0") ? "销售数量" : (groupType.Equals("1") ? "额" : "营业额");
                 string strfill2 = "";
                 if (groupType == "0")
                 {
@@ -557,6 +563,20 @@ namespace LogicLayer
                 strGroup += string.Format(@"select distinct * from
                             ({0}) tt where
                             {1} >'{2}' {3}", strBase, strFillterType, mismatch.ToString("#.##"), strfill2);
+                // strBase appears once in every branch, so its parameters are repeated per branch.
+                if (null != paramSell)
+                {
+                    int branchCount = Math.Max(countAmount, 0) + 2;
+                    List<SqlCeParameter> repeated = new List<SqlCeParameter>();
+                    for (int b = 0; b < branchCount; b++)
+                    {
+                        foreach (SqlCeParameter p in paramSell)
+                        {
+                            repeated.Add(b == 0 ? p : (SqlCeParameter)((ICloneable)p).Clone());
+                        }
+                    }
+                    paramSell = repeated.ToArray();
+                }
             }
             SqlDB sqlDB = new SqlDB();
             ret = sqlDB.ExecQuerySql(strGroup, paramSell, ref strOutput, bXmlFormat, this.bWithSchema);
@@ -624,32 +644,32 @@ namespace LogicLayer
             // the yearly 合计 pivot columns can match. Zero sums become NULL.
             sql = string.Format(
 @" select {0} 
-                        (case when sum({1}年1月)=0 then null else sum({1}年1月) end)as 每月集中{1}年1月
-                        ,(case when sum({1}年2月)=0 then null else sum({1}年2月) end)as 每月集中{1}年2月
-                   ,(case when sum({1}年3月)=0 then null else sum({1}年3月) end)as 每月集中{1}年3月
-                   ,(case when sum({1}年4月)=0 then null else sum({1}年4月) end)as 每月集中{1}年4月
-                   ,(case when sum({1}年5月)=0 then null else sum({1}年5月) end)as 每月集中{1}年5月
-                   ,(case when sum({1}年6月)=0 then null else sum({1}年6月) end)as 每月集中{1}年6月
-                   ,(case when sum({1}年7月)=0 then null else sum({1}年7月) end)as 每月集中{1}年7月
-                   ,(case when sum({1}年8月)=0 then null else sum({1}年8月) end)as 每月集中{1}年8月
-                   ,(case when sum({1}年9月)=0 then null else sum({1}年9月) end)as 每月集中{1}年9月
-                   ,(case when sum({1}年10月)=0 then null else sum({1}年10月) end)as 每月集中{1}年10月
-                   ,(case when sum({1}年11月)=0 then null else sum({1}年11月) end)as 每月集中{1}年11月
-                   ,(case when sum({1}年12月)=0 then null else sum({1}年12月) end)as 每月集中{1}年12月
-                   ,(case when sum({1}年合计)=0 then null else sum({1}年合计) end)as 每月集中{1}年合计
-                   ,(case when sum({4}年1月)=0 then null else sum({4}年1月) end)as 每月集中{4}年1月
-                   ,(case when sum({4}年2月)=0 then null else sum({4}年2月) end)as 每月集中{4}年2月
-                   ,(case when sum({4}年3月)=0 then null else sum({4}年3月) end)as 每月集中{4}年3月
-                   ,(case when sum({4}年4月)=0 then null else sum({4}年4月) end)as 每月集中{4}年4月
-                   ,(case when sum({4}年5月)=0 then null else sum({4}年5月) end)as 每月集中{4}年5月
-                   ,(case when sum({4}年6月)=0 then null else sum({4}年6月) end)as 每月集中{4}年6月
-                   ,(case when sum({4}年7月)=0 then null else sum({4}年7月) end)as 每月集中{4}年7月
-                   ,(case when sum({4}年8月)=0 then null else sum({4}年8月) end)as 每月集中{4}年8月
-                   ,(case when sum({4}年9月)=0 then null else sum({4}年9月) end)as 每月集中{4}年9月
-                   ,(case when sum({4}年10月)=0 then null else sum({4}年10月) end)as 每月集中{4}年10月
-                   ,(case when sum({4}年11月)=0 then null else sum({4}年11月) end)as 每月集中{4}年11月
-                   ,(case when sum({4}年12月)=0 then null else sum({4}年12月) end)as 每月集中{4}年12月
-                   ,(case when sum({4}年合计)=0 then null else sum({4}年合计) end)as 每月集中{4}年合计
+                        (case when sum({2}年1月)=0 then null else sum({2}年1月) end)as 每月集中{2}年1月
+                        ,(case when sum({2}年2月)=0 then null else sum({2}年2月) end)as 每月集中{2}年2月
+                   ,(case when sum({2}年3月)=0 then null else sum({2}年3月) end)as 每月集中{2}年3月
+                   ,(case when sum({2}年4月)=0 then null else sum({2}年4月) end)as 每月集中{2}年4月
+                   ,(case when sum({2}年5月)=0 then null else sum({2}年5月) end)as 每月集中{2}年5月
+                   ,(case when sum({2}年6月)=0 then null else sum({2}年6月) end)as 每月集中{2}年6月
+                   ,(case when sum({2}年7月)=0 then null else sum({2}年7月) end)as 每月集中{2}年7月
+                   ,(case when sum({2}年8月)=0 then null else sum({2}年8月) end)as 每月集中{2}年8月
+                   ,(case when sum({2}年9月)=0 then null else sum({2}年9月) end)as 每月集中{2}年9月
+                   ,(case when sum({2}年10月)=0 then null else sum({2}年10月) end)as 每月集中{2}年10月
+                   ,(case when sum({2}年11月)=0 then null else sum({2}年11月) end)as 每月集中{2}年11月
+                   ,(case when sum({2}年12月)=0 then null else sum({2}年12月) end)as 每月集中{2}年12月
+                   ,(case when sum({2}年合计)=0 then null else sum({2}年合计) end)as 每月集中{2}年合计
+                   ,(case when sum({3}年1月)=0 then null else sum({3}年1月) end)as 每月集中{3}年1月
+                   ,(case when sum({3}年2月)=0 then null else sum({3}年2月) end)as 每月集中{3}年2月
+                   ,(case when sum({3}年3月)=0 then null else sum({3}年3月) end)as 每月集中{3}年3月
+                   ,(case when sum({3}年4月)=0 then null else sum({3}年4月) end)as 每月集中{3}年4月
+                   ,(case when sum({3}年5月)=0 then null else sum({3}年5月) end)as 每月集中{3}年5月
+                   ,(case when sum({3}年6月)=0 then null else sum({3}年6月) end)as 每月集中{3}年6月
+                   ,(case when sum({3}年7月)=0 then null else sum({3}年7月) end)as 每月集中{3}年7月
+                   ,(case when sum({3}年8月)=0 then null else sum({3}年8月) end)as 每月集中{3}年8月
+                   ,(case when sum({3}年9月)=0 then null else sum({3}年9月) end)as 每月集中{3}年9月
+                   ,(case when sum({3}年10月)=0 then null else sum({3}年10月) end)as 每月集中{3}年10月
+                   ,(case when sum({3}年11月)=0 then null else sum({3}年11月) end)as 每月集中{3}年11月
+                   ,(case when sum({3}年12月)=0 then null else sum({3}年12月) end)as 每月集中{3}年12月
+                   ,(case when sum({3}年合计)=0 then null else sum({3}年合计) end)as 每月集中{3}年合计
                         from 
                         (
                         select {0} 
@@ -659,7 +679,7 @@ namespace LogicLayer
                        ,sum(QTY) as QTY1
                        ,convert(varchar(4),SELLDATE,112) as selldate
                        from POS_SHOPSELL SHOPSELL
-                       {1} join posshophrl on SHOPSELL.STYLENO=POSSHOPHRL.STYLENO collate Chinese_PRC_CI_AS
+                       {1} posshophrl on SHOPSELL.STYLENO=POSSHOPHRL.STYLENO collate Chinese_PRC_CI_AS
                        where SELLDATE between '{2}0101' and '{3}9999' 
                        {4}
                        group by {0} left(SELLDATE,4)
