@@ -46,14 +46,14 @@ namespace LogicLayer
                 // 2024-03-31 23:59:59.
                 DateTime lastdate = date.AddMonths(1).AddSeconds(-1);
 
-                strsql = @"Delete CounterWorkLogSpot where datex<@begin and datex>@end";
+                strsql = @"Delete CounterWorkLogSpot where datex>=@begin and datex<=@end";
                 SqlCeParameter[] prms = new SqlCeParameter[]{
                 new SqlCeParameter("begin",date),
                 new SqlCeParameter("end",lastdate)
                 };
                 sqldb.AddSQL(strsql, prms);
 
-                strsql = @"Delete shopsaleofday where hdate<@begin and hdate>@end";
+                strsql = @"Delete shopsaleofday where hdate>=@begin and hdate<=@end";
                 prms = new SqlCeParameter[]{
                 new SqlCeParameter("begin",date),
                 new SqlCeParameter("end",lastdate)
@@ -73,7 +73,7 @@ namespace LogicLayer
                 // monthid can only be digits at this point, so formatting it into the table name
                 // keeps the name to pbulletno plus digits. The table is created only if it does
                 // not already exist.
-                strsql = string.Format("IF NOT EXISTS(SELECT * FROM sys.sysobjects WHERE xtype = 'TABLE' and name='pbulletno{0}') create table  pbulletno{0}(pid char(16) primary key,lastbno char(10) not null default 0) ", monthid);
+                strsql = string.Format("IF NOT EXISTS(SELECT * FROM sys.sysobjects WHERE xtype = 'U' and name='pbulletno{0}') create table  pbulletno{0}(pid char(16) primary key,lastbno char(10) not null default 0) ", monthid);
                 sqldb.AddSQL(strsql, null);
                 strsql = @"delete AnalysisMonthWaresSum where monthid=@monthid";
                 prms = new SqlCeParameter[]
