@@ -136,10 +136,10 @@ namespace LogicLayer
                         strinserts = string.Format("{0}", strinserts);
                     }
                 }
-                // With an empty wares_code the list becomes "in ()". strcondition and
-                // strcondition2 hold the same text.
-                string strcondition = string.Format(@"billnum=@billnum and wares_code in ({0})", strinserts);
-                string strcondition2 = string.Format(@"billnum=@billnum and wares_code in ({0})", strinserts);
+                // With an empty wares_code and a whole-bill reversal the condition covers the whole
+                // bill. strcondition and strcondition2 hold the same text.
+                string strcondition = (string.IsNullOrEmpty(strinserts) && isall.Equals("true")) ? @"billnum=@billnum" : string.Format(@"billnum=@billnum and wares_code in ({0})", strinserts);
+                string strcondition2 = strcondition;
 
                 string strupdate = string.Format(@"update sys_bsinfo set opcode=@opcode,state=1 where tbtype={1} and tbnum in(select counter from billsale2 where {0})", strcondition2, 3);
                 sqldb.AddSQL(strupdate, GetRedParams(billnum, opcode, shopcode, waresList));
@@ -161,11 +161,12 @@ namespace LogicLayer
                 if (isall.Equals("true"))
                 {
                     strsql = @"select * from billsale2 where billnum=@billnum order by idpos";
-                    sqldb.AddSQL(strsql, GetRedParams(billnum, opcode, shopcode, waresList));
                 }
                 else
                 {
                     strsql = string.Format(@"select * from billsale2 where {0} order by idpos", strcondition);
+                }
+                {
                     string err = "";
                     SqlDB sqldbLocal = new SqlDB();
                     // Read outside the transaction, so it does not see the updates queued above.
