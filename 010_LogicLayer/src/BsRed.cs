@@ -50,7 +50,7 @@ namespace LogicLayer
                     }
                     if (!string.IsNullOrEmpty(strCondition))
                     {
-                        strCondition = strCondition.Substring(1);
+                        strCondition = strCondition.Substring(5);
                         strCondition = String.Format(" and ({0}) ", strCondition);
                     }
 
