@@ -40,7 +40,7 @@ namespace LogicLayer
             string strSQL = @"REPLACE into c_goodsinfo(C_GOODSCODE, C_GOODSBARCODE, C_GOODSNAME, C_PRICE, C_FAJIA, C_CJSJ, C_CJGH, C_FJLX, C_FJRATE, C_ZFBZ,C_TEXTPYM) 
                                                   values(@C_GOODSCODE, @C_GOODSBARCODE, @C_GOODSNAME, @C_PRICE, @C_FAJIA, @C_CJSJ, @C_CJGH, @C_FJLX, @C_FJRATE, @C_ZFBZ,@C_TEXTPYM)";//把Excle表中提取出来的数据插入到数据库的表格中
             // Price is converted from text with str2double. The pinyin search code is derived from
-            // the barcode field, strArray[1], not from the name.
+            // the name field, strArray[2].
             SqlCeParameter[] sqlParams = new SqlCeParameter[]{
                         new SqlCeParameter("@C_GOODSCODE",strArray[0]),
                         new SqlCeParameter("@C_GOODSBARCODE",strArray[1]),
@@ -50,7 +50,9 @@ namespace LogicLayer
                         new SqlCeParameter("@C_CJSJ",strArray[5]),
                         new SqlCeParameter("@C_CJGH",strArray[6]),
                         new SqlCeParameter("@C_FJLX",strArray[7]),
-                        new SqlCeParameter("@C_TEXTPYM", StringConvert.GetTextpym(strArray[1]))
+                        new SqlCeParameter("@C_FJRATE", DBNull.Value),
+                        new SqlCeParameter("@C_ZFBZ", DBNull.Value),
+                        new SqlCeParameter("@C_TEXTPYM", StringConvert.GetTextpym(strArray[2]))
                         };
 
             Database.SqlDB pSqlDB = new Database.SqlDB();
@@ -221,7 +223,9 @@ namespace LogicLayer
                         new SqlCeParameter("@C_CJSJ",strArray[5]),
                         new SqlCeParameter("@C_CJGH",strArray[6]),
                         new SqlCeParameter("@C_FJLX",strArray[7]),
-                        new SqlCeParameter("@C_TEXTPYM", StringConvert.GetTextpym(strArray[1]))
+                        new SqlCeParameter("@C_FJRATE", DBNull.Value),
+                        new SqlCeParameter("@C_ZFBZ", DBNull.Value),
+                        new SqlCeParameter("@C_TEXTPYM", StringConvert.GetTextpym(strArray[2]))
                         };
 
             Database.SqlDB pSqlDB = new Database.SqlDB();
@@ -280,7 +284,7 @@ namespace LogicLayer
                 // str2int32.
                 strSQL = @"REPLACE INTO C_GOODSINFO (C_GOODSCODE,C_GOODSBARCODE,C_GOODSNAME,C_PRICE,C_FAJIA,C_CJSJ,C_CJGH,C_FJLX,C_FJRATE,C_ZFBZ,C_TEXTPYM,C_HANZI,C_NUM) 
                                              VALUES (@C_GOODSCODE, @C_GOODSBARCODE, @C_GOODSNAME, @C_PRICE, @C_FAJIA, @C_CJSJ, @C_CJGH, @C_FJLX, @C_FJRATE, @C_ZFBZ,@C_TEXTPYM,@C_HANZI,@C_NUM)";
-                for (int i = 0; i < dtATG.Rows.Count - 1; i++)
+                for (int i = 0; i < dtATG.Rows.Count; i++)
                 {
                     SqlCeParameter[] sqlParams = new SqlCeParameter[]{
                         new SqlCeParameter("@C_GOODSCODE",dtATG.Rows[i]["C_GOODSCODE"].ToString()),
@@ -291,7 +295,9 @@ namespace LogicLayer
                         new SqlCeParameter("@C_CJSJ",dtATG.Rows[i]["C_CJSJ"].ToString()),
                         new SqlCeParameter("@C_CJGH",dtATG.Rows[i]["C_CJGH"].ToString()),
                         new SqlCeParameter("@C_FJLX",dtATG.Rows[i]["C_FJLX"].ToString()),
-                        new SqlCeParameter("@C_TEXTPYM", StringConvert.GetTextpym(dtATG.Rows[i]["C_GOODSBARCODE"].ToString())),
+                        new SqlCeParameter("@C_FJRATE", DBNull.Value),
+                        new SqlCeParameter("@C_ZFBZ", DBNull.Value),
+                        new SqlCeParameter("@C_TEXTPYM", StringConvert.GetTextpym(dtATG.Rows[i]["C_GOODSNAME"].ToString())),
                         new SqlCeParameter("@C_HANZI",StringConvert.str2int32(dtATG.Rows[i]["C_HANZI"].ToString())),
                         new SqlCeParameter("@C_NUM",StringConvert.str2int32(dtATG.Rows[i]["C_NUM"].ToString()))};
 
