@@ -99,12 +99,12 @@ namespace LogicLayer
                     string sql = StringPool.Get(148526);
                     SqlCeParameter[] parameterArray2 = new SqlCeParameter[] { new SqlCeParameter(StringPool.Get(88248), row[StringPool.Get(107706)]), new SqlCeParameter(StringPool.Get(88270), row[StringPool.Get(123380)]) };
                     sqldb.AddSQL(sql, parameterArray2);
-                    sql = string.Format(StringPool.Get(148710), new object[] { billnum, now, row[StringPool.Get(107706)], row[StringPool.Get(123380)], stateText, state });
+                    sql = string.Format(StringPool.Get(148710), new object[] { EscapeSqlText(billnum), now, EscapeSqlText(row[StringPool.Get(107706)]), EscapeSqlText(row[StringPool.Get(123380)]), stateText, state });
                     sqldb.AddSQL(sql, null);
-                    sql = string.Format(StringPool.Get(149920), opcode, now, row[StringPool.Get(107706)], row[StringPool.Get(123380)]);
+                    sql = string.Format(StringPool.Get(149920), EscapeSqlText(opcode), now, EscapeSqlText(row[StringPool.Get(107706)]), EscapeSqlText(row[StringPool.Get(123380)]));
                     sqldb.AddSQL(sql, null);
                 }
-                string finishSql = string.Format(StringPool.Get(150570), billnum, opcode);
+                string finishSql = string.Format(StringPool.Get(150570), EscapeSqlText(billnum), EscapeSqlText(opcode));
                 sqldb.AddSQL(finishSql, null);
                 string outParameter = "";
                 flag = sqldb.ExecSQLTran(ref outParameter);
@@ -119,6 +119,11 @@ namespace LogicLayer
                 flag = false;
             }
             return flag;
+        }
+
+        private static string EscapeSqlText(object value)
+        {
+            return Convert.ToString(value).Replace("'", "''");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
