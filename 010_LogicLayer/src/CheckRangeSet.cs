@@ -201,7 +201,7 @@ namespace LogicLayer
             string conn;
             // The type string is compared case-sensitively. A null type throws before any query is
             // run.
-            if (type.Equals("stock")) conn = strSales+strStock;
+            if (type.Equals("stock")) conn = strSales+" UNION "+strStock;
             else if (type.Equals("none")) conn = "";
             else if (type.Equals("sales")) conn = strSales;
             else conn = "";
