@@ -131,8 +131,8 @@ namespace LogicLayer
                         System.Data.SqlServerCe.SqlCeParameter[] sqlParams = new System.Data.SqlServerCe.SqlCeParameter[] {
                     new System.Data.SqlServerCe.SqlCeParameter("@DEPTCODE", shopcode)
                     ,new System.Data.SqlServerCe.SqlCeParameter("@PDRANGE", dt.Rows[i]["PDRANGE"].ToString ())
-                    ,new System.Data.SqlServerCe.SqlCeParameter("@AMOUNT", realamount)
-                    ,new System.Data.SqlServerCe.SqlCeParameter("@REALAMOUNT", amount)
+                    ,new System.Data.SqlServerCe.SqlCeParameter("@AMOUNT", amount)
+                    ,new System.Data.SqlServerCe.SqlCeParameter("@REALAMOUNT", realamount)
                     ,new System.Data.SqlServerCe.SqlCeParameter("@OPCODE", opcode)
                     ,new System.Data.SqlServerCe.SqlCeParameter("@ZAMOUNT", (amount-realamount))
                     };
@@ -226,7 +226,7 @@ namespace LogicLayer
                     ,new System.Data.SqlServerCe.SqlCeParameter("@DEPTCODE", depcode)
                     ,new System.Data.SqlServerCe.SqlCeParameter("@CHECKFLAG", "0")
                     ,new System.Data.SqlServerCe.SqlCeParameter("@TOTALNUM", amount)
-                    ,new System.Data.SqlServerCe.SqlCeParameter("@REALTOTALNUM", zamount)
+                    ,new System.Data.SqlServerCe.SqlCeParameter("@REALTOTALNUM", realamount)
                     ,new System.Data.SqlServerCe.SqlCeParameter("@WAREPRICE", hwpirce)
                     ,new System.Data.SqlServerCe.SqlCeParameter("@REALWAREPRICE", hspirece)
                     ,new System.Data.SqlServerCe.SqlCeParameter("@OPCODE", opcode)
@@ -271,7 +271,7 @@ namespace LogicLayer
                           ", SUM(ISNULL(AMOUNT*WAREMINPRICE,0)) AS ZAMOUNT_EST " +
                           ",WAREMINPRICE,WAREMAXPRICE " +
                           " FROM ccDeptPdRangeSet2 " +
-                          " where CTIME>=@CBEGINDATE AND CTIME<=@CENDDATE" +
+                          " where CTIME>=@CBEGINDATE AND CTIME<=@CENDDATE" + (string.IsNullOrEmpty(shopcode) ? "" : " AND DEPTCODE=@DEPTCODE") +
                           " GROUP BY DEPTCODE,WAREMINPRICE,WAREMAXPRICE";
                     sqlParams = new System.Data.SqlServerCe.SqlCeParameter[] {
                     new System.Data.SqlServerCe.SqlCeParameter("@CHECKTYPE", checktype),
@@ -425,13 +425,13 @@ namespace LogicLayer
                     // Every later filter joins that group with AND.
                     if (bConditionIsExist)
                     {
-                        sql = sql + "AND a.invcode = @invcode";
+                        sql = sql + " AND a.invcode = @invcode";
                     }
                     else
                     {
                         bConditionIsExist = true;
 
-                        sql = sql + " WHERE (a.invcode = @invcode";
+                        sql = sql + " AND (a.invcode = @invcode";
                     }
                     sqlParams[count_param++] = new System.Data.SqlServerCe.SqlCeParameter("@invcode", strParams[0]);
                 }
@@ -440,13 +440,13 @@ namespace LogicLayer
                 {
                     if (bConditionIsExist)
                     {
-                        sql = sql + "AND a.id_warecode = @id_warecode";
+                        sql = sql + " AND a.id_warecode = @id_warecode";
                     }
                     else
                     {
                         bConditionIsExist = true;
 
-                        sql = sql + " WHERE (a.id_warecode = @id_warecode";
+                        sql = sql + " AND (a.id_warecode = @id_warecode";
                     }
                     sqlParams[count_param++] = new System.Data.SqlServerCe.SqlCeParameter("@id_warecode", strParams[1]);
                 }
@@ -455,12 +455,12 @@ namespace LogicLayer
                 {
                     if (bConditionIsExist)
                     {
-                        sql = sql + "AND a.id_dividegroup1 = @id_dividegroup1 ";
+                        sql = sql + " AND a.id_dividegroup1 = @id_dividegroup1 ";
                     }
                     else
                     {
                         bConditionIsExist = true;
-                        sql = sql + " WHERE (a.id_dividegroup1 = @id_dividegroup1 ";
+                        sql = sql + " AND (a.id_dividegroup1 = @id_dividegroup1 ";
                     }
                     sqlParams[count_param++] = new System.Data.SqlServerCe.SqlCeParameter("@id_dividegroup1", strParams[2]);
                 }
@@ -470,12 +470,12 @@ namespace LogicLayer
                 {
                     if (bConditionIsExist)
                     {
-                        sql = sql + "AND a.id_dividegroup = @id_dividegroup ";
+                        sql = sql + " AND a.id_dividegroup = @id_dividegroup ";
                     }
                     else
                     {
                         bConditionIsExist = true;
-                        sql = sql + " WHERE (a.id_dividegroup = @id_dividegroup ";
+                        sql = sql + " AND (a.id_dividegroup = @id_dividegroup ";
                     }
                     sqlParams[count_param++] = new System.Data.SqlServerCe.SqlCeParameter("@id_dividegroup", strParams[3]);
                 }
@@ -485,13 +485,13 @@ namespace LogicLayer
                 {
                     if (bConditionIsExist)
                     {
-                        sql = sql + "AND a.mainpricet = @mainpricet";
+                        sql = sql + " AND a.mainpricet = @mainpricet";
                     }
                     else
                     {
                         bConditionIsExist = true;
                      
-                        sql = sql + " WHERE (a.mainpricet = @mainpricet";
+                        sql = sql + " AND (a.mainpricet = @mainpricet";
                     }
                     sqlParams[count_param++] = new System.Data.SqlServerCe.SqlCeParameter("@mainpricet", strParams[4]);
                 } 
@@ -500,13 +500,13 @@ namespace LogicLayer
                 {
                     if (bConditionIsExist)
                     {
-                        sql = sql + "AND a.mainprice = @mainprice";
+                        sql = sql + " AND a.mainprice = @mainprice";
                     }
                     else
                     {
                         bConditionIsExist = true;
 
-                        sql = sql + " WHERE ( a.mainprice = @mainprice";
+                        sql = sql + " AND ( a.mainprice = @mainprice";
                     }
                     sqlParams[count_param++] = new System.Data.SqlServerCe.SqlCeParameter("@mainprice", strParams[5]);
                 }
@@ -516,26 +516,26 @@ namespace LogicLayer
                 {
                     if (bConditionIsExist)
                     {
-                        sql = sql + "AND a.realkc1 = @realkc1";
+                        sql = sql + " AND a.realkc1 = @realkc1";
                     }
                     else
                     {
                         bConditionIsExist = true;
 
-                        sql = sql + " WHERE (a.realkc1 = @realkc1";
+                        sql = sql + " AND (a.realkc1 = @realkc1";
                     }
                     sqlParams[count_param++] = new System.Data.SqlServerCe.SqlCeParameter("@realkc1", strParams[6]);
                 }
-                // The closing parenthesis is added only when a filter opened the group, so the
-                // brackets stay balanced when no filter is given.
+                // The filter group's closing parenthesis is added only when a filter opened it.
+                // The outer subquery is always closed and aliased.
                 if (bConditionIsExist)
                 {
-                    sql += ") ORDER by id_warecode";
+                    sql += ")) t ORDER by id_warecode";
                 }
                 else
                 {
                     bConditionIsExist = true;
-                    sql += " ORDER by id_warecode";
+                    sql += ") t ORDER by id_warecode";
                 }
                 SqlDB sqldb = new SqlDB();
                 bool returnValue = sqldb.ExecQuerySql(sql, sqlParams, ref outElement, this.bXmlFormat, this.bWithSchema);
@@ -555,7 +555,7 @@ namespace LogicLayer
                     string outElement = "";
                     string sSql = "";
                     sSql = "select count(*) " +
-                               "from a_incomeitemrecord a" +
+                               "from a_warecode a" +
                                " where a.id_warecode = @id_warecode";
                     System.Data.SqlServerCe.SqlCeParameter[] sqlParams = new System.Data.SqlServerCe.SqlCeParameter[] {
                     new System.Data.SqlServerCe.SqlCeParameter("@id_warecode", sWareCode)};
