@@ -239,20 +239,20 @@ namespace LogicLayer
                 string strCheckOldStockTmp = string.Format(@" INSERT INTO [CheckOldStockTmp]
                                        (ShopCode
                                        ,Stock
-                                       ,Cost) SELECT ShopCode,Stock,Cost FROM [vi_Inv] ");
+                                       ,Cost) SELECT ShopCode,Stock,Cost FROM [vi_Inv] VI ");
                 // A goods row qualifies when a zone's recorded sales differ from the sale totals,
                 // or its recorded stock differs from the inventory. A recorded value of 0 counts
                 // as no difference. For example, Stocks 5 against an inventory of 3 gives |5-3| =
                 // 2, which is not 0, so the row is copied.
                 string strCheckOldStockTmpSetting = @" WHERE((
-SELECT SUM(ABS(CASE WHEN A2.TtlSales = 0 THEN 0 ELSE A2.Sales - B2.TtlSales END)) AS Sales  FROM [CheckRangeSet] A2 LEFT OUTER JOIN ( SELECT GoldCode, SaleTotal AS TtlSales FROM [vi_SaleDetail] ) B2 
+SELECT SUM(ABS(CASE WHEN A2.Sales = 0 THEN 0 ELSE A2.Sales - B2.TtlSales END)) AS Sales  FROM [CheckRangeSet] A2 LEFT OUTER JOIN ( SELECT GoldCode, SaleTotal AS TtlSales FROM [vi_SaleDetail] ) B2 
 ON A2.GoldCode = B2.GoldCode WHERE A2.GoldCode = VI.GoldCode AND A2.ShopCode = VI.ShopCode
 ) <>0 OR (
 SELECT SUM(ABS(CASE WHEN A2.Stocks = 0 THEN 0 ELSE A2.Stocks - B2.Stocks END)) AS Sales  FROM [CheckRangeSet] A2 LEFT OUTER JOIN ( SELECT GoldCode, Stock AS Stocks FROM [vi_Inv] ) B2 
 ON A2.GoldCode = B2.GoldCode WHERE A2.GoldCode = VI.GoldCode AND A2.ShopCode = VI.ShopCode
 ) <>0) ";
-                string strCheckOldStockTmp1 = strCheckOldStockTmp + strshop + strshop2 +strCheckOldStockTmpSetting;
-                string strCheckOldStockTmp2 = strCheckOldStockTmp + strshop + strshop2; 
+                string strCheckOldStockTmp1 = strCheckOldStockTmp + strCheckOldStockTmpSetting + (string.IsNullOrEmpty(shopcode) ? "" : " AND (VI.ShopCode = @ShopCode) ");
+                string strCheckOldStockTmp2 = strCheckOldStockTmp + strshop; 
 
                 // Type "2" or "3" snapshots every inventory row for the counter. Type "1"
                 // snapshots only the goods that match the difference filter above.
@@ -398,12 +398,12 @@ ON A2.GoldCode = B2.GoldCode WHERE A2.GoldCode = VI.GoldCode AND A2.ShopCode = V
 									,Memo
 									,ShopCode AS 柜台编码
 									,CheckDate AS 盘点日期
-								FROM [SaleCheckDataShow]
+								FROM [SaleCheckDataShow] T
 								";
             if (!string.IsNullOrEmpty(strParam))
             {
-                // As above, every occurrence of ShopCode in the condition text is prefixed with T.
-                strParam = strParam.Replace("ShopCode", "T.ShopCode");
+                // As above, ShopCode in the condition text is prefixed with T., except in the parameter placeholder.
+                strParam = strParam.Replace("ShopCode", "T.ShopCode").Replace("@T.ShopCode", "@ShopCode");
             }
             strSql = strSql + strParam;
             SqlDB sqlDB = new SqlDB();
@@ -440,12 +440,12 @@ ON A2.GoldCode = B2.GoldCode WHERE A2.GoldCode = VI.GoldCode AND A2.ShopCode = V
 									,Memo
 									,ShopCode AS 柜台编码
 									,CheckDate AS 盘点日期
-								FROM [SaleCheckDataShow] WHERE GoldCode NOT IN ( SELECT GoldCode FROM [SaleCheckDataShow]";
+								FROM [SaleCheckDataShow] WHERE GoldCode NOT IN ( SELECT GoldCode FROM [SaleCheckDataShow] T";
             // The condition text filters only the inner subquery. Goods that match it are
             // excluded, and all other rows of the view are returned.
             if (!string.IsNullOrEmpty(strParam))
             {
-                strParam = strParam.Replace("ShopCode", "T.ShopCode");
+                strParam = strParam.Replace("ShopCode", "T.ShopCode").Replace("@T.ShopCode", "@ShopCode");
             }
             // The closing bracket ends the NOT IN subquery opened in the SELECT text.
             strSql = strSql + strParam + ") ";
