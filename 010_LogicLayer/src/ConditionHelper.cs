@@ -89,7 +89,7 @@ namespace LogicLayer
                 }
                 if (string.IsNullOrEmpty(str[2]))
                 {
-                    columnWhere = " " + str[0] + " IS NULL OR " + str[0] + " " + str[1] + "''";
+                    columnWhere = " (" + str[0] + " IS NULL OR " + str[0] + " " + str[1] + "'')";
                 }
                 where += columnWhere;
 

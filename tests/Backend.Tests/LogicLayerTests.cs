@@ -695,7 +695,7 @@ namespace Backend.Tests
             SqlCeParameter[] ps = ConditionHelper.GetParameters(
                 "shopcode#=#S01;state#in#1, '2';billdate#>=#2024-01-02#DateTime;memo#=#", out where);
 
-            Assert.Equal(" where shopcode = @shopcode0 AND state in (@inValue1,@inValue2) AND billdate >= @billdate3 AND  memo IS NULL OR memo =''", where);
+            Assert.Equal(" where shopcode = @shopcode0 AND state in (@inValue1,@inValue2) AND billdate >= @billdate3 AND  (memo IS NULL OR memo ='')", where);
             Assert.Equal(5, ps.Length);
             Assert.Equal("@shopcode0", ps[0].ParameterName);
             Assert.Equal("2", ps[2].Value);
