@@ -42,9 +42,9 @@ namespace LogicLayer
                     strware = string.Format(" AND WareCode in ({0})", warecode);
                 }
                 string sqlwhere =  string.Format("Billnum='{0}' {1}", safeBillnum, strware);
-                string sql = string.Format("INSERT INTO Mps_DiaoBo_Detail(BillNum, WareCode, OldPrice1, Quantity, NewPrice1, OldPrice2, NewPrice2, OldPrice3, NewPrice3, OldPrice, NewPrice, OldPrice10, NewPrice10, OldPrice12, NewPrice12, IsRed) select BillNum, WareCode, OldPrice1, '{0}', deta.NewPrice1, OldPrice2, deta.NewPrice2, OldPrice3, deta.NewPrice3, OldPrice, deta.NewPrice, OldPrice10, deta.NewPrice10, OldPrice12, deta.NewPrice12, 1 from Mps_DiaoBo_Detail deta where {1} and IsRed=0 ", EscapeSql(opcode), sqlwhere, 2);
+                string sql = string.Format("INSERT INTO Mps_DiaoBo_Detail(BillNum, WareCode, OldPrice1, Quantity, NewPrice1, OldPrice2, NewPrice2, OldPrice3, NewPrice3, OldPrice, NewPrice, OldPrice10, NewPrice10, OldPrice12, NewPrice12, IsRed) select BillNum, WareCode, OldPrice1, -deta.Quantity, deta.NewPrice1, OldPrice2, deta.NewPrice2, OldPrice3, deta.NewPrice3, OldPrice, deta.NewPrice, OldPrice10, deta.NewPrice10, OldPrice12, deta.NewPrice12, 1 from Mps_DiaoBo_Detail deta where {1} and IsRed=0 ", EscapeSql(opcode), sqlwhere, 2);
                 insql.AddSQL(sql, null);
-                string sqlmemo = string.Format("UPDATE {0} SET IsRed=1 where {1}", QuoteIdentifier(billnum), strware);
+                string sqlmemo = string.Format("UPDATE Mps_DiaoBo_Detail SET IsRed=1 where {0}", sqlwhere);
                 insql.AddSQL(sqlmemo, null);
 
                 if (isall.Equals("true"))
@@ -61,7 +61,7 @@ namespace LogicLayer
                     DataTable dtCustom = wareDbList.ExecQuerySqlLocal(sqldiaobo, null, ref strError);
                     if (dtCustom != null && dtCustom.Rows.Count > 0)
                     {
-                        sqlmemo = string.Format("INSERT INTO Buss_DiaoBoWare (BillId,WareCode,UserId) VALUES('{0}','{1}','{2}')", safeBillnum, EscapeSql(Convert.ToString(dtCustom.Rows[0]["OpCode"])), EscapeSql(Convert.ToString(dtCustom.Rows[0]["Quantity"])), EscapeSql(Convert.ToString(dtCustom.Rows[0][EnumParameter.PublicFieldName.WareCode])), EscapeSql(Convert.ToString(dtCustom.Rows[0][EnumParameter.PublicFieldName.UserID])));//插入红冲的商品，用户信息
+                        sqlmemo = string.Format("INSERT INTO Buss_DiaoBoWare (BillId,WareCode,UserId) VALUES('{0}','{1}','{2}')", safeBillnum, EscapeSql(Convert.ToString(dtCustom.Rows[0]["WareCode"])), EscapeSql(opcode));//插入红冲的商品，用户信息
                         insql.AddSQL(sqlmemo, null);
                     }
                 }
@@ -80,11 +80,11 @@ namespace LogicLayer
                     if (diaobotype == 2)
                     {
                         string sqlhour = "update MPS_QCHourBill set OutQuantity=OutQuantity+? where WareCode=? and Status=0 and shopcode=? and theyear=?";
-                        SqlCeParameter[] paramhour = new SqlCeParameter[] { new SqlCeParameter("OpCode", typeid), new SqlCeParameter("ShopCode", currShopcode), new SqlCeParameter("WareCode", warecode) };
+                        SqlCeParameter[] paramhour = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("ShopCode", currShopcode), new SqlCeParameter("TheYear", DateTime.Now.Year) };
                         insql.AddSQL(sqlhour, paramhour);
 
                         string sqlinhour = "update MPS_QCHourBill set Quantity=Quantity-? where WareCode=? and shopcode=? and theyear=?";
-                        SqlCeParameter[] paraminhour = new SqlCeParameter[] { new SqlCeParameter("OpCode", typeid), new SqlCeParameter("ShopCode", prevShopcode), new SqlCeParameter("WareCode", warecode) };
+                        SqlCeParameter[] paraminhour = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("ShopCode", prevShopcode), new SqlCeParameter("TheYear", DateTime.Now.Year) };
                         insql.AddSQL(sqlinhour, paraminhour);
                     }
 
@@ -92,11 +92,11 @@ namespace LogicLayer
                     {
 
                         string sqlcn = "update MPS_QCCentralBill set OutQuantity=OutQuantity+? where WareCode=?  and Status=0";
-                        SqlCeParameter[] paramcn = new SqlCeParameter[] { new SqlCeParameter("OpCode", typeid), new SqlCeParameter("Quantity", quantity), new SqlCeParameter("ShopCode", currShopcode), new SqlCeParameter("WareCode", warecode) };
+                        SqlCeParameter[] paramcn = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("WareCode", warecode) };
                         insql.AddSQL(sqlcn, paramcn);
 
                         string sqlincn = "update MPS_QCCentralBill set Quantity=Quantity-? where WareCode=?";
-                        SqlCeParameter[] paramincn = new SqlCeParameter[] { new SqlCeParameter("OpCode", typeid), new SqlCeParameter("Quantity", quantity), new SqlCeParameter("ShopCode", prevShopcode), new SqlCeParameter("WareCode", warecode) };
+                        SqlCeParameter[] paramincn = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("WareCode", warecode) };
                         insql.AddSQL(sqlincn, paramincn);
                     }
 
@@ -105,18 +105,18 @@ namespace LogicLayer
                         if (iscnNumSync == 0 && isupservice == 1)
                         {
                             string sqlinshop = "update MPS_QCCentralBill set Quantity=Quantity-?,OutQuantity=OutQuantity-? where WareCode=? and theyear=? and status=100";
-                            SqlCeParameter[] paraminshop = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("ShopCode", currShopcode), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("OpCode", typeid) };
+                            SqlCeParameter[] paraminshop = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("OutQuantity", quantity), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("TheYear", DateTime.Now.Year) };
                             insql.AddSQL(sqlinshop, paraminshop);
 
                             string sqloutshop = "update MPS_QCBill Set OutQuantity=OutQuantity-?, Status=100 where WareCode=? and ShopCode=? and status=0;";
-                            SqlCeParameter[] paramoutshop = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("ShopCode", prevShopcode), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("OpCode", typeid) };
+                            SqlCeParameter[] paramoutshop = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("ShopCode", prevShopcode) };
                             insql.AddSQL(sqloutshop, paramoutshop);
 
                         }
                         else
                         {
-                            string sqlinshop = "update MPS_QCBill Set Quantity=Quantity-?,Status=100–Quantity where WareCode=? and ShopCode=? and status=0";
-                            SqlCeParameter[] paraminshop = new SqlCeParameter[] { new SqlCeParameter("ShopCode", prevShopcode), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("shopcode", outShopCode) };
+                            string sqlinshop = "update MPS_QCBill Set Quantity=Quantity-?,Status=100 where WareCode=? and ShopCode=? and status=0";
+                            SqlCeParameter[] paraminshop = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("shopcode", outShopCode) };
                             insql.AddSQL(sqlinshop, paraminshop);
                         }
 
@@ -125,7 +125,7 @@ namespace LogicLayer
                         {
                             //处理总部 //
                             sqlcn = "update MPS_QCCentralBill set Quantity=Quantity+?,OutQuantity=OutQuantity+? where WareCode=? and theyear=? and status=100";
-                            SqlCeParameter[] paramcn = new SqlCeParameter[] { new SqlCeParameter("shopcode", SystemConfig.shopcode), new SqlCeParameter("WareCode", warecode) };
+                            SqlCeParameter[] paramcn = new SqlCeParameter[] { new SqlCeParameter("Quantity", quantity), new SqlCeParameter("OutQuantity", quantity), new SqlCeParameter("WareCode", warecode), new SqlCeParameter("TheYear", DateTime.Now.Year) };
                             insql.AddSQL(sqlcn, paramcn);
                         }
                     }
@@ -151,11 +151,6 @@ namespace LogicLayer
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
-        }
-
-        private static string QuoteIdentifier(string name)
-        {
-            return "[" + (name ?? string.Empty).Replace("]", "]]") + "]";
         }
     }
 }
