@@ -57,7 +57,7 @@ namespace LogicLayer
         {
             bool flag = false;
             string strDs = "";
-            string strSql = @"select [CLASSCODE],[CLASSNAME],[RATE],[MAXRIGHT] from [EMPCLASSTBL] a left join [OPTQTYRATETBL] b on a.CLASSCODE=b.OPCODE collate Chinese_PRC_CI_AS where [OPCODE]=@OPCODE and [CLASSCODE]=@WARECODE";
+            string strSql = @"select a.[CLASSCODE],[CLASSNAME],[RATE],[MAXRIGHT] from [EMPCLASSTBL] a left join [OPTQTYRATETBL] b on a.CLASSCODE=b.CLASSCODE collate Chinese_PRC_CI_AS where b.[OPCODE]=@OPCODE and a.[CLASSCODE]=@WARECODE";
             System.Data.SqlServerCe.SqlCeParameter[] sqlp={ 
                                             new System.Data.SqlServerCe.SqlCeParameter("@OPCODE",opcode),
                                              new System.Data.SqlServerCe.SqlCeParameter("@WARECODE",warecode)
@@ -220,11 +220,12 @@ namespace LogicLayer
                     // index 2 as the rate, so the incoming table's column order must match.
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        // flag is overwritten on each pass, so the result reflects only the last
-                        // row. An earlier failed row does not turn the result false, and an empty
-                        // table returns false.
-                        flag = UpdateRateRight(ref sqlserver, opcode, dt.Rows[i].ItemArray[4].ToString(),
-                                           dt.Rows[i].ItemArray[2].ToString(), maxright);
+                        // A class with no stored row is inserted. flag stays true only while every
+                        // row is written, and an empty table returns false.
+                        flag = (i == 0 || flag) & (UpdateRateRight(ref sqlserver, opcode, dt.Rows[i].ItemArray[4].ToString(),
+                                           dt.Rows[i].ItemArray[2].ToString(), maxright)
+                               || InsertRateRight(ref sqlserver, opcode, dt.Rows[i].ItemArray[4].ToString(),
+                                           dt.Rows[i].ItemArray[2].ToString(), maxright));
                     }
                 }
                 else
