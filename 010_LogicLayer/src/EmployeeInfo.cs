@@ -863,7 +863,7 @@ namespace LogicLayer
             SqlCeParameter[] Param = new SqlCeParameter[]                
                 {
                     new SqlCeParameter("@opcode", opcode),
-                    new SqlCeParameter("@password", strOpcode),
+                    new SqlCeParameter("@password", strPassword),
                     new SqlCeParameter("@username", strUsername), 
                     new SqlCeParameter("@Grp", iGrp),                   
                     new SqlCeParameter("@shopcode", strShop), 
@@ -879,7 +879,7 @@ namespace LogicLayer
                     new SqlCeParameter("@Field14",strField14),
                     new SqlCeParameter("@Field15",strField15),
                     new SqlCeParameter("@Field16",strField16),
-                    new SqlCeParameter("@Field17",UserLevel),
+                    new SqlCeParameter("@userlevel",UserLevel),
                     new SqlCeParameter("@Starttime",dtStart), 
                     new SqlCeParameter("@Endtime",dtEnd),
                     new SqlCeParameter("@Remark",strRemark),
