@@ -485,6 +485,7 @@ namespace LogicLayer
                                                         new SqlCeParameter("@GiftCode",_dtgift.Rows[i]["GiftCode"].ToString()), 
                                                         new SqlCeParameter("@Amount",StringConvert.str2double(_dtgift.Rows[i]["InPrice"].ToString())), 
                                                         new SqlCeParameter("@ShopCode",shopcode),
+                                                        new SqlCeParameter("@Memo",memo),
                                                         new SqlCeParameter("@OperDate",operdate),
                                                         new SqlCeParameter("@OperType",memo),
                                                         new SqlCeParameter("@Operator",_dtgift.Rows[i]["Operator"].ToString())
