@@ -230,9 +230,9 @@ public bool SaveAll(string strXmlGiftInfo)
                 }
                 string strId;
                 bool bAutoID = true;
-                // The last row of the table is skipped here and in the insert loop below, so an
-                // import of N rows writes N-1.
-                for (int n = 0; n < dtSource.Rows.Count - 1; n++)
+                // Every row of the table is checked here and inserted in the loop below, so an
+                // import of N rows writes N.
+                for (int n = 0; n < dtSource.Rows.Count; n++)
                 {
                     strId = dtSource.Rows[n]["giftcode"].ToString();
                     // Single quotes are doubled because the code is put straight into the SQL
@@ -269,7 +269,7 @@ public bool SaveAll(string strXmlGiftInfo)
 
                 strSql = "insert into Sp_Shop.tblGiftInfo(giftcode,giftname,giftfullname,giftpackfee,giftpurtextpym,giftsize) " +
                     "values (@giftcode,@giftname,@giftfullname,@giftpackfee,@giftpurtextpym,@giftsize)";
-                for (int n = 0; n < dtSource.Rows.Count - 1; n++)
+                for (int n = 0; n < dtSource.Rows.Count; n++)
                 {
                     SqlCeParameter[] parameters =  {
                                              new SqlCeParameter("@giftcode",dtSource.Rows[n]["giftcode"].ToString()),
