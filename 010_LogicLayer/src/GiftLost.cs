@@ -19,7 +19,7 @@ public bool GetDetail(string shopcode, string date, string giftcode)
             // time part.
             string strSql = string.Format(@"select giftcode,giftname,convert(varchar(20),coldate,23) as coldate,
             sum(coldrecord) as coldrecord from sp_shop.tblGiftlost
-             where shopcode=@shopcode and datediff(day,coldate,@coldate)=0 {0} group by giftcode,giftname,coldate",
+             where shopcode=@shopcode and datediff(day,coldate,@coldate)=0 {0} group by giftcode,giftname,convert(varchar(20),coldate,23)",
                 string.IsNullOrEmpty(giftcode) ? "" : " and giftcode=@giftcode");
 			// Two parameters without a gift code and three with one; the count must agree with the
 			// optional filter added to the SQL.
