@@ -113,7 +113,7 @@ namespace LogicLayer
 
                     //商品入库价流水表
                     string recSql = "insert into T_Assetsadjustrecords (AuNum" + cols + ") values(@aKey" + vals + ")";
-                    dr_ps.Add(new SqlCeParameter("@aKey", supplier_id));
+                    dr_ps.Add(new SqlCeParameter("@aKey", key));
                     SqlCeParameter[] ps = dr_ps.ToArray();
                     sqlDb.AddSQL(recSql, ps);
 
@@ -124,7 +124,7 @@ namespace LogicLayer
                     // row. PsCostMoney is that value times cost, so 2.5 and 4 give 10. The update
                     // is keyed by ware_id, so every stock row of that ware gets the same values.
                     ps = new SqlCeParameter[] { 
-                        new SqlCeParameter("@UAdjustRealCost", StringConvert.str2double2(dr["AUSaleprice"].ToString())),
+                        new SqlCeParameter("@UAdjustRealCost", StringConvert.str2double2(dr["AURealcost"].ToString())),
                         new SqlCeParameter("@UAdjustCostMoney", StringConvert.str2double2(dr["AURealcost"].ToString()) * StringConvert.str2double2(dr["cost"].ToString())),
                         new SqlCeParameter("@ware_id", dr["ware_id"].ToString()) };
                     sqlDb.AddSQL(recSql, ps);
@@ -207,8 +207,8 @@ namespace LogicLayer
                     string sqlAdjustUpdate = "UPDATE T_Productstock SET PsCost=@cost,PsCostMoney=@uWarecost WHERE PsID=@aKey";
                     DataRow dataRow = dt.Rows[i];
                     // useNum multiplies the unit price into the money amount. A uWareUprice of 12
-                    // and a useNum of 5 give a @uWarecost of 60. Both are parsed as int32 before
-                    // multiplying.
+                    // and a useNum of 5 give a @uWarecost of 60. useNum is parsed as int32 and
+                    // uWareUprice as double before multiplying.
                     int useNum = StringConvert.str2int32(dataRow["useNum"].ToString());
                     // Every column read below (useNum, inTime, AUAdjustqty, AUCanUseNum,
                     // AUOutStoreQty, uSupplierId, cost, uWareUprice, uWarePrice, AURealcost) must
@@ -228,7 +228,7 @@ namespace LogicLayer
                         new SqlCeParameter("@uWareUprice", StringConvert.str2int32(dataRow["uWareUprice"].ToString())),
                         new SqlCeParameter("@uPrice",StringConvert.str2int32(dataRow["uWarePrice"].ToString())),
                         new SqlCeParameter("@uRealCost",StringConvert.str2double2(dataRow["AURealcost"].ToString())),
-                        new SqlCeParameter("@uWarecost",StringConvert.str2int32(dataRow["uWareUprice"].ToString()) * useNum),
+                        new SqlCeParameter("@uWarecost",StringConvert.str2double2(dataRow["uWareUprice"].ToString()) * useNum),
                         new SqlCeParameter("@uWarePriceMoney",StringConvert.str2int32(dataRow["uWarePrice"].ToString()) * useNum)
                     };
                     sqlDb.AddSQL(sqlAdjustUpdate, parameters);
@@ -309,7 +309,7 @@ namespace LogicLayer
                     DataRow dataRow = dt.Rows[i];
                     int useNum = StringConvert.str2int32(dataRow["useNum"].ToString());
                     // The same column set as in ModifyCostPrice must be present in each row. The
-                    // publish price and its money amount are taken from uWareUprice as int32.
+                    // publish price is taken from uWareUprice as double, its money amount as int32.
                     SqlCeParameter[] parameters = 
                     { 
                         new SqlCeParameter("@aKey", supplier_id), 
@@ -321,7 +321,7 @@ namespace LogicLayer
                         new SqlCeParameter("@uSupplierId",StringConvert.str2int32(dataRow["uSupplierId"].ToString())),
                         new SqlCeParameter("@useNum", useNum),
                         new SqlCeParameter("@cost", SqlDbType.BigInt),
-                        new SqlCeParameter("@uPublishPrice",StringConvert.str2int32(dataRow["uWareUprice"].ToString())),
+                        new SqlCeParameter("@uPublishPrice",StringConvert.str2double2(dataRow["uWareUprice"].ToString())),
                         new SqlCeParameter("@uWarePrice",StringConvert.str2int32(dataRow["uWarePrice"].ToString())),
                         new SqlCeParameter("@uRealCost",StringConvert.str2double2(dataRow["AURealcost"].ToString())),
                         new SqlCeParameter("@uWarePublishMoney",StringConvert.str2int32(dataRow["uWareUprice"].ToString()) * useNum),
@@ -330,7 +330,7 @@ namespace LogicLayer
                     sqlDb.AddSQL(sqlAdjustUpdate, parameters);
 
                     // The ware-level publish price is taken from uWarePrice parsed as double. It
-                    // is not taken from the int32 value used for the stock table.
+                    // is not taken from the uWareUprice value used for the stock table.
                     string sqlUpdateWarePrice = "UPDATE T_Warestock SET publish_price=@uWarePrice WHERE WareId=@ware_id";
 
                     SqlCeParameter[] p =
