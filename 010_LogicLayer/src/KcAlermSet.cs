@@ -147,7 +147,7 @@ namespace LogicLayer
                 fields = fields.Replace("spmc", "名称");
                 fields = fields.Replace("zbq", "保质期");
                 fields = fields.Replace("|", ",");
-                fields = "," + fields;
+                fields = "," + QuoteFields(fields);
             }
 
             SqlDB db = new SqlDB();
@@ -189,7 +189,7 @@ namespace LogicLayer
                 fields = fields.Replace("spmc", "名称");
                 fields = fields.Replace("zbq", "保质期");
                 fields = fields.Replace("|", ",");
-                fields = "," + fields;
+                fields = "," + QuoteFields(fields);
             }
             bool ret = false;
             string errMsg = "";
@@ -219,6 +219,7 @@ namespace LogicLayer
                                                         总账.规格 as spgg,
                                                         总账.产地,
                                                         总账.自编码 AS pbm,
+                                                        总账.保质期 AS BaoZhiQi,
                                                         总账.计量单位 AS danwei,
                                                         总账.条码,
                                                         SUM(库存.库存数量)-ISNULL(mockstock.Amount,0) AS Stockrealcnt,
@@ -243,6 +244,14 @@ namespace LogicLayer
 
             this.OutParameter = errMsg;
             return ret;
+        }
+
+        private static string QuoteFields(string fields)
+        {
+            string[] parts = fields.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+                parts[i] = "[" + parts[i].Trim().Replace("]", "]]") + "]";
+            return string.Join(",", parts);
         }
 
         private static string ToSqlNumber(string value)
