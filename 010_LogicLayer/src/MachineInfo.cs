@@ -1295,7 +1295,7 @@ namespace LogicLayer
         {
             string errinfo = "";
 
-            string sql = "select cryptoinfo,allowjr from shopbase where shopcode=@shopcode";
+            string sql = "select cryptoinfo,netmode,allowjr from shopbase where shopcode=@shopcode";
             SqlCeParameter[] param ={ new SqlCeParameter("@shopcode",shopcode) };
             SqlDB sqldb = new SqlDB();
             DataTable dt = sqldb.ExecQuerySqlLocal(sql, param, ref errinfo);
