@@ -82,7 +82,7 @@ namespace LogicLayer
                                left join bas_class bc on bp.classcode=bc.code
                                inner join bas_ware b on bp.warecode=b.code
                                inner join tc_dept d on bp.shopcode=d.deptcode 
-                               where bp.totalprincipal <> 0 and bp.warecode=@warecode and bp.counter=@countercode and bp.counter=@outcountercode";
+                               where bp.totalprincipal <> 0 and bp.warecode=@warecode and (bp.counter=@countercode or bp.counter=@outcountercode)";
                 SqlCeParameter[] paras = { 
                                      new SqlCeParameter("@warecode",warecode),
                                      new SqlCeParameter("@countercode",countercode),
@@ -436,7 +436,7 @@ namespace LogicLayer
                 }
             }
 
-            if (bFirst)
+            else if (bFirst)
             {
                 strSql += " and bp.totalprincipal <> 0 and totalprice<>0";
             }
@@ -445,6 +445,9 @@ namespace LogicLayer
                 bFirst = true;
                 strSql += " where bp.totalprincipal <> 0 and totalprice<>0";
             }
+            strSql += @" group by bp.warecode,b.name,bp.counter,c.name,bp.goldcode,bg.name,bp.goldweight,bp.stonecode,bs.name,bp.stoneweight,bp.stylecode,be.name,
+                                bp.classcode,bc.name,bp.principalmark,bp.principalnum,bp.principalweight,bp.basecost,bp.totalprincipal,bp.baseaverprice,
+                                bp.principalgoldweight,bp.principalpurity,bp.averprice";
             SqlDB db = new SqlDB();
 
             bResult = db.ExecQuerySql(strSql, paras, ref strOutPara, bXmlFormat, bWithSchema);
@@ -665,12 +668,12 @@ namespace LogicLayer
                 SqlCeParameter[] paras = { 
                                              new SqlCeParameter("@billnum",billnum),                                           
                                              new SqlCeParameter("@warecode",outcounter),
-                                             new SqlCeParameter("@incounter",dtInfo.Rows[0]["outcounter"].ToString()),
+                                             new SqlCeParameter("@incounter",countercode),
                                              new SqlCeParameter("@opcode",opcode), 
                                              new SqlCeParameter("@totalweight",totalprincipalweight), 
                                              new SqlCeParameter("@outtotalprincipal",totalprincipalweight),
                                              new SqlCeParameter("@totalprice",totalprice), 
-                                             new SqlCeParameter("@countercode",dtInfo.Rows[0]["OUTCOUNTER"].ToString()),
+                                             new SqlCeParameter("@countercode",countercode),
                                              new SqlCeParameter("@outtotalprice",totalprice), 
                                              new SqlCeParameter("@outAveprice",averprice),
                                              new SqlCeParameter("@showroomcode",shopcode)
@@ -686,7 +689,7 @@ namespace LogicLayer
                 paras = new SqlCeParameter[]{ 
                                              new SqlCeParameter("@billnum",billnum),                                           
                                              new SqlCeParameter("@outcounter",outcounter),
-                                             new SqlCeParameter("@incounter",dtInfo.Rows[0]["outcounter"].ToString()),
+                                             new SqlCeParameter("@incounter",countercode),
                                              new SqlCeParameter("@opcode",opcode),                                            
                                              new SqlCeParameter("@totalnum",totalnum),
                                              new SqlCeParameter("@totalweight",totalprincipalweight),                                            
@@ -804,6 +807,7 @@ namespace LogicLayer
             DataSet dsTotal = db.GetDataSet(null, "tab1", ref strErrInfo);
             if (dsTotal != null && dsTotal.Tables.Count > 0)
             {
+                dtWare = dsTotal.Tables["tab1"];
                 if (dtWare.Columns.Contains("goldweight"))
                 {
                     goldweight = Utility.StringConvert.str2double2(dtWare.Rows[0]["goldweight"].ToString());
@@ -1125,6 +1129,11 @@ namespace LogicLayer
                         string rpcParam = string.Format("{0}#{1}", warecode, incountercode);
                         string rpcErr;
                         dt = ServerRpcProxyerNoUI.GetRPC("GetOldDetail", rpcParam, out rpcErr, null);
+                        if (dt == null || dt.Rows.Count == 0)
+                        {
+                            OutParameter = "同步旧金信息失败";
+                            return false;
+                        }
                     }
                     else
                     {
@@ -1203,9 +1212,9 @@ namespace LogicLayer
                     {
                         classcode = Utility.StringConvert.str2int32(dt.Rows[0]["classcode"].ToString());
                     }
-                    if (dt.Columns.Contains("sb.boundflag"))
+                    if (dt.Columns.Contains("boundflag"))
                     {
-                        boundflag = Utility.StringConvert.str2int32(dt.Rows[0]["sb.boundflag"].ToString());
+                        boundflag = Utility.StringConvert.str2int32(dt.Rows[0]["boundflag"].ToString());
                     }
                     if (dt.Columns.Contains("state"))
                     {
@@ -1254,6 +1263,38 @@ namespace LogicLayer
                     if (dt.Columns.Contains("OPCODE"))
                     {
                         opcode = dt.Rows[0]["OPCODE"].ToString();
+                    }
+                    if (dt.Columns.Contains("goldweight"))
+                    {
+                        goldweight = Utility.StringConvert.str2double(dt.Rows[0]["goldweight"].ToString());
+                    }
+                    if (dt.Columns.Contains("stoneweight"))
+                    {
+                        stoneweight = Utility.StringConvert.str2double(dt.Rows[0]["stoneweight"].ToString());
+                    }
+                    if (dt.Columns.Contains("stylecost"))
+                    {
+                        stylecost = Utility.StringConvert.str2double(dt.Rows[0]["stylecost"].ToString());
+                    }
+                    if (dt.Columns.Contains("totalprice"))
+                    {
+                        totalprice = Utility.StringConvert.str2double(dt.Rows[0]["totalprice"].ToString());
+                    }
+                    if (dt.Columns.Contains("sett"))
+                    {
+                        sett = Utility.StringConvert.str2double(dt.Rows[0]["sett"].ToString());
+                    }
+                    if (dt.Columns.Contains("totalmargin"))
+                    {
+                        totalmargin = Utility.StringConvert.str2double(dt.Rows[0]["totalmargin"].ToString());
+                    }
+                    if (dt.Columns.Contains("outtotalprice"))
+                    {
+                        outtotalprice = Utility.StringConvert.str2double(dt.Rows[0]["outtotalprice"].ToString());
+                    }
+                    if (dt.Columns.Contains("allprice"))
+                    {
+                        allprice = Utility.StringConvert.str2double(dt.Rows[0]["allprice"].ToString());
                     }
                     CounterInfo counter = new CounterInfo();
                     showroomcode = counter.GetShopByCounterLocal(incountercode);
