@@ -505,9 +505,9 @@ namespace LogicLayer
                 shopguid = dr["网店GUID"].ToString();
                 warecode = dr["货号"].ToString();
                 nNum = (int)StringConvert.str2double(dr["数量"].ToString());
-                // The reversal amount is taken from 小计, while Add passed the unit price 单价 when it
+                // The reversal amount is taken from 单价, the same unit price Add passed when it
                 // added the amount.
-                fPrice = StringConvert.str2double(dr["小计"].ToString());
+                fPrice = StringConvert.str2double(dr["单价"].ToString());
                 OldOrderType = StringConvert.str2int8(dr["原单大类型"].ToString());
                 OldPriceType = StringConvert.str2int8(dr["原单价格类型"].ToString());
                 NewOrderType = StringConvert.str2int8(dr["大类型"].ToString());
@@ -535,7 +535,7 @@ namespace LogicLayer
                 if (OldPriceType == 1)
                 {
                     strSql3 =
-                        "update T_ywtjb set Num4 = Num4 - @Num ,MoneySum4 = MoneySum4 - @MoneySum where ShopGUID=@ShopGUID and WareCode=@WareCode";
+                        "update T_ywtjb set MoneySum4 = MoneySum4 - @MoneySum where ShopGUID=@ShopGUID and WareCode=@WareCode";
                     parm3 = new SqlCeParameter[]
                     { 
                         new SqlCeParameter("ShopGUID",shopguid), 
@@ -546,7 +546,7 @@ namespace LogicLayer
                 }
                 else //取消赊销的主题业务
                 {
-                    strSql = "update T_ywtjb set Num4 = Num4 - @Num where ShopGUID=@ShopGUID and WareCode=@WareCode";
+                    strSql = "update T_ywtjb set Num4 = Num4 - 1 where ShopGUID=@ShopGUID and WareCode=@WareCode";
                     parm = new SqlCeParameter[]
                     { 
                         new SqlCeParameter("ShopGUID",shopguid), 
@@ -571,7 +571,7 @@ namespace LogicLayer
             else
             {
                 // All other combinations are reversed against Num5.
-                string strSql2 = "update T_ywtjb set Num5 = Num5 - @Num where ShopGUID=@ShopGUID and WareCode=@WareCode";
+                string strSql2 = "update T_ywtjb set Num5 = Num5 - 1 where ShopGUID=@ShopGUID and WareCode=@WareCode";
                 SqlCeParameter[] parm2 = new SqlCeParameter[]
                 { 
                     new SqlCeParameter("ShopGUID",shopguid), 
