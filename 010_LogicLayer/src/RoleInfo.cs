@@ -171,9 +171,8 @@ namespace LogicLayer
                 //判断是否需要清空数据库
                 string strRoleId;
                 bool needDel = true;
-                // The loop stops at Count - 1, so the last row of the table is never checked. The
-                // same holds for the insert loop below.
-                for (int i = 0; i < table.Rows.Count - 1; i++)
+                // Every row of the table is checked. The same holds for the insert loop below.
+                for (int i = 0; i < table.Rows.Count; i++)
                 {
                     strRoleId = table.Rows[i][StringArray.param_roleid].ToString();
                     // If any incoming role id already exists, the clear-all is skipped and the
@@ -197,7 +196,7 @@ namespace LogicLayer
                 }
                 String sqlcmd1 = StringArray.角色信息_添加_ipassId_角色的id_iName角色名称_isDesc角色描述;
                 SqlCeParameter[] plist;
-                for (int i = 0; i < table.Rows.Count - 1; i++)
+                for (int i = 0; i < table.Rows.Count; i++)
                 {
                     plist = new SqlCeParameter[]{
                                         new SqlCeParameter(StringArray.param_roleid,StringConvert.str2int32(table.Rows[i][StringArray.param_roleid].ToString())),//角色id 
