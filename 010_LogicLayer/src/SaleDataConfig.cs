@@ -41,18 +41,17 @@ namespace LogicLayer
                 byte zjunit = StringConvert.str2int8(string.Concat(xml.GetValue("zjunit")));
 
                 SqlDB sql = new SqlDB();
-                // With a shop code, rows for any other shop are deleted first so at most one
-                // configuration remains. The UPDATE then changes the shop's row only if one
-                // already exists; it does not insert.
+                // With a shop code, all rows are deleted first so at most one configuration
+                // remains. The INSERT then stores the shop's row.
                 if (!string.IsNullOrEmpty(hsfxshop))
                 {
                     //最多只保存一个配置
-                    string sqlstr = @"DELETE FROM ZL_SaleDataConfig WHERE hsfxshop!=@hsfxshop";
+                    string sqlstr = @"DELETE FROM ZL_SaleDataConfig";
                     SqlCeParameter[] sqlparam = { new SqlCeParameter("@hsfxshop", hsfxshop) };
                     sql.AddSQL(sqlstr, sqlparam);
 
-                    sqlstr = @"UPDATE ZL_SaleDataConfig SET action=@action,deldays=@deldays,hidepercent=@hidepercent,zjunit=@zjunit
-                                WHERE hsfxshop=@hsfxshop";
+                    sqlstr = @"INSERT INTO ZL_SaleDataConfig (action,deldays,hidepercent,zjunit,hsfxshop)
+                                VALUES (@action,@deldays,@hidepercent,@zjunit,@hsfxshop)";
                     SqlCeParameter[] sqlparam2 = { new SqlCeParameter("@action", action),
                                                     new SqlCeParameter("@deldays", deldays),
                                                     new SqlCeParameter("@hidepercent", hidepercent),
@@ -68,8 +67,8 @@ namespace LogicLayer
 
 
                     if (SystemConfignamespace.SystemConfig.unittype == "raldatia") {
-                        string sqlstr1 = @"UPDATE ZL_SaleDataConfig SET action=@action,deldays=@deldays,hidepercent=@hidepercent,zjunit=@zjunit
-                                WHERE hsfxshop=@hsfxshop";
+                        string sqlstr1 = @"INSERT INTO ZL_SaleDataConfig (action,deldays,hidepercent,zjunit,hsfxshop)
+                                VALUES (@action,@deldays,@hidepercent,@zjunit,@hsfxshop)";
                         SqlCeParameter[] sqlparam1 = { new SqlCeParameter("@action", action),
                                                     new SqlCeParameter("@deldays", deldays),
                                                     new SqlCeParameter("@hidepercent", hidepercent),
@@ -195,10 +194,10 @@ namespace LogicLayer
                     }
 
                     /*每天是否已隐藏过*/
-                    sqlstr = @"SELECT * FROM (SELECT thisday item_thisday,ROW_NUMBER() OVER(ORDER BY thisday ASC) AS rk
+                    sqlstr = @"SELECT * FROM (SELECT thisday item_thisday,LEFT(thisday,6) yearmonth,ROW_NUMBER() OVER(ORDER BY thisday ASC) AS rk
                                     FROM ZL_TempTable_SaleData WHERE convert(int,thisday)<=@thisday) AS t LEFT JOIN 
                                     (SELECT thisday hided_thisday FROM ZL_TempTable_SaleData_hide_status WHERE thisday<=@thisday AND hidestatus=1) AS s
-                                    ON t.item_thisday=s.hided_thisday  WHERE hided_thisday is null ORDER BY thisday ASC ";
+                                    ON t.item_thisday=s.hided_thisday  WHERE hided_thisday is null ORDER BY item_thisday ASC ";
                     DataTable dthided = sql.ExecQuerySqlLocal(sqlstr, new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) }, ref r);
                     if (dthided == null || dthided.Rows.Count==0)
                     {
@@ -239,27 +238,27 @@ namespace LogicLayer
 
                     // Hiding marks months with ishide=1 and flushing marks them with 2. The delete
                     // path removes both, since it tests ishide>0.
-                    string UPDSALE = @"(UPDATE ZL_SaleMaster SET ishide=1 WHERE yearmonth=@yearmonth)";
-                    string UPDSHOP = @"(UPDATE ZL_SaleShopData
+                    string UPDSALE = @"UPDATE ZL_SaleMaster SET ishide=1 WHERE yearmonth=@yearmonth";
+                    string UPDSHOP = @"UPDATE ZL_SaleShopData
                          SET mymoney=ZL_VIEW_ShopSaleData2.mymoney,cxmoney=ZL_VIEW_ShopSaleData2.cxmoney,contribute=ZL_VIEW_ShopSaleData2.contribute,price=ZL_VIEW_ShopSaleData2.price
                         FROM(SELECT phx_indate,branch_no,shop_no,SUM(mymoney) mymoney,SUM(cxmoney) cxmoney,SUM(contribute) contribute,AVG(price) price
                                     FROM tmpphx_TempTable_SaleData_thisyear WHERE @yearmonth=LEFT(phx_indate,6) 
                                     GROUP BY branch_no,shop_no,phx_indate
                         ) ZL_VIEW_ShopSaleData2 WHERE ZL_VIEW_ShopSaleData2.branch_no=ZL_SaleShopData.branch_no AND ZL_VIEW_ShopSaleData2.shop_no=ZL_SaleShopData.shop_no
-                    )";
+                    ";
 
-                    string UPDSUPPLIER = @"(UPDATE ZL_SaleSupplierData
+                    string UPDSUPPLIER = @"UPDATE ZL_SaleSupplierData
                          SET mymoney=t1.mymoney
                         FROM(SELECT supply_no,LEFT(phx_indate,6) yearmonth,SUM(mymoney) mymoney FROM tmpphx_TempTable_SaleData_thisyear WHERE @yearmonth=LEFT(phx_indate,6) 
                                     GROUP BY supply_no,LEFT(phx_indate,6)
                         ) t1 WHERE t1.supply_no=ZL_SaleSupplierData.supply_no AND t1.yearmonth=ZL_SaleSupplierData.yearmonth
-)";
+";
 
                     // The status row is written with hides=1 before any month is touched. Any
                     // later call for the same day then stops at the hides check, whether or not
                     // the steps below finished.
-                    string INSLOG = @"(INSERT INTO ZL_TempTable_SaleData_hide_status(thisday,hides,flushs,dels,hidestatus,flushstatus,delstatus) 
-						                        VALUES(@thisday,1,0,0,0,0,0) )";
+                    string INSLOG = @"INSERT INTO ZL_TempTable_SaleData_hide_status(thisday,hides,flushs,dels,hidestatus,flushstatus,delstatus) 
+						                        VALUES(@thisday,1,0,0,0,0,0) ";
                     // The hide path runs its statements one by one on one open connection, not in
                     // one transaction. Statements that ran before a failure stay applied.
                     if(!sql.OpenDB(ref r)){
@@ -288,14 +287,14 @@ namespace LogicLayer
 
                     // Only here does the day's row get hidestatus=1. This is what takes these days
                     // out of the pending list built by the query above.
-                    string UPDLOG = @"(UPDATE ZL_TempTable_SaleData_hide_status SET hides=1,hidestatus=1 WHERE thisday=@thisday )";
+                    string UPDLOG = @"UPDATE ZL_TempTable_SaleData_hide_status SET hides=1,hidestatus=1 WHERE thisday=@thisday ";
                     sql.SqlStr = UPDLOG;
                     sql.ExecNonQuerySql(new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) }, ref r);
 
-                    string DELDATA = @"(DELETE FROM tmph_st_buy_ticket_detail
+                    string DELDATA = @"DELETE FROM tmph_st_buy_ticket_detail
                             FROM tmph_st_buy_ticket_detail, tmp_st_phx.dbo.SalesheetKeyList
                             WHERE SalesheetKeyList.phx_outdate = tmph_st_buy_ticket_detail.indate
-                            AND SalesheetKeyList.phx_id = tmph_st_buy_ticket_detail.id)";
+                            AND SalesheetKeyList.phx_id = tmph_st_buy_ticket_detail.id";
                     sql.SqlStr = DELDATA;
                     int iret=sql.ExecNonQuerySql(null, ref r);
                     sql.CloseDB();
@@ -319,10 +318,10 @@ namespace LogicLayer
                         return true;
                     }
 
-                    sqlstr = @"SELECT * FROM (SELECT thisday item_thisday,ROW_NUMBER() OVER(ORDER BY thisday ASC) AS rk
+                    sqlstr = @"SELECT * FROM (SELECT thisday item_thisday,LEFT(thisday,6) yearmonth,ROW_NUMBER() OVER(ORDER BY thisday ASC) AS rk
                                     FROM ZL_TempTable_SaleData WHERE convert(int,thisday)<=@thisday) AS t LEFT JOIN 
                                     (SELECT thisday hided_thisday FROM ZL_TempTable_SaleData_hide_status WHERE thisday<=@thisday AND hidestatus=1) AS s
-                                    ON t.item_thisday=s.hided_thisday  WHERE hided_thisday is null ORDER BY thisday ASC ";
+                                    ON t.item_thisday=s.hided_thisday  WHERE hided_thisday is null ORDER BY item_thisday ASC ";
                     DataTable dtflush = sql.ExecQuerySqlLocal(sqlstr, new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) }, ref r);
                     if (dtflush == null || dtflush.Rows.Count == 0)
                     {
@@ -396,14 +395,14 @@ namespace LogicLayer
                     // ZL_SaleMaster because they find their months through the join on
                     // ZL_SaleMaster.ishide. Once the master rows are gone, nothing would match.
                     // deldays is formatted in as an integer. For thisday 20240815 and deldays 3, a
-                    // month goes if its year is before 2021, or its year is up to 2024 and its
-                    // month number is below 8-3=5. Only hidden or flushed months (ishide>0) are
+                    // month goes if its year is before 2021, or it comes before 2024-05, three
+                    // months before 2024-08. Only hidden or flushed months (ishide>0) are
                     // removed.
                     sqlstr = string.Format(@"DELETE ZL_SaleShopData FROM ZL_SaleShopData INNER JOIN ZL_SaleMaster 
                         ON ZL_SaleShopData.yearmonth=ZL_SaleMaster.yearmonth
                         WHERE  (LEFT(ZL_SaleMaster.yearmonth,4)<LEFT(@thisday,4)-{0}
                             OR (
-		                        (LEFT(ZL_SaleMaster.yearmonth,4)<=LEFT(@thisday,4) AND CONVERT(int,SUBSTRING(ZL_SaleMaster.yearmonth,5,2))<CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
+		                        (CONVERT(int,LEFT(ZL_SaleMaster.yearmonth,4))*12+CONVERT(int,SUBSTRING(ZL_SaleMaster.yearmonth,5,2))<CONVERT(int,LEFT(@thisday,4))*12+CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
   		                          ) ) AND ZL_SaleMaster.ishide>0", deldays);
                     sql.AddSQL(sqlstr, new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) });
 
@@ -411,14 +410,14 @@ namespace LogicLayer
 	                    ON ZL_SaleSupplierData.yearmonth=ZL_SaleMaster.yearmonth
 	                    WHERE(LEFT(ZL_SaleMaster.yearmonth,4)<LEFT(@thisday,4)-{0}
 	                        OR(
-                                    (LEFT(ZL_SaleMaster.yearmonth,4)<=LEFT(@thisday,4) AND CONVERT(int,SUBSTRING(ZL_SaleMaster.yearmonth,5,2))<CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
+                                    (CONVERT(int,LEFT(ZL_SaleMaster.yearmonth,4))*12+CONVERT(int,SUBSTRING(ZL_SaleMaster.yearmonth,5,2))<CONVERT(int,LEFT(@thisday,4))*12+CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
 		                          ) ) AND ZL_SaleMaster.ishide > 0", deldays);
                     sql.AddSQL(sqlstr, new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) });
 
                     sqlstr = string.Format(@"DELETE FROM ZL_SaleMaster
 	                    WHERE(LEFT(yearmonth,4)<LEFT(@thisday,4)-{0}
 	                        OR(
-                                    (LEFT(yearmonth,4)<=LEFT(@thisday,4) AND CONVERT(int,SUBSTRING(yearmonth,5,2))<CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
+                                    (CONVERT(int,LEFT(yearmonth,4))*12+CONVERT(int,SUBSTRING(yearmonth,5,2))<CONVERT(int,LEFT(@thisday,4))*12+CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
 		                         )) AND ishide>0", deldays);
                     sql.AddSQL(sqlstr, new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) });
 
@@ -427,7 +426,7 @@ namespace LogicLayer
                     sqlstr = string.Format(@"DELETE FROM ZL_SaleBillTypeData
 	                    WHERE(LEFT(yearmonth,4)<LEFT(@thisday,4)-{0}
 	                        OR(
-                                    (LEFT(yearmonth,4)<=LEFT(@thisday,4) AND CONVERT(int,SUBSTRING(yearmonth,5,2))<CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
+                                    (CONVERT(int,LEFT(yearmonth,4))*12+CONVERT(int,SUBSTRING(yearmonth,5,2))<CONVERT(int,LEFT(@thisday,4))*12+CONVERT(int,SUBSTRING(@thisday,5,2))-{0})
 		                         ))", deldays);
                     sql.AddSQL(sqlstr, new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) });
 
@@ -435,7 +434,7 @@ namespace LogicLayer
                     DELETE tmph_st_buy_ticket_detail FROM tmph_st_buy_ticket_detail
                     INNER JOIN [tmp_st_phx].[dbo].[SalesheetKeyList] ON [SalesheetKeyList].phx_outdate=tmph_st_buy_ticket_detail.indate
 					                    AND [SalesheetKeyList].phx_id=tmph_st_buy_ticket_detail.id
-                    WHERE ZL_TempTable_SaleData.phx_indate<@thisday ";
+                    WHERE tmph_st_buy_ticket_detail.indate<@thisday ";
                     sql.AddSQL(sqlstr, new SqlCeParameter[] { new SqlCeParameter("@thisday", thisday) });
 
                     bool deleted = sql.ExecSQLTran(ref r);
