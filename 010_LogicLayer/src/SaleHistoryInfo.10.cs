@@ -227,7 +227,7 @@ namespace LogicLayer
 				}
 				if(Dt.Columns.Contains("ShopCost"))
 				{
-					vShopCost = StringConvert.str2int32(Dt.Rows[0]["ShopCost"].ToString());
+					vShopCost = StringConvert.str2double(Dt.Rows[0]["ShopCost"].ToString());
 				}
 				if(Dt.Columns.Contains("MadeDate"))
 				{
