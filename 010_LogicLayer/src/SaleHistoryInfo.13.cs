@@ -133,10 +133,9 @@ namespace LogicLayer
             String sql = @"select itemcode,itemname,counter,salenum,xjmoney,yhkmoney,smmoney,occurtime from tblsaleitem where 
                            occurtime>=@startTime and occurtime<=@endTime
                            {0} {1}";
-            // The shop filter is added only when type is "1" and shopcode is not empty. For any
-            // other type, every shop is listed and no salenum limit applies. type must not be
-            // null, since Equals is called on it.
-            sql = String.Format(sql, type.Equals("1") ? " and salenum>=3" : "", !type.Equals("1") || string.IsNullOrEmpty(shopcode) ? "" : " and opcode=@shopcode");
+            // The shop filter is added whenever shopcode is not empty. For any type other than
+            // "1", no salenum limit applies. type must not be null, since Equals is called on it.
+            sql = String.Format(sql, type.Equals("1") ? " and salenum>=3" : "", string.IsNullOrEmpty(shopcode) ? "" : " and opcode=@shopcode");
             SqlCeParameter[] paramters = new SqlCeParameter[]
             {
                 new SqlCeParameter("startTime", startTime),
