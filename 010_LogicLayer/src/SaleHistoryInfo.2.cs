@@ -63,15 +63,15 @@ namespace LogicLayer
                 for (int i = 0; i < atmVlim0ar.Rows.Count; i++)
                 {
                     byte status = StringConvert.str2int8(atmVlim0ar.Rows[i]["GoodsStatus"].ToString());
-                    // Status 4 lines are never summed. Instead, every total row stored under their
-                    // GCO is queued for deletion, not just the rows for this sale.
+                    // Status 4 lines are never summed. Instead, the total rows of this sale stored
+                    // under their GCO are queued for deletion.
                     if (status == 4)
                     {
 
                         string goodsnoGP = atmVlim0ar.Rows[i]["GCO"].ToString();
 
-                        string sqlGifts = "Delete from ds_goods_his_total WHERE  gco=@gco";
-                        Sqldb.AddSQL(sqlGifts, new SqlCeParameter[] { new SqlCeParameter("gco", goodsnoGP) });
+                        string sqlGifts = "Delete from ds_goods_his_total WHERE  gco=@gco and SaleListNo=@SaleListNo";
+                        Sqldb.AddSQL(sqlGifts, new SqlCeParameter[] { new SqlCeParameter("gco", goodsnoGP), new SqlCeParameter("SaleListNo", aYBVk3u2Hg) });
                         continue;
                     }
 
@@ -155,6 +155,18 @@ namespace LogicLayer
                                 cnt02 += totalPrice * cardRate / rateTotal;
                                 // These counts and sums add only the part above the main line, so
                                 // totals are not counted twice for the main line.
+                                cntmem += cnt - mainCnt;
+                                cntmemprice += cost - mainCost;
+                                cntmemsale += nets - mainNets;
+                                cntbank += cnt - mainCnt;
+                                cntbankprice += cost - mainCost;
+                                cntbanksale += nets - mainNets;
+                            }
+                            else
+                            {
+                                cnt01 += totalPrice * cashRate / 100;
+                                cnt02 += totalPrice * cardRate / 100;
+                                cnt03 += totalPrice * bankRate / 100;
                                 cntmem += cnt - mainCnt;
                                 cntmemprice += cost - mainCost;
                                 cntmemsale += nets - mainNets;
