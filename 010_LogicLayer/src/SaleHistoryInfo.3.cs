@@ -278,9 +278,9 @@ namespace LogicLayer
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22030), ""),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), fZ5VDMPTFa),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22222), Math.Abs(v7)),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22242), SqlDbType.BigInt),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22242), 0.0),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), aYBVk3u2Hg),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23398), SqlDbType.BigInt),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23398), SystemDicts.Enum_BillType.销售退货单_含税1),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21806), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360164))
                     };
                     sqlDB.AddSQL(sql4, pars3);
