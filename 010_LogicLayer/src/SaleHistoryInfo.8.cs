@@ -62,7 +62,7 @@ namespace LogicLayer
                             // statements when the batch on sd is committed.
                             strSql = "update ProdInfo set Age = @Age where ProdCode= @ProdCode and DeleteFlag= 0 and Age > @AccountReceiv";
                             var paras = new SqlCeParameter[3] {
-                                new SqlCeParameter("@ProdCode", strApplyDate),
+                                new SqlCeParameter("@ProdCode", strProdCode),
                                 new SqlCeParameter("@AccountReceiv", receivAccount),
                                 new SqlCeParameter("@Age", iAge),
                             };
