@@ -83,21 +83,39 @@ namespace LogicLayer
                 }
                 arrSqlParam[nIndex++] = new SqlCeParameter("@大类别ID", arrParam[1]);
             }
-            // Either date bound alone enables the range, and both parameters are always added, so
-            // an empty bound is still passed as its empty string.
+            // Either date bound alone enables the range; only the supplied bounds are added as
+            // parameters, so a missing bound leaves that side open.
             if (arrParam[2].Length > 0 || arrParam[3].Length > 0)
             {
                 if (bHasWhere)
                 {
-                    strSql += " and s.交款日期 between @tmpBeginDate and @tmpEndDate";
+                    strSql += " and";
                 }
                 else
                 {
                     bHasWhere = true;
-                    strSql += " where s.交款日期 between @tmpBeginDate and @tmpEndDate";
+                    strSql += " where";
                 }
-                arrSqlParam[nIndex++] = new SqlCeParameter("@tmpBeginDate", arrParam[2]);
-                arrSqlParam[nIndex++] = new SqlCeParameter("@tmpEndDate", arrParam[3]);
+                if (arrParam[2].Length > 0 && arrParam[3].Length > 0)
+                {
+                    strSql += " s.交款日期 between @tmpBeginDate and @tmpEndDate";
+                }
+                else if (arrParam[2].Length > 0)
+                {
+                    strSql += " s.交款日期>=@tmpBeginDate";
+                }
+                else
+                {
+                    strSql += " s.交款日期<=@tmpEndDate";
+                }
+                if (arrParam[2].Length > 0)
+                {
+                    arrSqlParam[nIndex++] = new SqlCeParameter("@tmpBeginDate", arrParam[2]);
+                }
+                if (arrParam[3].Length > 0)
+                {
+                    arrSqlParam[nIndex++] = new SqlCeParameter("@tmpEndDate", arrParam[3]);
+                }
             }
             if (arrParam[4].Length > 0)
             {
