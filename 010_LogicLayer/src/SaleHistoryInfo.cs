@@ -191,8 +191,8 @@ namespace LogicLayer
                 m_tbWareInfo = XMLDataSetConverter.XMLToDataTable(strAssistanceID);//商品明细
                 m_dblBailcash = GetApplyMoney("BailCash");//应收
                 m_dblSHOUTPURITY = GetApplyMoney("SHOUTPURITYPrice");//收料费
-                // This value is always replaced in the block below, either with zero or with the
-                // IsDevTransfer value of the first flagged line.
+                // This value is set to zero in the block below when no line is flagged for
+                // device transfer.
                 m_dblSHOUTWEIGHT = GetApplyMoney("SHOUTWEIGHTRulPrice");//收料工
                 m_dblReceiveTotal = GetReceiveTotal();
                 m_dblPayTotal = GetPayTotal();
@@ -203,8 +203,8 @@ namespace LogicLayer
                 }
                 else
                 {
-                    // Only the first line whose IsDevTransfer is true supplies DateString and the
-                    // weight.
+                    // Only the first line whose IsDevTransfer is true supplies DateString; the
+                    // weight keeps the bill's charge.
                     DataRow[] dataRow = m_tbWareInfo.Select("IsDevTransfer=True");
                     if (dataRow.Length == 0)
                     {
@@ -214,7 +214,7 @@ namespace LogicLayer
                     else
                     {
                         DateString = dataRow[0]["DateString"].ToString();
-                        m_dblSHOUTWEIGHT = Utility.StringConvert.str2double2(dataRow[0]["IsDevTransfer"].ToString());
+                        m_dblSHOUTWEIGHT = GetApplyMoney("SHOUTWEIGHTRulPrice");//收料工
                     }
                 }
                 m_dVouchNo = GetApplyMoney("VouchNoPrice");//剪口
@@ -423,7 +423,7 @@ namespace LogicLayer
                     else
                     {
                         DateString = dataRow[0]["DateString"].ToString();
-                        m_dblSHOUTWEIGHT = Utility.StringConvert.str2double2(dataRow[0]["IsDevTransfer"].ToString());
+                        m_dblSHOUTWEIGHT = GetApplyMoney("SHOUTWEIGHTRulPrice");//收料工
                     }
                 }
 
