@@ -28,7 +28,7 @@ namespace LogicLayer
             string strMsg = "";
             // Left join, so a person code with no matching user still appears with a null
             // userName.
-            string strSQL = "SELECT a.*,u.userName FROM `_Top_SaleOffTimeSet` a left join `_Top_User` u on a.PersonCode=u.userCode WHERE branch_Code =@shopcode order by OrderDate,PersonCode ";
+            string strSQL = "SELECT a.*,u.userName FROM _Top_SaleOffTimeSet a left join _Top_User u on a.PersonCode=u.userCode WHERE branch_Code =@shopcode order by OrderDate,PersonCode ";
             SqlCeParameter[] cmdParms = new SqlCeParameter[] { new SqlCeParameter("@shopcode", shopcode) };
             Database.SqlDB dbo = new Database.SqlDB();
             flag = dbo.ExecQuerySql(strSQL, cmdParms, ref strMsg, base.bXmlFormat, base.bWithSchema);
