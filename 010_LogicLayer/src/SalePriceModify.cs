@@ -85,23 +85,23 @@ namespace LogicLayer
                         }
                         j++;
                     }
-                    strSQL = string.Format("Insert Into `_Top_SalePriceModify`(InsertType{0}) VALUES(@InsertType{1})", columnName, paramName);
+                    strSQL = string.Format("Insert Into _Top_SalePriceModify(InsertType{0}) VALUES(@InsertType{1})", columnName, paramName);
                     // Both InsertType here and the record's flag take branch_Code, the fifth
                     // field, not insertType.
                     lstParams.Add(new SqlCeParameter("@InsertType", branch_Code));
                     SqlCeParameter[] cmdParms = lstParams.ToArray();
                     dbo.AddSQL(strSQL, cmdParms);
-                    strSQL = "Update `_Top_WareInfo` set ware_SalePrice = @salePrice,ware_SalePriceChangeDate = CURDATE() where  ware_Code=@wareCode ";
-                    // The item's sale price is set from ware_MemberPrice. Each row must have
-                    // ware_MemberPrice and Ware_Code columns, or the row lookup throws and nothing
+                    strSQL = "Update _Top_WareInfo set ware_SalePrice = @salePrice,ware_SalePriceChangeDate = GETDATE() where  ware_Code=@wareCode ";
+                    // The item's sale price is set from ware_SalePrice. Each row must have
+                    // ware_SalePrice and Ware_Code columns, or the row lookup throws and nothing
                     // is committed.
-                    cmdParms = new SqlCeParameter[] { new SqlCeParameter("@salePrice", Utility.StringConvert.str2double2(row["ware_MemberPrice"].ToString())), new SqlCeParameter("@wareCode", row["Ware_Code"].ToString()) };
+                    cmdParms = new SqlCeParameter[] { new SqlCeParameter("@salePrice", Utility.StringConvert.str2double2(row["ware_SalePrice"].ToString())), new SqlCeParameter("@wareCode", row["Ware_Code"].ToString()) };
                     dbo.AddSQL(strSQL, cmdParms);
                     i++;
                 }
                 // One summary record per call, written after all the item rows in the same
                 // transaction.
-                strSQL = "Insert Into `_Top_SalePriceModifyRecord`(InsertType,InsertID,UpdateType,UpdateID,flag) values(@insertType,@insertID,@updateType,@updateID,@flag)";
+                strSQL = "Insert Into _Top_SalePriceModifyRecord(InsertType,InsertID,UpdateType,UpdateID,flag) values(@insertType,@insertID,@updateType,@updateID,@flag)";
                 SqlCeParameter[] recordParms = new SqlCeParameter[] { new SqlCeParameter("@insertType", insertType), new SqlCeParameter("@insertID", insertID), new SqlCeParameter("@updateType", updateType), new SqlCeParameter("@updateID", updateID), new SqlCeParameter("@flag", branch_Code) };
                 dbo.AddSQL(strSQL, recordParms);
                 string msg = "";
