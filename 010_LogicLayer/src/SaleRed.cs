@@ -75,9 +75,9 @@ namespace LogicLayer
                 // isall throws here, and the catch below turns that into a false return.
                 if (isall.Equals("Y"))
                 {
-                    _sql = string.Format(@"delete  from dbo.SaleVipDetail where billnum = (select billnum from dbo.saledata where billnumid = '{0}' and redflag = 0)", billnumSql);
+                    _sql = string.Format(@"delete  from dbo.SaleVipDetail where billnum in (select billnum from dbo.saledata where billnumid = '{0}' and redflag = 0)", billnumSql);
                     sqlhelper.AddSQL(_sql, null);
-                    _sql = string.Format(@"delete from dbo.SaleVipMoney where billnum= (select billnum from dbo.saledata where billnumid = '{0}' and redflag = 0)", billnumSql);
+                    _sql = string.Format(@"delete from dbo.SaleVipMoney where billnum in (select billnum from dbo.saledata where billnumid = '{0}' and redflag = 0)", billnumSql);
                     sqlhelper.AddSQL(_sql, null);
 
                 }
@@ -142,7 +142,8 @@ namespace LogicLayer
                     //回写退货批号
                     if (dt.Columns.Contains("batchno"))
                     {
-                        string batchno = dt.Rows[i]["batchno"].ToString();
+                        DataRow[] batchRows = dt.Select("pluno = '" + EscapeFilterValue(ware_dt.Rows[i]["pluno"].ToString()) + "'");
+                        string batchno = batchRows.Length > 0 ? batchRows[0]["batchno"].ToString() : "";
                         if (!string.IsNullOrEmpty(batchno))
                         {
                             _sql = string.Format(@"update waresbatch set status = 0 where batchno = '{0}' and pluno in {1}", batchno.Replace("'", "''"), waresclass);
@@ -299,11 +300,10 @@ namespace LogicLayer
                     db.AddSQL(StrSQL, myParameters);
                 }
 
-                // Charge type 3 overwrites Outcount and Gweight with the sale's values rather than
-                // adding to them.
+                // Charge type 3 adds the sale's values back to Outcount and Gweight.
                 if (ChargesType == 3)
                 {
-                    string StrSQL = @"update kcMain set Outcount=@Outcount, Gweight=@Gweight where  pluno=@pluno and batchno=@batchno";
+                    string StrSQL = @"update kcMain set Outcount=Outcount+@Outcount, Gweight=Gweight+@Gweight where  pluno=@pluno and batchno=@batchno";
                     SqlCeParameter[] myParameters = new SqlCeParameter[]{
                                                                 new SqlCeParameter("@Outcount", OutCount), 
                                                                 new SqlCeParameter("@Gweight", GoldWeight + MarGoldPrice),
@@ -505,12 +505,12 @@ namespace LogicLayer
                     _ChangeMoney = StringConvert.str2double2(row_Pay["ChangeMoney"].ToString());
                
 
-                // Each reversal lowers the salesperson's sale count by one and adds the first
-                // line's ChangeMoney to salemoney. A ticket without a salesperson column or value
+                // Each reversal lowers the salesperson's sale count by one and subtracts the first
+                // line's ChangeMoney from salemoney. A ticket without a salesperson column or value
                 // skips this.
                 if (SaleMan.Length > 0)
                 {
-                    string _sqlSaleMan = @"update saleman set saletimes=saletimes-1,salemoney=salemoney+@salemoney where saleman=@saleman";
+                    string _sqlSaleMan = @"update saleman set saletimes=saletimes-1,salemoney=salemoney-@salemoney where saleman=@saleman";
                     SqlCeParameter[] mysalemanParameters = new SqlCeParameter[]{
                                                                 new SqlCeParameter("@salemoney", _ChangeMoney),
                                                                 new SqlCeParameter("@saleman", SaleMan)
