@@ -65,11 +65,11 @@ namespace LogicLayer
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
 
-                        // fservicefeevalue is stored as an integer, so a fractional fee is not
+                        // fservicefeevalue is parsed as a double, so a fractional fee is
                         // kept as given. islogistics is filled from servicename through GetTextpym
                         // and does not come from an input column.
                         SqlCeParameter[] parameters = new SqlCeParameter[]{
-                        new SqlCeParameter("@fservicefeevalue", StringConvert.str2int32(dt.Rows[i]["fservicefeevalue"].ToString())),
+                        new SqlCeParameter("@fservicefeevalue", StringConvert.str2double(dt.Rows[i]["fservicefeevalue"].ToString())),
                         new SqlCeParameter("@servicecode", dt.Rows[i]["servicecode"].ToString()),
                         new SqlCeParameter("@servicename", dt.Rows[i]["servicename"].ToString()),
                         new SqlCeParameter("@bstopflag", StringConvert.str2double(dt.Rows[i]["bstopflag"].ToString())),
