@@ -16,7 +16,7 @@ namespace LogicLayer
 
             // This shop filter is spliced into the SQL text only when a shop code is given; an
             // empty code totals every shop.
-            string whererShopCode = "and payinfo.shopcode = @shopcode";
+            string whererShopCode = "and shopsell.shopcode = @shopcode";
 
             // Rows with saleflag 9 are excluded. Payments are grouped by code and name, and a
             // missing name falls back to the code.
@@ -25,7 +25,6 @@ namespace LogicLayer
                                     isnull(payname, paycode) paytypename,
                                     sum(payfactvalue) subtotal
                                     FROM   shopsell where saleflag<>9 {0}
-                                    @onlinesaleflag
 									and advbiztime BETWEEN @startTime AND @endTime
 
                                     GROUP  BY paycode,
