@@ -381,7 +381,7 @@ namespace LogicLayer
                 {
                     return false;
                 }
-                for (var i = 0; i < dt.Rows.Count - 1; i++)
+                for (var i = 0; i < dt.Rows.Count; i++)
                 {
                     var cgoodscode = StringConvert.str2int32(dt.Rows[i]["gyshl"].ToString());
                     string sSql1 = @"insert into cgoodsoutbillanddetail ( [billno],  [cgoodscode], [realgoodamount], [shopcode], [cgoodscostprice], [goodsOrder],[inputdate],[sysdate],[operationMan],[recmanname])
@@ -588,7 +588,7 @@ ROUND(((SELECT ISNULL(SUM(amount * costprice) ,0)  from cgoodskc, cgoods WHERE c
                 }
                 var sqlDM = new Database.SqlDB();
 
-                for (var i = 0; i < dt.Rows.Count - 1; i++)
+                for (var i = 0; i < dt.Rows.Count; i++)
                 {
                     string sSql1 = @"insert into cgoodslostbillanddetail ( [billno],  [cgoodscode],[sysdate],[inputdate],[realgoodamount],  [shopcode],[operationman],[memo]) 
                     values(@billno,@cgoodscode,@systime,@inputDate,@realgoodamount,@shopcode,@operationman,@memo)";

@@ -76,7 +76,7 @@ namespace LogicLayer
                 string stmp = "dbo.usp_settasksvrservice";
 				// The rows are queued on db and run together in one transaction by ExecSQLTran
 				// below.
-				for(int i=0;i<dtData.Rows.Count-1;i++)
+				for(int i=0;i<dtData.Rows.Count;i++)
 				{
 					SqlCeParameter[] csParam = new SqlCeParameter[]{new SqlCeParameter("@monthid",dtData.Rows[i]["monthid"].ToString()),
 																	new SqlCeParameter("@shopcode",dtData.Rows[i]["shopcode"].ToString()),
