@@ -35,7 +35,11 @@ namespace LogicLayer
 
                 //升级时使用，清空历史配置
                 string delhistory = @"delete from T_Sms_Config where smsip <> @ip and smsport <> @port";
-                sqlDB.AddSQL(delhistory, null);
+                sqlDB.AddSQL(delhistory, new SqlCeParameter[]
+                {
+                    new SqlCeParameter("@ip",strip),
+                    new SqlCeParameter("@port",strport)
+                });
 
                 // Updates the row with the same IP and port, or inserts one, so the pair is not
                 // duplicated by repeated saves. smsaccount is not written here.
