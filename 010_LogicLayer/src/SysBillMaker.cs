@@ -278,7 +278,10 @@ namespace LogicLayer
             try
             {
                 DateTime d_dt = Utility.StringConvert.Str2Date(billtime);
-                billnum((BILL_TYPE)billtype, d_dt, shopcode);
+                if (string.IsNullOrEmpty(billnum((BILL_TYPE)billtype, d_dt, shopcode)))
+                {
+                    return false;
+                }
             }
             catch (Exception)
             {
