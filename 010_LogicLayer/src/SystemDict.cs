@@ -9,7 +9,7 @@ namespace LogicLayer
     public class SystemDict : BussLogicBase
     {
         /// <summary>
-        /// Indexed by the dictionary type byte: Save sends CONST_TSL[type] after a successful save,
+        /// Indexed by the dictionary type byte minus one: Save sends CONST_TSL[type - 1] after a successful save,
         /// so the entries must stay in type order.
         /// </summary>
         private string[] CONST_TSL = new string[] {ProjectConst.SYSTEMDICT_TSL,  //材质
@@ -109,7 +109,7 @@ namespace LogicLayer
             else
             {
                 // 使对应字典基础获取值无效
-                CommonTool.UiSend(this.CONST_TSL[type]);
+                CommonTool.UiSend(this.CONST_TSL[type - 1]);
             }
 
             return saveSuccess;
