@@ -78,9 +78,9 @@ namespace LogicLayer
 
             if (!string.IsNullOrEmpty(vipclassid))
             {
-                // Here vipclassid is not qualified with a table alias, although the query joins
+                // Here vipclassid is qualified with the vip alias, because the query joins
                 // vipOffSetConfig to itself.
-                sql += " AND vipclassid = @vipclassid";
+                sql += " AND vip.vipclassid = @vipclassid";
             }
 
             SqlCeParameter[] parameters = 
