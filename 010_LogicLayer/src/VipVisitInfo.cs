@@ -36,7 +36,7 @@ namespace LogicLayer
                     new SqlCeParameter("@Remark",vipinfos[9]),
                     new SqlCeParameter("@ReceiveTime",vipinfos[11]),
                     new SqlCeParameter("@SaleDate",vipinfos[15]),
-                    new SqlCeParameter("@ClsSum",StringConvert.str2int8(vipinfos[10])),
+                    new SqlCeParameter("@ClsSum",StringConvert.str2double(vipinfos[10])),
                     new SqlCeParameter("@ClsScore",StringConvert.str2int32(vipinfos[14])),
                     new SqlCeParameter("@VTimes",1),
                     new SqlCeParameter("@OpCode",vipinfos[15]),
