@@ -14,7 +14,7 @@ namespace LogicLayer
             bool result = false;
             string strResult = "";
 
-            string strSql = @"select CurrShopCode as ShopCode,'รขร‚' as TypeName,count(WareCode) as RecCount,sum(amt) as Qty  from T_WareBack ";
+            string strSql = @"select CurrShopCode as ShopCode,'รขร‚' as TypeName,count(WareCode) as RecCount,sum(BackAmt) as Qty  from T_WareBack ";
 
             string strWhere = "";
             SqlCeParameter[] prams = ConditionHelper.GetParameters(condition, out strWhere);

@@ -473,10 +473,10 @@ namespace Backend.Tests
         [Fact]
         public void FactoryReturns_SummaryCountsReturnsOfTheShop()
         {
-            foreach (string[] r in new[] { new[] { "T1", "S01", "W1", "2", "0" }, new[] { "T1", "S01", "W2", "1", "2" }, new[] { "T2", "S01", "W3", "5", "1" }, new[] { "T3", "S02", "W4", "1", "0" } })
-                Exec("insert into T_WareBack(BackBillNum, CurrShopCode, WareCode, amt, BackType) values(@b, @s, @w, @a, @t)",
+            foreach (string[] r in new[] { new[] { "T1", "S01", "W1", "2", "0", "200" }, new[] { "T1", "S01", "W2", "1", "2", "150" }, new[] { "T2", "S01", "W3", "5", "1", "500" }, new[] { "T3", "S02", "W4", "1", "0", "80" } })
+                Exec("insert into T_WareBack(BackBillNum, CurrShopCode, WareCode, BackAmt, BackType, amt) values(@b, @s, @w, @a, @t, @m)",
                     new SqlCeParameter("@b", r[0]), new SqlCeParameter("@s", r[1]), new SqlCeParameter("@w", r[2]),
-                    new SqlCeParameter("@a", double.Parse(r[3])), new SqlCeParameter("@t", int.Parse(r[4])));
+                    new SqlCeParameter("@a", double.Parse(r[3])), new SqlCeParameter("@t", int.Parse(r[4])), new SqlCeParameter("@m", double.Parse(r[5])));
 
             WareBackFactory back = new WareBackFactory { bWithSchema = true };
             Assert.True(back.GetSummary("CurrShopCode#=#S01"), back.OutParameter);

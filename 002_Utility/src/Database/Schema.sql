@@ -519,6 +519,7 @@ CREATE TABLE T_WareBack (
     CurrShopCode nvarchar(50) NULL,
     WareCode nvarchar(50) NULL,
     amt float NULL,
+    BackAmt float NULL,
     BackType int NULL,
     BackDate datetime NULL
 )
