@@ -91,14 +91,14 @@ namespace LogicLayer
                                 ColumnValue += ",@c" + col;
                             }
 
-                            // These columns are converted to integers and the next three to
+                            // These columns are converted to integers and the next five to
                             // doubles. Every other column is passed through as text.
-                            if (column.ColumnName.Equals("pi_id") || column.ColumnName.Equals("pd_salprice") || column.ColumnName.Equals("bat_last_cost") || column.ColumnName.Equals("ware_status") || column.ColumnName.Equals("ware_taxnum"))
+                            if (column.ColumnName.Equals("pi_id") || column.ColumnName.Equals("ware_status") || column.ColumnName.Equals("ware_taxnum"))
                             {
                                 paramlist.Add(new  SqlCeParameter("@c" +
                                     col, (object)StringConvert.str2int32(paramvalue)));
                             }
-                            else if (column.ColumnName.Equals("ware_retprice") || column.ColumnName.Equals("ware_sumjine") || column.ColumnName.Equals("ware_lowprc"))
+                            else if (column.ColumnName.Equals("ware_retprice") || column.ColumnName.Equals("ware_sumjine") || column.ColumnName.Equals("ware_lowprc") || column.ColumnName.Equals("pd_salprice") || column.ColumnName.Equals("bat_last_cost"))
                             {
                                 paramlist.Add(new  SqlCeParameter("@c" +
                                     col, (object)StringConvert.str2double2(paramvalue)));
@@ -251,7 +251,7 @@ new SqlCeParameter("@billnum",(object)billnum) };
             bool result = false;
 
             sql = @"
-SELECT [note_type],[remark],[employeecode],[sum_note],[extramark],[note],[SUM(ISNULL(t.ware_taxnum))],[SUM(ISNULL(t.ware_sumjine))],[shop_code] 
+SELECT [note_type],[remark],[employeecode],[sum_note],[extramark],[note],SUM(ISNULL(t.ware_taxnum,0)),SUM(ISNULL(t.ware_sumjine,0)),[shop_code] 
 FROM VIP_WARE_SUM t WHERE ";
 		
 			SqlCeParameter[] paraArray;
@@ -314,7 +314,7 @@ WHERE t.sum_code=@billnum ");
             string GoodsSQL = "", sql = "";
             bool result = false;
             sql = @"
-SELECT [note_type],[remark],[employeecode],[sum_note],[extramark],[note],[SUM(ISNULL(t.ware_taxnum))],[SUM(ISNULL(t.ware_sumjine)]
+SELECT [note_type],[remark],[employeecode],[sum_note],[extramark],[note],SUM(ISNULL(t.ware_taxnum,0)),SUM(ISNULL(t.ware_sumjine,0))
 FROM VIP_WARE_SUM t WHERE ";
 		
 			SqlCeParameter[] paraArray;
@@ -329,7 +329,7 @@ FROM VIP_WARE_SUM t WHERE ";
 				queryCondition = " 1=1 ";
 
             queryCondition += @"
-GROUP BY  t.sum_code,t.remark,t.employeecode,t.sum_note,t.extramark,t.note,t.property1,t.property2,t.property3,t.property4,t.property5,t.property6 ";
+GROUP BY  t.note_type,t.sum_code,t.remark,t.employeecode,t.sum_note,t.extramark,t.note,t.property1,t.property2,t.property3,t.property4,t.property5,t.property6 ";
 
 
 
