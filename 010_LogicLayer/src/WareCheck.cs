@@ -53,11 +53,10 @@ new SqlCeParameter("@shopcode", (object)shopcode) };
                 }
                 SqlDB db = new SqlDB();
 
-                // The subquery covers every shop in the table, so this clears the whole table, not
-                // just the shops being imported. The XML must therefore carry the full list for
-                // all shops.
-                string strSql = @"DELETE FROM VIP_WARE_MARKDOWN WHERE SHOP_CODE IN (SELECT SHOP_CODE FROM VIP_WARE_MARKDOWN)";
-                db.AddSQL(strSql, null);
+                // Only the shops present in the import are cleared; other shops keep their lists.
+                string strSql = @"DELETE FROM VIP_WARE_MARKDOWN WHERE SHOP_CODE = @shop_code";
+                foreach (DataRow shop in dtImport.DefaultView.ToTable(true, "shop_code").Rows)
+                    db.AddSQL(strSql, new SqlCeParameter("@shop_code", (object)shop["shop_code"].ToString()));
 
                 strSql = @"
 INSERT INTO VIP_WARE_MARKDOWN(ware_code,shop_code,state) 
