@@ -46,10 +46,10 @@ namespace LogicLayer
                     this.OutParameter = "存在重复记录,请另检查!";
                     return false;
                 }
-                 // The insert lists only three parameters. @left18 is built below but not
-                 // referenced, so left18 gets no value from this overload.
-                 sql = @"insert into tb_jc_warecalssinfo(classname, classify, saleMode) 
-                            values(@classname,@classify,@salemode)";
+                 // The insert lists four parameters, so left18 receives the sale mode code
+                 // built below.
+                 sql = @"insert into tb_jc_warecalssinfo(classname, classify, saleMode, left18) 
+                            values(@classname,@classify,@salemode,@left18)";
                 // The sale mode text is mapped to a code. 拆零商品 gives 0, 不拆零商品 gives 1, and any
                 // other value, including null, gives 2.
                 saleMode = 0;
@@ -108,7 +108,7 @@ namespace LogicLayer
                 else
                 {
 
-                    // Unlike the string overload, this one writes both the raw text into saleMode
+                    // Like the string overload, this one writes both the raw text into saleMode
                     // and the numeric code into left18.
                     sql = @"insert into tb_jc_warecalssinfo(classcode, classname, classify,saleMode,left18) values(@classcode,@classname,@classify,@salemode,@left18)";
                 }
