@@ -264,7 +264,7 @@ namespace LogicLayer
                 for (int i = 0; i < dtATG.Rows.Count - 1; i++)
                 {
                     string cGoodsCode = dtATG.Rows[i]["C_GOODSCODE"].ToString();
-                    if (CommonTool.IsExistRecord(@"SELECT COUNT(0) FROM C_GOODSINFO WHERE C_GOODSCODE=@C_GOODSCODE", new SqlCeParameter[] { new SqlCeParameter("@C_GOODSCODE", cGoodsCode) }))
+                    if (CommonTool.IsExistRecord(@"SELECT 1 FROM C_GOODSINFO WHERE C_GOODSCODE=@C_GOODSCODE", new SqlCeParameter[] { new SqlCeParameter("@C_GOODSCODE", cGoodsCode) }))
                     {
                         blResult = false;
                         break;

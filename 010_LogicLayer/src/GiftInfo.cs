@@ -237,7 +237,7 @@ public bool SaveAll(string strXmlGiftInfo)
                     strId = dtSource.Rows[n]["giftcode"].ToString();
                     // Single quotes are doubled because the code is put straight into the SQL
                     // text.
-                    if (CommonTool.IsExistRecord(string.Format("select count(*) from sp_shop.tblGiftInfo where giftcode = '{0}'", strId.Replace("'", "''"))))
+                    if (CommonTool.IsExistRecord(string.Format("select 1 from sp_shop.tblGiftInfo where giftcode = '{0}'", strId.Replace("'", "''"))))
                     {
                         // One existing code is enough to switch to full replacement, so the scan
                         // stops.

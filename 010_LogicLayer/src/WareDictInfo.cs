@@ -17,7 +17,7 @@ namespace LogicLayer
             string tableName = "";
             string sqlStr = "";
             SqlCeParameter[] spc1 = null;
-            if (type < 0 || type >= m_strDictTypes.Length - 1)
+            if (type < 0 || type >= m_strDictTypes.Length)
             {
                 OutParameter = "传入的字典类型参数不正确,type=" + type;
                 return false;
@@ -31,7 +31,7 @@ namespace LogicLayer
             }
             SqlDB myDB = new SqlDB();
             DataTable dtbl = myDB.ExecQuerySqlLocal(sqlStr,spc1,ref tableName);
-            if (dtbl != null && dtbl.Rows.Count > 0)
+            if (dtbl != null && dtbl.Rows.Count > 0 && Convert.ToInt32(dtbl.Rows[0][0]) > 0)
             {
                 OutParameter = "1";
             }

@@ -65,12 +65,12 @@ namespace LogicLayer
             String insertSql = "";
             SqlCeParameter[] inParameters = null;
             // The code is a long, so formatting it straight into the SQL cannot break the quoting.
-            if( CommonTool.IsExistRecord(String.Format("select count(*) from 形状表 where 代码={0}", stylecode),null)){
+            if( CommonTool.IsExistRecord(String.Format("select 1 from 形状表 where 代码={0}", stylecode),null)){
                 insertSql = "update 形状表 set 名称 = @name,单位年龄=@unitage Where 代码=@code";
             }
             else
             {
-                if (CommonTool.IsExistRecord(String.Format("select count(*) from 形状表 where 名称='{0}'", (stylename ?? "").Replace("'", "''")), null))
+                if (CommonTool.IsExistRecord(String.Format("select 1 from 形状表 where 名称='{0}'", (stylename ?? "").Replace("'", "''")), null))
                 {
                     OutParameter = "记录已存在";
                     return false;
