@@ -403,16 +403,16 @@ INNER JOIN waresSYSARIX wa ON wibillinfo.waregid=wa.waregid AND wa.waregid<>'' A
             // The start time 2010-01-01 acts as a flag. In that case no shop filter and no
             // @begintime parameter are added.
             bool bAllShop = !startTime.Equals("2010-01-01");
-            // {0} takes the shop filter now. The doubled braces survive this first Format as {0}
+            // {0} takes the begin-time and shop filter now. The doubled braces survive this first Format as {0}
             // and receive the condition text at the second Format.
             string strSql = string.Format(@"SELECT b.billnum, COUNT(*) AS waresnum,waresout.SourceBillCode ordergid,
-                                                (CASE WHEN billUpState.processstate=1 THEN 1 ELSE 0 END ) AS isgoods
+                                                MAX(CASE WHEN billUpState.processstate=1 THEN 1 ELSE 0 END ) AS isgoods
                                                 FROM WareInBillInfoSYSARIX b
                                                 INNER JOIN   " + ServerTime.LocTablePrefix+@"ZD_Busi_WareOutStw_s waresout ON waresout.FormCode = b.BillNum AND waresout.SourceBillCode = b.Ordergid and  waresout.VerifyNo=b.verifyno and waresout.BillDtlGid=b.billdtlgid
                                                 LEFT OUTER JOIN(SELECT processstate,billnum FROM wareinbillprocessnowSYSARIX WHERE processstate=1 AND  state IN (0,1)) billUpState
                                                 ON   b.billnum= billUpState.billnum
-                                                WHERE b.state IN (0,1) AND addtime >= @begintime AND addtime <= @endtime {0} {{0}} GROUP BY b.billnum,waresout.SourceBillCode",
-(bAllShop ? " AND b.shopgid = @shopgid" : ""));
+                                                WHERE b.state IN (0,1) AND addtime <= @endtime {0} {{0}} GROUP BY b.billnum,waresout.SourceBillCode",
+(bAllShop ? " AND addtime >= @begintime AND b.shopgid = @shopgid" : ""));
 
 
             string strCondition = "";
@@ -479,7 +479,7 @@ INNER JOIN waresSYSARIX wa ON wibillinfo.waregid=wa.waregid AND wa.waregid<>'' A
             string stroutputInfo = "";
             System.Text.StringBuilder strSql = new System.Text.StringBuilder();
             // time is passed to AppendFormat but has no placeholder, so it does not enter the
-            // text. The query refers to @ctime1 and @ctime2, while only @ctime is supplied.
+            // text. The query bounds the day of time through @ctime1 and @ctime2, supplied below.
             strSql.AppendFormat(@"SELECT WIBP.*,
             (CASE WHEN WIBP.state = 1  AND WIBP.processstate = 0 AND WIBP.accuiap = 1 THEN '验收中' WHEN WIBP.state = 0 THEN '未审核' WHEN  WIBP.state = -2 THEN '已开单' WHEN  WIBP.state = -3 THEN '已打印'
             ELSE '已审核' END) as processstatename
@@ -496,7 +496,7 @@ INNER JOIN waresSYSARIX wa ON wibillinfo.waregid=wa.waregid AND wa.waregid<>'' A
             INNER JOIN storeinfofxh ON storeinfofxh.storegid = wibillinfofxh.suppliergid
             LEFT OUTER JOIN wareinbillprocessnowfxh ON wareinbillprocessnowfxh.verifyno = wibillinfofxh.verifyno
             WHERE wibillinfofxh.verifydate >= @ctime1
-            AND wibillinfofxh.verifydate <= @ctime2
+            AND wibillinfofxh.verifydate < @ctime2
             AND wibillinfofxh.state IN(0,1)
             ", time);
             if (!string.IsNullOrEmpty(strQueryShop))
@@ -511,6 +511,8 @@ INNER JOIN waresSYSARIX wa ON wibillinfo.waregid=wa.waregid AND wa.waregid<>'' A
             ORDER BY verifydate DESC", 1);
             SqlCeParameter[] param = { 
                 new SqlCeParameter("@ctime", time),
+                new SqlCeParameter("@ctime1", DateTime.Parse(time).Date),
+                new SqlCeParameter("@ctime2", DateTime.Parse(time).Date.AddDays(1)),
                 new SqlCeParameter("@accuredirectshopgid", strQueryShop)};
             SqlDB sqdb = new SqlDB();
             result = sqdb.ExecQuerySql(strSql.ToString(), param, ref stroutputInfo, this.bXmlFormat, this.bWithSchema);
@@ -527,13 +529,13 @@ INNER JOIN waresSYSARIX wa ON wibillinfo.waregid=wa.waregid AND wa.waregid<>'' A
             string strSql = @"
             SELECT  billno
             FROM   ReadableMatrixSYSARIX
-            WHERE WareInBillInfoSYSARIX.billnum in
+            WHERE ReadableMatrixSYSARIX.billnum in
             (SELECT migs.refbillnum FROM MiGuaninBillInfoSYSARIX migs
             WHERE migs.newbillnum=@billnum)
             UNION 
             SELECT  billno
             FROM ReadableMatrixSYSARIX
-            WHERE WareInBillInfoSYSARIX.billnum=@billnum";
+            WHERE ReadableMatrixSYSARIX.billnum=@billnum";
             // A null bill number is sent as an empty string.
             SqlCeParameter[] param = { new SqlCeParameter("@billnum", billnum ?? "") };
             SqlDB sqdb = new SqlDB();
