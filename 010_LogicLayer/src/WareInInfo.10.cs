@@ -472,7 +472,7 @@ where a.warecode = @warecode) as t
             string strOut = "";
 
             //0:listtype,1:wareshortname,2:warecode,3:wareclass,4:banlitype,
-            bool bHaveQueryParam = true;
+            bool bHaveQueryParam = false;
             // At least seven fields are required. When there are fewer, the raw input is echoed
             // back in OutParameter with the message, and the method returns false.
             string[] para = StringDealer.ParseStringParam_sx(strQueryVar);
@@ -500,18 +500,18 @@ where a.warecode = @warecode) as t
                 parameters[nPos++] = new SqlCeParameter("@querywarecode", para[0]);
             }
 
-            // The search text is placed between % signs and compared with IN against the barcode,
+            // The search text is placed between % signs and matched with LIKE against the barcode,
             // buyer code and short name.
             if (para[1].Length > 0)
             {
                 if (bHaveQueryParam)
                 {
-                    strQuery += " or" + " '%' + @wareshortname + '%' in (a.barcode, a.buyercode, a.wareshortname)";
+                    strQuery += " or" + " (a.barcode like '%' + @wareshortname + '%' or a.buyercode like '%' + @wareshortname + '%' or a.wareshortname like '%' + @wareshortname + '%')";
                 }
                 else
                 {
                     bHaveQueryParam = true;
-                    strQuery += " '%' + @wareshortname + '%' in (a.barcode, a.buyercode, a.wareshortname)";
+                    strQuery += " (a.barcode like '%' + @wareshortname + '%' or a.buyercode like '%' + @wareshortname + '%' or a.wareshortname like '%' + @wareshortname + '%')";
                 }
 
                 parameters[nPos++] = new SqlCeParameter("@wareshortname", para[1]);
@@ -621,6 +621,11 @@ or exists (select 1 from dbo.T_Base_CounterRelation as b where b.warecode = a.wa
                 parameters[nPos++] = new SqlCeParameter("@waretemp", waretemp);
             }
 
+            if (!bHaveQueryParam)
+            {
+                strQuery += " 1=1";
+            }
+
             Database.SqlDB mydb = new Database.SqlDB();
             bRst = mydb.ExecQuerySql(strQuery, parameters, ref strOut, bXmlFormat, bWithSchema);
             OutParameter = strOut;
@@ -640,7 +645,7 @@ or exists (select 1 from dbo.T_Base_CounterRelation as b where b.warecode = a.wa
             string strOut = "";
 
             //0:listtype,1:wareshortname,2:warecode,3:wareclass,4:banlitype,
-            bool bHaveQueryParam = true;
+            bool bHaveQueryParam = false;
             string[] para = StringDealer.ParseStringParam_sx(strQueryVar);
 
             // Returns use the same seven-field layout as Get. An optional eighth field filters on
@@ -672,12 +677,12 @@ or exists (select 1 from dbo.T_Base_CounterRelation as b where b.warecode = a.wa
             {
                 if (bHaveQueryParam)
                 {
-                    strQuery += " or" + " '%' + @wareshortname + '%' in (a.barcode, a.buyercode, a.wareshortname)";
+                    strQuery += " or" + " (a.barcode like '%' + @wareshortname + '%' or a.buyercode like '%' + @wareshortname + '%' or a.wareshortname like '%' + @wareshortname + '%')";
                 }
                 else
                 {
                     bHaveQueryParam = true;
-                    strQuery += " '%' + @wareshortname + '%' in (a.barcode, a.buyercode, a.wareshortname)";
+                    strQuery += " (a.barcode like '%' + @wareshortname + '%' or a.buyercode like '%' + @wareshortname + '%' or a.wareshortname like '%' + @wareshortname + '%')";
                 }
 
                 parameters[nPos++] = new SqlCeParameter("@wareshortname", para[1]);
@@ -797,6 +802,11 @@ or exists (select 1 from dbo.T_Base_CounterRelation as b where b.warecode = a.wa
                 parameters[nPos++] = new SqlCeParameter("@waretemp", waretemp);
             }
 
+            if (!bHaveQueryParam)
+            {
+                strQuery += " 1=1";
+            }
+
             Database.SqlDB mydb = new Database.SqlDB();
             bRst = mydb.ExecQuerySql(strQuery, parameters, ref strOut, bXmlFormat, bWithSchema);
             OutParameter = strOut;
@@ -841,7 +851,7 @@ or exists (select 1 from dbo.T_Base_CounterRelation as b where b.warecode = a.wa
             bool bRst = false;
             string strOut = "";
 
-            string strQuery = "select shopname,sccode,ishighvalue from v_gw_wareprice where shopflag=0 ";
+            string strQuery = "select shopname,sccode,ishighvalue from v_gw_wareprice where shopflag=0 and sjshopcode = @sjshopcode and warecode = @warecode ";
 
             SqlCeParameter[] parameters = new System.Data.SqlServerCe.SqlCeParameter[2];
             parameters[0] = new SqlCeParameter("@sjshopcode", shopcode);
