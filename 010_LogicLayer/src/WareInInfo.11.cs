@@ -155,6 +155,7 @@ namespace LogicLayer
                     {
                         sql2 = "delete from opr_ware where att2=@att2";
                         conn.AddSQL(sql2, new SqlCeParameter[] { new SqlCeParameter("@att2", oldWareCode) });
+                        conn.AddSQL(sql, Array.ConvertAll(parm, p => (SqlCeParameter)((ICloneable)p).Clone()));
                     }
                     string sql1 = "insert into opr_ware_auto (ware_code,num,storage_amount,last_weight) values (@att2,0,0,0)";
                     SqlCeParameter[] parm1 ={ new SqlCeParameter("@att2",oldWareCode)
@@ -294,6 +295,11 @@ namespace LogicLayer
                                               new SqlCeParameter("@totalweight",oldWareWeight)
                                              };
                         conn.AddSQL(sql3, parm3);
+                    }
+                    else
+                    {
+                        this.OutParameter = strReturn;
+                        return false;
                     }
                     conn.CloseDB();
                 }
