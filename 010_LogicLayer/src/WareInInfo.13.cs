@@ -95,6 +95,11 @@ namespace LogicLayer
                 double arriveWeight = StringConvert.str2double(tbReturn.Rows[index]["SumArriveWeight"].ToString());
                 double arrivePureWeight = StringConvert.str2double(tbReturn.Rows[index]["SumArrivePureWeight"].ToString());
                 double returnPureWeight = StringConvert.str2double(tbReturn.Rows[index]["SumReturnPureWeight"].ToString());
+                double returnGoodsNumber = 0;
+                for (int r = 0; r < index; r++)
+                {
+                    returnGoodsNumber += StringConvert.str2double(tbReturn.Rows[r]["ReturnGoodsNumber"].ToString());
+                }
 
                 // These are named parameters, so their order here does not have to follow the
                 // column order in insertSQL. Every @name used in the statement must still appear
@@ -105,12 +110,15 @@ namespace LogicLayer
                 new SqlCeParameter("@CheckDate",dtcheckDate),
                 new SqlCeParameter("@Remark",remark),
                 new SqlCeParameter("@Bill2",bill2),
+                new SqlCeParameter("@Bill1",bill1),
+                new SqlCeParameter("@BeginDate",DBNull.Value),
+                new SqlCeParameter("@EndDate",DBNull.Value),
                 new SqlCeParameter("@ArriveGoodsNumber",StringConvert.str2double(tbReturn.Rows[index]["SumArriveGoodsNumber"].ToString())),
                 new SqlCeParameter("@ArriveWeight",StringConvert.str2double(tbReturn.Rows[index]["SumArriveWeight"].ToString())), 
                 new SqlCeParameter("@Amount",StringConvert.str2double(tbReturn.Rows[index]["SumPrice"].ToString())),
                 new SqlCeParameter("@ArrivePureWeight",arrivePureWeight),
                 new SqlCeParameter("@ReturnPureWeight",returnPureWeight),
-                new SqlCeParameter("@ReturnGoodsNumber",arriveGoodsNumber-arriveWeight),
+                new SqlCeParameter("@ReturnGoodsNumber",returnGoodsNumber),
                 new SqlCeParameter("@ReturnWeight",arrivePureWeight-returnPureWeight)
                 };
 
@@ -171,7 +179,7 @@ namespace LogicLayer
 						new SqlCeParameter("@ReturnPureWeight",Utility.StringConvert.str2double(tbReturn.Rows[i]["ReturnPureWeight"].ToString())),
 						new SqlCeParameter("@ReturnWeight",Utility.StringConvert.str2double(tbReturn.Rows[i]["ArrivePureWeight"].ToString())-Utility.StringConvert.str2double(tbReturn.Rows[i]["ReturnPureWeight"].ToString())),
 						new SqlCeParameter("@Remark",remark),
-						new SqlCeParameter("@ReturnGoodsNumber",Utility.StringConvert.str2double(tbReturn.Rows[i]["ArriveGoodsNumber"].ToString())-Utility.StringConvert.str2double(tbReturn.Rows[i]["ArriveWeight"].ToString())),
+						new SqlCeParameter("@ReturnGoodsNumber",Utility.StringConvert.str2double(tbReturn.Rows[i]["ReturnGoodsNumber"].ToString())),
 						new SqlCeParameter("@StorageFee",StorageFee),
                         new SqlCeParameter("@SupplierCode",supplierID)
                      };
@@ -182,9 +190,10 @@ namespace LogicLayer
                     //WareBatchChange数据包
                     string tempSQL3 = "";
                     // The item flags are read from the XML only when the Red, Blue and JianGuan
-                    // columns are all present. Otherwise GetWareType loads them from the database
-                    // for this ware number and supplier.
-                    if (tbReturn.Columns.Contains("Red") && tbReturn.Columns.Contains("Blue") && tbReturn.Columns.Contains("JianGuan"))
+                    // columns and the three flag columns are all present. Otherwise GetWareType
+                    // loads them from the database for this ware number and supplier.
+                    if (tbReturn.Columns.Contains("Red") && tbReturn.Columns.Contains("Blue") && tbReturn.Columns.Contains("JianGuan")
+                        && tbReturn.Columns.Contains("IsHandle") && tbReturn.Columns.Contains("IsRemote") && tbReturn.Columns.Contains("IsTandem"))
                     {
                         IsHandle = Utility.StringConvert.str2int8(tbReturn.Rows[i]["IsHandle"].ToString());
                         IsRemote = Utility.StringConvert.str2int8(tbReturn.Rows[i]["IsRemote"].ToString());
@@ -227,10 +236,10 @@ namespace LogicLayer
                                     new SqlCeParameter("@Customerid",supplierID),
                                   new SqlCeParameter("@WareID",WareID),
                                   new SqlCeParameter("@GoodsID",tempGoodsID),
-                                  new SqlCeParameter("@OkGoodsNumber",Utility.StringConvert.str2int32(tbReturn.Rows[i]["ArrivePureWeight"].ToString())),
+                                  new SqlCeParameter("@OkGoodsNumber",Utility.StringConvert.str2int32(tbReturn.Rows[i]["ArriveGoodsNumber"].ToString())),
                                   new SqlCeParameter("@OkWeight",Utility.StringConvert.str2double(tbReturn.Rows[i]["ArriveWeight"].ToString())),
                                   new SqlCeParameter("@RedGoodsNumber",Utility.StringConvert.str2int32(tbReturn.Rows[i]["ReturnGoodsNumber"].ToString())),
-                                  new SqlCeParameter("@RedWeight",Utility.StringConvert.str2double(tbReturn.Rows[i]["ReturnGoodsNumber"].ToString())-Utility.StringConvert.str2double(tbReturn.Rows[i]["ReturnPureWeight"].ToString()))
+                                  new SqlCeParameter("@RedWeight",Utility.StringConvert.str2double(tbReturn.Rows[i]["ArrivePureWeight"].ToString())-Utility.StringConvert.str2double(tbReturn.Rows[i]["ReturnPureWeight"].ToString()))
                      };
                     sqlDB.AddSQL(tempSQL3, sparqm);
 
