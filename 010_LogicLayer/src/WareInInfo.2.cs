@@ -96,17 +96,17 @@ namespace LogicLayer
                 sqlDB.AddSQL(strSQL, new SqlCeParameter[] { new SqlCeParameter("@WareinID", strWareInType), new SqlCeParameter("@BillNum", strWareInType) });
 
                 strSQL = string.Format(Catalogue.HuoBa,
-                    strWareInType, strSMBillNum,
+                    EscapeSqlText(strWareInType), EscapeSqlText(strSMBillNum),
                     Utility.StringConvert.str2double(array[10]),
                     Utility.StringConvert.str2double(array[9]),
                     Utility.StringConvert.str2double(array[11]),
                     Utility.StringConvert.str2double(array[12]),
-                    array[3],
-                    array[2],
-                    strInfo,
-                    array[4], array[5], strSourceBillNum,
+                    EscapeSqlText(array[3]),
+                    EscapeSqlText(array[2]),
+                    EscapeSqlText(strInfo),
+                    EscapeSqlText(array[4]), EscapeSqlText(array[5]), EscapeSqlText(strSourceBillNum),
                     fbJBJbZwOG,
-                    strSourceBillNo, strMasterID);
+                    EscapeSqlText(strSourceBillNo), EscapeSqlText(strMasterID));
                 sqlDB.AddSQL(strSQL, null);
 
                 string strWareInADate;
@@ -126,7 +126,7 @@ namespace LogicLayer
                  strWareType = array[0];
                 if (strWareType == Catalogue.JiTianDu) //生产
 				{
-                    for (int i = 0; i < dtDetail.Rows.Count - 1; i++)
+                    for (int i = 0; i < dtDetail.Rows.Count; i++)
                     {
                         WareInDtl_BInsertDB(ref sqlDB, array, dtDetail.Rows[i]);
                         ProductTask_BUpdateDB(ref sqlDB, strWareInType, strSourceBillNum, dtDetail.Rows[i], strSMBillNum);
@@ -134,7 +134,7 @@ namespace LogicLayer
 				}
                 else if (strWareType == Catalogue.YiTianDu) //采购入库
                 {
-                    for (int i = 0; i < dtDetail.Rows.Count - 1; i++)
+                    for (int i = 0; i < dtDetail.Rows.Count; i++)
                     {
                         Wrio_billInsertDB(ref sqlDB, array, dtDetail.Rows[i]);
                         ProductTask_BUpdateDB(ref sqlDB, strWareInType, strSourceBillNum, dtDetail.Rows[i], strSMBillNum);
@@ -142,7 +142,7 @@ namespace LogicLayer
                 }
                 else if (strWareType == FunctionList.CangKu.代工入库)
                 {
-                    for (int i = 0; i < dtDetail.Rows.Count - 1; i++)
+                    for (int i = 0; i < dtDetail.Rows.Count; i++)
                     {
                         Wrio_BillInsertDBDg(ref sqlDB, array, dtDetail.Rows[i]);
                         ProductTask_BUpdateDB(ref sqlDB, strWareInType, strSourceBillNum, dtDetail.Rows[i], strSMBillNum);
@@ -150,7 +150,7 @@ namespace LogicLayer
                 }
                 else if (strWareType == Catalogue.BuYou)
                 {
-                    for (int i = 0; i < dtDetail.Rows.Count - 1; i++)
+                    for (int i = 0; i < dtDetail.Rows.Count; i++)
                     {
                         WrioBillInsertDBKll_in(ref sqlDB, array, dtDetail.Rows[i]);
                         ProductTask_BUpdateDB(ref sqlDB, strWareInType, strSourceBillNum, dtDetail.Rows[i], strSMBillNum);
@@ -158,7 +158,7 @@ namespace LogicLayer
                 }
                 else if (strWareType == Catalogue.XinXi)
                 {
-                    for (int i = 0; i < dtDetail.Rows.Count - 1; i++)
+                    for (int i = 0; i < dtDetail.Rows.Count; i++)
                     {
                         WareInDtl_BInsertDbhgwg(ref sqlDB, array, dtDetail.Rows[i]);
                         ProductTask_BUpdateDB(ref sqlDB, strWareInType, strSourceBillNum, dtDetail.Rows[i], strSMBillNum);
@@ -198,7 +198,7 @@ namespace LogicLayer
         [MethodImpl(MethodImplOptions.NoInlining)] private void UpdateWareInDtlLBatchNum(ref Database.SqlDB sqlDB, DataTable dt, string strBillNum)
         {
             string strSQL;
-            for (int i = 0; i < dt.Rows.Count - 1; i++)
+            for (int i = 0; i < dt.Rows.Count; i++)
             {
                 strSQL = "UPDATE Sc_WareInDtl_L SET BatchNum = @BatchNum WHERE BillNum = @BillNum";
                 SqlCeParameter[] editSqlParms =
