@@ -72,7 +72,6 @@ namespace LogicLayer
             }
 
             int priceMode = StringConvert.str2int8(row[StringTable.Get(121916)].ToString());
-            priceMode = 0;
             // The factor depends on the bill type code, the price mode and the truncated pack
             // size. It scales both the quantity and the amount, so calcQty and calcAmount keep the
             // same ratio.
