@@ -125,7 +125,9 @@ namespace LogicLayer
             // would delete the freshly inserted row too.
             if (!isInsert)
             {
-                string csCmdDel = "DELETE FROM CK_RUKDMX WHERE CKID=@CKID AND DJBH=@DJBH";
+                string csCmdDel = csDJMXLB == "2614"
+                    ? "DELETE FROM CK_CHUKDMX WHERE CKID=@CKID AND DJBH=@DJBH"
+                    : "DELETE FROM CK_RUKDMX WHERE CKID=@CKID AND DJBH=@DJBH";
                 sqlDB.AddSQL(csCmdDel,
                             new SqlCeParameter("@CKID", drv["CKID"].ToString()),
                             new SqlCeParameter("@DJBH", values[1]));
