@@ -67,13 +67,13 @@ namespace LogicLayer {
             }
             else
                 tempamt = Utility.StringConvert.str2double(row["SaleAmount"].ToString());
-            // Placeholders map as follows: {0} bill number to GoodsUID, {12} memo to ReMark, and
+            // Placeholders map as follows: {0} bill number to GoodsUID, {13} memo to ReMark, and
             // {8} to both SaleAmount and SaleAmountFact. The other columns are fixed literals, and
             // VerifyDate takes the server's getdate(). Text values are inlined, so each one must
             // pass through EscapeSqlText first.
             string sql = string.Format("insert into goodslist(GoodsUID,GoodsCode,Name,PurStyle,ReMark,TypeFlag,BClassID,MClassID,SClassID,SaleAmount,XTBarCode," +
                                                           "KTBarCode,SaleAmountFact,Amount,AmountFact,ASum,Diff,VerifyDate,VerifyMan)" +
-                                 "Values ('{0}',N'{1}',N'{2}',{3},'{12}',{4},{5},{6},{7},{8},0,0,{8},0,0,0,0,getdate(),0) ",
+                                 "Values ('{0}',N'{1}',N'{2}',{3},'{13}',{4},{5},{6},{7},{8},0,0,{8},0,0,0,0,getdate(),0) ",
                                  EscapeSqlText(billNo), EscapeSqlText(row["GoodsCode"]), EscapeSqlText(row["Name"]), Utility.StringConvert.str2int16(row["PurStyle"].ToString()),
                                  Utility.StringConvert.str2int16(row["BClassID"].ToString()), Utility.StringConvert.str2int16(row["MClassID"].ToString()),
                                  Utility.StringConvert.str2int16(row["SClassID"].ToString()),
@@ -233,7 +233,7 @@ namespace LogicLayer {
                 }
 
                 parms[iTemp++] = new SqlCeParameter("@beginnum", Utility.StringConvert.str2double(strParam[6]));
-                parms[iTemp++] = new SqlCeParameter("@endnum", Utility.StringConvert.str2double(strParam[7]));
+                parms[iTemp++] = new SqlCeParameter("@endnum", Utility.StringConvert.str2double(strParam[7]) > 0 ? Utility.StringConvert.str2double(strParam[7]) : double.MaxValue);
             }
 
             //销售开始金额
@@ -252,7 +252,7 @@ namespace LogicLayer {
                 }
 
                 parms[iTemp++] = new SqlCeParameter("@beginmoney", Utility.StringConvert.str2double(strParam[8]));
-                parms[iTemp++] = new SqlCeParameter("@endmoney", Utility.StringConvert.str2double(strParam[9]));
+                parms[iTemp++] = new SqlCeParameter("@endmoney", Utility.StringConvert.str2double(strParam[9]) > 0 ? Utility.StringConvert.str2double(strParam[9]) : double.MaxValue);
             }
 
 
