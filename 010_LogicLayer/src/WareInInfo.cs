@@ -346,7 +346,7 @@ namespace LogicLayer
                 };
                 sqldb.AddSQL(sql, parameters);
 
-                for (int i = 0; i < dt.Rows.Count - 1; i++)
+                for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     //检查门市是否计价
                     short flag1 = -1;
