@@ -94,13 +94,14 @@ namespace LogicLayer
                     strSQL = string.Format("delete from  tbMinPremiu where billnum='{0}' and warecode='{1}' and cellcode='{2}'", billnum,
                                                        strWarecode, strCellcode);
                     LinkDB.AddSQL(strSQL);
-                    redAmount += StringConvert.str2double(row["RedamountNum"].ToString());
+                    double rowRedAmount = StringConvert.str2double(row["RedamountNum"].ToString());
+                    redAmount += rowRedAmount;
+                    //添加物料当前库存的统计，
+                    strSQL = string.Format("update tbDeclare set CurrAmount=CurrAmount-{0},ChangeTime=GETDATE() where CurrAmount>={0} and Warecode='{1}'", rowRedAmount, strWarecode);
+                    LinkDB.AddSQL(strSQL);
                 }
 
                 strSQL = string.Format("delete from tbMinPremiu where billnum='{0}' and billtype='{1}'", billnum, 0);
-                LinkDB.AddSQL(strSQL);
-                //添加物料当前库存的统计，
-                strSQL = string.Format("update tbDeclare set CurrAmount=CurrAmount-{0},ChangeTime=GETDATE() where CurrAmount>={0} and Warecode in (select Warecode from tbRedinLivecard where Billnum='{1}')", redAmount, billnum);
                 LinkDB.AddSQL(strSQL);
 
                 strSQL = string.Format("delete from tbDeclare where CurrAmount<=0.01 and Warecode in (select Warecode from tbRedinLivecard where Billnum='{0}') and billnum not in (select billnum from tbLivecard where WareCode in (select Warecode from tbRedinLivecard where Billnum='{1}'))", billnum,billnum);
@@ -175,7 +176,7 @@ namespace LogicLayer
                     bAllRed = false;
                 }
 
-                int amountnum = 0;
+                double amountnum = 0;
                 double irednum = 0;
                 double invaluation = 0;
                 double outvaluation = 0;
@@ -183,10 +184,10 @@ namespace LogicLayer
                 foreach (DataRow row in dt.Rows)
                 {
                     warecodes += "#" + SqlText(row["Warecode"].ToString());
-                    amountnum +=StringConvert.str2int32(row["LocationAmount"].ToString());
-                    irednum+=StringConvert.str2int32(row["WareAmount"].ToString());
-                    invaluation+=StringConvert.str2int32(row["RedamountNum"].ToString());
-                    outvaluation+=StringConvert.str2int32(row["Valuation"].ToString());
+                    amountnum +=StringConvert.str2double(row["LocationAmount"].ToString());
+                    irednum+=StringConvert.str2double(row["WareAmount"].ToString());
+                    invaluation+=StringConvert.str2double(row["RedamountNum"].ToString());
+                    outvaluation+=StringConvert.str2double(row["Valuation"].ToString());
                 }
 
                 if (!string.IsNullOrEmpty(warecodes))
@@ -223,12 +224,15 @@ namespace LogicLayer
                 }
                 else
                 {
-                    strSQL = string.Format("update tbOpBill set Status=2 where Billnum='{0}' and (Status is null or status=0 or status=2) and '{1}' in ({2})",billnum,billnum,strExistRedLivecard);
+                    strSQL = string.Format("update tbOpBill set Status=2 where Billnum='{0}' and (Status is null or status=0 or status=2)",billnum);
                 }
                 LinkDB.AddSQL(strSQL);
                 foreach (DataRow row in dt.Rows)
                 {
-                    AddRedRowSql(ref LinkDB, row);
+                    if (!AddRedRowSql(ref LinkDB, row))
+                    {
+                        return false;
+                    }
                 }
 
                 //全部红冲的情况下，删除整张单据的livecard；非全部红冲的话，只删除红冲的物料
