@@ -117,8 +117,8 @@ namespace LogicLayer
                     }
 
                     strSql = string.Format(@" insert into s_warerepairin (outbillnum{0},billsource) values (@outbillnum{1}, @billsource)", strKeys, strParams);
-                    lstSql.Add(new SqlCeParameter("@outbillnum", billsource));
-                    lstSql.Add(new SqlCeParameter("@billsource", billTime));
+                    lstSql.Add(new SqlCeParameter("@outbillnum", outbillnum));
+                    lstSql.Add(new SqlCeParameter("@billsource", billsource));
                     SqlCeParameter[] sqlparam = lstSql.ToArray();
                     sqldb.AddSQL(strSql, sqlparam);
 
@@ -136,7 +136,7 @@ namespace LogicLayer
                     //sku留样
                     double retainNum = Utility.StringConvert.Diff(Utility.StringConvert.str2double(drWare["retainNum"].ToString()), Utility.StringConvert.str2double(drWare["quantity"].ToString()));
 
-                    strSql = @"update s_counterpart set resnum = @resnum where getpartincode = @getpartincode and wareid = @wareid and skucode = @skucode";
+                    strSql = @"update s_counterpart set resnum = @retainnum where getpartincode = @inbillnum and wareid = @wareid and skucode = @skucode";
                     sqlparam = new SqlCeParameter[]{
                         new SqlCeParameter("@wareid", drWare["warecode"]),
                         new SqlCeParameter("@skucode", drWare["skucode"]),
