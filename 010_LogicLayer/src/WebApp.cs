@@ -617,17 +617,17 @@ group by WareCode,wareName order by TrueTotal desc,TrueQty desc", StringConvert.
                 jObj.Add(NetConstant.ErrorInfo, NetConstant.Success);
                 System.Data.DataRow dr = dt.Rows[0];
                 JObject salecontainer = new JObject();
-                salecontainer.Add(new JProperty("sale1", dr["sale1"]));
-                salecontainer.Add(new JProperty("sale2", dr["sale2"]));
-                salecontainer.Add(new JProperty("sale3", dr["sale3"]));
-                salecontainer.Add(new JProperty("sale4", dr["sale4"]));
-                salecontainer.Add(new JProperty("sale5", dr["sale5"]));
-                salecontainer.Add(new JProperty("sale6", dr["sale6"]));
-                salecontainer.Add(new JProperty("sale7", dr["sale7"]));
-                salecontainer.Add(new JProperty("sale8", dr["sale8"]));
-                salecontainer.Add(new JProperty("sale9", dr["sale9"]));
-                salecontainer.Add(new JProperty("sale10", dr["sale10"]));
-                salecontainer.Add(new JProperty("sale11", dr["sale11"]));
+                salecontainer.Add(new JProperty("sale1", dr["mon1"]));
+                salecontainer.Add(new JProperty("sale2", dr["mon2"]));
+                salecontainer.Add(new JProperty("sale3", dr["mon3"]));
+                salecontainer.Add(new JProperty("sale4", dr["mon4"]));
+                salecontainer.Add(new JProperty("sale5", dr["mon5"]));
+                salecontainer.Add(new JProperty("sale6", dr["mon6"]));
+                salecontainer.Add(new JProperty("sale7", dr["mon7"]));
+                salecontainer.Add(new JProperty("sale8", dr["mon8"]));
+                salecontainer.Add(new JProperty("sale9", dr["mon9"]));
+                salecontainer.Add(new JProperty("sale10", dr["mon10"]));
+                salecontainer.Add(new JProperty("sale11", dr["mon11"]));
                 jobjects.Add("listArray", salecontainer);
                 JObject container = new JObject();
                 container.Add(new JProperty("mon1", dr["mon1"]));
@@ -955,7 +955,7 @@ pagination, condshop, pageclause);
                                       };
             if (!string.IsNullOrEmpty(condition))
             {
-                condition = condition + "and ";
+                condition = condition + " and ";
             }
             else
             {
