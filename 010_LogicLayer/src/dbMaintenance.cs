@@ -98,7 +98,10 @@ namespace LogicLayer
                 {
                     return false;
                 }
-                InsertTable(strTableName, table);
+                if (!InsertTable(strTableName, table))
+                {
+                    return false;
+                }
             }
             catch (Exception ex)
             {
