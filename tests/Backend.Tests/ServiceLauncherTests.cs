@@ -15,9 +15,12 @@ namespace Backend.Tests
         class Client : P2P.ClientP2PDisp_
         {
             public readonly List<string> Received = new List<string>();
+            public bool Fails;
 
             public override bool DoCmd(string CMD, string addr, string state, out string message, Ice.Current current__)
             {
+                if (Fails)
+                    throw new InvalidOperationException("offline");
                 lock (Received)
                     Received.Add(CMD + "," + addr + "," + state);
                 message = "done " + addr;
@@ -120,6 +123,36 @@ namespace Backend.Tests
                 Assert.Equal(new[] { "u1,,a" }, u2.Received);
                 Assert.Equal(new[] { "全部,,b" }, shop.Received);
                 Assert.Equal(new[] { "短信,,c" }, dx.Received);
+            }
+            finally
+            {
+                DestroyClients();
+                server.destroy();
+            }
+        }
+
+        [Fact]
+        public void ABroadcastGoesOnPastAClientThatFails()
+        {
+            Ice.Communicator server;
+            int port = StartRouter(out server);
+            try
+            {
+                var shops = new List<Client>();
+                P2P.ServerP2PPrx sender = null;
+                foreach (string name in new[] { "shop01", "shop02", "shop03", "shop04" })
+                {
+                    Client shop;
+                    sender = LogIn(port, name, name, out shop);
+                    shops.Add(shop);
+                }
+                shops[0].Fails = true;
+
+                string message;
+                Assert.True(sender.SendCmd("全部", "", "b", out message));
+
+                for (int i = 1; i < shops.Count; i++)
+                    Assert.Equal(new[] { "全部,,b" }, shops[i].Received);
             }
             finally
             {
