@@ -165,6 +165,16 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void AReceiptWithoutLinesIsRefused()
+        {
+            FillHeader();
+
+            Save();
+
+            Assert.Equal(new[] { "请输入入库明细" }, messages);
+        }
+
+        [Fact]
         public void ARepeatedGoodsCodeIsRefused()
         {
             FillHeader();
