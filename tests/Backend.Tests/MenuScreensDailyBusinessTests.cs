@@ -201,6 +201,12 @@ namespace Backend.Tests
             Assert.Equal("G1", Table(f).Rows[0]["柜台商品编码"]);
             Assert.Equal(-1.0, Convert.ToDouble(Table(f).Rows[0]["盘盈亏数量"]), 3);
             Assert.Equal("G2", Table(f, "未盘").Rows[0]["柜台商品编码"]);
+
+            Set(f, "门店", "S01");
+            Press(f, "生成");
+            Assert.Empty(messages);
+            Assert.Equal("G1", Table(f).Rows[0]["柜台商品编码"]);
+            Assert.Equal("G2", Table(f, "未盘").Rows[0]["柜台商品编码"]);
         }
 
         [Fact]
@@ -208,6 +214,7 @@ namespace Backend.Tests
         {
             new CheckRangeSet().SaveRangeDatas("A", LogicLayerTests.Xml("ID,RangeName,ShopCode,Stocks,Cost", new[] { "1", "A", "S01", "2", "10" }));
             new CheckRangeSet2.CheckRecordInfo().SaveCheck("op", "S01", LogicLayerTests.Xml("PDRANGE,AMOUNT,REALAMOUNT,ZAMOUNT", new[] { "A", "3", "2", "1" }));
+            new CheckRangeSet2.CheckRecordInfo().SaveCheck("op", "S02", LogicLayerTests.Xml("PDRANGE,AMOUNT,REALAMOUNT,ZAMOUNT", new[] { "A", "7", "7", "0" }));
             Form_盘点记录查询 f = Open<Form_盘点记录查询>();
             Set(f, "门店", "S01");
             Set(f, "开始", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
@@ -216,6 +223,7 @@ namespace Backend.Tests
             DataRow area = Table(f).Rows[0];
             Assert.Equal("A", area["RangeName"]);
             Assert.Equal(20.0, Convert.ToDouble(area["Cost"]), 3);
+            Assert.Single(Table(f, "点数").Rows);
             Assert.Equal(3.0, Convert.ToDouble(Table(f, "点数").Rows[0]["AMOUNT"]), 3);
         }
     }
