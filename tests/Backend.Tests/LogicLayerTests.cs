@@ -368,6 +368,9 @@ namespace Backend.Tests
 
             Assert.True(sale.GetSaleTypeByBillNum("B1"), sale.OutParameter);
             Assert.Equal(250.0, Convert.ToDouble(Rows(sale).Rows[0]["xjmoney"]), 3);
+
+            Assert.True(sale.GetErrorSaleInfo("0", "S02", "2024-05-01", "2024-07-01"), sale.OutParameter);
+            Assert.Empty(Rows(sale).Rows);
         }
 
         [Fact]
