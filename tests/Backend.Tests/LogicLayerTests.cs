@@ -511,6 +511,19 @@ namespace Backend.Tests
             Assert.Single(dt.Rows);
             Assert.Equal(40, Convert.ToInt32(dt.Rows[0]["hidepercent"]));
             Assert.Equal("hide", dt.Rows[0]["action"].ToString());
+
+            Xml2Map shop = new Xml2Map();
+            shop.SetValue("hsfxshop", "S01");
+            shop.SetValue("action", "delete");
+            shop.SetValue("deldays", "3");
+            shop.SetValue("hidepercent", "50");
+            shop.SetValue("zjunit", "1");
+            Assert.True(config.EditConfig(shop.ToXml()), config.OutParameter);
+            Assert.True(config.Get(""), config.OutParameter);
+            dt = Rows(config);
+            Assert.Single(dt.Rows);
+            Assert.Equal("S01", dt.Rows[0]["hsfxshop"].ToString());
+            Assert.Equal(50, Convert.ToInt32(dt.Rows[0]["hidepercent"]));
         }
 
         [Fact]
