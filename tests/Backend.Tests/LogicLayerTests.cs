@@ -129,6 +129,7 @@ namespace Backend.Tests
             DataTable dt = Rows(cls);
             Assert.Single(dt.Rows);
             Assert.Equal("首饰", dt.Rows[0]["classify"].ToString());
+            Assert.Equal(1, Convert.ToInt32(Query("select left18 from tb_jc_warecalssinfo").Rows[0][0]));
         }
 
         [Fact]
