@@ -661,6 +661,8 @@ namespace Backend.Tests
             Assert.Equal("9.8", dt.Rows[0]["offset"].ToString());
             Assert.True(offset.Get("S01", ""));
             Assert.Equal(2, Rows(offset).Rows.Count);
+            Assert.True(offset.GetAll("S01", "3"), offset.OutParameter);
+            Assert.Equal("Z3", Rows(offset).Rows[0]["billnum"].ToString());
         }
 
         [Fact]
