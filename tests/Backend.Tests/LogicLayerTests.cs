@@ -342,6 +342,7 @@ namespace Backend.Tests
             dbMaintenance db = new dbMaintenance("true", "true");
             Assert.True(db.TableDataSync("BankInfo", Xml("CardIndex,CardName", new[] { "1", "ICBC" }, new[] { "2", "BOC" })));
             Assert.False(db.TableDataSync("BankInfo", Xml("CardIndex,CardName")));
+            Assert.False(db.TableDataSync("BankInfo", Xml("CardIndex,BankName", new[] { "3", "CCB" })));
 
             Func<string, string> b64 = sql => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(sql));
             Assert.True(db.DoSQL(b64("delete from BankInfo where CardIndex = 1")), db.OutParameter);
