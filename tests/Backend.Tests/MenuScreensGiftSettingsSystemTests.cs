@@ -74,6 +74,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void GiftReturn_SavesTheBillAndTakesTheQuantityOffStock()
+        {
+            StockIn("S01", "2024-01-10", "G1", "5");
+            Form_赠品退厂 f = Open<Form_赠品退厂>();
+            Set(f, "门店", "S01");
+            AddRow(Grid(f), "GiftCode", "G1", "InPrice", "2");
+            Press(f, "保存");
+
+            Assert.Equal(new[] { "保存成功", "保存成功" }, messages);
+            Assert.Equal(3.0, Stock("S01", "G1"));
+        }
+
+        [Fact]
         public void GiftStockQuery_OnlyInStockLeavesOutEmptyAndDeletedGifts_AlarmListsLowStock()
         {
             Exec("insert into gift_fullinfo(GiftCode, ShopCode, Amount, SmallAmount, IsDeleted) values ('G1', 'S01', 5, 2, 0)");
