@@ -380,15 +380,17 @@ namespace Backend.Tests
         {
             Exec("insert into T_Warestock(WareId, publish_price) values('W1', 100)");
             Exec("insert into T_Warestock(WareId, publish_price) values('W2', 100)");
+            Exec("insert into T_Productstock(PsID) values('7')");
             InPriceModify modify = new InPriceModify();
             string wares = Xml("ware_id,inTime,AUAdjustqty,AUCanUseNum,AUOutStoreQty,uSupplierId,useNum,uWareUprice,uWarePrice,AURealcost",
-                new[] { "W1", "2024-01-01", "1", "1", "0", "7", "2", "130", "120", "80" });
+                new[] { "W1", "2024-01-01", "1", "1", "0", "7", "2", "130.5", "120", "80" });
             Assert.False(modify.ModifySalePrice("TJ01#2024-06-01#op1", wares));
             Assert.True(modify.ModifySalePrice("TJ01#2024-06-01#op1#spring#7", wares), modify.OutParameter);
 
             DataTable dt = Query("select WareId, publish_price from T_Warestock order by WareId");
             Assert.Equal(120.0, Convert.ToDouble(dt.Rows[0]["publish_price"]), 3);
             Assert.Equal(100.0, Convert.ToDouble(dt.Rows[1]["publish_price"]), 3);
+            Assert.Equal(130.5, Convert.ToDouble(Query("select PsPublishPrice from T_Productstock").Rows[0][0]), 3);
             DataTable bill = Query("select AuNum, employee_id, remark, formstate from A_Assetsadjust");
             Assert.Equal("TJ01", bill.Rows[0]["AuNum"].ToString());
             Assert.Equal("spring", bill.Rows[0]["remark"].ToString());
