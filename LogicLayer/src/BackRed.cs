@@ -166,27 +166,25 @@ namespace LogicLayer
                 {
                     strsql = string.Format(@"select * from billsale2 where {0} order by idpos", strcondition);
                 }
+                string err = "";
+                SqlDB sqldbLocal = new SqlDB();
+                // Read outside the transaction, so it does not see the updates queued above.
+                // Only the first row, ordered by idpos, is passed to SpUpdateStt.
+                DataTable dt = sqldbLocal.ExecQuerySqlLocal(strsql, GetRedParams(billnum, opcode, shopcode, waresList), ref err);
+                if (dt != null && dt.Rows.Count > 0)
                 {
-                    string err = "";
-                    SqlDB sqldbLocal = new SqlDB();
-                    // Read outside the transaction, so it does not see the updates queued above.
-                    // Only the first row, ordered by idpos, is passed to SpUpdateStt.
-                    DataTable dt = sqldbLocal.ExecQuerySqlLocal(strsql, GetRedParams(billnum, opcode, shopcode, waresList), ref err);
-                    if (dt != null && dt.Rows.Count > 0)
-                    {
-                        strupdate = @"exec SpUpdateStt @billnum,@saleamount,@amount,@jf,@counter,@stdprice,@counters,@idpos";
-                        SqlCeParameter[] prmsStt = new SqlCeParameter[]{
-                            new SqlCeParameter("@billnum",billnum ?? ""),
-                            new SqlCeParameter("@saleamount",dt.Rows[0]["saleamount"]),
-                            new SqlCeParameter("@amount",dt.Rows[0]["amount"]),
-                            new SqlCeParameter("@jf",dt.Rows[0]["jf"]),
-                            new SqlCeParameter("@counter",dt.Rows[0]["counter"]),
-                            new SqlCeParameter("@stdprice",dt.Rows[0]["stdprice"]),
-                            new SqlCeParameter("@counters",dt.Rows[0]["counters"]),
-                            new SqlCeParameter("@idpos",dt.Rows[0]["idpos"])
-                        };
-                        sqldb.AddSQL(strupdate, prmsStt);
-                    }
+                    strupdate = @"exec SpUpdateStt @billnum,@saleamount,@amount,@jf,@counter,@stdprice,@counters,@idpos";
+                    SqlCeParameter[] prmsStt = new SqlCeParameter[]{
+                        new SqlCeParameter("@billnum",billnum ?? ""),
+                        new SqlCeParameter("@saleamount",dt.Rows[0]["saleamount"]),
+                        new SqlCeParameter("@amount",dt.Rows[0]["amount"]),
+                        new SqlCeParameter("@jf",dt.Rows[0]["jf"]),
+                        new SqlCeParameter("@counter",dt.Rows[0]["counter"]),
+                        new SqlCeParameter("@stdprice",dt.Rows[0]["stdprice"]),
+                        new SqlCeParameter("@counters",dt.Rows[0]["counters"]),
+                        new SqlCeParameter("@idpos",dt.Rows[0]["idpos"])
+                    };
+                    sqldb.AddSQL(strupdate, prmsStt);
                 }
 
                 string strerr = "";
