@@ -11,31 +11,31 @@ namespace UIForm.标签设计器
     public partial class Form_标签设计器 : BaseForm
     {
         /// <summary>报表</summary>
-        private GridppReport xP0GJGEy8SV = new GridppReport();
+        private GridppReport report = new GridppReport();
         /// <summary>预览用的示例数据（FieldName, data）</summary>
-        private DataTable eHtGJsV8L21;
+        private DataTable sampleData;
         /// <summary>可插入的数据字段</summary>
-        private DataTable ITHGJbUDvqY;
+        private DataTable dataFieldTable;
         /// <summary>标签内容所在的单元格</summary>
-        private IGRColumnContentCell NToGJ4P6b7S;
+        private IGRColumnContentCell labelCell;
         /// <summary>当前模板名称</summary>
-        private string KlAGJlVFsp9 = "";
+        private string templateName = "";
         /// <summary>当前模板已保存过（再保存时覆盖）</summary>
-        private bool YMQGJfBnRrd;
+        private bool templateSaved;
         /// <summary>新控件的编号</summary>
-        private int qYtGtH1JqY4;
+        private int controlNumber;
         private bool iyEGJ3Cu7jA;
         /// <summary>下一次勾选事件由程序引起</summary>
-        private bool MqQGtmvS0eO;
+        private bool checkingByCode;
         /// <summary>条形码控件名及其数据字段</summary>
-        private string B0rGJwGZJn0 = "BarCode";
+        private string barCodeField = "BarCode";
         /// <summary>水平条形码控件名</summary>
-        private string MCJGJ09MTpJ = "HorizonBarCode";
+        private string horizonBarCodeName = "HorizonBarCode";
 
         /// <summary>
         /// 标签内容单元格
         /// </summary>
-        private IGRColumnContentCell vNNGDmJqB3K()
+        private IGRColumnContentCell GetLabelCell()
         {
             return GetDetailSection();
         }
@@ -43,7 +43,7 @@ namespace UIForm.标签设计器
         /// <summary>
         /// 刷新示例数据和标签单元格
         /// </summary>
-        private void E3OG5BOVkZg(object sender, EventArgs e)
+        private void RefreshSampleDataAndLabelCell(object sender, EventArgs e)
         {
             RefreshLabelPage();
             InitLabelCell();
@@ -52,27 +52,27 @@ namespace UIForm.标签设计器
         /// <summary>
         /// 选中的数据字段作为条形码的数据字段
         /// </summary>
-        private void FBcG5NT2vFg(object sender, EventArgs e)
+        private void dataFieldList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (omeGt6TWDbj.SelectedValue != null)
+            if (dataFieldList.SelectedValue != null)
             {
-                B0rGJwGZJn0 = omeGt6TWDbj.SelectedValue.ToString();
+                barCodeField = dataFieldList.SelectedValue.ToString();
             }
         }
 
         /// <summary>
         /// 清空标签内容
         /// </summary>
-        private void UXRG5aVfu3W()
+        private void ClearLabelContent()
         {
             ReInitAll();
-            ychGqWGwV7N.Reload();
+            designer.Reload();
         }
 
         /// <summary>
         /// 取消所有字段的勾选
         /// </summary>
-        private void E0ZGD6rAiJO()
+        private void UncheckAllFields()
         {
             removeSelectLabelContent();
         }
@@ -80,9 +80,9 @@ namespace UIForm.标签设计器
         /// <summary>
         /// 插入文本
         /// </summary>
-        private void gIbG5RBO1Qu()
+        private void InsertText()
         {
-            if (NToGJ4P6b7S == null)
+            if (labelCell == null)
             {
                 DialogUtil.Show("请先进入分组页面", "提示信息");
                 return;
@@ -93,10 +93,10 @@ namespace UIForm.标签设计器
         /// <summary>
         /// 图片控件的属性设置
         /// </summary>
-        private void SYfG5UxXZdI(IGRPictureBox pictureBox)
+        private void SetPictureBoxProperty(IGRPictureBox pictureBox)
         {
-            qYtGtH1JqY4++;
-            pictureBox.Name = "Picture" + qYtGtH1JqY4.ToString();
+            controlNumber++;
+            pictureBox.Name = "Picture" + controlNumber.ToString();
             pictureBox.Left = 0;
             pictureBox.Top = 0;
             pictureBox.Width = 1;
@@ -107,14 +107,14 @@ namespace UIForm.标签设计器
         /// <summary>
         /// 选择图片控件的图片文件
         /// </summary>
-        private void Q4UG57KpdHB(ref IGRControl ctr)
+        private void ChoosePictureFile(ref IGRControl ctr)
         {
-            UVeGqXApdIi.Filter = "图片文件(*.bmp;*.jpg;*.png;*.gif)|*.bmp;*.jpg;*.png;*.gif";
-            UVeGqXApdIi.FilterIndex = 0;
-            if (UVeGqXApdIi.ShowDialog() != DialogResult.OK)
+            openFileDialog.Filter = "图片文件(*.bmp;*.jpg;*.png;*.gif)|*.bmp;*.jpg;*.png;*.gif";
+            openFileDialog.FilterIndex = 0;
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
                 return;
-            ctr.AsPictureBox.ImageFile = UVeGqXApdIi.FileName;
-            ychGqWGwV7N.Reload();
+            ctr.AsPictureBox.ImageFile = openFileDialog.FileName;
+            designer.Reload();
         }
 
         /// <summary>
@@ -122,9 +122,9 @@ namespace UIForm.标签设计器
         /// </summary>
         private bool AnalyseBarCode(string sItemValue, ref string strTableName, ref string text)
         {
-            if (ITHGJbUDvqY == null)
+            if (dataFieldTable == null)
                 return false;
-            foreach (DataRow row in ITHGJbUDvqY.Rows)
+            foreach (DataRow row in dataFieldTable.Rows)
             {
                 if (row[0].ToString() == sItemValue)
                 {
@@ -141,12 +141,12 @@ namespace UIForm.标签设计器
         /// </summary>
         private bool SetLabelBarCodeValue(string sItemValue, string strTableName, int texttype, string displayText, int textDir, Font textFont)
         {
-            if (NToGJ4P6b7S == null)
+            if (labelCell == null)
                 return false;
-            if (ychGqWGwV7N.Dirty)
-                ychGqWGwV7N.Post();
-            NToGJ4P6b7S = GetDetailSection();
-            IGRMemoBox pText = NToGJ4P6b7S.Controls.Add(GRControlType.grctMemoBox).AsMemoBox;
+            if (designer.Dirty)
+                designer.Post();
+            labelCell = GetDetailSection();
+            IGRMemoBox pText = labelCell.Controls.Add(GRControlType.grctMemoBox).AsMemoBox;
             CreateLabelTextObj(pText);
             pText.Name = sItemValue;
             // 文字类型 1：显示文字后接字段值
@@ -159,8 +159,8 @@ namespace UIForm.标签设计器
                 pText.WordWrap = true;
             }
             SetStyleFont(ref pText, textFont);
-            ychGqWGwV7N.Reload();
-            ychGqWGwV7N.Dirty = true;
+            designer.Reload();
+            designer.Dirty = true;
             return true;
         }
 
@@ -193,7 +193,7 @@ namespace UIForm.标签设计器
         /// </summary>
         private void show_report(string objectName)
         {
-            ychGqWGwV7N.ShowInspector = true;
+            designer.ShowInspector = true;
         }
 
         /// <summary>

@@ -8,16 +8,16 @@ namespace UIForm.标签设计器
         private System.ComponentModel.IContainer components = null;
         private SplitContainer splitContainer1;
         private SplitContainer splitContainer2;
-        private DataGridView x81Gt9a4vWA;
+        private DataGridView templateGrid;
         private DataGridViewTextBoxColumn labeltitle;
         private DataGridViewTextBoxColumn colContent;
-        private CheckedListBox omeGt6TWDbj;
-        private grdes6Lib.GRDesigner ychGqWGwV7N;
-        private ToolStrip SFeGtNqVGET;
-        private ToolStrip e4wGtz6Tiiq;
-        private ImageList KogGqvoQyZi;
-        private ImageList camGqaO2M4M;
-        private OpenFileDialog UVeGqXApdIi;
+        private CheckedListBox dataFieldList;
+        private grdes6Lib.GRDesigner designer;
+        private ToolStrip commandToolStrip;
+        private ToolStrip designToolStrip;
+        private ImageList commandImageList;
+        private ImageList designImageList;
+        private OpenFileDialog openFileDialog;
         private ToolStripButton saveTemplateToolStripMenuItem;
         private ToolStripButton saveAsToolStripMenuItem;
         private ToolStripButton delTemplateToolStripMenuItem;
@@ -28,7 +28,7 @@ namespace UIForm.标签设计器
         private ToolStripButton btnPreview;
         private ToolStripButton btnSetReport;
         private ToolStripButton btnMenuFactory;
-        private ToolStripButton zeQGqP14frD;
+        private ToolStripButton btnShowInspector;
         private ToolStripButton btnExit;
         private ToolStripButton tm_BarCodeBtn;
         private ToolStripButton spTM_BarCodeBtn;
@@ -72,16 +72,16 @@ namespace UIForm.标签设计器
             this.components = new System.ComponentModel.Container();
             this.splitContainer1 = new SplitContainer();
             this.splitContainer2 = new SplitContainer();
-            this.x81Gt9a4vWA = new DataGridView();
+            this.templateGrid = new DataGridView();
             this.labeltitle = new DataGridViewTextBoxColumn();
             this.colContent = new DataGridViewTextBoxColumn();
-            this.omeGt6TWDbj = new CheckedListBox();
-            this.ychGqWGwV7N = new grdes6Lib.GRDesigner();
-            this.SFeGtNqVGET = new ToolStrip();
-            this.e4wGtz6Tiiq = new ToolStrip();
-            this.KogGqvoQyZi = new ImageList(this.components);
-            this.camGqaO2M4M = new ImageList(this.components);
-            this.UVeGqXApdIi = new OpenFileDialog();
+            this.dataFieldList = new CheckedListBox();
+            this.designer = new grdes6Lib.GRDesigner();
+            this.commandToolStrip = new ToolStrip();
+            this.designToolStrip = new ToolStrip();
+            this.commandImageList = new ImageList(this.components);
+            this.designImageList = new ImageList(this.components);
+            this.openFileDialog = new OpenFileDialog();
             this.saveTemplateToolStripMenuItem = NewButton("saveTemplateToolStripMenuItem", "保存", ToolStripItemDisplayStyle.ImageAndText, this.saveTemplateToolStripMenuItem_Click);
             this.saveAsToolStripMenuItem = NewButton("saveAsToolStripMenuItem", "另存为", ToolStripItemDisplayStyle.ImageAndText, this.saveAsToolStripMenuItem_Click);
             this.delTemplateToolStripMenuItem = NewButton("delTemplateToolStripMenuItem", "删除", ToolStripItemDisplayStyle.ImageAndText, this.delTemplateToolStripMenuItem_Click);
@@ -92,14 +92,14 @@ namespace UIForm.标签设计器
             this.btnPreview = NewButton("btnPreview", "预览", ToolStripItemDisplayStyle.ImageAndText, this.Preview_Click);
             this.btnSetReport = NewButton("btnSetReport", "属性", ToolStripItemDisplayStyle.ImageAndText, this.BtnSetReport_Click);
             this.btnMenuFactory = NewButton("btnMenuFactory", "恢复默认", ToolStripItemDisplayStyle.ImageAndText, (s, e) => MenuFactory());
-            this.zeQGqP14frD = NewButton("btnShowInspector", "显示器", ToolStripItemDisplayStyle.ImageAndText, this.btnShowInspector_Click);
+            this.btnShowInspector = NewButton("btnShowInspector", "显示器", ToolStripItemDisplayStyle.ImageAndText, this.btnShowInspector_Click);
             this.btnExit = NewButton("btnExit", "退出", ToolStripItemDisplayStyle.ImageAndText, this.BtnExit_Click);
             this.tm_BarCodeBtn = NewButton("tm_BarCodeBtn", "条形码", ToolStripItemDisplayStyle.Text, this.tm_BarCodeBtn_Click);
             this.spTM_BarCodeBtn = NewButton("spTM_BarCodeBtn", "水平条形码", ToolStripItemDisplayStyle.Text, this.spTM_BarCodeBtn_Click);
             this.InsertControlBtn = NewButton("InsertControlBtn", "文本", ToolStripItemDisplayStyle.Text, this.InsertControlBtn_Click);
             this.lineBtn = NewButton("lineBtn", "线条", ToolStripItemDisplayStyle.Text, this.lineBtn_Click);
             this.图片ToolStripMenuItem = NewButton("图片ToolStripMenuItem", "图片", ToolStripItemDisplayStyle.Text, this.图片ToolStripMenuItem_Click);
-            ((System.ComponentModel.ISupportInitialize)(this.x81Gt9a4vWA)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.templateGrid)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
             this.splitContainer1.SuspendLayout();
@@ -108,17 +108,17 @@ namespace UIForm.标签设计器
             this.splitContainer2.SuspendLayout();
             this.SuspendLayout();
             // 
-            // KogGqvoQyZi, camGqaO2M4M: toolbar images (blank placeholders, one per button)
+            // commandImageList, designImageList: toolbar images (blank placeholders, one per button)
             // 
-            this.KogGqvoQyZi.ImageSize = new Size(16, 16);
-            this.KogGqvoQyZi.Images.AddStrip(new Bitmap(16 * 12, 16));
-            this.camGqaO2M4M.ImageSize = new Size(16, 16);
-            this.camGqaO2M4M.Images.AddStrip(new Bitmap(16 * 37, 16));
+            this.commandImageList.ImageSize = new Size(16, 16);
+            this.commandImageList.Images.AddStrip(new Bitmap(16 * 12, 16));
+            this.designImageList.ImageSize = new Size(16, 16);
+            this.designImageList.Images.AddStrip(new Bitmap(16 * 37, 16));
             // 
-            // SFeGtNqVGET
+            // commandToolStrip
             // 
-            this.SFeGtNqVGET.Name = "SFeGtNqVGET";
-            this.SFeGtNqVGET.Items.AddRange(new ToolStripItem[] {
+            this.commandToolStrip.Name = "SFeGtNqVGET";
+            this.commandToolStrip.Items.AddRange(new ToolStripItem[] {
             this.saveTemplateToolStripMenuItem,
             this.saveAsToolStripMenuItem,
             this.delTemplateToolStripMenuItem,
@@ -129,13 +129,13 @@ namespace UIForm.标签设计器
             this.btnPreview,
             this.btnSetReport,
             this.btnMenuFactory,
-            this.zeQGqP14frD,
+            this.btnShowInspector,
             this.btnExit});
             // 
-            // e4wGtz6Tiiq
+            // designToolStrip
             // 
-            this.e4wGtz6Tiiq.Name = "e4wGtz6Tiiq";
-            this.e4wGtz6Tiiq.Items.AddRange(new ToolStripItem[] {
+            this.designToolStrip.Name = "e4wGtz6Tiiq";
+            this.designToolStrip.Items.AddRange(new ToolStripItem[] {
             this.tm_BarCodeBtn,
             this.spTM_BarCodeBtn,
             this.InsertControlBtn,
@@ -180,16 +180,16 @@ namespace UIForm.标签设计器
             NewButton("btnAction614", "614", ToolStripItemDisplayStyle.Image, this.btnAction614_Click),
             NewButton("btnAction613", "613", ToolStripItemDisplayStyle.Image, this.btnAction613_Click)});
             // 
-            // x81Gt9a4vWA: templates (name, content)
+            // templateGrid: templates (name, content)
             // 
-            this.x81Gt9a4vWA.AllowUserToAddRows = false;
-            this.x81Gt9a4vWA.Columns.AddRange(new DataGridViewColumn[] {
+            this.templateGrid.AllowUserToAddRows = false;
+            this.templateGrid.Columns.AddRange(new DataGridViewColumn[] {
             this.labeltitle,
             this.colContent});
-            this.x81Gt9a4vWA.Dock = DockStyle.Fill;
-            this.x81Gt9a4vWA.Name = "x81Gt9a4vWA";
-            this.x81Gt9a4vWA.ReadOnly = true;
-            this.x81Gt9a4vWA.CellClick += new DataGridViewCellEventHandler(this.Designer_SelectionChange);
+            this.templateGrid.Dock = DockStyle.Fill;
+            this.templateGrid.Name = "x81Gt9a4vWA";
+            this.templateGrid.ReadOnly = true;
+            this.templateGrid.CellClick += new DataGridViewCellEventHandler(this.Designer_SelectionChange);
             this.labeltitle.HeaderText = "标签名称";
             this.labeltitle.Name = "labeltitle";
             this.labeltitle.Width = 160;
@@ -197,39 +197,39 @@ namespace UIForm.标签设计器
             this.colContent.Name = "colContent";
             this.colContent.Visible = false;
             // 
-            // omeGt6TWDbj: data fields
+            // dataFieldList: data fields
             // 
-            this.omeGt6TWDbj.CheckOnClick = true;
-            this.omeGt6TWDbj.Dock = DockStyle.Fill;
-            this.omeGt6TWDbj.Name = "omeGt6TWDbj";
-            this.omeGt6TWDbj.ItemCheck += new ItemCheckEventHandler(this.showCheckedNode);
+            this.dataFieldList.CheckOnClick = true;
+            this.dataFieldList.Dock = DockStyle.Fill;
+            this.dataFieldList.Name = "omeGt6TWDbj";
+            this.dataFieldList.ItemCheck += new ItemCheckEventHandler(this.showCheckedNode);
             // 
-            // ychGqWGwV7N
+            // designer
             // 
-            this.ychGqWGwV7N.Dock = DockStyle.Fill;
-            this.ychGqWGwV7N.Name = "ychGqWGwV7N";
+            this.designer.Dock = DockStyle.Fill;
+            this.designer.Name = "ychGqWGwV7N";
             // 
             // splitContainer2
             // 
             this.splitContainer2.Dock = DockStyle.Fill;
             this.splitContainer2.Orientation = Orientation.Horizontal;
-            this.splitContainer2.Panel1.Controls.Add(this.x81Gt9a4vWA);
-            this.splitContainer2.Panel2.Controls.Add(this.omeGt6TWDbj);
+            this.splitContainer2.Panel1.Controls.Add(this.templateGrid);
+            this.splitContainer2.Panel2.Controls.Add(this.dataFieldList);
             this.splitContainer2.SplitterDistance = 220;
             // 
             // splitContainer1
             // 
             this.splitContainer1.Dock = DockStyle.Fill;
             this.splitContainer1.Panel1.Controls.Add(this.splitContainer2);
-            this.splitContainer1.Panel2.Controls.Add(this.ychGqWGwV7N);
+            this.splitContainer1.Panel2.Controls.Add(this.designer);
             this.splitContainer1.SplitterDistance = 200;
             // 
             // Form_标签设计器
             // 
             this.ClientSize = new Size(1000, 640);
             this.Controls.Add(this.splitContainer1);
-            this.Controls.Add(this.e4wGtz6Tiiq);
-            this.Controls.Add(this.SFeGtNqVGET);
+            this.Controls.Add(this.designToolStrip);
+            this.Controls.Add(this.commandToolStrip);
             this.Name = "Form_标签设计器";
             this.Text = "标签设计器";
             this.Load += new System.EventHandler(this.Form_Template_Load);
@@ -240,7 +240,7 @@ namespace UIForm.标签设计器
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.x81Gt9a4vWA)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.templateGrid)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

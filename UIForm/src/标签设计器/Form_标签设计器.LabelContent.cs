@@ -42,7 +42,6 @@ namespace UIForm.标签设计器
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Font GetStyleFont(IGRFont style)
         {
-            Font sFont = null;
             try
             {
                 FontStyle style_enum = FontStyle.Regular;
@@ -59,8 +58,7 @@ namespace UIForm.标签设计器
                 // Point is cast to float and Charset to byte to fit the GDI+ Font constructor; an
                 // unknown font name or bad size raises an exception, which shows a message and
                 // returns null.
-                sFont = new Font(style.Name, (float)style.Point, style_enum, GraphicsUnit.Point, (byte)style.Charset);
-                return sFont;
+                return new Font(style.Name, (float)style.Point, style_enum, GraphicsUnit.Point, (byte)style.Charset);
             }
             catch(Exception ee)
             {
@@ -74,15 +72,15 @@ namespace UIForm.标签设计器
         {
             // The counter only ever grows, so each new box gets the next name in sequence, e.g.
             // Text1, Text2; it is not reset when a template is loaded.
-            qYtGtH1JqY4++;
-            pText.Name = "Text" + qYtGtH1JqY4;
+            controlNumber++;
+            pText.Name = "Text" + controlNumber;
             pText.Text = "文本";
 
             // The box keeps a fixed size on the label: it neither grows with its text nor wraps
             // it.
             pText.CanGrow = false;
             pText.WordWrap = false;
-            pText.ShiftMode = (GRShiftMode)0;
+            pText.ShiftMode = GRShiftMode.gsmNone;
         }
         #endregion
 
@@ -96,27 +94,27 @@ namespace UIForm.标签设计器
         bool CanInsert()
         {
             
-                if (NToGJ4P6b7S == null)
+                if (labelCell == null)
                     return false;
                 try
                 {
                     // Set before the insert is attempted, so it stays true even when the method
                     // returns false.
                     iyEGJ3Cu7jA = true;
-                    if (!ychGqWGwV7N.IsInsertingControl)
+                    if (!designer.IsInsertingControl)
                     {
                         // Pending edits in the designer are posted first so they are not lost when
                         // Reload rebuilds the view from the report.
-                        if (ychGqWGwV7N.Dirty == true)
+                        if (designer.Dirty == true)
                         {
-                            ychGqWGwV7N.Post();
+                            designer.Post();
                         }
-                        NToGJ4P6b7S = GetDetailSection();
-                        IGRMemoBox pText = NToGJ4P6b7S.Controls.Add(GRControlType.grctMemoBox).AsMemoBox;
+                        labelCell = GetDetailSection();
+                        IGRMemoBox pText = labelCell.Controls.Add(GRControlType.grctMemoBox).AsMemoBox;
 
                         CreateLabelTextObj(pText);
                         // Reload makes the designer show the memo box just added to the report.
-                        ychGqWGwV7N.Reload();
+                        designer.Reload();
                         return true;
                     }
                 }
@@ -142,12 +140,11 @@ namespace UIForm.标签设计器
                 form.bEditStatus = false;
 
                 form.TextDir = 0;
-                String sKeyValue = omeGt6TWDbj.SelectedValue + "";
-                int selectIndex = this.omeGt6TWDbj.SelectedIndex;
+                int selectIndex = this.dataFieldList.SelectedIndex;
                 // SelectedIndex is used without a range check, so this needs an item to be
                 // selected; -1 throws when Items is indexed.
-                string sItemValue = omeGt6TWDbj.GetItemText(omeGt6TWDbj.Items[selectIndex]);
-                form.dt = ITHGJbUDvqY;
+                string sItemValue = dataFieldList.GetItemText(dataFieldList.Items[selectIndex]);
+                form.dt = dataFieldTable;
                 string text = "";
                 string strTableName = "";
                 // When AnalyseBarCode fails or gives empty text, the dialog shows the item text
@@ -190,16 +187,16 @@ namespace UIForm.标签设计器
         {
             string sItemValue = "";
 
-            for (int i = 0; i < omeGt6TWDbj.Items.Count; i++)
+            for (int i = 0; i < dataFieldList.Items.Count; i++)
             {
-                sItemValue = omeGt6TWDbj.GetItemText(omeGt6TWDbj.Items[i]);
+                sItemValue = dataFieldList.GetItemText(dataFieldList.Items[i]);
                 if (sItemValue == sKeyValue)
                 {
                     // Set before the programmatic check so showCheckedNode ignores the ItemCheck
                     // event this call raises instead of treating it as a user click.
-                    MqQGtmvS0eO = true;
-                    omeGt6TWDbj.SetItemChecked(i, bChecked);
-                    MqQGtmvS0eO = false;
+                    checkingByCode = true;
+                    dataFieldList.SetItemChecked(i, bChecked);
+                    checkingByCode = false;
                     return;
                 }
             }
@@ -212,9 +209,9 @@ namespace UIForm.标签设计器
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool delBarCode()
         {
-            int selectIndex = this.omeGt6TWDbj.SelectedIndex;
+            int selectIndex = this.dataFieldList.SelectedIndex;
             // Needs a selected item for the same reason; -1 throws.
-            string sItemValue = omeGt6TWDbj.GetItemText(omeGt6TWDbj.Items[selectIndex]);
+            string sItemValue = dataFieldList.GetItemText(dataFieldList.Items[selectIndex]);
             Boolean bCheck = false;
 
             IGRControl checkBarcode = GetMemoBoxByBarBarCode(sItemValue);
@@ -229,10 +226,10 @@ namespace UIForm.标签设计器
                 bCheck = RemoveLabelBarCodeValue(ref checkBarcode);
                 if (bCheck == true)
                 {
-                    ychGqWGwV7N.Reload();
+                    designer.Reload();
                     // Dirty is set after Reload so the removal counts as an unsaved change for
                     // preview and close.
-                    ychGqWGwV7N.Dirty = true;
+                    designer.Dirty = true;
                 }
             }
             return true;
@@ -256,9 +253,9 @@ namespace UIForm.标签设计器
             // The flag is set just before each programmatic SetItemChecked call, so the ItemCheck
             // it raises is swallowed here and does not open the text dialog or remove a box;
             // clearing it first means only that one event is skipped.
-            if (MqQGtmvS0eO)
+            if (checkingByCode)
             {
-                MqQGtmvS0eO = false;
+                checkingByCode = false;
                 return;
             }
 
@@ -317,25 +314,24 @@ namespace UIForm.标签设计器
                 "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                             return;
                     }
-                    if (x81Gt9a4vWA.SelectedRows.Count == 0)
+                    if (templateGrid.SelectedRows.Count == 0)
                         return;
-                    int iSelect = x81Gt9a4vWA.SelectedRows[0].Index;
+                    int iSelect = templateGrid.SelectedRows[0].Index;
                     //选中报表样式
-                    KlAGJlVFsp9 = x81Gt9a4vWA.Rows[iSelect].Cells["labeltitle"].Value.ToString();
-                    string str = x81Gt9a4vWA.Rows[iSelect].Cells["colContent"].Value.ToString();
+                    templateName = templateGrid.Rows[iSelect].Cells["labeltitle"].Value.ToString();
+                    string str = templateGrid.Rows[iSelect].Cells["colContent"].Value.ToString();
                     // The current content is kept so it can be put back if the selected row's
                     // content fails to load, leaving the designer unchanged.
-                    string sOldContent = xP0GJGEy8SV.SaveToStr();
-                    int length = sOldContent.Length;
-                    if (xP0GJGEy8SV.LoadFromStr(str))
+                    string sOldContent = report.SaveToStr();
+                    if (report.LoadFromStr(str))
                     {
-                        ychGqWGwV7N.Reload();
+                        designer.Reload();
                         setLabelcontentObjSelected();
-                        YMQGJfBnRrd = true;
+                        templateSaved = true;
                     }
                     else
                     {
-                        xP0GJGEy8SV.LoadFromStr(sOldContent);
+                        report.LoadFromStr(sOldContent);
                     }
                 }
                 catch (Exception ee)
@@ -347,14 +343,14 @@ namespace UIForm.标签设计器
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void removeSelectLabelContent()
         {
-            for (int i = 0; i < omeGt6TWDbj.Items.Count; i++)
+            for (int i = 0; i < dataFieldList.Items.Count; i++)
             {
                 // The flag is set again before every item, because each SetItemChecked raises its
                 // own ItemCheck event and the handler clears the flag after one event.
-                MqQGtmvS0eO = true;
-                omeGt6TWDbj.SetItemChecked(i, false);
+                checkingByCode = true;
+                dataFieldList.SetItemChecked(i, false);
             }
-            MqQGtmvS0eO = false;
+            checkingByCode = false;
         }
 
         /// <summary>
@@ -368,8 +364,8 @@ namespace UIForm.标签设计器
                 // All ticks are cleared first, so after a template switch only the memo boxes that
                 // exist in the loaded template end up ticked.
                 removeSelectLabelContent();
-                NToGJ4P6b7S = GetDetailSection();
-                IGRControls pControls = NToGJ4P6b7S.Controls;
+                labelCell = GetDetailSection();
+                IGRControls pControls = labelCell.Controls;
 
                 // The designer's control collection is indexed from 1, so the loop runs 1..Count
                 // inclusive.
@@ -638,18 +634,18 @@ namespace UIForm.标签设计器
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OpenFile_Click(object sender, System.EventArgs e)
         {
-                UVeGqXApdIi.Filter = "报表文件(*.frx)|*.frx";
-                UVeGqXApdIi.FilterIndex = 0;
-                UVeGqXApdIi.InitialDirectory = AppDomain.CurrentDomain.BaseDirectory + "/报表模板/";
-                UVeGqXApdIi.RestoreDirectory = true;
+                openFileDialog.Filter = "报表文件(*.frx)|*.frx";
+                openFileDialog.FilterIndex = 0;
+                openFileDialog.InitialDirectory = AppDomain.CurrentDomain.BaseDirectory + "/报表模板/";
+                openFileDialog.RestoreDirectory = true;
 
-                if (UVeGqXApdIi.ShowDialog() != DialogResult.OK)
+                if (openFileDialog.ShowDialog() != DialogResult.OK)
                     return;
 
                 // The file name without extension becomes the template name; a name already in the
                 // list must be replaced before the template is added.
-                KlAGJlVFsp9 = Path.GetFileNameWithoutExtension(UVeGqXApdIi.FileName);
-                if (ExistTemplateName(KlAGJlVFsp9))
+                templateName = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
+                if (ExistTemplateName(templateName))
                 {
                     //提示该标签已经存在
                     DialogUtil.Show("该标签已经存在,请重命名", "提示");
@@ -658,11 +654,11 @@ namespace UIForm.标签设计器
                     {
                         return;
                     }
-                    KlAGJlVFsp9 = form.labelname;
+                    templateName = form.labelname;
                 }
 
 
-                bool b = xP0GJGEy8SV.LoadFromFile(UVeGqXApdIi.FileName);
+                bool b = report.LoadFromFile(openFileDialog.FileName);
                 if (!b)
                 {
                     DialogUtil.Show("加载文件失败", "提示");
@@ -677,17 +673,17 @@ namespace UIForm.标签设计器
 
                 if (b)
                 {
-                    ychGqWGwV7N.Reload();
+                    designer.Reload();
                     // The new row goes at the end of the grid and becomes the current cell, which
                     // can raise the selection-change handler.
-                    int k = x81Gt9a4vWA.Rows.Count;
-                    x81Gt9a4vWA.Rows.Insert(k, 1);
+                    int k = templateGrid.Rows.Count;
+                    templateGrid.Rows.Insert(k, 1);
 
-                    x81Gt9a4vWA.Rows[k].Cells["labeltitle"].Value = KlAGJlVFsp9;
+                    templateGrid.Rows[k].Cells["labeltitle"].Value = templateName;
                     // The row keeps the designer's serialized content, which is what selecting the
                     // row later loads back.
-                    x81Gt9a4vWA.Rows[k].Cells["colContent"].Value = xP0GJGEy8SV.SaveToStr();
-                    x81Gt9a4vWA.CurrentCell = x81Gt9a4vWA.Rows[k].Cells[0]; 
+                    templateGrid.Rows[k].Cells["colContent"].Value = report.SaveToStr();
+                    templateGrid.CurrentCell = templateGrid.Rows[k].Cells[0]; 
                     DialogUtil.Show("标签添加成功", "提示");
 
                 }
@@ -716,9 +712,9 @@ namespace UIForm.标签设计器
                     dlg.CheckFileExists = false;
 
 
-                    if (x81Gt9a4vWA.SelectedRows.Count > 0)
+                    if (templateGrid.SelectedRows.Count > 0)
                     {
-                        path = x81Gt9a4vWA.SelectedRows[0].Cells[0].Value.ToString();
+                        path = templateGrid.SelectedRows[0].Cells[0].Value.ToString();
                         dlg.FileName = path;
                     }
 
@@ -735,9 +731,9 @@ namespace UIForm.标签设计器
                     }
 
                     // Post puts pending designer edits into the report before it is written out.
-                    ychGqWGwV7N.Post();
+                    designer.Post();
 
-                    xP0GJGEy8SV.SaveToFile(dlg.FileName);
+                    report.SaveToFile(dlg.FileName);
                 }
             }
             catch(Exception ee)
@@ -761,12 +757,12 @@ namespace UIForm.标签设计器
         {
 
             // Pending edits are posted so the preview shows the latest design.
-            if (ychGqWGwV7N.Dirty == true)
+            if (designer.Dirty == true)
             {
-                ychGqWGwV7N.Post();
+                designer.Post();
             }
 
-            Form_标签打印预览 form = new Form_标签打印预览(xP0GJGEy8SV, false);
+            Form_标签打印预览 form = new Form_标签打印预览(report, false);
             form.ShowDialog();
         }
         #endregion
@@ -779,7 +775,7 @@ namespace UIForm.标签设计器
         {
             try
             {
-                string objectName1 = ychGqWGwV7N.GetObjectName(0);
+                string objectName1 = designer.GetObjectName(0);
                 // With no object selected or the report itself selected, the report's own
                 // properties are shown.
                 if (objectName1 == "(Report)" || objectName1.Length == 0)
@@ -805,7 +801,7 @@ namespace UIForm.标签设计器
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             //提示是否保存
-            if (ychGqWGwV7N.Dirty == true)
+            if (designer.Dirty == true)
             {
                 // Button2 (No) is the default. Only Yes lets the form close; No cancels the close.
                 // Nothing is saved here.
@@ -830,14 +826,14 @@ namespace UIForm.标签设计器
         private void btnShowInspector_Click(object sender, EventArgs e)
         {
             // The button toggles the inspector and its caption is updated to match the new state.
-            ychGqWGwV7N.ShowInspector = !ychGqWGwV7N.ShowInspector;
-            if (ychGqWGwV7N.ShowInspector == true)
+            designer.ShowInspector = !designer.ShowInspector;
+            if (designer.ShowInspector == true)
             {
-                zeQGqP14frD.Text = "显示器";
+                btnShowInspector.Text = "显示器";
             }
             else
             {
-                zeQGqP14frD.Text = "隐藏;显示器";
+                btnShowInspector.Text = "隐藏;显示器";
             }
         }
 
@@ -849,12 +845,12 @@ namespace UIForm.标签设计器
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnRename_Click(object sender, EventArgs e)
         {
-            if (x81Gt9a4vWA.CurrentCell == null)
+            if (templateGrid.CurrentCell == null)
             {
                 DialogUtil.Show("请选中要重命名的标签");
                 return;
             }
-            int sRow = x81Gt9a4vWA.CurrentCell.RowIndex;
+            int sRow = templateGrid.CurrentCell.RowIndex;
             // A CurrentCell row index below 0 means no data row is usable, so rename is refused.
             if (sRow < 0)
             {
@@ -865,7 +861,7 @@ namespace UIForm.标签设计器
             Form_输入标签名 form = new Form_输入标签名();
             form.Rename = true;
             // Appending "" turns a null cell value into an empty string rather than throwing.
-            string sOldName = x81Gt9a4vWA.Rows[sRow].Cells["labeltitle"].Value + "";
+            string sOldName = templateGrid.Rows[sRow].Cells["labeltitle"].Value + "";
             form.labelname = sOldName;
             if (form.ShowDialog() == DialogResult.OK)
             {
@@ -877,7 +873,7 @@ namespace UIForm.标签设计器
                 {
                     // The grid cell is changed only after the controller reports success, so grid
                     // and stored name stay in step.
-                    x81Gt9a4vWA.Rows[sRow].Cells["labeltitle"].Value = sNewName;
+                    templateGrid.Rows[sRow].Cells["labeltitle"].Value = sNewName;
                     DialogUtil.Show("重命名成功");
                 }
                 else

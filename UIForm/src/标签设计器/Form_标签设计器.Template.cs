@@ -25,22 +25,22 @@ namespace UIForm.标签设计器
 			int index = 0;
 			// Toolbar buttons take images from the list in order, so the image list must stay in
 			// the same order as the buttons.
-			foreach (ToolStripItem item in SFeGtNqVGET.Items)
+			foreach (ToolStripItem item in commandToolStrip.Items)
 			{
 				if (item is ToolStripButton)
 				{
-					item.Image = KogGqvoQyZi.Images[index];
+					item.Image = commandImageList.Images[index];
 					index++;
 				}
 			}
 			index = 0;
-			foreach (ToolStripItem item in e4wGtz6Tiiq.Items)
+			foreach (ToolStripItem item in designToolStrip.Items)
 			{
 				// In the second toolbar, only buttons shown as image-only take an image. Buttons
 				// showing text do not use up a list entry.
 				if (item is ToolStripButton && item.DisplayStyle == ToolStripItemDisplayStyle.Image)
 				{
-					item.Image = camGqaO2M4M.Images[index];
+					item.Image = designImageList.Images[index];
 					index++;
 				}
 			}
@@ -57,34 +57,34 @@ namespace UIForm.标签设计器
 		void Form_Template_Load(object sender, EventArgs e)
 		{
 			SetToolbarIcon();
-            DataGridViewUtil.SetDataGridStyle<String>(x81Gt9a4vWA, false);
+            DataGridViewUtil.SetDataGridStyle<String>(templateGrid, false);
 
 			string result;
 			//数据源
-			ITHGJbUDvqY = RemoteClassAgent.LocalRPCProxyer.GetRPC("2304299", null, out result, null);
-            if (ITHGJbUDvqY != null)
+			dataFieldTable = RemoteClassAgent.LocalRPCProxyer.GetRPC("2304299", null, out result, null);
+            if (dataFieldTable != null)
             {
-                omeGt6TWDbj.DataSource = ITHGJbUDvqY;
-                omeGt6TWDbj.DisplayMember = ITHGJbUDvqY.Columns[0].ColumnName;
-                omeGt6TWDbj.ValueMember = ITHGJbUDvqY.Columns[1].ColumnName;
+                dataFieldList.DataSource = dataFieldTable;
+                dataFieldList.DisplayMember = dataFieldTable.Columns[0].ColumnName;
+                dataFieldList.ValueMember = dataFieldTable.Columns[1].ColumnName;
             }
             // The handler is attached after the data source is bound, so binding the list does not
             // fire it.
-            omeGt6TWDbj.SelectedIndexChanged += new EventHandler(FBcG5NT2vFg);
+            dataFieldList.SelectedIndexChanged += new EventHandler(dataFieldList_SelectedIndexChanged);
             DataTable labelGird = RemoteClassAgent.LocalRPCProxyer.GetRPC("32222", null, out  result, null);
             if (labelGird != null && labelGird.Rows.Count > 0)
             {
                 // One grid row is added for each server row, and then the title and template text
                 // are copied into those rows by position.
-                x81Gt9a4vWA.Rows.Add(labelGird.Rows.Count);
+                templateGrid.Rows.Add(labelGird.Rows.Count);
                 for(int i=0;i<labelGird.Rows.Count;i++)
                 {
-                    x81Gt9a4vWA.Rows[i].Cells["labeltitle"].Value = labelGird.Rows[i]["labeltitle"].ToString();
-                    x81Gt9a4vWA.Rows[i].Cells[1].Value = labelGird.Rows[i][1].ToString();
+                    templateGrid.Rows[i].Cells["labeltitle"].Value = labelGird.Rows[i]["labeltitle"].ToString();
+                    templateGrid.Rows[i].Cells[1].Value = labelGird.Rows[i][1].ToString();
                 }
             }
-            eHtGJsV8L21=RemoteClassAgent.LocalRPCProxyer.GetRPC("32144",null,out result, null);
-            E3OG5BOVkZg(sender, null);
+            sampleData=RemoteClassAgent.LocalRPCProxyer.GetRPC("32144",null,out result, null);
+            RefreshSampleDataAndLabelCell(sender, null);
 		}
         #endregion
 
@@ -96,9 +96,9 @@ namespace UIForm.标签设计器
 		/// <param name="action"></param>
 		private void ExecuteDesignerAction(grdes6Lib.GRDesignerAction action)
 		{
-			if (ychGqWGwV7N.IsActionEnabled(action))
+			if (designer.IsActionEnabled(action))
 			{
-				ychGqWGwV7N.DoAction(action);
+				designer.DoAction(action);
 			}
 		}
 
@@ -108,7 +108,7 @@ namespace UIForm.标签设计器
 		private bool GetReportReady()
 		{
 			// Dirty means the designer still has edits that have not been posted into the report.
-			if (ychGqWGwV7N.Dirty)
+			if (designer.Dirty)
 				return false;
 
 			return true;
@@ -123,9 +123,9 @@ namespace UIForm.标签设计器
 		/// </summary>
 		private void ReInitAll()
 		{
-			NToGJ4P6b7S = GetDetailSection();
-			NToGJ4P6b7S.Controls.RemoveAll();			
-			ychGqWGwV7N.Post();
+			labelCell = GetDetailSection();
+			labelCell.Controls.RemoveAll();			
+			designer.Post();
 		}
 
 		#endregion
@@ -144,50 +144,50 @@ namespace UIForm.标签设计器
 			{
 				return;
 			}
-            UXRG5aVfu3W();
-            E0ZGD6rAiJO();
+            ClearLabelContent();
+            UncheckAllFields();
             Form_标签纸大小设置 frm = new Form_标签纸大小设置();
-            frm.Report = xP0GJGEy8SV;
+            frm.Report = report;
             // The size dialog works in whole tenths of the report unit, so each value is
             // multiplied by 10 and cast to int here. Any finer fraction is dropped, and the values
             // are divided by 10.0 again after the dialog closes.
-            frm.topmargin = (int)(xP0GJGEy8SV.DesignTopMargin * 10);
-            frm.leftmargin = (int)(xP0GJGEy8SV.DesignLeftMargin * 10);
-            frm.labelheight = (int)(xP0GJGEy8SV.DetailGrid.ColumnContent.Height * 10);
-            frm.labelwidth = (int)(xP0GJGEy8SV.DetailGrid.Columns[1].Width * 10);
-            frm.gap = (int)(xP0GJGEy8SV.DetailGrid.PageColumnSpacing * 10);
-            frm.labelnum = xP0GJGEy8SV.DetailGrid.PageColumnCount;
+            frm.topmargin = (int)(report.DesignTopMargin * 10);
+            frm.leftmargin = (int)(report.DesignLeftMargin * 10);
+            frm.labelheight = (int)(report.DetailGrid.ColumnContent.Height * 10);
+            frm.labelwidth = (int)(report.DetailGrid.Columns[1].Width * 10);
+            frm.gap = (int)(report.DetailGrid.PageColumnSpacing * 10);
+            frm.labelnum = report.DetailGrid.PageColumnCount;
             if (frm.ShowDialog() != DialogResult.OK)
                 return;
             // Clearing this flag makes the next save ask for a new name and add the template
             // instead of overwriting the current one.
-            YMQGJfBnRrd = false;
+            templateSaved = false;
             // These values are read back only when the dialog was confirmed.
-            xP0GJGEy8SV.DetailGrid.ColumnContent.Height = frm.labelheight / 10.0;
-            xP0GJGEy8SV.DetailGrid.Columns[1].Width = frm.labelwidth / 10.0;
-            xP0GJGEy8SV.DetailGrid.PageColumnSpacing = frm.gap / 10.0;
-            xP0GJGEy8SV.DetailGrid.PageColumnCount = frm.labelnum;
-            xP0GJGEy8SV.DesignLeftMargin = frm.leftmargin / 10.0;
-            xP0GJGEy8SV.DesignTopMargin = frm.topmargin / 10.0;
+            report.DetailGrid.ColumnContent.Height = frm.labelheight / 10.0;
+            report.DetailGrid.Columns[1].Width = frm.labelwidth / 10.0;
+            report.DetailGrid.PageColumnSpacing = frm.gap / 10.0;
+            report.DetailGrid.PageColumnCount = frm.labelnum;
+            report.DesignLeftMargin = frm.leftmargin / 10.0;
+            report.DesignTopMargin = frm.topmargin / 10.0;
             // Bottom and right margins are always set to mirror top and left, so the dialog only
             // has to collect two margins.
-            xP0GJGEy8SV.DesignBottomMargin = xP0GJGEy8SV.DesignTopMargin;
-            xP0GJGEy8SV.DesignRightMargin = xP0GJGEy8SV.DesignLeftMargin;
-            xP0GJGEy8SV.DesignPaperName = "LPAPER";
+            report.DesignBottomMargin = report.DesignTopMargin;
+            report.DesignRightMargin = report.DesignLeftMargin;
+            report.DesignPaperName = "LPAPER";
             // The paper is given a custom size code together with an explicit width and length,
             // which are computed below from the label grid.
-            xP0GJGEy8SV.DesignPaperSize = 256;
+            report.DesignPaperSize = 256;
             // Paper width is left margin + width of one label × number of labels per row + gap ×
             // (number of labels − 1) + right margin. For example, margins of 2 mm, labels 40 mm
             // wide, 3 labels per row and a 2 mm gap give 2 + 120 + 4 + 2 = 128 mm.
-            xP0GJGEy8SV.DesignPaperWidth = xP0GJGEy8SV.DesignLeftMargin + xP0GJGEy8SV.DetailGrid.Columns[1].Width * xP0GJGEy8SV.DetailGrid.PageColumnCount + xP0GJGEy8SV.DetailGrid.PageColumnSpacing * (xP0GJGEy8SV.DetailGrid.PageColumnCount - 1) + xP0GJGEy8SV.DesignRightMargin;
+            report.DesignPaperWidth = report.DesignLeftMargin + report.DetailGrid.Columns[1].Width * report.DetailGrid.PageColumnCount + report.DetailGrid.PageColumnSpacing * (report.DetailGrid.PageColumnCount - 1) + report.DesignRightMargin;
             // Paper length holds a single label row: top margin + label height + bottom margin.
             // For example, 2 + 30 + 2 = 34 mm.
-            xP0GJGEy8SV.DesignPaperLength = xP0GJGEy8SV.DesignTopMargin + xP0GJGEy8SV.DetailGrid.ColumnContent.Height + xP0GJGEy8SV.DesignBottomMargin;
+            report.DesignPaperLength = report.DesignTopMargin + report.DetailGrid.ColumnContent.Height + report.DesignBottomMargin;
             // Reload lets the designer show the changed report. The counter used to number new
             // lines starts again from zero.
-            ychGqWGwV7N.Reload();
-            qYtGtH1JqY4 = 0;
+            designer.Reload();
+            controlNumber = 0;
 		}
 
         /// <summary>
@@ -198,11 +198,11 @@ namespace UIForm.标签设计器
         {
             try
             {
-                if (xP0GJGEy8SV.DetailGrid.ColumnContent.ContentCells.Count > 0)
+                if (report.DetailGrid.ColumnContent.ContentCells.Count > 0)
                 {
                     // This returns item [1], the first cell, because the report collections are
                     // 1-based. The loops in this file also run from 1 to Count.
-                    return xP0GJGEy8SV.DetailGrid.ColumnContent.ContentCells[1];
+                    return report.DetailGrid.ColumnContent.ContentCells[1];
                 }
             }
             catch (Exception)
@@ -220,7 +220,7 @@ namespace UIForm.标签设计器
 		/// <param name="e"></param>
 		void g_GridDesigner_GridChanged(object sender, EventArgs e)
 		{
-            E3OG5BOVkZg(sender, null);
+            RefreshSampleDataAndLabelCell(sender, null);
 		}
 		/// <summary>
 		/// 删除模板--从服务器
@@ -229,12 +229,12 @@ namespace UIForm.标签设计器
 		/// <param name="e"></param>
 		private void delTemplateToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (x81Gt9a4vWA.SelectedRows.Count == 0)
+			if (templateGrid.SelectedRows.Count == 0)
 			{
 				DialogUtil.Show("请选择一行数据！","提示信息");
 				return;
 			}
-			string mingcheng = x81Gt9a4vWA.SelectedRows[0].Cells["labeltitle"].Value.ToString();
+			string mingcheng = templateGrid.SelectedRows[0].Cells["labeltitle"].Value.ToString();
 			if (MessageBox.Show("确定要删除模板：", "提示信息" + mingcheng, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 			{
 				return;
@@ -244,12 +244,12 @@ namespace UIForm.标签设计器
 			{
 				// The row is removed from the grid only after the server reports that the delete
 				// succeeded.
-				x81Gt9a4vWA.Rows.Remove(x81Gt9a4vWA.SelectedRows[0]);
+				templateGrid.Rows.Remove(templateGrid.SelectedRows[0]);
 
                 RemoteClassAgent.LocalRPCProxyer.WriteLog("删除模板成功："+mingcheng);
 
-                E0ZGD6rAiJO();
-                UXRG5aVfu3W();
+                UncheckAllFields();
+                ClearLabelContent();
 				DialogUtil.Show("模板删除成功！","提示信息");
 			}
 			else
@@ -272,18 +272,18 @@ namespace UIForm.标签设计器
 				DialogUtil.Show("该标签名已经存在！", "提示信息");
 				return;
 			}
-			KlAGJlVFsp9 = frm.labelname;
+			templateName = frm.labelname;
 			string message = "";
 			string rowid = XMLStrFromReport();
             bool flag = LabelModelDesignController.AddLable(rowid, out message);
 			if (flag)
 			{
 				//lable记录插入到datagridview当中
-				int nRow = x81Gt9a4vWA.Rows.Count;
-				x81Gt9a4vWA.Rows.Insert(nRow, new Object[] { 1 });
-				x81Gt9a4vWA.Rows[nRow].Cells["labeltitle"].Value = KlAGJlVFsp9;
-				x81Gt9a4vWA.Rows[nRow].Cells[1].Value = xP0GJGEy8SV.SaveToStr();
-				x81Gt9a4vWA.CurrentCell = x81Gt9a4vWA.Rows[nRow].Cells[0];
+				int nRow = templateGrid.Rows.Count;
+				templateGrid.Rows.Insert(nRow, new Object[] { 1 });
+				templateGrid.Rows[nRow].Cells["labeltitle"].Value = templateName;
+				templateGrid.Rows[nRow].Cells[1].Value = report.SaveToStr();
+				templateGrid.CurrentCell = templateGrid.Rows[nRow].Cells[0];
 				DialogUtil.Show("标签模板新建成功！", "提示信息");
 			}
 			else
@@ -298,12 +298,12 @@ namespace UIForm.标签设计器
 		/// <returns></returns>
 		bool ExistTemplateName(string newTemplateName)
 		{
-			for (int i = 0; i < x81Gt9a4vWA.Rows.Count; i++)
+			for (int i = 0; i < templateGrid.Rows.Count; i++)
 			{
 				// The match is exact and case-sensitive, and it is checked only against the rows
 				// in the grid, not against the server. A row whose title cell is null would throw
 				// here.
-				if (x81Gt9a4vWA.Rows[i].Cells["labeltitle"].Value.ToString() == newTemplateName)
+				if (templateGrid.Rows[i].Cells["labeltitle"].Value.ToString() == newTemplateName)
 				{
 					return true;
 				}
@@ -318,8 +318,7 @@ namespace UIForm.标签设计器
         {
             // The saved record is the template name, then the fixed separator "[@RS&SPLIT]", then
             // the serialized report. The server-side call receives this single string.
-            string rowid = KlAGJlVFsp9+"[@RS&SPLIT]" +  xP0GJGEy8SV.SaveToStr();
-            return rowid;
+            return templateName+"[@RS&SPLIT]" +  report.SaveToStr();
         }
 		/// <summary>
 		/// 保存模板
@@ -329,9 +328,9 @@ namespace UIForm.标签设计器
 		private void saveTemplateToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			//刷新，不刷新不知道有没有保存到report
-			ychGqWGwV7N.Post();
+			designer.Post();
             //检查条形码宽高是否设置， 如果没有就提示
-            gregn6Lib.IGRControl control = GetReportControlByName(B0rGJwGZJn0);
+            gregn6Lib.IGRControl control = GetReportControlByName(barCodeField);
             // This only warns about the barcode size. The save goes ahead whatever the size is.
             if (control != null)
             {
@@ -356,7 +355,7 @@ namespace UIForm.标签设计器
             // If the flag is true, the template already exists on the server and is overwritten
             // under the name it has now. If it is false, a new name is asked for and the template
             // is added.
-            if (YMQGJfBnRrd)
+            if (templateSaved)
             {
                 rowid = XMLStrFromReport();
                 flag = LabelModelDesignController.SaveLable(rowid, out message);
@@ -372,7 +371,7 @@ namespace UIForm.标签设计器
                     DialogUtil.Show("该标签名已经存在！", "提示信息");
                     return;
                 }
-                KlAGJlVFsp9 = frm.labelname;
+                templateName = frm.labelname;
                 rowid = XMLStrFromReport();
                 flag = LabelModelDesignController.AddLable(rowid, out message);
             }
@@ -380,23 +379,23 @@ namespace UIForm.标签设计器
 			if (flag)
 			{
 				//lable记录插入到datagridview当中
-                if (!YMQGJfBnRrd)
+                if (!templateSaved)
                 {
-                    int nRow = x81Gt9a4vWA.Rows.Count;
-					x81Gt9a4vWA.Rows.Insert(nRow, new Object[] { 1 });
-					x81Gt9a4vWA.Rows[nRow].Cells["labeltitle"].Value = KlAGJlVFsp9;
-					x81Gt9a4vWA.Rows[nRow].Cells[1].Value = xP0GJGEy8SV.SaveToStr();
-					x81Gt9a4vWA.CurrentCell = x81Gt9a4vWA.Rows[nRow].Cells[0];
+                    int nRow = templateGrid.Rows.Count;
+					templateGrid.Rows.Insert(nRow, new Object[] { 1 });
+					templateGrid.Rows[nRow].Cells["labeltitle"].Value = templateName;
+					templateGrid.Rows[nRow].Cells[1].Value = report.SaveToStr();
+					templateGrid.CurrentCell = templateGrid.Rows[nRow].Cells[0];
                 }
                 else
                 {
                     // This refreshes the grid row whose title matches the current name. If no row
                     // matches, nothing changes.
-                    UpdateDatagridview(KlAGJlVFsp9,xP0GJGEy8SV.SaveToStr());
+                    UpdateDatagridview(templateName,report.SaveToStr());
                 }
                 // After a successful add, later saves of this template overwrite it instead of
                 // asking for a name again.
-                YMQGJfBnRrd = true;
+                templateSaved = true;
 				DialogUtil.Show("标签模板保存成功！", "提示信息");
 			}
 			else
@@ -412,12 +411,12 @@ namespace UIForm.标签设计器
         /// <param name="modelString">传值-新的报表最新模板内容</param>
         private bool UpdateDatagridview(string nameStr, string modelString)
         {
-            for (int i = 0; i < x81Gt9a4vWA.Rows.Count; i++)
+            for (int i = 0; i < templateGrid.Rows.Count; i++)
             {
-                if (x81Gt9a4vWA.Rows[i].Cells["labeltitle"].Value.ToString() == nameStr)
+                if (templateGrid.Rows[i].Cells["labeltitle"].Value.ToString() == nameStr)
                 {
-                    x81Gt9a4vWA.Rows[i].Cells[1].Value = modelString;
-                    x81Gt9a4vWA.CurrentCell = x81Gt9a4vWA.Rows[i].Cells[0];
+                    templateGrid.Rows[i].Cells[1].Value = modelString;
+                    templateGrid.CurrentCell = templateGrid.Rows[i].Cells[0];
                     return true;
                 }
             }
@@ -431,14 +430,14 @@ namespace UIForm.标签设计器
         /// <param name="Bcode"></param>
         private void SetBarCodePorperty(gregn6Lib.IGRBarcode Bcode)
         {
-            if(!ControlIsExist(B0rGJwGZJn0))
+            if(!ControlIsExist(barCodeField))
             {
                 // The name is given only if no control already uses it, so a second barcode keeps
                 // its default name.
-                Bcode.Name = B0rGJwGZJn0;
+                Bcode.Name = barCodeField;
             }
             Bcode.Text = "11111"; 
-            Bcode.DataField = B0rGJwGZJn0;
+            Bcode.DataField = barCodeField;
             Bcode.BarcodeType = gregn6Lib.GRBarcodeType.gbtCode128;
             Bcode.BarRatio = 2;
             Bcode.BarWidth = 0;
@@ -453,7 +452,7 @@ namespace UIForm.标签设计器
 		/// </summary>
 		private void AddBarCode()
 		{
-            if (NToGJ4P6b7S == null)
+            if (labelCell == null)
             {
                 DialogUtil.Show("请先进入分组页面", "提示信息");
                 return;
@@ -462,19 +461,19 @@ namespace UIForm.标签设计器
 			try
 			{
                 iyEGJ3Cu7jA = true;
-                if (!ychGqWGwV7N.IsInsertingControl)
+                if (!designer.IsInsertingControl)
 				{
                     // Pending designer edits are posted before the report is changed, so they are
                     // not lost when Reload runs afterwards.
-                    if (ychGqWGwV7N.Dirty)
-                        ychGqWGwV7N.Post();
-                    NToGJ4P6b7S = GetDetailSection();
-					gregn6Lib.IGRBarcode Bcode = NToGJ4P6b7S.Controls.Add(gregn6Lib.GRControlType.grctBarcode).AsBarcode;
+                    if (designer.Dirty)
+                        designer.Post();
+                    labelCell = GetDetailSection();
+					gregn6Lib.IGRBarcode Bcode = labelCell.Controls.Add(gregn6Lib.GRControlType.grctBarcode).AsBarcode;
 
                     SetBarCodePorperty(Bcode);
 
 					//先编辑，编辑之后在posted之前，返回值为空，直接添加是不行的
-					ychGqWGwV7N.Reload();
+					designer.Reload();
 				}
 			}
 			catch (Exception)
@@ -497,15 +496,15 @@ namespace UIForm.标签设计器
         {
             // The same counter used to number lines goes up here too, so line names skip a number
             // after each horizontal barcode.
-            qYtGtH1JqY4++;
+            controlNumber++;
 
-            if(!ControlIsExist(MCJGJ09MTpJ))
+            if(!ControlIsExist(horizonBarCodeName))
             {
-                Bcode.Name = MCJGJ09MTpJ;
+                Bcode.Name = horizonBarCodeName;
             }
             Bcode.Text = Resource.Properties.Resources.WebSiteUrl;
             
-            Bcode.DataField = B0rGJwGZJn0;
+            Bcode.DataField = barCodeField;
             Bcode.BarcodeType = gregn6Lib.GRBarcodeType.gbtUPCA;
             Bcode.BarRatio = 2;
             Bcode.BarWidth = 0;
@@ -531,7 +530,7 @@ namespace UIForm.标签设计器
         //水平条形码
 		private void AddHorizonBarCode()
 		{
-            if (NToGJ4P6b7S == null)
+            if (labelCell == null)
             {
                 DialogUtil.Show("请先进入分组页面", "提示信息");
                 return;
@@ -539,18 +538,18 @@ namespace UIForm.标签设计器
 
 			try
 			{
-				if (!ychGqWGwV7N.IsInsertingControl)
+				if (!designer.IsInsertingControl)
 				{
-                    if (ychGqWGwV7N.Dirty)
-                        ychGqWGwV7N.Post();
-                    NToGJ4P6b7S = GetDetailSection();
-					gregn6Lib.IGRBarcode Bcode = NToGJ4P6b7S.Controls.Add(gregn6Lib.GRControlType.grctBarcode).AsBarcode;
+                    if (designer.Dirty)
+                        designer.Post();
+                    labelCell = GetDetailSection();
+					gregn6Lib.IGRBarcode Bcode = labelCell.Controls.Add(gregn6Lib.GRControlType.grctBarcode).AsBarcode;
                     
                     //设置属性
                     SetHorizonBarCodePorperty(Bcode);
 
 					//先编辑，编辑之后在posted之前，返回值为空，直接添加是不行的
-					ychGqWGwV7N.Reload();
+					designer.Reload();
 				}
 			}
 			catch (Exception)
@@ -566,7 +565,7 @@ namespace UIForm.标签设计器
 
         private void InsertControlBtn_Click(object sender, EventArgs e)
         {
-            gIbG5RBO1Qu();
+            InsertText();
         }
 
         /// <summary>
@@ -578,8 +577,8 @@ namespace UIForm.标签设计器
         {
             try
             {
-                NToGJ4P6b7S = GetDetailSection();
-                gregn6Lib.IGRControls controls = NToGJ4P6b7S.Controls;
+                labelCell = GetDetailSection();
+                gregn6Lib.IGRControls controls = labelCell.Controls;
                 // The index runs from 1 to Count inclusive, because the report controls collection
                 // is 1-based.
                 for (int i = 1; i <= controls.Count; i++)
@@ -608,8 +607,8 @@ namespace UIForm.标签设计器
         {
             try
             {
-                NToGJ4P6b7S = GetDetailSection();
-                gregn6Lib.IGRControls controls = NToGJ4P6b7S.Controls;
+                labelCell = GetDetailSection();
+                gregn6Lib.IGRControls controls = labelCell.Controls;
                 // Script text tied to a memo box is removed only for the control being deleted.
                 for (int i = 1; i <= controls.Count; i++)
                 {
@@ -623,9 +622,9 @@ namespace UIForm.标签设计器
                             // The first sub-item of the memo box tag is the script key. Every
                             // occurrence of it is removed from the report's initialize script.
                             string scriptKey = StringDealer.GetSubItemValue_sx(memoBox.Tag, 0);
-                            if (!string.IsNullOrEmpty(scriptKey) && xP0GJGEy8SV.InitializeScript != null)
+                            if (!string.IsNullOrEmpty(scriptKey) && report.InitializeScript != null)
                             {
-                                xP0GJGEy8SV.InitializeScript = xP0GJGEy8SV.InitializeScript.Replace(scriptKey, "");
+                                report.InitializeScript = report.InitializeScript.Replace(scriptKey, "");
                             }
                         }
                     }
@@ -633,7 +632,7 @@ namespace UIForm.标签设计器
                     {
                         // The control is removed by its 1-based position. The method returns at
                         // once, so the loop never goes on over the shortened collection.
-                        NToGJ4P6b7S.Controls.Remove(i);
+                        labelCell.Controls.Remove(i);
                         selectTextValue(ctrName, false);
                         return true;
                     }
@@ -661,7 +660,7 @@ namespace UIForm.标签设计器
         /// </summary>
         private void AddLine()
         {
-            if (NToGJ4P6b7S == null)
+            if (labelCell == null)
             {
                 DialogUtil.Show("请先进入分组页面", "提示信息");
                 return;
@@ -669,17 +668,17 @@ namespace UIForm.标签设计器
 
             try
             {
-                if (!ychGqWGwV7N.IsInsertingControl)
+                if (!designer.IsInsertingControl)
                 {
-                    if (ychGqWGwV7N.Dirty)
-                        ychGqWGwV7N.Post();
-                    NToGJ4P6b7S = GetDetailSection();
-                    gregn6Lib.IGRLine line = NToGJ4P6b7S.Controls.Add(gregn6Lib.GRControlType.grctLine).AsLine;
+                    if (designer.Dirty)
+                        designer.Post();
+                    labelCell = GetDetailSection();
+                    gregn6Lib.IGRLine line = labelCell.Controls.Add(gregn6Lib.GRControlType.grctLine).AsLine;
 
                     //设置属性
                     SetLineControlProperty(line);
 
-                    ychGqWGwV7N.Reload();
+                    designer.Reload();
                 }
             }
             catch (Exception)
@@ -694,10 +693,10 @@ namespace UIForm.标签设计器
         /// <param name="line1"></param>
         private void SetLineControlProperty(gregn6Lib.IGRLine line1)
         {
-            qYtGtH1JqY4++;
+            controlNumber++;
             // Line names are "Line" followed by the counter. The counter starts again from zero
             // after the paper size is changed, so names can repeat across size changes.
-            line1.Name = "Line" + qYtGtH1JqY4.ToString();
+            line1.Name = "Line" + controlNumber.ToString();
             line1.LinePen.Style = gregn6Lib.GRPenStyle.gpsSolid;
             line1.LinePen.Width = 1;
             line1.X1 = 0;
@@ -718,7 +717,7 @@ namespace UIForm.标签设计器
             if (pictureBox != null)
             {
                 gregn6Lib.IGRControl ctr = pictureBox;
-                Q4UG57KpdHB(ref ctr);
+                ChoosePictureFile(ref ctr);
             }
         }
 
@@ -728,7 +727,7 @@ namespace UIForm.标签设计器
         /// <returns></returns>
         private gregn6Lib.IGRPictureBox GetPictureBoxControl()
         {
-            if (NToGJ4P6b7S == null)
+            if (labelCell == null)
             {
                 DialogUtil.Show("请先进入分组页面", "提示信息");
                 return null;
@@ -736,20 +735,20 @@ namespace UIForm.标签设计器
 
             try
             {
-                if (!ychGqWGwV7N.IsInsertingControl)
+                if (!designer.IsInsertingControl)
                 {
-                    if (ychGqWGwV7N.Dirty)
-                        ychGqWGwV7N.Post();
+                    if (designer.Dirty)
+                        designer.Post();
 
-                    NToGJ4P6b7S = GetDetailSection();
-                    gregn6Lib.IGRPictureBox vb = NToGJ4P6b7S.Controls.Add(gregn6Lib.GRControlType.grctPictureBox).AsPictureBox;
+                    labelCell = GetDetailSection();
+                    gregn6Lib.IGRPictureBox pictureBox = labelCell.Controls.Add(gregn6Lib.GRControlType.grctPictureBox).AsPictureBox;
 
                     //设置属性
-                    SYfG5UxXZdI(vb);
+                    SetPictureBoxProperty(pictureBox);
 
                     //不要忘记Reload()，不然controls下面对应的变量找不到。
-                    ychGqWGwV7N.Reload();
-                    return vb;
+                    designer.Reload();
+                    return pictureBox;
                 }
             }
             catch (Exception ex)

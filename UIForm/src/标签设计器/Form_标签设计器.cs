@@ -19,126 +19,126 @@ namespace UIForm.标签设计器
             // For each element class, every property is hidden first with the class-wide call. The
             // ShowOneProperty calls that follow then turn chosen ones back on, so they decide the
             // final set shown in the inspector.
-            ychGqWGwV7N.ShowClassProperty("TGRBaseGridBand", false);//分组
-            ychGqWGwV7N.ShowClassProperty("TGRPictureBox", false);//图形
-            ychGqWGwV7N.ShowClassProperty("TGRShapeUI", false);//面
+            designer.ShowClassProperty("TGRBaseGridBand", false);//分组
+            designer.ShowClassProperty("TGRPictureBox", false);//图形
+            designer.ShowClassProperty("TGRShapeUI", false);//面
 
-            ychGqWGwV7N.ShowClassProperty("TGRBarCode", false);//条码
-            ychGqWGwV7N.ShowOneProperty("TGRBarCode", "&Font", true);
-            ychGqWGwV7N.ShowOneProperty("TGRBarCode", "&Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRBarCode", "&Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRBarCode", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRBarCode", "Height", true);
-            ychGqWGwV7N.ShowOneProperty("TGRBarCode", "Color", true);
+            designer.ShowClassProperty("TGRBarCode", false);//条码
+            designer.ShowOneProperty("TGRBarCode", "&Font", true);
+            designer.ShowOneProperty("TGRBarCode", "&Left", true);
+            designer.ShowOneProperty("TGRBarCode", "&Top", true);
+            designer.ShowOneProperty("TGRBarCode", "Width", true);
+            designer.ShowOneProperty("TGRBarCode", "Height", true);
+            designer.ShowOneProperty("TGRBarCode", "Color", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShapeLine", false);//线
-            ychGqWGwV7N.ShowOneProperty("TGRShapeLine", "&Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeLine", "&Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeLine", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeLine", "Height", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeLine", "Color", true);
+            designer.ShowClassProperty("TGRShapeLine", false);//线
+            designer.ShowOneProperty("TGRShapeLine", "&Left", true);
+            designer.ShowOneProperty("TGRShapeLine", "&Top", true);
+            designer.ShowOneProperty("TGRShapeLine", "Width", true);
+            designer.ShowOneProperty("TGRShapeLine", "Height", true);
+            designer.ShowOneProperty("TGRShapeLine", "Color", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShape", false);//形状
-            ychGqWGwV7N.ShowOneProperty("TGRShape", "&Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShape", "&Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShape", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShape", "Height", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShape", "Color", true);
+            designer.ShowClassProperty("TGRShape", false);//形状
+            designer.ShowOneProperty("TGRShape", "&Left", true);
+            designer.ShowOneProperty("TGRShape", "&Top", true);
+            designer.ShowOneProperty("TGRShape", "Width", true);
+            designer.ShowOneProperty("TGRShape", "Height", true);
+            designer.ShowOneProperty("TGRShape", "Color", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShapeUIFlt", false);//面
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIFlt", "&Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIFlt", "&Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIFlt", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIFlt", "Height", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIFlt", "Color", true);
+            designer.ShowClassProperty("TGRShapeUIFlt", false);//面
+            designer.ShowOneProperty("TGRShapeUIFlt", "&Left", true);
+            designer.ShowOneProperty("TGRShapeUIFlt", "&Top", true);
+            designer.ShowOneProperty("TGRShapeUIFlt", "Width", true);
+            designer.ShowOneProperty("TGRShapeUIFlt", "Height", true);
+            designer.ShowOneProperty("TGRShapeUIFlt", "Color", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShapeUI+", false);//面
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI+", "Border", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI+", "BackColor", true);
+            designer.ShowClassProperty("TGRShapeUI+", false);//面
+            designer.ShowOneProperty("TGRShapeUI+", "Border", true);
+            designer.ShowOneProperty("TGRShapeUI+", "BackColor", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShapeUI- ", false);//面
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI- ", "Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI- ", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI- ", "Width", true);
+            designer.ShowClassProperty("TGRShapeUI- ", false);//面
+            designer.ShowOneProperty("TGRShapeUI- ", "Left", true);
+            designer.ShowOneProperty("TGRShapeUI- ", "Top", true);
+            designer.ShowOneProperty("TGRShapeUI- ", "Width", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShapeUI--", false);//面
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI--", "Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI--", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUI--", "Width", true);
+            designer.ShowClassProperty("TGRShapeUI--", false);//面
+            designer.ShowOneProperty("TGRShapeUI--", "Left", true);
+            designer.ShowOneProperty("TGRShapeUI--", "Top", true);
+            designer.ShowOneProperty("TGRShapeUI--", "Width", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShapeUIRgt", false);//面
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIRgt", "Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIRgt", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIRgt", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUIRgt", "&Left", true);
+            designer.ShowClassProperty("TGRShapeUIRgt", false);//面
+            designer.ShowOneProperty("TGRShapeUIRgt", "Left", true);
+            designer.ShowOneProperty("TGRShapeUIRgt", "Top", true);
+            designer.ShowOneProperty("TGRShapeUIRgt", "Width", true);
+            designer.ShowOneProperty("TGRShapeUIRgt", "&Left", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRRect", false);//对象
-            ychGqWGwV7N.ShowOneProperty("TGRRect", "Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRRect", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRRect", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRRect", "Name", true);
+            designer.ShowClassProperty("TGRRect", false);//对象
+            designer.ShowOneProperty("TGRRect", "Left", true);
+            designer.ShowOneProperty("TGRRect", "Top", true);
+            designer.ShowOneProperty("TGRRect", "Width", true);
+            designer.ShowOneProperty("TGRRect", "Name", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRColumnContentCell", false);//数据单元格
-            ychGqWGwV7N.ShowOneProperty("TGRColumnContentCell", "Anchor", true);
-            ychGqWGwV7N.ShowOneProperty("TGRColumnContentCell", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRColumnContentCell", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRColumnContentCell", "Text", true);
-            ychGqWGwV7N.ShowOneProperty("TGRColumnContentCell", "&Font", true);
+            designer.ShowClassProperty("TGRColumnContentCell", false);//数据单元格
+            designer.ShowOneProperty("TGRColumnContentCell", "Anchor", true);
+            designer.ShowOneProperty("TGRColumnContentCell", "Top", true);
+            designer.ShowOneProperty("TGRColumnContentCell", "Width", true);
+            designer.ShowOneProperty("TGRColumnContentCell", "Text", true);
+            designer.ShowOneProperty("TGRColumnContentCell", "&Font", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRDBImage", false);//数据库图片
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "Anchor", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "Alignment", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "Text", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "&Font", true);
+            designer.ShowClassProperty("TGRDBImage", false);//数据库图片
+            designer.ShowOneProperty("TGRDBImage", "Anchor", true);
+            designer.ShowOneProperty("TGRDBImage", "Top", true);
+            designer.ShowOneProperty("TGRDBImage", "Width", true);
+            designer.ShowOneProperty("TGRDBImage", "Alignment", true);
+            designer.ShowOneProperty("TGRDBImage", "Text", true);
+            designer.ShowOneProperty("TGRDBImage", "&Font", true);
             // AreaType is passed false on purpose so it stays hidden for database images, while
             // TGRImage below does show it.
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "AreaType", false);
-            ychGqWGwV7N.ShowOneProperty("TGRDBImage", "Picture", true);
+            designer.ShowOneProperty("TGRDBImage", "AreaType", false);
+            designer.ShowOneProperty("TGRDBImage", "Picture", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRShapeUILft", false);//面
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUILft", "Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUILft", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRShapeUILft", "Width", true);
+            designer.ShowClassProperty("TGRShapeUILft", false);//面
+            designer.ShowOneProperty("TGRShapeUILft", "Left", true);
+            designer.ShowOneProperty("TGRShapeUILft", "Top", true);
+            designer.ShowOneProperty("TGRShapeUILft", "Width", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRStaticBox", false);
-            ychGqWGwV7N.ShowOneProperty("TGRStaticBox", "Left", true);
-            ychGqWGwV7N.ShowOneProperty("TGRStaticBox", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRStaticBox", "Width", true);
+            designer.ShowClassProperty("TGRStaticBox", false);
+            designer.ShowOneProperty("TGRStaticBox", "Left", true);
+            designer.ShowOneProperty("TGRStaticBox", "Top", true);
+            designer.ShowOneProperty("TGRStaticBox", "Width", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRMemo", false);//备注框
-            ychGqWGwV7N.ShowOneProperty("TGRMemo", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRMemo", "WordWrap", true);
-            ychGqWGwV7N.ShowOneProperty("TGRMemo", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRMemo", "ExpressionText", true);
+            designer.ShowClassProperty("TGRMemo", false);//备注框
+            designer.ShowOneProperty("TGRMemo", "Width", true);
+            designer.ShowOneProperty("TGRMemo", "WordWrap", true);
+            designer.ShowOneProperty("TGRMemo", "Top", true);
+            designer.ShowOneProperty("TGRMemo", "ExpressionText", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRImage", false);//图片
-            ychGqWGwV7N.ShowOneProperty("TGRImage", "Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRImage", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRImage", "Height", true);
-            ychGqWGwV7N.ShowOneProperty("TGRImage", "AreaType", true);
-            ychGqWGwV7N.ShowOneProperty("TGRImage", "Picture", true);
-            ychGqWGwV7N.ShowOneProperty("TGRImage", "ExpressionPicture", true);
+            designer.ShowClassProperty("TGRImage", false);//图片
+            designer.ShowOneProperty("TGRImage", "Top", true);
+            designer.ShowOneProperty("TGRImage", "Width", true);
+            designer.ShowOneProperty("TGRImage", "Height", true);
+            designer.ShowOneProperty("TGRImage", "AreaType", true);
+            designer.ShowOneProperty("TGRImage", "Picture", true);
+            designer.ShowOneProperty("TGRImage", "ExpressionPicture", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRDBMemo", false);//数据库备注
+            designer.ShowClassProperty("TGRDBMemo", false);//数据库备注
             // Left stays hidden for database memos and field boxes, while Top, size and the other
             // listed properties remain editable.
-            ychGqWGwV7N.ShowOneProperty("TGRDBMemo", "&Left", false);
-            ychGqWGwV7N.ShowOneProperty("TGRDBMemo", "&Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBMemo", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBMemo", "Height", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBMemo", "&Font", true);
-            ychGqWGwV7N.ShowOneProperty("TGRDBMemo", "Color", true);
+            designer.ShowOneProperty("TGRDBMemo", "&Left", false);
+            designer.ShowOneProperty("TGRDBMemo", "&Top", true);
+            designer.ShowOneProperty("TGRDBMemo", "Width", true);
+            designer.ShowOneProperty("TGRDBMemo", "Height", true);
+            designer.ShowOneProperty("TGRDBMemo", "&Font", true);
+            designer.ShowOneProperty("TGRDBMemo", "Color", true);
 
-            ychGqWGwV7N.ShowClassProperty("TGRFieldBox", false);
-            ychGqWGwV7N.ShowOneProperty("TGRFieldBox", "&Left", false);
-            ychGqWGwV7N.ShowOneProperty("TGRFieldBox", "&Top", true);
-            ychGqWGwV7N.ShowOneProperty("TGRFieldBox", "Width", true);
-            ychGqWGwV7N.ShowOneProperty("TGRFieldBox", "Height", true);
-            ychGqWGwV7N.ShowOneProperty("TGRFieldBox", "DataField", true);
-            ychGqWGwV7N.ShowOneProperty("TGRFieldBox", "Format", true);
-            ychGqWGwV7N.ShowOneProperty("TGRFieldBox", "Color", true);
+            designer.ShowClassProperty("TGRFieldBox", false);
+            designer.ShowOneProperty("TGRFieldBox", "&Left", false);
+            designer.ShowOneProperty("TGRFieldBox", "&Top", true);
+            designer.ShowOneProperty("TGRFieldBox", "Width", true);
+            designer.ShowOneProperty("TGRFieldBox", "Height", true);
+            designer.ShowOneProperty("TGRFieldBox", "DataField", true);
+            designer.ShowOneProperty("TGRFieldBox", "Format", true);
+            designer.ShowOneProperty("TGRFieldBox", "Color", true);
         }
         #endregion
 
@@ -156,7 +156,7 @@ namespace UIForm.标签设计器
         {
             // With no table assigned, the recordset is left untouched and the preview keeps
             // whatever it showed before.
-            if (this.eHtGJsV8L21 == null)
+            if (this.sampleData == null)
             {
                 return;
             }
@@ -164,23 +164,23 @@ namespace UIForm.标签设计器
             // created, filled, then committed, so the preview always shows exactly one label's
             // worth of values. If the table has no rows, an empty record is still appended and
             // posted.
-            this.xP0GJGEy8SV.PrepareRecordset();
-            this.xP0GJGEy8SV.DetailGrid.Recordset.Append();
+            this.report.PrepareRecordset();
+            this.report.DetailGrid.Recordset.Append();
             // Each row of the table supplies one field: the "FieldName" column names the report
             // field and the "data" column gives its value as text.
-            for (int i = 0; i < this.eHtGJsV8L21.Rows.Count; i++)
+            for (int i = 0; i < this.sampleData.Rows.Count; i++)
             {
-                string text1 = this.eHtGJsV8L21.Rows[i]["FieldName"].ToString();
-                IGRField field = this.xP0GJGEy8SV.FieldByName(text1);
+                string fieldName = this.sampleData.Rows[i]["FieldName"].ToString();
+                IGRField field = this.report.FieldByName(fieldName);
                 // Rows whose FieldName matches no field in the loaded template are skipped
                 // silently rather than raising an error. This lets the table carry extra columns
                 // that the current template does not use.
                 if (field != null)
                 {
-                    field.AsString = this.eHtGJsV8L21.Rows[i]["data"].ToString();
+                    field.AsString = this.sampleData.Rows[i]["data"].ToString();
                 }
             }
-            this.xP0GJGEy8SV.DetailGrid.Recordset.Post();
+            this.report.DetailGrid.Recordset.Post();
         }
 
         /// <summary>
@@ -190,13 +190,13 @@ namespace UIForm.标签设计器
         {
             // The storage format and unit are set before Clear and the load. With grCm, positions
             // and sizes in the inspector read in centimetres.
-            this.xP0GJGEy8SV.StorageFormat = GRStorageFormat.gsInternal;
-            this.xP0GJGEy8SV.Unit = GRUnit.grCm;
-            this.xP0GJGEy8SV.ShowGrid = true;
+            this.report.StorageFormat = GRStorageFormat.gsInternal;
+            this.report.Unit = GRUnit.grCm;
+            this.report.ShowGrid = true;
             // Clear first so nothing from a previous layout survives before the embedded default
             // template is loaded.
-            this.xP0GJGEy8SV.Clear();
-            this.xP0GJGEy8SV.LoadFromVariant(Properties.Resources.标签设计报表模版文件);
+            this.report.Clear();
+            this.report.LoadFromVariant(Properties.Resources.标签设计报表模版文件);
         }
 
         /// <summary>
@@ -204,34 +204,34 @@ namespace UIForm.标签设计器
         /// </summary>
         private void LoadDesigner()
         {
-            ychGqWGwV7N.OnlyLayout = false; //开启整个设计工具
-            ychGqWGwV7N.ShowExplorer = true; //设计器左侧浏览窗口
-            ychGqWGwV7N.ShowInspector = true; //设计器左侧属性窗口
-            ychGqWGwV7N.ShowToolbar = false;
-            ychGqWGwV7N.ViewMode = GRDesignerViewMode.vmDetails;
-            ychGqWGwV7N.ViewStyle = GRDesignerViewStyle.vsChinese; //开发语言
-            if (this.ychGqWGwV7N.ShowInspector)
+            designer.OnlyLayout = false; //开启整个设计工具
+            designer.ShowExplorer = true; //设计器左侧浏览窗口
+            designer.ShowInspector = true; //设计器左侧属性窗口
+            designer.ShowToolbar = false;
+            designer.ViewMode = GRDesignerViewMode.vmDetails;
+            designer.ViewStyle = GRDesignerViewStyle.vsChinese; //开发语言
+            if (this.designer.ShowInspector)
             {
-                this.ychGqWGwV7N.WindowLayout = GRDesignerWindowLayout.wlOneWindow;
+                this.designer.WindowLayout = GRDesignerWindowLayout.wlOneWindow;
             }
             else
             {
-                this.ychGqWGwV7N.WindowLayout = GRDesignerWindowLayout.wlTwoWindow;
+                this.designer.WindowLayout = GRDesignerWindowLayout.wlTwoWindow;
             }
-            ychGqWGwV7N.ShowInspector = true;
+            designer.ShowInspector = true;
             // The standard toolbox is switched on and the Delphi-style toolbox off, so the user
             // gets exactly one toolbox.
-            this.ychGqWGwV7N.SetOptionValue(GRDesignerOption.doToolbox, true);
-            this.ychGqWGwV7N.SetOptionValue(GRDesignerOption.doDelphiToolbox, false);
-            this.ychGqWGwV7N.EnableQuickEdit = false;
+            this.designer.SetOptionValue(GRDesignerOption.doToolbox, true);
+            this.designer.SetOptionValue(GRDesignerOption.doDelphiToolbox, false);
+            this.designer.EnableQuickEdit = false;
             // 240 percent zoom, so a small label is drawn at 2.4 times its printed size, e.g. a 5
             // cm wide label spans about 12 cm on screen.
-            ychGqWGwV7N.ZoomPercent = 240.00;
-            ychGqWGwV7N.DesignEdgeColor = Color.Red;
+            designer.ZoomPercent = 240.00;
+            designer.DesignEdgeColor = Color.Red;
             // The report must be attached before Reload, otherwise the designer would refresh
             // without the loaded template.
-            this.ychGqWGwV7N.Report = xP0GJGEy8SV;
-            ychGqWGwV7N.Reload();
+            this.designer.Report = report;
+            designer.Reload();
             // InitLabelCell runs only after the designer holds the report, and it is called again
             // whenever the template is reloaded.
             this.InitLabelCell();
@@ -239,7 +239,7 @@ namespace UIForm.标签设计器
 
         private void InitLabelCell()
         {
-            NToGJ4P6b7S = vNNGDmJqB3K();
+            labelCell = GetLabelCell();
         }
 
         /// <summary>
@@ -250,11 +250,11 @@ namespace UIForm.标签设计器
             // Restoring the default loads the same embedded template as LoadFile, replacing every
             // change the user made. Unit, storage format and grid settings from LoadFile are not
             // reapplied here.
-            this.xP0GJGEy8SV.LoadFromVariant(Properties.Resources.标签设计报表模版文件);
+            this.report.LoadFromVariant(Properties.Resources.标签设计报表模版文件);
             // InitLabelCell is refreshed before Reload so the designer redraws with state that
             // matches the freshly loaded template.
             this.InitLabelCell();
-            this.ychGqWGwV7N.Reload();
+            this.designer.Reload();
         }
     }
 }
