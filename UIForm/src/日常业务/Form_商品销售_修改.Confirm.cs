@@ -9,27 +9,27 @@ namespace UIForm.日常业务
     public partial class Form_商品销售_修改 : BaseForm
     {
         /// <summary>计价方式名称（按 salepricemode：0 料价，1 定价，2 金料，与销售窗口的取值一致）</summary>
-        private readonly string[] TS1ssXIWMRb = { "料价", "定价", "金料" };
+        private readonly string[] pricingModeNames = { "料价", "定价", "金料" };
         /// <summary>所改明细行</summary>
-        private int gU2ssp2OLDk;
+        private int rowIndex;
         /// <summary>计价方式：0 料价，1 定价，其他 金料</summary>
         private byte m_专柜标记;
         /// <summary>款号的折扣权限行</summary>
-        private DataRow F0MssirxyAZ;
+        private DataRow wareRateRow;
         /// <summary>签批人权限下的折扣权限行</summary>
         private DataRow dt_spare;
 
         /// <summary>
         /// 料价：明细行载入重量、金价、费用各项
         /// </summary>
-        void yAasstqJefW(bool a = false)
+        void LoadMaterialPriceRow(bool a = false)
         {
             // 与 clickload 相同：a 为 true 时不读行
             if (a)
             {
                 return;
             }
-            DataGridViewRow row = m_SaleForm.DataGrid.Rows[gU2ssp2OLDk];
+            DataGridViewRow row = m_SaleForm.DataGrid.Rows[rowIndex];
             dj_newweight.Text = Convert.ToString(row.Cells[m_SaleForm.weight.Index].Value);
             dj_weight.Text = Convert.ToString(row.Cells[m_SaleForm.oldweight.Index].Value ?? row.Cells[m_SaleForm.weight.Index].Value);
             dj_salegoldperzhi.Text = Convert.ToString(row.Cells[m_SaleForm.salegoldprice.Index].Value);
@@ -60,11 +60,11 @@ namespace UIForm.日常业务
         /// <summary>
         /// 折扣权限行载入后：计价单位取其标签计价类型
         /// </summary>
-        void TVPss52PGNe()
+        void SetRateUnit()
         {
-            if (F0MssirxyAZ != null && F0MssirxyAZ.Table.Columns.Contains("标签计价类型"))
+            if (wareRateRow != null && wareRateRow.Table.Columns.Contains("标签计价类型"))
             {
-                cbSaleRateOne.Tag = F0MssirxyAZ["标签计价类型"].ToString();
+                cbSaleRateOne.Tag = wareRateRow["标签计价类型"].ToString();
             }
         }
 
@@ -73,9 +73,9 @@ namespace UIForm.日常业务
         /// </summary>
         void RebuildRate(DataRow rateRow)
         {
-            F0MssirxyAZ = rateRow;
-            TVPss52PGNe();
-            autoname(F0MssirxyAZ);
+            wareRateRow = rateRow;
+            SetRateUnit();
+            autoname(wareRateRow);
         }
 
         /// <summary>

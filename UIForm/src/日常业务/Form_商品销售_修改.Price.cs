@@ -254,7 +254,7 @@ namespace UIForm.日常业务
                     bornspts_Click(null, null);   //按F4切换折扣签批
                     break;
                 case Keys.F5:
-                    button1_Click(null, null);
+                    truncateToTens_Click(null, null);
                     break;
                 case Keys.F6:
 
@@ -319,7 +319,7 @@ namespace UIForm.日常业务
             }
         }
         //金额抹零到十位
-        private void button1_Click(object sender, EventArgs e)
+        private void truncateToTens_Click(object sender, EventArgs e)
         {
             if( m_SaleForm.CheckRightV2( Resourcesimpl.GetString( 6888 ), false ) )
             {
@@ -381,15 +381,13 @@ namespace UIForm.日常业务
                 {
                     TextBox newTextBox = null;
 
-                    double resultxxx;
                     if (obj is TextBox)
                     {
                         //拿到引用
                         newTextBox = obj as TextBox;
-                        resultxxx = StringConvert.str2double(newTextBox.Text);
                         // The edited textbox is reformatted in place, so what it shows matches the
                         // parsed value used in the calculations.
-                        newTextBox.Text = resultxxx.ToString( Resourcesimpl.GetString( 47690 ));
+                        newTextBox.Text = StringConvert.str2double(newTextBox.Text).ToString( Resourcesimpl.GetString( 47690 ));
                     }
 
                     //新重量
@@ -433,7 +431,7 @@ namespace UIForm.日常业务
                     if (newTextBox == dj_newweight || newTextBox == dj_amount)
                     {
                         rateUnit = StringConvert.str2int8(Convert.ToString(cbSaleRateOne.Tag));
-                        goldprice = WarePriceCalTool.GetSalePriceOneByWeight(oldsale, oldgoldperzhi, otherprice, rate, (int)amount, (int)rateUnit, 10);                    
+                        goldprice = WarePriceCalTool.GetSalePriceOneByWeight(oldsale, oldgoldperzhi, otherprice, rate, (int)amount, rateUnit, 10);                    
                         dj_unitprice.Text = goldprice.ToString( Resourcesimpl.GetString( 47690 ));
                     }
 
@@ -524,13 +522,11 @@ namespace UIForm.日常业务
             {
             //拿到引用
             TextBox newTextBox = null;
-            double resultxxx;
             if (obj is TextBox)
             {
                 //拿到引用
                 newTextBox = obj as TextBox;
-                resultxxx = StringConvert.str2double(newTextBox.Text);
-                newTextBox.Text = resultxxx.ToString( Resourcesimpl.GetString( 47690 ));
+                newTextBox.Text = StringConvert.str2double(newTextBox.Text).ToString( Resourcesimpl.GetString( 47690 ));
             }
 
             //销售价单价
