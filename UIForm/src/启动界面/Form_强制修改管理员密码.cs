@@ -22,19 +22,19 @@ namespace UIForm.其他界面
             MaximizeBox = false;
             MinimizeBox = false;
             ClientSize = new System.Drawing.Size(340, 150);
-            TableLayoutPanel p = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(10) };
+            TableLayoutPanel layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(10) };
             tbPassword = new TextBox { PasswordChar = '*', Width = 200 };
             tbPassword2 = new TextBox { PasswordChar = '*', Width = 200 };
             Button btnOK = new Button { Text = "确定" };
             Button btnCancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
             btnOK.Click += new EventHandler(btnOK_Click);
-            p.Controls.Add(new Label { Text = "新密码:", AutoSize = true }, 0, 0);
-            p.Controls.Add(tbPassword, 1, 0);
-            p.Controls.Add(new Label { Text = "确认密码:", AutoSize = true }, 0, 1);
-            p.Controls.Add(tbPassword2, 1, 1);
-            p.Controls.Add(btnOK, 0, 2);
-            p.Controls.Add(btnCancel, 1, 2);
-            Controls.Add(p);
+            layout.Controls.Add(new Label { Text = "新密码:", AutoSize = true }, 0, 0);
+            layout.Controls.Add(tbPassword, 1, 0);
+            layout.Controls.Add(new Label { Text = "确认密码:", AutoSize = true }, 0, 1);
+            layout.Controls.Add(tbPassword2, 1, 1);
+            layout.Controls.Add(btnOK, 0, 2);
+            layout.Controls.Add(btnCancel, 1, 2);
+            Controls.Add(layout);
             AcceptButton = btnOK;
             CancelButton = btnCancel;
         }
