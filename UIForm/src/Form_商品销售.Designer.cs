@@ -9,13 +9,13 @@ namespace UIForm
 {
 	public partial class Form_商品销售 : BaseForm
 	{
-		private void NuhsJDDNPl2()
+		private void InitializeComponent()
 		{
 			if (JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.RS2sajjb0pi(7764))
 			{
 				return;
 			}
-			U7gsJWQ014L = new System.ComponentModel.Container();
+			components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form_商品销售));
 			System.Windows.Forms.DataGridViewCellStyle alternatingRowsCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
 			System.Windows.Forms.DataGridViewCellStyle columnHeadersCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
@@ -59,11 +59,11 @@ namespace UIForm
 			this.xPhsCM14bkA = new System.Windows.Forms.ComboBox();
 			this.YYesCYk3kDv = new System.Windows.Forms.TextBox();
 			this.O88sCuwXx3M = new System.Windows.Forms.ComboBox();
-			this.KSdsCFyCXsK = new Utility.ComboBoxEx(this.U7gsJWQ014L);
-			this.IRqsCQp2l4U = new Utility.ComboBoxEx(this.U7gsJWQ014L);
-			this.B1vsCyVmETo = new Utility.ComboBoxEx(this.U7gsJWQ014L);
-			this.m4HsCgylJsZ = new Utility.ComboBoxEx(this.U7gsJWQ014L);
-			this.alGsCCs2wjh = new Utility.ComboBoxEx(this.U7gsJWQ014L);
+			this.KSdsCFyCXsK = new Utility.ComboBoxEx(this.components);
+			this.IRqsCQp2l4U = new Utility.ComboBoxEx(this.components);
+			this.B1vsCyVmETo = new Utility.ComboBoxEx(this.components);
+			this.m4HsCgylJsZ = new Utility.ComboBoxEx(this.components);
+			this.alGsCCs2wjh = new Utility.ComboBoxEx(this.components);
 			this.FhtsChcynfv = new System.Windows.Forms.TextBox();
 			this.NKGsCLniJdM = new System.Windows.Forms.Label();
 			this.zNdsC1hIOJA = new System.Windows.Forms.Label();
@@ -101,7 +101,7 @@ namespace UIForm
 			this.HuZsC6bGRmS = new System.Windows.Forms.Button();
 			this.PSssC96wnmT = new System.Windows.Forms.Button();
 			this.gVGsCNPoeYP = new System.Windows.Forms.Button();
-			this.Lm7sCHOOoAr = new Utility.ComboBoxEx(this.U7gsJWQ014L);
+			this.Lm7sCHOOoAr = new Utility.ComboBoxEx(this.components);
 			this.NvQsCIf3LUw = new System.Windows.Forms.TextBox();
 			this.zdfsC8wqk1a = new System.Windows.Forms.TextBox();
 			this.QoasCOpS6vg = new System.Windows.Forms.TextBox();
@@ -207,7 +207,7 @@ namespace UIForm
 			this.j14sCWQ9imn = new System.Windows.Forms.Panel();
 			this.nLCsu3VDObt = new System.Windows.Forms.Button();
 			this.IPpsuSrlb3A = new System.Windows.Forms.Button();
-			this.kResufPyEuM = new System.Windows.Forms.ContextMenuStrip(this.U7gsJWQ014L);
+			this.kResufPyEuM = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.PNSsulis6M8 = new System.Windows.Forms.ToolStripMenuItem();
 			this.f2IsunUbcj3 = new System.Windows.Forms.ToolStripMenuItem();
 			this.U2ysCETVLD8.SuspendLayout();

@@ -5,11 +5,11 @@ using System.Windows.Forms;
 namespace UIForm
 {
 	/// <summary>
-	/// 商品销售：设计器 NuhsJDDNPl2 建立的组件与构造函数
+	/// 商品销售：设计器 InitializeComponent 建立的组件与构造函数
 	/// </summary>
 	public partial class Form_商品销售
 	{
-		private System.ComponentModel.IContainer U7gsJWQ014L;
+		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Button I1NsCU57C2R;
 		private System.Windows.Forms.Label ednsC5I8VnF;
 		private System.Windows.Forms.Label y3xsCqDNnEb;
@@ -199,7 +199,7 @@ namespace UIForm
 
 		public Form_商品销售()
 		{
-			NuhsJDDNPl2();
+			InitializeComponent();
 			NameComponents();
 		}
 

@@ -187,7 +187,7 @@ namespace UIForm
         private void InitFormOffSetinfo(double bfororderMinOff, double bfororderMaxOff, double avgMinOff, double avgMaxOff) { }
         private void button清空_Click(object sender, EventArgs e) { }
 
-        // 以下为设计器 NuhsJDDNPl2 绑定、未见定义的事件处理，各调用做同一件事的可读方法
+        // 以下为设计器 InitializeComponent 绑定、未见定义的事件处理，各调用做同一件事的可读方法
 
         /// <summary>
         /// 商品编码框回车：按编码录入，框空时按销售记录录入
