@@ -300,13 +300,13 @@ namespace UIForm
                                 System.IO.FileStream fs = new System.IO.FileStream(imagePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
                                 System.IO.BinaryReader reader = new System.IO.BinaryReader(fs);
                                 System.IO.MemoryStream ms = new System.IO.MemoryStream(reader.ReadBytes((int)fs.Length));
-                                WJOsgTJtWco.Image = System.Drawing.Image.FromStream(ms);
+                                PbqShopimg.Image = System.Drawing.Image.FromStream(ms);
                                 //把此图像显示到PictureBox
                                 fs.Close();
                             }
                             catch (Exception)
                             {
-                                WJOsgTJtWco.Image = ImageManager.LoadImage("ic_cross");
+                                PbqShopimg.Image = ImageManager.LoadImage("ic_cross");
                             }
                         }
                         

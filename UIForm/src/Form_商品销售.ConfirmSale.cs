@@ -52,7 +52,7 @@ namespace UIForm
             string code;
             // A typed item code takes priority. Otherwise a generated code is used for new rows,
             // and the existing code is kept for rewritten rows.
-            if (string.IsNullOrEmpty(dMqsgEK9Krj.Text.Trim()))
+            if (string.IsNullOrEmpty(txtWareCode.Text.Trim()))
             {
                 if (anTsJzP8cZ6.SelectedIndex == 2)
                 {
@@ -80,7 +80,7 @@ namespace UIForm
             }
             else
             {
-                dataGridView.Rows[count].Cells[this.warecode.Index].Value = this.dMqsgEK9Krj.Text.Trim();
+                dataGridView.Rows[count].Cells[this.warecode.Index].Value = this.txtWareCode.Text.Trim();
             }
             dataGridView.Rows[count].Cells[this.warename.Index].Value = B1vsCyVmETo.Text + IRqsCQp2l4U.Text + KSdsCFyCXsK.Text;
             // The quantity is parsed as an integer and then shown with one decimal, so "3" is
@@ -362,7 +362,7 @@ namespace UIForm
             // This Tag is set on the row at count only. The extra-weight row got its Tag when it
             // was filled.
             dataGridView.Rows[count].Cells[rate.Index].Tag = zGksgWk7nu3.Text.Trim();
-            dataGridView.Rows[count].Cells[this.remark.Index].Value = rp5sCvHFns5.Text.Trim();
+            dataGridView.Rows[count].Cells[this.remark.Index].Value = txtRemark.Text.Trim();
         }
 
         /// <summary>
@@ -426,7 +426,7 @@ namespace UIForm
             }
             // The remark is limited to 50 characters after trimming, the same trimmed text stored
             // in the row.
-            if (this.rp5sCvHFns5.Text.Trim().Length > 50)
+            if (this.txtRemark.Text.Trim().Length > 50)
             {
                 DialogUtil.Show("备注不能超过 50 个字符!");
                 return;

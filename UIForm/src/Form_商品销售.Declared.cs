@@ -19,7 +19,7 @@ namespace UIForm
 		/// <summary>
 		/// 按编码录入读、清的商品编码：即商品编码框
 		/// </summary>
-		private TextBox salewarecode { get { return dMqsgEK9Krj; } }
+		private TextBox salewarecode { get { return txtWareCode; } }
 		private TextBox startdate = new TextBox();
 		private TextBox enddate = new TextBox();
 		private TextBox txtFee = new TextBox();
@@ -135,7 +135,7 @@ namespace UIForm
 		private string rWnsJH3x4ti;
 		private string suqsJNSssxB;
 		private string GGAsJKA34Hm;
-		private string CO1sJYwiOr2;
+		private string billGuid;
 		private byte Lastbigclass;
 		private byte lastBigClassValue;
 		private float detailRowHeight;

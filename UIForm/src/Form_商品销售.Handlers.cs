@@ -153,7 +153,7 @@ namespace UIForm
         private void IBTxiaoshoudanhao_SelectedIndexChanged(object sender, EventArgs e)
         {
             selectnobilltype = string.Concat(CboBillSource.SelectedItem);
-            XBKsgMMrTrZ.Focus();
+            txtVipCode.Focus();
         }
 
         private void Form_商品销售_FormClosing(object sender, FormClosingEventArgs e)
@@ -213,19 +213,19 @@ namespace UIForm
                         // The bytes are copied into memory before the image is built, so the file
                         // is not held open by the picture afterwards.
                         System.IO.MemoryStream mstream = new System.IO.MemoryStream(br.ReadBytes((int)stream.Length));
-                        WJOsgTJtWco.Image = Image.FromStream(mstream);
+                        PbqShopimg.Image = Image.FromStream(mstream);
                         stream.Close();
                     }
                     catch (Exception)
                     {
                         // Any unreadable or non-image file falls back to the placeholder picture.
-                        WJOsgTJtWco.Image = Resource.ImageManager.LoadImage("NoneImage");
+                        PbqShopimg.Image = Resource.ImageManager.LoadImage("NoneImage");
                     }
                 }
             }
             else
             {
-                WJOsgTJtWco.Image = Resource.ImageManager.LoadImage("NoneImage"); 
+                PbqShopimg.Image = Resource.ImageManager.LoadImage("NoneImage"); 
             }
 
        }
@@ -262,7 +262,7 @@ namespace UIForm
         {
             // The large preview works from ImageLocation. An image set through Image alone, as the
             // grid preview does, does not enable it.
-            if (string.IsNullOrEmpty(WJOsgTJtWco.ImageLocation))
+            if (string.IsNullOrEmpty(PbqShopimg.ImageLocation))
             {
                 return;
             }
@@ -272,7 +272,7 @@ namespace UIForm
             {
                 pricturebig = new UIForm.日常业务.其他界面.Form_商品图片放大预览();
             }
-            pricturebig.DisplayPicName = WJOsgTJtWco.ImageLocation;
+            pricturebig.DisplayPicName = PbqShopimg.ImageLocation;
             pricturebig .Show();
         }
 
@@ -453,7 +453,7 @@ namespace UIForm
             // Focus passes through the button before it lands on the customer code box.
             o.Focus();
 
-            XBKsgMMrTrZ.Focus();
+            txtVipCode.Focus();
         }
 
         private void ToolMenuReverse_Click(object sender, EventArgs e)
@@ -488,7 +488,7 @@ namespace UIForm
 
         private void IBTCustomCode_Click(object sender, EventArgs e)
         {
-            XBKsgMMrTrZ.Focus();
+            txtVipCode.Focus();
         }
       
         private void CboAdditionalSalesman_MouseClick(object sender, MouseEventArgs e)

@@ -43,12 +43,12 @@ namespace UIForm
                 btnConfirm.Enabled = btnQuickSave.Enabled = btnSaveBill.Enabled = btnOpenBill.Enabled = PowerController.IsHasPower(Enum_Power.商品销售);
 
                 btn_Details.Enabled = PowerController.IsHasPower(Enum_Power.商品历史销售单管理修改销售单);
-                MJ7sCJ57HxO.Enabled = !PowerController.IsHasSpecialPower(Enum_SpecialPower.ForbiddenUpdateSaleTime);
+                dtpSaleDate.Enabled = !PowerController.IsHasSpecialPower(Enum_SpecialPower.ForbiddenUpdateSaleTime);
                 // A nonzero validmonth locks the sale date even for users whose power would
                 // otherwise allow editing it.
                 if (SystemConfig.validmonth != 0)
                 {
-                    MJ7sCJ57HxO.Enabled = false;
+                    dtpSaleDate.Enabled = false;
                 }
                 if (!PowerController.IsHasSpecialPower(Enum_SpecialPower.PifaRate))
                 {
@@ -128,7 +128,7 @@ namespace UIForm
                     scrollToRemarkMethod.SelectedItem = lastSaleItem;
                 }
                 cbQkType.SelectedIndex = 0;
-                XBKsgMMrTrZ.TabIndex = 0;
+                txtVipCode.TabIndex = 0;
                 {
                     string SR2;
                     opcode_right_dt = EmpRateRightSetController.GetOpcodeRightV2(LoginUser.UserCode, out SR2);
@@ -138,7 +138,7 @@ namespace UIForm
 
                     // The handlers are attached only after the combos are filled and preselected,
                     // so loading defaults does not fire them.
-                    iBTsgclm2rQ.Tag = "0";
+                    cboClerk.Tag = "0";
                     cbReport.SelectedIndexChanged += cbReport_SelectedIndexChanged;
                     scrollToRemarkMethod.SelectedIndexChanged += cbReport_SelectedIndexChanged2;
                     sourceUtil.SetCmb(cbx_pifa, JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(22082), -1, true, false);
@@ -200,9 +200,9 @@ namespace UIForm
                 }
                 isHadLoadingBill = true;
                 string tickettime = foundRows[0][("salertime")].ToString();
-                MJ7sCJ57HxO.Value = StringConvert.Str2DateTime(tickettime);
+                dtpSaleDate.Value = StringConvert.Str2DateTime(tickettime);
                 string ach001 = foundRows[0][("mediatorcode")].ToString();
-                XBKsgMMrTrZ.Text = ach001;
+                txtVipCode.Text = ach001;
                 string vipmessage;
                 DataTable mediatormessage;                                                    
                 // With a member code the customer is refilled from the member record; only without
@@ -212,7 +212,7 @@ namespace UIForm
                     vipmessage = "";
                     // If the member lookup returns no rows, the name and phone fields are left as
                     // they were.
-                    mediatormessage = VipInfoController.GetVipInfo("by_c_mediator_code", XBKsgMMrTrZ.Text.Trim(), out vipmessage);
+                    mediatormessage = VipInfoController.GetVipInfo("by_c_mediator_code", txtVipCode.Text.Trim(), out vipmessage);
                     if (mediatormessage != null && mediatormessage.Rows.Count > 0)
                     {
                         FillVipInfo(mediatormessage, mediatormessage.Rows[0]);

@@ -79,7 +79,7 @@ namespace UIForm
         private string GetRealtimeRate(string warecode, string saleprice, string weight, out byte rateFlag, out string fee)
         {
             string msg;
-            string result = SaleOffRateController.GetWareRate(warecode, saleprice, weight, XBKsgMMrTrZ.Text.Trim(), SystemConfig.shopcode, XBKsgMMrTrZ.Tag + "", out msg);
+            string result = SaleOffRateController.GetWareRate(warecode, saleprice, weight, txtVipCode.Text.Trim(), SystemConfig.shopcode, txtVipCode.Tag + "", out msg);
             string[] parts = (result ?? "").Split(',');
             rateFlag = parts.Length > 1 ? StringConvert.str2int8(parts[1]) : (byte)0;
             fee = parts.Length > 2 ? parts[2] : "-1";
@@ -145,7 +145,7 @@ namespace UIForm
 
         private void FillVipInfo(DataTable table, DataRow row)
         {
-            XBKsgMMrTrZ.Text = row[0].ToString();
+            txtVipCode.Text = row[0].ToString();
             if (table.Columns.Contains("mediatorname"))
                 tbqVipName.Text = row["mediatorname"].ToString();
             if (table.Columns.Contains("mediatortel"))
@@ -192,7 +192,7 @@ namespace UIForm
         /// <summary>
         /// 商品编码框回车：按编码录入，框空时按销售记录录入
         /// </summary>
-        private void KvJstpxrnDT(object sender, KeyEventArgs e)
+        private void txtWareCode_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
                 InputBySaleRecord();
@@ -201,7 +201,7 @@ namespace UIForm
         /// <summary>
         /// 商品编码框双击：同回车
         /// </summary>
-        private void q3istWdgVXZ(object sender, EventArgs e)
+        private void txtWareCode_DoubleClick(object sender, EventArgs e)
         {
             InputBySaleRecord();
         }
@@ -209,12 +209,12 @@ namespace UIForm
         /// <summary>
         /// 会员编号框回车：按编号查会员并填入（同 LoadSaleBill）
         /// </summary>
-        private void G9xst73rlGt(object sender, KeyEventArgs e)
+        private void txtVipCode_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode != Keys.Enter || string.IsNullOrEmpty(XBKsgMMrTrZ.Text.Trim()))
+            if (e.KeyCode != Keys.Enter || string.IsNullOrEmpty(txtVipCode.Text.Trim()))
                 return;
             string vipmessage;
-            DataTable mediatormessage = VipInfoController.GetVipInfo("by_c_mediator_code", XBKsgMMrTrZ.Text.Trim(), out vipmessage);
+            DataTable mediatormessage = VipInfoController.GetVipInfo("by_c_mediator_code", txtVipCode.Text.Trim(), out vipmessage);
             if (mediatormessage != null && mediatormessage.Rows.Count > 0)
                 FillVipInfo(mediatormessage, mediatormessage.Rows[0]);
         }
@@ -241,7 +241,7 @@ namespace UIForm
         /// <summary>
         /// 营业员旁的按钮：选择副推营业员
         /// </summary>
-        private void VWWsqItqkgY(object sender, EventArgs e)
+        private void btnSelectAssistantClerk_Click(object sender, EventArgs e)
         {
             SelectAssistantClerk(sender, e);
         }

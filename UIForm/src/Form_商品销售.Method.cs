@@ -146,7 +146,7 @@ namespace UIForm
             cbxStyleCode.SelectedValue = "" + curInfo.Cells[stylecode.Index].Value;        
             cbxStone.SelectedValue = "" + curInfo.Cells[stonecode.Index].Value;
             txtgoldchi.Text = "" + curInfo.Cells[rate.Index].Tag;
-            rp5sCvHFns5.Text = "" + curInfo.Cells[remark.Index].Value;
+            txtRemark.Text = "" + curInfo.Cells[remark.Index].Value;
             if ("" + curInfo.Cells[multiflag.Index].Value == "0")
             {
                 txtGoldWeight.Text = "" + curInfo.Cells[weight.Index].Value;
@@ -388,8 +388,8 @@ namespace UIForm
 		{
             DateTime nowtime = DateTime.Now;
             string curdate = nowtime.ToString("yyyy-MM-dd");
-            string setdate = MJ7sCJ57HxO.Value.ToString("yyyy-MM-dd");
-            int diffday = CommonUtil.DateDiff(MJ7sCJ57HxO.Value, DateTime.Now);
+            string setdate = dtpSaleDate.Value.ToString("yyyy-MM-dd");
+            int diffday = CommonUtil.DateDiff(dtpSaleDate.Value, DateTime.Now);
             // A date after today is allowed only when pre-entry is checked. A date before today
             // always asks for confirmation.
             if ((!rbn_preenter.Checked && diffday > 0) || diffday < 0)   //日期与当前不同                   
@@ -406,12 +406,12 @@ namespace UIForm
                 return false;
             }
 
-            string username = iBTsgclm2rQ.Text;
+            string username = cboClerk.Text;
 
             if (string.IsNullOrEmpty(username))
             {                 
                 DialogUtil.Show("没有填写营业员");
-                iBTsgclm2rQ.Focus();
+                cboClerk.Focus();
                 return false;
             }
 

@@ -412,24 +412,24 @@ namespace UIForm
 			UIForm.日常业务.Form_商品销售_选择副推营业员 form = new 日常业务.Form_商品销售_选择副推营业员(this);
 			// The main clerk code is taken from the first sub-item of the clerk box text; the
 			// assistant codes come from the text of the two boxes and their names from the Tags.
-			form.msalecode =StringDealer.GetSubItemValue_sx(iBTsgclm2rQ.Text, 0);
-			form.ssalecode = QoasCOpS6vg.Text;
-			form.ssalecode2 = nZ1su4IEENd.Text;
+			form.msalecode =StringDealer.GetSubItemValue_sx(cboClerk.Text, 0);
+			form.ssalecode = txtAssistantClerk.Text;
+			form.ssalecode2 = txtAssistantClerk2.Text;
 			// A Tag is only read when it is set, so the form keeps its own default name otherwise.
-			if (QoasCOpS6vg.Tag != null) {
-				form.ssalename=QoasCOpS6vg.Tag.ToString();
+			if (txtAssistantClerk.Tag != null) {
+				form.ssalename=txtAssistantClerk.Tag.ToString();
 			}            
-			if (nZ1su4IEENd.Tag != null) {
-				form.ssalename2=nZ1su4IEENd.Tag.ToString();
+			if (txtAssistantClerk2.Tag != null) {
+				form.ssalename2=txtAssistantClerk2.Tag.ToString();
 			}
 			// Codes and names are written back only on OK; when the dialog is cancelled both
 			// assistant slots stay as they were.
 			if (form.ShowDialog() == DialogResult.OK)
 			{ 
-					QoasCOpS6vg.Text = form.ssalecode;
-					QoasCOpS6vg.Tag = form.ssalename;
-				nZ1su4IEENd.Text = form.ssalecode2;
-				nZ1su4IEENd.Tag = form.ssalename2;
+					txtAssistantClerk.Text = form.ssalecode;
+					txtAssistantClerk.Tag = form.ssalename;
+				txtAssistantClerk2.Text = form.ssalecode2;
+				txtAssistantClerk2.Tag = form.ssalename2;
 			}
         }
 
@@ -528,7 +528,7 @@ namespace UIForm
 				}
 			}
 			// Focus is moved away so that editing continues in another field.
-			rp5sCvHFns5.Focus();
+			txtRemark.Focus();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

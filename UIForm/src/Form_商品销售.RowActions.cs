@@ -205,7 +205,7 @@ namespace UIForm
                 if (dataGridView.Rows.Count == 0)
                 {
                     ClearWareInput();
-                    WJOsgTJtWco.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
+                    PbqShopimg.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
 
                 }
                 ReCalPrice(0);
@@ -570,7 +570,7 @@ namespace UIForm
             btn_GuaDan_begin.Text = string.Format(Analysis("zovE1b2l0JKP0bqj0Y6v"), GuaDan_num);
 
             ClearWareInput();
-            WJOsgTJtWco.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
+            PbqShopimg.Image = Resource.ImageManager.LoadImage(Analysis("FQIGCRQVASMEDRUCGCkQ"));
 
             BtnEnabled();
         }

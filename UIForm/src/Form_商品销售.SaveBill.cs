@@ -27,11 +27,11 @@ namespace UIForm
                 DialogUtil.Show(library.JkasadZj6aU(292266), library.JkasadZj6aU(14212));
                 return false;
             }
-            string saler = iBTsgclm2rQ.Text;
+            string saler = cboClerk.Text;
             if (string.IsNullOrEmpty(saler))
             {
                 DialogUtil.Show(library.JkasadZj6aU(292292));
-                iBTsgclm2rQ.Focus();
+                cboClerk.Focus();
                 return false;
             }
             byte saletypeflag = 0;
@@ -82,12 +82,12 @@ namespace UIForm
         {
             Xml2Map map1 = new Xml2Map();
             map1.SetValue(library.JkasadZj6aU(14320), SystemConfig.shopcode);
-            map1.SetValue(library.JkasadZj6aU(292644), MJ7sCJ57HxO.Value.ToString(library.JkasadZj6aU(19516)));
-            map1.SetValue(library.JkasadZj6aU(292664), Utility.StringDealer.GetSubItemValue_sx(iBTsgclm2rQ.Text, 0));
-            map1.SetValue(library.JkasadZj6aU(292682), QoasCOpS6vg.Text);
+            map1.SetValue(library.JkasadZj6aU(292644), dtpSaleDate.Value.ToString(library.JkasadZj6aU(19516)));
+            map1.SetValue(library.JkasadZj6aU(292664), Utility.StringDealer.GetSubItemValue_sx(cboClerk.Text, 0));
+            map1.SetValue(library.JkasadZj6aU(292682), txtAssistantClerk.Text);
             map1.SetValue(library.JkasadZj6aU(23422), Utility.LoginUser.UserCode);
             map1.SetValue(library.JkasadZj6aU(292700), txtTotalRealMoney.Text);
-            map1.SetValue(library.JkasadZj6aU(292732), nZ1su4IEENd.Text);
+            map1.SetValue(library.JkasadZj6aU(292732), txtAssistantClerk2.Text);
 
             double totalMoney = Utility.StringConvert.str2double2(txtTotalRealMoney.Text);
 
@@ -133,10 +133,10 @@ namespace UIForm
             map1.SetValue(library.JkasadZj6aU(292872), NvQsCIf3LUw.Text);
             map1.SetValue(library.JkasadZj6aU(292896), hoCsJIvayCV);
 
-            if (!string.IsNullOrEmpty(Lm7sCHOOoAr.SelectedValue + ""))
+            if (!string.IsNullOrEmpty(cboPayType.SelectedValue + ""))
             {
-                map1.SetValue(library.JkasadZj6aU(292920), Lm7sCHOOoAr.SelectedValue + "");
-                map1.SetValue(library.JkasadZj6aU(292940), Lm7sCHOOoAr.Text);
+                map1.SetValue(library.JkasadZj6aU(292920), cboPayType.SelectedValue + "");
+                map1.SetValue(library.JkasadZj6aU(292940), cboPayType.Text);
                 map1.SetValue(library.JkasadZj6aU(83896), nymsJrFSyTE);
             }
             else
@@ -203,10 +203,10 @@ namespace UIForm
             string payway = hxusgVRG0XO.Text;
             if (!string.IsNullOrEmpty(payway))
                 return 0;
-            payway = Lm7sCHOOoAr.SelectedValue + "";
+            payway = cboPayType.SelectedValue + "";
             if (string.IsNullOrEmpty(payway))
                 return 1;
-            DataTable dtpaytype = (DataTable)Lm7sCHOOoAr.DataSource;
+            DataTable dtpaytype = (DataTable)cboPayType.DataSource;
             if (dtpaytype == null || dtpaytype.Rows.Count == 0)
                 return 1;
             string filter = string.Format(library.JkasadZj6aU(82624), payway);
@@ -258,7 +258,7 @@ namespace UIForm
                         }
                         else
                         {
-                            SaleBillNum = UIForm.Controller.SysBillMakerController.MakeBillnum(BillType.SaleBill, MJ7sCJ57HxO.Value.ToString(library.JkasadZj6aU(19516)), out msg);
+                            SaleBillNum = UIForm.Controller.SysBillMakerController.MakeBillnum(BillType.SaleBill, dtpSaleDate.Value.ToString(library.JkasadZj6aU(19516)), out msg);
                         }
                     }
                     else
@@ -276,8 +276,8 @@ namespace UIForm
                 string xml1 = GetBillHeadXml(guid) + library.JkasadZj6aU(6) + GetPayInfoXml() + library.JkasadZj6aU(6) + Utility.DataGridViewToXml.GetDgvToXml(dataGridView);
                 //取出专柜所属门店编号
                 string yyyCode = GetCounterShopCodes();
-                string facecode = XBKsgMMrTrZ.Tag + "";
-                string vipcode = XBKsgMMrTrZ.Text.Trim();
+                string facecode = txtVipCode.Tag + "";
+                string vipcode = txtVipCode.Text.Trim();
                 if (mfmsCj0vmKN.Checked && UtbsJPE7XgH)
                 {
                     flag = UIForm.Controller.SaleHistoryInfoController.Add4LocalShop(vipcode, facecode, yyyCode, xml1, out SaleBillNum, out msg, guid);
@@ -348,12 +348,12 @@ namespace UIForm
                     return false;
                 }
 
-                string guid = CO1sJYwiOr2;
+                string guid = billGuid;
                 string xml1 = GetBillHeadXml(guid) + library.JkasadZj6aU(6) + GetPayInfoXml() + library.JkasadZj6aU(6) + Utility.DataGridViewToXml.GetDgvToXml(dataGridView);
                 //取出专柜所属门店编号
                 string yyyCode = GetCounterShopCodes();
-                string facecode = XBKsgMMrTrZ.Tag + "";
-                string vipcode = XBKsgMMrTrZ.Text.Trim();
+                string facecode = txtVipCode.Tag + "";
+                string vipcode = txtVipCode.Text.Trim();
                 flag = UIForm.Controller.SaleHistoryInfoController.Edit(vipcode, facecode, yyyCode, xml1, SaleBillNum, out msg, guid);
                 if (flag)
                 {

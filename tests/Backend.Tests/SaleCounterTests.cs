@@ -144,7 +144,7 @@ namespace Backend.Tests
             Call("AddWareToGrid", goods, goods.Rows[1], 1, 1);
 
             Assert.False((bool)Call("CheckBillData"));
-            Field<ComboBox>("iBTsgclm2rQ").Text = LoginUser.UserCode;
+            Field<ComboBox>("cboClerk").Text = LoginUser.UserCode;
             Assert.False((bool)Call("CheckBillData"));
             Assert.Equal(2, messages.Count);
 
@@ -188,7 +188,7 @@ namespace Backend.Tests
             Field<ComboBox>("KSdsCFyCXsK").Text = "光面";
             Field<ComboBox>("anTsJzP8cZ6").SelectedIndex = 2;
             Field<ComboBox>("O88sCuwXx3M").SelectedIndex = 1;
-            Field<TextBox>("dMqsgEK9Krj").Text = "J0001";
+            Field<TextBox>("txtWareCode").Text = "J0001";
             Field<TextBox>("FhtsChcynfv").Text = "1";
             Field<TextBox>("aCAsgzCjXrS").Text = "500";
             Field<TextBox>("IjPsCwLV1uI").Text = "500";
@@ -211,7 +211,7 @@ namespace Backend.Tests
         {
             DataTable goods = Goods();
             Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
-            Field<ComboBox>("iBTsgclm2rQ").Text = LoginUser.UserCode;
+            Field<ComboBox>("cboClerk").Text = LoginUser.UserCode;
             Assert.True((bool)Call("CheckBillData"));
 
             Button button = Field<Button>("YcFsC2LLv29");
@@ -227,7 +227,7 @@ namespace Backend.Tests
             string err = "";
             foreach (string code in new[] { "V001", "V002" })
                 new SqlDB().ExecNonQuerySql("insert into vipinfo (vipcardid) values ('" + code + "')", null, ref err);
-            TextBox box = Field<TextBox>("XBKsgMMrTrZ");
+            TextBox box = Field<TextBox>("txtVipCode");
             box.Text = "V002 ";
             Raise(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
             Assert.Equal("V002", box.Text);
@@ -297,10 +297,10 @@ namespace Backend.Tests
             };
             typist.Start();
 
-            Field<Button>("mlmsgjchCab").PerformClick();
+            Field<Button>("btnSelectAssistantClerk").PerformClick();
 
-            Assert.Equal("E01", Field<TextBox>("QoasCOpS6vg").Text);
-            Assert.Equal("张三", Field<TextBox>("QoasCOpS6vg").Tag);
+            Assert.Equal("E01", Field<TextBox>("txtAssistantClerk").Text);
+            Assert.Equal("张三", Field<TextBox>("txtAssistantClerk").Tag);
         }
     }
 }
