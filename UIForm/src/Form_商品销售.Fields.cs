@@ -137,9 +137,9 @@ namespace UIForm
 		private System.Windows.Forms.Label krhsg04v7UC;
 		private System.Windows.Forms.GroupBox MsgsCXPG0YQ;
 		private System.Windows.Forms.Button hNJsuZLpHyc;
-		private System.Windows.Forms.RadioButton ilssCKLAaX4;
-		private System.Windows.Forms.RadioButton TWlsCAQimuG;
-		private System.Windows.Forms.CheckBox mfmsCj0vmKN;
+		private System.Windows.Forms.RadioButton rbAfterShiftChange;
+		private System.Windows.Forms.RadioButton rbBeforeShiftChange;
+		private System.Windows.Forms.CheckBox chkBackEntry;
 		private System.Windows.Forms.Panel sXTsC7UDewu;
 		internal System.Windows.Forms.DataGridView dataGridView;
 		internal System.Windows.Forms.DataGridViewTextBoxColumn rowid;

@@ -233,9 +233,9 @@ namespace UIForm
         /// <summary>
         /// 补录框：勾选时补录选项可用（InitSaleForm 为 cbBuRu 写的同一规则）
         /// </summary>
-        private void PylsJGmZp8Z(object sender, EventArgs e)
+        private void chkBackEntry_CheckedChanged(object sender, EventArgs e)
         {
-            TWlsCAQimuG.Enabled = ilssCKLAaX4.Enabled = hNJsuZLpHyc.Enabled = mfmsCj0vmKN.Checked;
+            rbBeforeShiftChange.Enabled = rbAfterShiftChange.Enabled = hNJsuZLpHyc.Enabled = chkBackEntry.Checked;
         }
 
         /// <summary>

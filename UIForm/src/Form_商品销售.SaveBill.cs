@@ -120,9 +120,9 @@ namespace UIForm
             int isbeforeday = 0;
             if (SystemConfig.bcmode)
             {
-                if (mfmsCj0vmKN.Checked)
+                if (chkBackEntry.Checked)
                 {
-                    isbeforeday = TWlsCAQimuG.Checked ? 1 : 2;
+                    isbeforeday = rbBeforeShiftChange.Checked ? 1 : 2;
                 }
                 else
                 {
@@ -246,7 +246,7 @@ namespace UIForm
                 }
                 if (string.IsNullOrEmpty(SaleBillNum))
                 {
-                    if (mfmsCj0vmKN.Checked)
+                    if (chkBackEntry.Checked)
                     {
                         if (UtbsJPE7XgH == true)
                         {
@@ -278,7 +278,7 @@ namespace UIForm
                 string yyyCode = GetCounterShopCodes();
                 string facecode = txtVipCode.Tag + "";
                 string vipcode = txtVipCode.Text.Trim();
-                if (mfmsCj0vmKN.Checked && UtbsJPE7XgH)
+                if (chkBackEntry.Checked && UtbsJPE7XgH)
                 {
                     flag = UIForm.Controller.SaleHistoryInfoController.Add4LocalShop(vipcode, facecode, yyyCode, xml1, out SaleBillNum, out msg, guid);
                 }

@@ -236,12 +236,12 @@ namespace Backend.Tests
         [Fact]
         public void TheBackEntryBoxEnablesItsOptionsWhileChecked()
         {
-            CheckBox backEntry = Field<CheckBox>("mfmsCj0vmKN");
+            CheckBox backEntry = Field<CheckBox>("chkBackEntry");
             backEntry.Checked = true;
             Assert.True(Field<Button>("hNJsuZLpHyc").Enabled);
             backEntry.Checked = false;
             Assert.False(Field<Button>("hNJsuZLpHyc").Enabled);
-            Assert.False(Field<RadioButton>("TWlsCAQimuG").Enabled);
+            Assert.False(Field<RadioButton>("rbBeforeShiftChange").Enabled);
         }
 
         [Fact]
