@@ -26,8 +26,8 @@ namespace UIForm
 		private System.Windows.Forms.Button r7wsgRgstgv;
 		private System.Windows.Forms.Button yhFsgBr2FFu;
 		private System.Windows.Forms.Button TUusgpJLhcr;
-		private System.Windows.Forms.Button n7isg20D6V6;
-		private System.Windows.Forms.Button igksg6Qy1uv;
+		private System.Windows.Forms.Button btnHangBill;
+		private System.Windows.Forms.Button btnRecallBill;
 		private System.Windows.Forms.Button uN9sgvNTMXC;
 		private System.Windows.Forms.Button yDDsg9GYXyk;
 		private System.Windows.Forms.TableLayoutPanel U2ysCETVLD8;

@@ -222,7 +222,7 @@ namespace UIForm
         /// <summary>
         /// 销售类型按钮（六个）：当前行的销售类型取按钮的 Tag（CheckBillData 比较的类型码），再重算合计
         /// </summary>
-        private void CD0sJs7Hgov(object sender, EventArgs e)
+        private void SaleTypeButton_Click(object sender, EventArgs e)
         {
             if (dataGridView.CurrentRow == null)
                 return;
@@ -281,7 +281,7 @@ namespace UIForm
         /// <summary>
         /// 底栏：挂单
         /// </summary>
-        private void UAdstzTn4tJ(object sender, EventArgs e)
+        private void btnHangBill_Click(object sender, EventArgs e)
         {
             HangBill_Click(sender, e);
         }
@@ -289,7 +289,7 @@ namespace UIForm
         /// <summary>
         /// 底栏：调单
         /// </summary>
-        private void vSpsqSn7C4b(object sender, EventArgs e)
+        private void btnRecallBill_Click(object sender, EventArgs e)
         {
             _mtdTabChange(sender, e);
         }

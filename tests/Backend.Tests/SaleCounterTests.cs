@@ -247,7 +247,7 @@ namespace Backend.Tests
         [Fact]
         public void RecallWithNothingHeldSaysSo()
         {
-            Field<Button>("igksg6Qy1uv").PerformClick();
+            Field<Button>("btnRecallBill").PerformClick();
             Assert.Equal("出错提示|没有挂单的信息可以被检索|OK", Assert.Single(messages));
         }
 
