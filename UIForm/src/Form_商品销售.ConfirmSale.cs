@@ -22,7 +22,7 @@ namespace UIForm
             int count = dataGridView.Rows.Count;
             // An empty code means a fresh entry. A non-empty code means a row already in the grid
             // is being rewritten.
-            if (string.IsNullOrEmpty(PgHsJBSuKaD))
+            if (string.IsNullOrEmpty(editingWareCode))
             {
                 dataGridView.Rows.Add();//先添加列
                 this.dataGridView.Rows[count].DefaultCellStyle.ForeColor = System.Drawing.Color.Red;
@@ -36,7 +36,7 @@ namespace UIForm
                 // matches, that row is overwritten in place.
                 for (i = 0; i < dataGridView.Rows.Count; i++)
                 {
-                    if (dataGridView.Rows[i].Cells[warecode.Index].Value + "" == PgHsJBSuKaD)
+                    if (dataGridView.Rows[i].Cells[warecode.Index].Value + "" == editingWareCode)
                     {
                         count = i;
                     }
@@ -54,26 +54,26 @@ namespace UIForm
             // and the existing code is kept for rewritten rows.
             if (string.IsNullOrEmpty(txtWareCode.Text.Trim()))
             {
-                if (anTsJzP8cZ6.SelectedIndex == 2)
+                if (cboEntrySaleType.SelectedIndex == 2)
                 {
-                    if (string.IsNullOrEmpty(PgHsJBSuKaD))
+                    if (string.IsNullOrEmpty(editingWareCode))
                     {
                         code = SysBillMakerController.AutoMakeOldHxCode(out msg);
                     }
                     else
                     {
-                        code = PgHsJBSuKaD;
+                        code = editingWareCode;
                     }
                 }
                 else
                 {
-                    if (string.IsNullOrEmpty(PgHsJBSuKaD))
+                    if (string.IsNullOrEmpty(editingWareCode))
                     {
                         code = SysBillMakerController.AutoMakeOldCode(out msg);
                     }
                     else
                     {
-                        code = PgHsJBSuKaD;
+                        code = editingWareCode;
                     }
                 }
                 dataGridView.Rows[count].Cells[this.warecode.Index].Value = code;
@@ -82,14 +82,14 @@ namespace UIForm
             {
                 dataGridView.Rows[count].Cells[this.warecode.Index].Value = this.txtWareCode.Text.Trim();
             }
-            dataGridView.Rows[count].Cells[this.warename.Index].Value = B1vsCyVmETo.Text + IRqsCQp2l4U.Text + KSdsCFyCXsK.Text;
+            dataGridView.Rows[count].Cells[this.warename.Index].Value = cboEntryGoldCode.Text + cboEntryStoneCode.Text + cboEntryStyleCode.Text;
             // The quantity is parsed as an integer and then shown with one decimal, so "3" is
             // stored as "3.0".
-            dataGridView.Rows[count].Cells[this.amount.Index].Value = Utility.StringConvert.str2int32(FhtsChcynfv.Text).ToString("0.0");
+            dataGridView.Rows[count].Cells[this.amount.Index].Value = Utility.StringConvert.str2int32(txtEntryAmount.Text).ToString("0.0");
             dataGridView.Rows[count].Cells[this.saletype.Index].Value = getTypeName();
-            dataGridView.Rows[count].Cells[this.saletype.Index].Tag = anTsJzP8cZ6.SelectedIndex;
+            dataGridView.Rows[count].Cells[this.saletype.Index].Tag = cboEntrySaleType.SelectedIndex;
             dataGridView.Rows[count].Cells[this.waretype.Index].Value = "商";
-            dataGridView.Rows[count].Cells[this.salepricemode.Index].Value = O88sCuwXx3M.SelectedIndex;
+            dataGridView.Rows[count].Cells[this.salepricemode.Index].Value = cboEntryPriceMode.SelectedIndex;
             //计价类型
             string countersaleno = dataGridView.Rows[count].Cells[this.salepricemode.Index].Value + "";
             // Any index other than 0, 1 or 2, including -1 when nothing is selected, is labelled
@@ -98,35 +98,35 @@ namespace UIForm
             else if (countersaleno == "1") dataGridView.Rows[count].Cells[this.salepricemodename.Index].Value = "称重克价";
             else if (countersaleno == "2") dataGridView.Rows[count].Cells[this.salepricemodename.Index].Value = "单件价";
             else dataGridView.Rows[count].Cells[this.salepricemodename.Index].Value = "称重克价";
-            dataGridView.Rows[count].Cells[this.countername.Index].Value = alGsCCs2wjh.Text;
-            dataGridView.Rows[count].Cells[this.countername.Index].Tag = alGsCCs2wjh.SelectedValue + "";
-            dataGridView.Rows[count].Cells[this.classcode.Index].Value = m4HsCgylJsZ.SelectedValue + "";
-            dataGridView.Rows[count].Cells[this.goldcode.Index].Value = B1vsCyVmETo.SelectedValue + "";
-            dataGridView.Rows[count].Cells[this.stonecode.Index].Value = IRqsCQp2l4U.SelectedValue + "";
-            dataGridView.Rows[count].Cells[this.stylecode.Index].Value = KSdsCFyCXsK.SelectedValue + "";
-            dataGridView.Rows[count].Cells[this.salefeeunit.Index].Value = xPhsCM14bkA.SelectedIndex;
+            dataGridView.Rows[count].Cells[this.countername.Index].Value = cboEntryCounter.Text;
+            dataGridView.Rows[count].Cells[this.countername.Index].Tag = cboEntryCounter.SelectedValue + "";
+            dataGridView.Rows[count].Cells[this.classcode.Index].Value = cboEntryClassCode.SelectedValue + "";
+            dataGridView.Rows[count].Cells[this.goldcode.Index].Value = cboEntryGoldCode.SelectedValue + "";
+            dataGridView.Rows[count].Cells[this.stonecode.Index].Value = cboEntryStoneCode.SelectedValue + "";
+            dataGridView.Rows[count].Cells[this.stylecode.Index].Value = cboEntryStyleCode.SelectedValue + "";
+            dataGridView.Rows[count].Cells[this.salefeeunit.Index].Value = cboEntryFeeUnit.SelectedIndex;
 
-            double goldprice = Utility.StringConvert.str2double(zGksgWk7nu3.Text);
-            if (anTsJzP8cZ6.SelectedIndex == 2)//旧货类型
+            double goldprice = Utility.StringConvert.str2double(txtFlowDiscount.Text);
+            if (cboEntrySaleType.SelectedIndex == 2)//旧货类型
             {
-                if (O88sCuwXx3M.SelectedIndex == 0)
+                if (cboEntryPriceMode.SelectedIndex == 0)
                 {
                     dataGridView.Rows[count].Cells[this.multiflag.Index].Value = "1";
-                    dataGridView.Rows[count].Cells[this.weight.Index].Value = o9MsCZF5t62.Text;
-                    dataGridView.Rows[count].Cells[this.salegoldprice.Index].Value = KxDsCnPL4ZU.Text;
+                    dataGridView.Rows[count].Cells[this.weight.Index].Value = txtEntryWeight.Text;
+                    dataGridView.Rows[count].Cells[this.salegoldprice.Index].Value = txtEntryGramPrice.Text;
 
                     // The converted weight is the entered weight divided by a tenth of the flow
                     // discount. For example, 5 g at a discount of 8 gives 5 / 0.8 = 6.25 g. A zero
                     // discount leaves the weight as entered, which avoids a division by zero.
-                    double realweight = Utility.StringConvert.str2double(o9MsCZF5t62.Text);
+                    double realweight = Utility.StringConvert.str2double(txtEntryWeight.Text);
                     if (goldprice != 0)
                     {
                         realweight = realweight / (goldprice / 10);//按金价折算一下实际重量
                     }
                     dataGridView.Rows[count].Cells[this.oldweight.Index].Value = realweight.ToString(SystemConfig.WeightFormat);//旧货折算重量
-                    double goldbackweight = Utility.StringConvert.str2double(kS7sCVZQYc6.Text);
+                    double goldbackweight = Utility.StringConvert.str2double(txtExtraWeight.Text);
                     // The old cost is weight times gram price. For example, 6 g at 300 gives 1800.
-                    double selloldmoney = Utility.StringConvert.str2double(o9MsCZF5t62.Text) * Utility.StringConvert.str2double(KxDsCnPL4ZU.Text);
+                    double selloldmoney = Utility.StringConvert.str2double(txtEntryWeight.Text) * Utility.StringConvert.str2double(txtEntryGramPrice.Text);
                     dataGridView.Rows[count].Cells[this.salepriceone.Index].Value = SystemConfig.ToMoney4Yuan(selloldmoney);//旧成本
                     double canuseprice = 0;
                     // With Tag "0", the whole fee is charged to this row. Otherwise the fee is
@@ -136,18 +136,18 @@ namespace UIForm
                     // nothing is divided by zero.
                     if (wYMsgPeGUFL.Tag + "" == "0")
                     {
-                        canuseprice = Utility.StringConvert.str2double(lhjsCtFBv9C.Text);
+                        canuseprice = Utility.StringConvert.str2double(txtEntryFee.Text);
                     }
                     else
                     {
-                        double allweight = Utility.StringConvert.str2double(o9MsCZF5t62.Text) + Utility.StringConvert.str2double(kS7sCVZQYc6.Text);
+                        double allweight = Utility.StringConvert.str2double(txtEntryWeight.Text) + Utility.StringConvert.str2double(txtExtraWeight.Text);
                         if (allweight == 0)
                         {
-                            canuseprice = Utility.StringConvert.str2double(lhjsCtFBv9C.Text);
+                            canuseprice = Utility.StringConvert.str2double(txtEntryFee.Text);
                         }
                         else
                         {
-                            canuseprice = Utility.StringConvert.str2double(o9MsCZF5t62.Text) / allweight * Utility.StringConvert.str2double(lhjsCtFBv9C.Text);
+                            canuseprice = Utility.StringConvert.str2double(txtEntryWeight.Text) / allweight * Utility.StringConvert.str2double(txtEntryFee.Text);
                         }
                         
                         
@@ -167,7 +167,7 @@ namespace UIForm
 
                     dataGridView.Rows[count].Cells[this.fcsaleprice.Index].Value = "0";
                     dataGridView.Rows[count].Cells[this.fee.Index].Value = canuseprice.ToString(SystemConfig.SaleMoney4yuanFormat);
-                    dataGridView.Rows[count].Cells[this.fee2.Index].Value = VlysCDHifmC.Text;
+                    dataGridView.Rows[count].Cells[this.fee2.Index].Value = txtEntryFee2.Text;
 
                     //如果附加克重
                     if (goldbackweight > 0)
@@ -185,7 +185,7 @@ namespace UIForm
                         this.dataGridView.Rows[row2].DefaultCellStyle.ForeColor = System.Drawing.Color.Red;
                         this.dataGridView.Rows[row2].Cells[this.rowid.Index].Value = row2 + 1;
                         this.dataGridView.Rows[row2].Cells[this.warecode.Index].Value = SysBillMakerController.AutoMakeOldCode(out string ss1);
-                        this.dataGridView.Rows[row2].Cells[this.warename.Index].Value = B1vsCyVmETo.Text + IRqsCQp2l4U.Text + KSdsCFyCXsK.Text;
+                        this.dataGridView.Rows[row2].Cells[this.warename.Index].Value = cboEntryGoldCode.Text + cboEntryStoneCode.Text + cboEntryStyleCode.Text;
                         this.dataGridView.Rows[row2].Cells[this.amount.Index].Value = "1";
                         this.dataGridView.Rows[row2].Cells[this.saletype.Index].Value = "长回克重";
                         // Tag 3 matches the sale-type index for extra reclaimed weight, the branch
@@ -196,9 +196,9 @@ namespace UIForm
 
                         // This rate value is replaced by the computed rate further down. The Tag
                         // keeps the flow discount text.
-                        this.dataGridView.Rows[row2].Cells[this.rate.Index].Value = zGksgWk7nu3.Text;
-                        this.dataGridView.Rows[row2].Cells[this.rate.Index].Tag = zGksgWk7nu3.Text;
-                        this.dataGridView.Rows[row2].Cells[this.salepricemode.Index].Value = O88sCuwXx3M.SelectedIndex;
+                        this.dataGridView.Rows[row2].Cells[this.rate.Index].Value = txtFlowDiscount.Text;
+                        this.dataGridView.Rows[row2].Cells[this.rate.Index].Tag = txtFlowDiscount.Text;
+                        this.dataGridView.Rows[row2].Cells[this.salepricemode.Index].Value = cboEntryPriceMode.SelectedIndex;
                         //计价类型
                         string countersaleno2 = dataGridView.Rows[row2].Cells[this.salepricemode.Index].Value + "";
                         if (countersaleno2 == "0") dataGridView.Rows[row2].Cells[this.salepricemodename.Index].Value = "克价";
@@ -206,22 +206,22 @@ namespace UIForm
                         else if (countersaleno2 == "2") dataGridView.Rows[row2].Cells[this.salepricemodename.Index].Value = "单件价";
                         else dataGridView.Rows[row2].Cells[this.salepricemodename.Index].Value = "称重克价";
 
-                        this.dataGridView.Rows[row2].Cells[this.countername.Index].Value = alGsCCs2wjh.Text;
-                        this.dataGridView.Rows[row2].Cells[this.countername.Index].Tag = alGsCCs2wjh.SelectedValue;
-                        this.dataGridView.Rows[row2].Cells[this.goldcode.Index].Value = B1vsCyVmETo.SelectedValue;
-                        this.dataGridView.Rows[row2].Cells[this.stonecode.Index].Value = IRqsCQp2l4U.SelectedValue;
-                        this.dataGridView.Rows[row2].Cells[this.stylecode.Index].Value = KSdsCFyCXsK.SelectedValue;
-                        this.dataGridView.Rows[row2].Cells[this.classcode.Index].Value = m4HsCgylJsZ.SelectedValue;
+                        this.dataGridView.Rows[row2].Cells[this.countername.Index].Value = cboEntryCounter.Text;
+                        this.dataGridView.Rows[row2].Cells[this.countername.Index].Tag = cboEntryCounter.SelectedValue;
+                        this.dataGridView.Rows[row2].Cells[this.goldcode.Index].Value = cboEntryGoldCode.SelectedValue;
+                        this.dataGridView.Rows[row2].Cells[this.stonecode.Index].Value = cboEntryStoneCode.SelectedValue;
+                        this.dataGridView.Rows[row2].Cells[this.stylecode.Index].Value = cboEntryStyleCode.SelectedValue;
+                        this.dataGridView.Rows[row2].Cells[this.classcode.Index].Value = cboEntryClassCode.SelectedValue;
                         // This old weight is replaced by the converted weight at the end of this
                         // block.
                         this.dataGridView.Rows[row2].Cells[this.oldweight.Index].Value = aCAsgzCjXrS.Text;
-                        this.dataGridView.Rows[row2].Cells[this.weight.Index].Value = kS7sCVZQYc6.Text;
-                        this.dataGridView.Rows[row2].Cells[this.salegoldprice.Index].Value = cGgsCfVwDdb.Text;
+                        this.dataGridView.Rows[row2].Cells[this.weight.Index].Value = txtExtraWeight.Text;
+                        this.dataGridView.Rows[row2].Cells[this.salegoldprice.Index].Value = txtExtraGramPrice.Text;
 
 
 
-                        double leftweight = Utility.StringConvert.str2double(kS7sCVZQYc6.Text);
-                        double leftgoldprice = Utility.StringConvert.str2double(cGgsCfVwDdb.Text);
+                        double leftweight = Utility.StringConvert.str2double(txtExtraWeight.Text);
+                        double leftgoldprice = Utility.StringConvert.str2double(txtExtraGramPrice.Text);
                         double leftoldmoney = leftweight * leftgoldprice;
                         this.dataGridView.Rows[row2].Cells[this.salepriceone.Index].Value = leftoldmoney.ToString(SystemConfig.SaleMoney4yuanFormat);
                         // The extra row takes the remaining share of the fee. With Tag "0" the
@@ -234,14 +234,14 @@ namespace UIForm
                         }
                         else
                         {
-                            double allweight2 = Utility.StringConvert.str2double(o9MsCZF5t62.Text) + Utility.StringConvert.str2double(kS7sCVZQYc6.Text);
+                            double allweight2 = Utility.StringConvert.str2double(txtEntryWeight.Text) + Utility.StringConvert.str2double(txtExtraWeight.Text);
                             if (allweight2 == 0)
                             {
                                 canuseprice = 0;
                             }
                             else
                             {
-                                canuseprice = Utility.StringConvert.str2double(kS7sCVZQYc6.Text) / allweight2 * Utility.StringConvert.str2double(lhjsCtFBv9C.Text);
+                                canuseprice = Utility.StringConvert.str2double(txtExtraWeight.Text) / allweight2 * Utility.StringConvert.str2double(txtEntryFee.Text);
                             }
                         }
                         // The rate uses the same scale of 10 as the main row. A zero value leaves
@@ -258,13 +258,13 @@ namespace UIForm
 
                         dataGridView.Rows[row2].Cells[this.fcsaleprice.Index].Value = "0";
                         dataGridView.Rows[row2].Cells[this.fee.Index].Value = canuseprice.ToString(SystemConfig.SaleMoney4yuanFormat);
-                        dataGridView.Rows[row2].Cells[this.fee2.Index].Value = VlysCDHifmC.Text;
+                        dataGridView.Rows[row2].Cells[this.fee2.Index].Value = txtEntryFee2.Text;
 
                         this.dataGridView.Rows[row2].Cells[this.salecost.Index].Value = realmoney.ToString(SystemConfig.SaleMoney4yuanFormat);//成本金额
 
                         // The extra weight is converted with the same formula as the main row,
                         // weight / (discount / 10).
-                        double xg = Utility.StringConvert.str2double(kS7sCVZQYc6.Text);
+                        double xg = Utility.StringConvert.str2double(txtExtraWeight.Text);
 
                         if (goldprice != 0)
                         {
@@ -283,8 +283,8 @@ namespace UIForm
                     dataGridView.Rows[count].Cells[this.salepriceone.Index].Value = aCAsgzCjXrS.Text;
                     double str旧现价克重 = Utility.StringConvert.str2double(aCAsgzCjXrS.Text);
                     double str旧货成本金额 = Utility.StringConvert.str2double(IjPsCwLV1uI.Text);
-                    double str旧货折价金额2 = Utility.StringConvert.str2double2(VlysCDHifmC.Text);
-                    double str旧货折价减免金额 = Utility.StringConvert.str2double2(lhjsCtFBv9C.Text);
+                    double str旧货折价金额2 = Utility.StringConvert.str2double2(txtEntryFee2.Text);
+                    double str旧货折价减免金额 = Utility.StringConvert.str2double2(txtEntryFee.Text);
                     double str旧货折价金额 = Utility.StringConvert.Diff(str旧货成本金额, str旧货折价金额2, str旧货折价减免金额);
                     double str旧货折扣 = 10;
                     // The rate is that amount divided by the value in aCAsgzCjXrS, times 10. It
@@ -293,31 +293,31 @@ namespace UIForm
                     dataGridView.Rows[count].Cells[this.rate.Index].Value = str旧货折扣.ToString("0.0");
                     dataGridView.Rows[count].Cells[this.realmoney.Index].Value = str旧货折价金额.ToString(SystemConfig.SaleMoney4yuanFormat);//旧货折扣
                     dataGridView.Rows[count].Cells[this.fcsaleprice.Index].Value = "0";
-                    dataGridView.Rows[count].Cells[this.fee.Index].Value = lhjsCtFBv9C.Text;
-                    dataGridView.Rows[count].Cells[this.fee2.Index].Value = VlysCDHifmC.Text;
+                    dataGridView.Rows[count].Cells[this.fee.Index].Value = txtEntryFee.Text;
+                    dataGridView.Rows[count].Cells[this.fee2.Index].Value = txtEntryFee2.Text;
 
                 }
                 // For trade-ins, the cost amount always mirrors the discounted amount just
                 // written. This applies to both pricing branches.
                 dataGridView.Rows[count].Cells[this.salecost.Index].Value = dataGridView.Rows[count].Cells[this.realmoney.Index].Value;
             }
-            else if (anTsJzP8cZ6.SelectedIndex == 3)
+            else if (cboEntrySaleType.SelectedIndex == 3)
             {
                 //0,普通1，赠品2，回收 3 回收时的长回克重
-                if (O88sCuwXx3M.SelectedIndex == 0)
+                if (cboEntryPriceMode.SelectedIndex == 0)
                 {
                     dataGridView.Rows[count].Cells[this.multiflag.Index].Value = "1";
-                    dataGridView.Rows[count].Cells[this.weight.Index].Value = kS7sCVZQYc6.Text;
-                    dataGridView.Rows[count].Cells[this.salegoldprice.Index].Value = cGgsCfVwDdb.Text;
+                    dataGridView.Rows[count].Cells[this.weight.Index].Value = txtExtraWeight.Text;
+                    dataGridView.Rows[count].Cells[this.salegoldprice.Index].Value = txtExtraGramPrice.Text;
 
                     // The cost is the extra weight times its price. For example, 2 g at 300 gives
                     // 600.
-                    double weighttest = Utility.StringConvert.str2double(kS7sCVZQYc6.Text);
-                    double goldpricetest = Utility.StringConvert.str2double(cGgsCfVwDdb.Text);
+                    double weighttest = Utility.StringConvert.str2double(txtExtraWeight.Text);
+                    double goldpricetest = Utility.StringConvert.str2double(txtExtraGramPrice.Text);
                     dataGridView.Rows[count].Cells[this.salepriceone.Index].Value = SystemConfig.ToMoney4Yuan(weighttest * goldpricetest);
                     dataGridView.Rows[count].Cells[this.oldweight.Index].Value = aCAsgzCjXrS.Text;
 
-                    double str工费 = Utility.StringConvert.str2double2(lhjsCtFBv9C.Text);
+                    double str工费 = Utility.StringConvert.str2double2(txtEntryFee.Text);
                     double str成本金额 = Utility.StringConvert.str2double2(IjPsCwLV1uI.Text);
                     // The amount is the cost minus the fee. The rate below is that amount over the
                     // cost, times 10. It stays at 10 when the cost is zero.
@@ -342,8 +342,8 @@ namespace UIForm
 
                     double str现价克重 = Utility.StringConvert.str2double(aCAsgzCjXrS.Text);
                     double str成本金额 = Utility.StringConvert.str2double(IjPsCwLV1uI.Text);
-                    double str工费费用 = Utility.StringConvert.str2double2(VlysCDHifmC.Text);
-                    double str工费 = Utility.StringConvert.str2double2(lhjsCtFBv9C.Text);
+                    double str工费费用 = Utility.StringConvert.str2double2(txtEntryFee2.Text);
+                    double str工费 = Utility.StringConvert.str2double2(txtEntryFee.Text);
                     // Both fee fields are taken off the cost. The rate is then taken against the
                     // value in aCAsgzCjXrS, as in the trade-in branch.
                     double str折价金额 = Utility.StringConvert.Diff(str成本金额, str工费费用, str工费);
@@ -354,14 +354,14 @@ namespace UIForm
                     dataGridView.Rows[count].Cells[this.realmoney.Index].Value = str折价金额.ToString(SystemConfig.SaleMoney4yuanFormat);
                 }
                 dataGridView.Rows[count].Cells[this.fcsaleprice.Index].Value = "0";
-                dataGridView.Rows[count].Cells[this.fee.Index].Value = lhjsCtFBv9C.Text;
-                dataGridView.Rows[count].Cells[this.fee2.Index].Value = VlysCDHifmC.Text;
+                dataGridView.Rows[count].Cells[this.fee.Index].Value = txtEntryFee.Text;
+                dataGridView.Rows[count].Cells[this.fee2.Index].Value = txtEntryFee2.Text;
                 dataGridView.Rows[count].Cells[this.salecost.Index].Value = dataGridView.Rows[count].Cells[this.realmoney.Index].Value;
             }
 
             // This Tag is set on the row at count only. The extra-weight row got its Tag when it
             // was filled.
-            dataGridView.Rows[count].Cells[rate.Index].Tag = zGksgWk7nu3.Text.Trim();
+            dataGridView.Rows[count].Cells[rate.Index].Tag = txtFlowDiscount.Text.Trim();
             dataGridView.Rows[count].Cells[this.remark.Index].Value = txtRemark.Text.Trim();
         }
 
@@ -373,22 +373,22 @@ namespace UIForm
         private void button确认销售_Click(object sender, EventArgs e)
         {
             //判断是否输入
-            if (Utility.StringConvert.str2double2(this.FhtsChcynfv.Text) <= 0)
+            if (Utility.StringConvert.str2double2(this.txtEntryAmount.Text) <= 0)
             {
                 DialogUtil.Show("商品数量不能为0!", "提示");
-                this.FhtsChcynfv.Focus();
+                this.txtEntryAmount.Focus();
                 return;
             }
-            if (string.IsNullOrEmpty(this.alGsCCs2wjh.SelectedValue + ""))
+            if (string.IsNullOrEmpty(this.cboEntryCounter.SelectedValue + ""))
             {
                 DialogUtil.Show("商品柜台名称不能为空!", "提示");
-                this.alGsCCs2wjh.Focus();
+                this.cboEntryCounter.Focus();
                 return;
             }
-            if (string.IsNullOrEmpty(this.m4HsCgylJsZ.SelectedValue + ""))
+            if (string.IsNullOrEmpty(this.cboEntryClassCode.SelectedValue + ""))
             {
                 DialogUtil.Show("商品类别不能为空!", "提示");
-                this.m4HsCgylJsZ.Focus();
+                this.cboEntryClassCode.Focus();
                 return;
             }
             if (Utility.StringConvert.str2double(this.aCAsgzCjXrS.Text.Trim()) == 0)
@@ -397,31 +397,31 @@ namespace UIForm
                 this.aCAsgzCjXrS.Focus();
                 return;
             }
-            if (this.B1vsCyVmETo.Text.Length == 0)
+            if (this.cboEntryGoldCode.Text.Length == 0)
             {
                 DialogUtil.Show("请输入成色!", "提示");
-                this.B1vsCyVmETo.Focus();
+                this.cboEntryGoldCode.Focus();
                 return;
             }
-            if (this.KSdsCFyCXsK.Text.Length == 0)
+            if (this.cboEntryStyleCode.Text.Length == 0)
             {
                 DialogUtil.Show("请输入粒度!", "提示");
-                this.KSdsCFyCXsK.Focus();
+                this.cboEntryStyleCode.Focus();
                 return;
             }
             // A weight without a gram price would price the trade-in at zero, so the price is
             // required once a weight is entered.
-            if (Utility.StringConvert.str2double(this.o9MsCZF5t62.Text) > 0 && Utility.StringConvert.str2double(this.KxDsCnPL4ZU.Text) <= 0)
+            if (Utility.StringConvert.str2double(this.txtEntryWeight.Text) > 0 && Utility.StringConvert.str2double(this.txtEntryGramPrice.Text) <= 0)
             {
                 DialogUtil.Show("请输入克重金额!", "提示");
-                this.KxDsCnPL4ZU.Focus();
+                this.txtEntryGramPrice.Focus();
                 return;
             }
             // The same rule applies to the extra reclaimed weight and its price.
-            if (Utility.StringConvert.str2double(this.kS7sCVZQYc6.Text) > 0 && Utility.StringConvert.str2double(this.cGgsCfVwDdb.Text) <= 0)
+            if (Utility.StringConvert.str2double(this.txtExtraWeight.Text) > 0 && Utility.StringConvert.str2double(this.txtExtraGramPrice.Text) <= 0)
             {
                 DialogUtil.Show("请输入现价金额!", "提示");
-                this.cGgsCfVwDdb.Focus();
+                this.txtExtraGramPrice.Focus();
                 return;
             }
             // The remark is limited to 50 characters after trimming, the same trimmed text stored
@@ -432,7 +432,7 @@ namespace UIForm
                 return;
             }
             //商品销售
-            if (Utility.StringConvert.str2double(this.zGksgWk7nu3.Text) == 0)
+            if (Utility.StringConvert.str2double(this.txtFlowDiscount.Text) == 0)
             {
                 DialogResult ret = DialogUtil.Question("流水折扣为0,确定销售！", "提示");
                 if (ret != DialogResult.Yes) return;
@@ -440,16 +440,16 @@ namespace UIForm
 
             if (this.wYMsgPeGUFL.Text == "设为旧货")
             {
-                if (this.O88sCuwXx3M.SelectedIndex == 0)
+                if (this.cboEntryPriceMode.SelectedIndex == 0)
                 {
                     // A zero weight here asks for confirmation. Only an explicit No cancels the
                     // sale.
-                    if (Utility.StringConvert.str2double2(this.o9MsCZF5t62.Text) == 0)
+                    if (Utility.StringConvert.str2double2(this.txtEntryWeight.Text) == 0)
                     {
                         DialogResult ret = DialogUtil.Question("普通货克重输入为0, 确定销售！", "提示");
                         if (ret == DialogResult.No)
                         {
-                            this.o9MsCZF5t62.Focus();
+                            this.txtEntryWeight.Focus();
                             return;
                         }
                     }
@@ -473,9 +473,9 @@ namespace UIForm
             ReCalPrice(0);
             // Resets the form to sale type 0 with Tag "0" and an empty code, so the next entry
             // creates a new row instead of rewriting this one.
-            anTsJzP8cZ6.SelectedIndex = 0;
+            cboEntrySaleType.SelectedIndex = 0;
             wYMsgPeGUFL.Tag = "0";
-            PgHsJBSuKaD = string.Empty;
+            editingWareCode = string.Empty;
             this.I1NsCU57C2R.Text = "设为旧货";
         }
 

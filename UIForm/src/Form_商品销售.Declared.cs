@@ -127,7 +127,7 @@ namespace UIForm
 		private string m_Warecode;
 		private string curInputCardNo;
 		private string selectnobilltype;
-		private string PgHsJBSuKaD;
+		private string editingWareCode;
 		private string oldbillcountid;
 		private string g6bsJaU3qFs;
 		private string hoCsJIvayCV;

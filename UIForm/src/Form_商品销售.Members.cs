@@ -98,7 +98,7 @@ namespace UIForm
 
         private string getTypeName()
         {
-            return anTsJzP8cZ6.Text;
+            return cboEntrySaleType.Text;
         }
 
         private double GetTotalWeight()
@@ -249,7 +249,7 @@ namespace UIForm
         /// <summary>
         /// 旧料录入栏：确认
         /// </summary>
-        private void ntGsJfTJrTO(object sender, EventArgs e)
+        private void btnEntryConfirm_Click(object sender, EventArgs e)
         {
             button确认销售_Click(sender, e);
         }
@@ -257,7 +257,7 @@ namespace UIForm
         /// <summary>
         /// 旧料录入栏：重置
         /// </summary>
-        private void trbsJ4ffVij(object sender, EventArgs e)
+        private void btnEntryReset_Click(object sender, EventArgs e)
         {
             button重置_Click(sender, e);
         }
@@ -265,7 +265,7 @@ namespace UIForm
         /// <summary>
         /// 四个下拉框：不接受键入
         /// </summary>
-        private void wRasqPnS1qK(object sender, KeyPressEventArgs e)
+        private void DropDownCombo_KeyPress(object sender, KeyPressEventArgs e)
         {
             Form_商品销售_KeyPress(sender, e);
         }
@@ -273,7 +273,7 @@ namespace UIForm
         /// <summary>
         /// 四个下拉框：单击即展开列表
         /// </summary>
-        private void XLBsqWYRTfo(object sender, EventArgs e)
+        private void DropDownCombo_Click(object sender, EventArgs e)
         {
             CboBillSource_DropDown(sender, e);
         }

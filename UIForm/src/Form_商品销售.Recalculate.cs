@@ -20,7 +20,7 @@ namespace UIForm
             {
                 TextBox txt = a as TextBox;
 
-                if (txt == aCAsgzCjXrS || txt == kS7sCVZQYc6 || txt == o9MsCZF5t62)
+                if (txt == aCAsgzCjXrS || txt == txtExtraWeight || txt == txtEntryWeight)
                 {
                     txt.Text = StringConvert.str2double(txt.Text.Trim()).ToString(SystemConfig.WeightFormat);
                 }
@@ -33,32 +33,32 @@ namespace UIForm
             
 			// The discount field holds tenths (8 means 80%), so it is divided by 10 and capped at
 			// 1; it is never raised, so a negative entry stays negative.
-			double discount = StringConvert.str2double(zGksgWk7nu3.Text.Trim()) / 10;
+			double discount = StringConvert.str2double(txtFlowDiscount.Text.Trim()) / 10;
 			if (discount > 1)
 			{
 				discount = 1;
 			}
-			if (this.anTsJzP8cZ6.SelectedIndex == 2)
+			if (this.cboEntrySaleType.SelectedIndex == 2)
 			{
-				if (this.O88sCuwXx3M.SelectedIndex == 0)
+				if (this.cboEntryPriceMode.SelectedIndex == 0)
 				{
 					double price = 0;
 					double weight = 0;
 					weight = StringConvert.str2double(aCAsgzCjXrS.Text.Trim()) * discount;	//重量=重量*商品折扣
-                    o9MsCZF5t62.Text = weight.ToString(SystemConfig.WeightFormat);
+                    txtEntryWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 
-					if (this.xPhsCM14bkA.SelectedIndex == 0)
+					if (this.cboEntryFeeUnit.SelectedIndex == 0)
 					{
 						// In weight sale-price mode the total is based on the formatted weight
 						// text just written to the box, so it follows the displayed rounding
 						// rather than the raw product.
 						if (Convert.ToString(wYMsgPeGUFL.Tag) == SystemConfig.SalePriceModeWeight)
 						{
-							price = StringConvert.str2double(o9MsCZF5t62.Text) * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+							price = StringConvert.str2double(txtEntryWeight.Text) * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 						}
 						else
 						{
-							price = weight * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+							price = weight * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 						}
 
 					}
@@ -66,65 +66,65 @@ namespace UIForm
 					{
 						// In the other unit mode the line total is the unit price scaled only by
 						// the discount, not by weight.
-						price = discount * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+						price = discount * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 					}
-					double amount = weight * StringConvert.str2double(this.KxDsCnPL4ZU.Text.Trim()) + StringConvert.str2double(this.kS7sCVZQYc6.Text.Trim()) * StringConvert.str2double(cGgsCfVwDdb.Text.Trim());
+					double amount = weight * StringConvert.str2double(this.txtEntryGramPrice.Text.Trim()) + StringConvert.str2double(this.txtExtraWeight.Text.Trim()) * StringConvert.str2double(txtExtraGramPrice.Text.Trim());
 
 					double payAmount = amount;
 
-					lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+					txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 					IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
 					YYesCYk3kDv.Text = SystemConfig.ToMoney4Yuan(amount, "f2");
 				}
-				else if (this.O88sCuwXx3M.SelectedIndex == 1)
+				else if (this.cboEntryPriceMode.SelectedIndex == 1)
 				{
 					this.YYesCYk3kDv.Text = this.aCAsgzCjXrS.Text.Trim();
 					double netContent = StringConvert.str2double(YYesCYk3kDv.Text.Trim());
 					// The amount to pay is the net content after discount, minus the value in
-					// VlysCDHifmC and minus the total currently shown, so the total must already
+					// txtEntryFee2 and minus the total currently shown, so the total must already
 					// be set before this runs.
-					double payAmount = netContent * discount - StringConvert.str2double(this.VlysCDHifmC.Text.Trim()) - StringConvert.str2double(this.lhjsCtFBv9C.Text.Trim());
+					double payAmount = netContent * discount - StringConvert.str2double(this.txtEntryFee2.Text.Trim()) - StringConvert.str2double(this.txtEntryFee.Text.Trim());
 
 					this.IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
 
 				}
 			}
-			else if (this.anTsJzP8cZ6.SelectedIndex == 3)
+			else if (this.cboEntrySaleType.SelectedIndex == 3)
 			{
-				if (this.O88sCuwXx3M.SelectedIndex == 0)
+				if (this.cboEntryPriceMode.SelectedIndex == 0)
 				{
 					double weight = StringConvert.str2double(aCAsgzCjXrS.Text.Trim()) * discount;
 
 					double price = 0;
-					if (this.xPhsCM14bkA.SelectedIndex == 0)
+					if (this.cboEntryFeeUnit.SelectedIndex == 0)
 					{
-						price = weight * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+						price = weight * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 					}
 					else
 					{
-						price = discount * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+						price = discount * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 					}
 
 					// The amount and the amount to pay are the same here: weight times the
 					// excess-price field.
-					double amount = weight * StringConvert.str2double(cGgsCfVwDdb.Text.Trim());
-					double payAmount = weight * StringConvert.str2double(cGgsCfVwDdb.Text.Trim());
+					double amount = weight * StringConvert.str2double(txtExtraGramPrice.Text.Trim());
+					double payAmount = weight * StringConvert.str2double(txtExtraGramPrice.Text.Trim());
 
 					this.IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
-					this.lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+					this.txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 
 					// Here the discounted weight is written into the excess-weight box.
-					this.kS7sCVZQYc6.Text = weight.ToString(SystemConfig.WeightFormat);
+					this.txtExtraWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 
 					this.YYesCYk3kDv.Text = SystemConfig.ToMoney4Yuan(amount, "f2");
 				}
-				else if (this.O88sCuwXx3M.SelectedIndex == 1)
+				else if (this.cboEntryPriceMode.SelectedIndex == 1)
 				{
 					this.YYesCYk3kDv.Text = aCAsgzCjXrS.Text.Trim();
 
 					double netContent = StringConvert.str2double(YYesCYk3kDv.Text.Trim());
-					double price = discount * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
-					this.lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+					double price = discount * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
+					this.txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 					double payAmount = netContent * discount;
 
 					// Unlike the other branches, this one formats with f2 directly instead of
@@ -147,7 +147,7 @@ namespace UIForm
             {
                 TextBox txt = a as TextBox;
 
-                if (txt == aCAsgzCjXrS || txt == kS7sCVZQYc6 || txt == o9MsCZF5t62)
+                if (txt == aCAsgzCjXrS || txt == txtExtraWeight || txt == txtEntryWeight)
                 {
                     txt.Text = StringConvert.str2double(txt.Text.Trim()).ToString(SystemConfig.WeightFormat);
                 }
@@ -159,14 +159,14 @@ namespace UIForm
             #endregion
 
 			// Same tenths-based discount as in the weight recalculation, capped at 1.
-			double discount = StringConvert.str2double(zGksgWk7nu3.Text.Trim()) / 10;
+			double discount = StringConvert.str2double(txtFlowDiscount.Text.Trim()) / 10;
 			if (discount > 1)
 			{
 				discount = 1;
 			}
-			if (this.anTsJzP8cZ6.SelectedIndex == 2)
+			if (this.cboEntrySaleType.SelectedIndex == 2)
 			{
-				if (this.O88sCuwXx3M.SelectedIndex == 0)
+				if (this.cboEntryPriceMode.SelectedIndex == 0)
 				{
 					double visualAmount = 0;
 					double actualWeight = 0;
@@ -178,7 +178,7 @@ namespace UIForm
 					byte calcResult = Tv5sqOAAK0b(ref visualAmount, ref actualWeight);
 					if (calcResult == 1)//可以计算计重商品
 					{
-						double salePrice = StringConvert.str2double(KxDsCnPL4ZU.Text);
+						double salePrice = StringConvert.str2double(txtEntryGramPrice.Text);
 						if (salePrice != 0)
 						{
 							// This value is overwritten further down by the recalculated amount
@@ -188,20 +188,20 @@ namespace UIForm
 							// When the actual-weight box is tagged SW03001, a weight already in it
 							// is kept, and only a zero value is replaced by the discounted net
 							// content.
-							if (Convert.ToString(o9MsCZF5t62.Tag) == SystemConfig.SW03001)
+							if (Convert.ToString(txtEntryWeight.Tag) == SystemConfig.SW03001)
 							{
-								weight = StringConvert.str2double(o9MsCZF5t62.Text);
+								weight = StringConvert.str2double(txtEntryWeight.Text);
 
 								if (weight == 0)
 								{
 									weight = StringConvert.str2double(this.aCAsgzCjXrS.Text.Trim()) * discount;
-									this.o9MsCZF5t62.Text = weight.ToString(SystemConfig.WeightFormat);
+									this.txtEntryWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 								}
 							}
 							else
 							{
 								weight = StringConvert.str2double(this.aCAsgzCjXrS.Text.Trim()) * discount;	//重量=重量*商品折扣
-								this.o9MsCZF5t62.Text = weight.ToString(SystemConfig.WeightFormat);
+								this.txtEntryWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 
 							}
 							// netWeight is the discounted net content; when it exceeds the weight
@@ -212,46 +212,46 @@ namespace UIForm
 
 							if (netWeight > weight)
 							{
-								kS7sCVZQYc6.Enabled = false;
-								cGgsCfVwDdb.Enabled = true;
-								kS7sCVZQYc6.Text = StringConvert.Diff(netWeight, weight).ToString(SystemConfig.WeightFormat);//格式化
-								o9MsCZF5t62.Text = weight.ToString(SystemConfig.WeightFormat);
+								txtExtraWeight.Enabled = false;
+								txtExtraGramPrice.Enabled = true;
+								txtExtraWeight.Text = StringConvert.Diff(netWeight, weight).ToString(SystemConfig.WeightFormat);//格式化
+								txtEntryWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 							}
 							else
 							{
-								kS7sCVZQYc6.Enabled = false;
-								cGgsCfVwDdb.Enabled = false;
-								kS7sCVZQYc6.Text = "0";
+								txtExtraWeight.Enabled = false;
+								txtExtraGramPrice.Enabled = false;
+								txtExtraWeight.Text = "0";
 							}
 						}
 
 
 
 						double price = 0;
-						if (this.xPhsCM14bkA.SelectedIndex == 0)
+						if (this.cboEntryFeeUnit.SelectedIndex == 0)
 						{
 							if (Convert.ToString(wYMsgPeGUFL.Tag) == SystemConfig.SalePriceModeWeight)
 							{
-								price = StringConvert.str2double(o9MsCZF5t62.Text) * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+								price = StringConvert.str2double(txtEntryWeight.Text) * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 							}
 							else
 							{
-								price = netWeight * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+								price = netWeight * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 							}
 						}
 						else
 						{
-							price = discount * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+							price = discount * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 						}
 						//实现金额
 						double amount = 0;
 						// The line total is the weight times the sale price plus the excess weight
 						// times the excess price. Example: 0.5 × 20 + 0.3 × 10 = 13.00.
-						amount = weight * StringConvert.str2double(this.KxDsCnPL4ZU.Text.Trim()) + StringConvert.str2double(this.kS7sCVZQYc6.Text.Trim()) * StringConvert.str2double(cGgsCfVwDdb.Text.Trim());
+						amount = weight * StringConvert.str2double(this.txtEntryGramPrice.Text.Trim()) + StringConvert.str2double(this.txtExtraWeight.Text.Trim()) * StringConvert.str2double(txtExtraGramPrice.Text.Trim());
 						double payAmount = amount;
 
 
-						lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+						txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 						IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
 						YYesCYk3kDv.Text = SystemConfig.ToMoney4Yuan(amount, "f2");
 					}
@@ -262,9 +262,9 @@ namespace UIForm
 						netWeight = netContent * discount;
 						if (netWeight > actualWeight)
 						{
-							if (Convert.ToString(o9MsCZF5t62.Tag) == SystemConfig.SW03001)
+							if (Convert.ToString(txtEntryWeight.Tag) == SystemConfig.SW03001)
 							{
-								weight = StringConvert.str2double(o9MsCZF5t62.Text);
+								weight = StringConvert.str2double(txtEntryWeight.Text);
 							}
 							else
 							{
@@ -277,7 +277,7 @@ namespace UIForm
 						}
 						// Written without the weight format here, then rewritten with the format
 						// in both branches below.
-						o9MsCZF5t62.Text = weight.ToString();
+						txtEntryWeight.Text = weight.ToString();
 						// A zero weight falls back to the measured actualWeight so the excess
 						// check below compares against something real.
 						if (weight == 0)
@@ -287,46 +287,46 @@ namespace UIForm
 
 						if (netWeight > weight)
 						{
-							kS7sCVZQYc6.Enabled = false;
-							cGgsCfVwDdb.Enabled = true;
-							kS7sCVZQYc6.Text = (netWeight - weight).ToString(SystemConfig.WeightFormat);//格式化
-							o9MsCZF5t62.Text = weight.ToString(SystemConfig.WeightFormat);
+							txtExtraWeight.Enabled = false;
+							txtExtraGramPrice.Enabled = true;
+							txtExtraWeight.Text = (netWeight - weight).ToString(SystemConfig.WeightFormat);//格式化
+							txtEntryWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 						}
 						else
 						{
 							// When nothing exceeds, the priced weight is reset to netWeight, so
 							// the amount below never includes an excess part.
 							weight = netWeight;
-							kS7sCVZQYc6.Enabled = false;
-							cGgsCfVwDdb.Enabled = false;
-							kS7sCVZQYc6.Text = "0";
-							o9MsCZF5t62.Text = netWeight.ToString(SystemConfig.WeightFormat);
+							txtExtraWeight.Enabled = false;
+							txtExtraGramPrice.Enabled = false;
+							txtExtraWeight.Text = "0";
+							txtEntryWeight.Text = netWeight.ToString(SystemConfig.WeightFormat);
 						}
 
 
 
 						double price = 0;
-						if (this.xPhsCM14bkA.SelectedIndex == 0)
+						if (this.cboEntryFeeUnit.SelectedIndex == 0)
 						{
 							if (Convert.ToString(wYMsgPeGUFL.Tag) == SystemConfig.SalePriceModeWeight)
 							{
-								price = StringConvert.str2double(o9MsCZF5t62.Text) * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+								price = StringConvert.str2double(txtEntryWeight.Text) * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 							}
 							else
 							{
-								price = netWeight * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+								price = netWeight * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 							}
 						}
 						else
 						{
-							price = discount * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+							price = discount * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 						}
 						//实现金额
 						double amount = 0;
-						amount = weight * StringConvert.str2double(this.KxDsCnPL4ZU.Text.Trim()) + StringConvert.str2double(this.kS7sCVZQYc6.Text.Trim()) * StringConvert.str2double(cGgsCfVwDdb.Text.Trim());
+						amount = weight * StringConvert.str2double(this.txtEntryGramPrice.Text.Trim()) + StringConvert.str2double(this.txtExtraWeight.Text.Trim()) * StringConvert.str2double(txtExtraGramPrice.Text.Trim());
 						double payAmount = amount;
 
-						lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+						txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 						IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
 						YYesCYk3kDv.Text = SystemConfig.ToMoney4Yuan(amount, "f2");
 					}
@@ -334,24 +334,24 @@ namespace UIForm
 					{
 						weight = StringConvert.str2double(aCAsgzCjXrS.Text.Trim()) * discount;
 						double price = 0;
-						if (xPhsCM14bkA.SelectedIndex == 0)
+						if (cboEntryFeeUnit.SelectedIndex == 0)
 						{
-							price = weight * StringConvert.str2double(mZ4sCbcELiR.Text.Trim());
+							price = weight * StringConvert.str2double(txtEntryUnitFee.Text.Trim());
 						}
 						else
 						{
-							price = discount * StringConvert.str2double(mZ4sCbcELiR.Text.Trim());
+							price = discount * StringConvert.str2double(txtEntryUnitFee.Text.Trim());
 						}
-						double amount = weight * StringConvert.str2double(KxDsCnPL4ZU.Text.Trim());
+						double amount = weight * StringConvert.str2double(txtEntryGramPrice.Text.Trim());
 						double payAmount = amount;
 
-						lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+						txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 						IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
 						YYesCYk3kDv.Text = SystemConfig.ToMoney4Yuan(amount, "f2");
-						o9MsCZF5t62.Text = weight.ToString(SystemConfig.WeightFormat);
+						txtEntryWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 					}
 				}
-				else if (this.O88sCuwXx3M.SelectedIndex == 1)
+				else if (this.cboEntryPriceMode.SelectedIndex == 1)
 				{
 					this.YYesCYk3kDv.Text = aCAsgzCjXrS.Text.Trim();
 					#region "实际计算方式"
@@ -359,46 +359,46 @@ namespace UIForm
 					double netContent = StringConvert.str2double(YYesCYk3kDv.Text.Trim());
 
 
-					double payAmount = netContent * discount - StringConvert.str2double(VlysCDHifmC.Text.Trim()) - StringConvert.str2double(lhjsCtFBv9C.Text.Trim());
+					double payAmount = netContent * discount - StringConvert.str2double(txtEntryFee2.Text.Trim()) - StringConvert.str2double(txtEntryFee.Text.Trim());
 					this.IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
 					#endregion
 
 				}
 
 			}
-			else if (this.anTsJzP8cZ6.SelectedIndex == 3)
+			else if (this.cboEntrySaleType.SelectedIndex == 3)
 			{
-				if (this.O88sCuwXx3M.SelectedIndex == 0)
+				if (this.cboEntryPriceMode.SelectedIndex == 0)
 				{
 					double weight = StringConvert.str2double(aCAsgzCjXrS.Text.Trim()) * discount;
 					double price = 0;
-					if (this.xPhsCM14bkA.SelectedIndex == 0)
+					if (this.cboEntryFeeUnit.SelectedIndex == 0)
 					{
-						price = weight * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+						price = weight * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 					}
 					else
 					{
-						price = discount * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
+						price = discount * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
 					}
 
-					double amount = weight * StringConvert.str2double(cGgsCfVwDdb.Text.Trim());//金额
+					double amount = weight * StringConvert.str2double(txtExtraGramPrice.Text.Trim());//金额
 
-					double payAmount = weight * StringConvert.str2double(cGgsCfVwDdb.Text.Trim());
+					double payAmount = weight * StringConvert.str2double(txtExtraGramPrice.Text.Trim());
 
 					this.IjPsCwLV1uI.Text = SystemConfig.ToMoney4Yuan(payAmount, "f2");
-					this.lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+					this.txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 
-					this.kS7sCVZQYc6.Text = weight.ToString(SystemConfig.WeightFormat);
+					this.txtExtraWeight.Text = weight.ToString(SystemConfig.WeightFormat);
 
 					this.YYesCYk3kDv.Text = SystemConfig.ToMoney4Yuan(amount, "f2");
 				}
-				else if (this.O88sCuwXx3M.SelectedIndex == 1)
+				else if (this.cboEntryPriceMode.SelectedIndex == 1)
 				{
 					this.YYesCYk3kDv.Text = aCAsgzCjXrS.Text.Trim();
 
 					double netContent = StringConvert.str2double(YYesCYk3kDv.Text.Trim());
-					double price = discount * StringConvert.str2double(this.mZ4sCbcELiR.Text.Trim());
-					this.lhjsCtFBv9C.Text = SystemConfig.ToMoney4Yuan(price, "f2");
+					double price = discount * StringConvert.str2double(this.txtEntryUnitFee.Text.Trim());
+					this.txtEntryFee.Text = SystemConfig.ToMoney4Yuan(price, "f2");
 
 					double payAmount = netContent * discount;
 					IjPsCwLV1uI.Text = payAmount.ToString("f2");//格式化
@@ -450,20 +450,20 @@ namespace UIForm
         {
             // The entered total is normalised to two decimals before the unit price is derived
             // back from it.
-            lhjsCtFBv9C.Text = StringConvert.dstr2fstr(lhjsCtFBv9C.Text, "f2");
-            double totalAmount = StringConvert.str2double(lhjsCtFBv9C.Text);
-			double discount = StringConvert.str2double(zGksgWk7nu3.Text.Trim()) / 10;
+            txtEntryFee.Text = StringConvert.dstr2fstr(txtEntryFee.Text, "f2");
+            double totalAmount = StringConvert.str2double(txtEntryFee.Text);
+			double discount = StringConvert.str2double(txtFlowDiscount.Text.Trim()) / 10;
 			if (discount > 1)
 			{
 				discount = 1;
 			}
-			if (this.anTsJzP8cZ6.SelectedIndex == 2)
+			if (this.cboEntrySaleType.SelectedIndex == 2)
 			{
-				if (this.O88sCuwXx3M.SelectedIndex == 0)
+				if (this.cboEntryPriceMode.SelectedIndex == 0)
 				{
 					double weight = StringConvert.str2double(aCAsgzCjXrS.Text) * discount;
-					double actualWeight = StringConvert.str2double(o9MsCZF5t62.Text);
-					if (this.xPhsCM14bkA.SelectedIndex == 0)
+					double actualWeight = StringConvert.str2double(txtEntryWeight.Text);
+					if (this.cboEntryFeeUnit.SelectedIndex == 0)
 					{
 						if (Convert.ToString(wYMsgPeGUFL.Tag) == SystemConfig.SalePriceModeWeight)
 						{
@@ -473,14 +473,14 @@ namespace UIForm
 							{
 								// Inverse of the weight-mode total: unit price = total / actual
 								// weight. Example: 13.00 / 0.650 = 20.00.
-								this.mZ4sCbcELiR.Text = (totalAmount / actualWeight).ToString("f2");//格式化
+								this.txtEntryUnitFee.Text = (totalAmount / actualWeight).ToString("f2");//格式化
 							}
 						}
 						else
 						{
 							if (weight != 0)
 							{
-								this.mZ4sCbcELiR.Text = (totalAmount / weight).ToString("f2");//格式化
+								this.txtEntryUnitFee.Text = (totalAmount / weight).ToString("f2");//格式化
 							}
 						}
 
@@ -491,22 +491,22 @@ namespace UIForm
 						{
 							// Inverse of total = discount × unit price. Example: 16.00 / 0.8 =
 							// 20.00.
-							this.mZ4sCbcELiR.Text = (totalAmount / discount).ToString("f2");//格式化
+							this.txtEntryUnitFee.Text = (totalAmount / discount).ToString("f2");//格式化
 						}
 
 					}
 				}
 			}
-			else if (this.anTsJzP8cZ6.SelectedIndex == 3)
+			else if (this.cboEntrySaleType.SelectedIndex == 3)
 			{
-				if (this.O88sCuwXx3M.SelectedIndex == 0)
+				if (this.cboEntryPriceMode.SelectedIndex == 0)
 				{
 					double weight = StringConvert.str2double(aCAsgzCjXrS.Text.Trim()) * discount;
-					if (this.xPhsCM14bkA.SelectedIndex == 0)
+					if (this.cboEntryFeeUnit.SelectedIndex == 0)
 					{
 						if (weight != 0)
 						{
-							this.mZ4sCbcELiR.Text = (totalAmount / weight).ToString("f2");//格式化
+							this.txtEntryUnitFee.Text = (totalAmount / weight).ToString("f2");//格式化
 						}
 
 					}
@@ -514,16 +514,16 @@ namespace UIForm
 					{
 						if (discount != 0)
 						{
-							this.mZ4sCbcELiR.Text = (totalAmount / discount).ToString("f2");//格式化
+							this.txtEntryUnitFee.Text = (totalAmount / discount).ToString("f2");//格式化
 						}
 
 					}
 				}
-				else if (this.O88sCuwXx3M.SelectedIndex == 1)
+				else if (this.cboEntryPriceMode.SelectedIndex == 1)
 				{
 					if (discount != 0)
 					{
-						this.mZ4sCbcELiR.Text = (totalAmount / discount).ToString("f2");//格式化
+						this.txtEntryUnitFee.Text = (totalAmount / discount).ToString("f2");//格式化
 					}
 				}
 			}

@@ -178,25 +178,25 @@ namespace Backend.Tests
             DataTable pick = new DataTable();
             pick.Columns.Add("code");
             pick.Rows.Add("C01");
-            foreach (string box in new[] { "alGsCCs2wjh", "m4HsCgylJsZ" })
+            foreach (string box in new[] { "cboEntryCounter", "cboEntryClassCode" })
             {
                 ComboBox c = Field<ComboBox>(box);
                 c.DisplayMember = c.ValueMember = "code";
                 c.DataSource = pick.Copy();
             }
-            Field<ComboBox>("B1vsCyVmETo").Text = "足金";
-            Field<ComboBox>("KSdsCFyCXsK").Text = "光面";
-            Field<ComboBox>("anTsJzP8cZ6").SelectedIndex = 2;
-            Field<ComboBox>("O88sCuwXx3M").SelectedIndex = 1;
+            Field<ComboBox>("cboEntryGoldCode").Text = "足金";
+            Field<ComboBox>("cboEntryStyleCode").Text = "光面";
+            Field<ComboBox>("cboEntrySaleType").SelectedIndex = 2;
+            Field<ComboBox>("cboEntryPriceMode").SelectedIndex = 1;
             Field<TextBox>("txtWareCode").Text = "J0001";
-            Field<TextBox>("FhtsChcynfv").Text = "1";
+            Field<TextBox>("txtEntryAmount").Text = "1";
             Field<TextBox>("aCAsgzCjXrS").Text = "500";
             Field<TextBox>("IjPsCwLV1uI").Text = "500";
-            Field<TextBox>("VlysCDHifmC").Text = "20";
-            Field<TextBox>("lhjsCtFBv9C").Text = "30";
-            Field<TextBox>("zGksgWk7nu3").Text = "10";
+            Field<TextBox>("txtEntryFee2").Text = "20";
+            Field<TextBox>("txtEntryFee").Text = "30";
+            Field<TextBox>("txtFlowDiscount").Text = "10";
 
-            Field<Button>("EZEsuxPVZ5L").PerformClick();
+            Field<Button>("btnEntryConfirm").PerformClick();
 
             DataGridView grid = Field<DataGridView>("dataGridView");
             Assert.Single(grid.Rows);
@@ -270,7 +270,7 @@ namespace Backend.Tests
         [Fact]
         public void TheSaleTypeComboSwallowsTypingAndOpensOnClick()
         {
-            ComboBox combo = Field<ComboBox>("anTsJzP8cZ6");
+            ComboBox combo = Field<ComboBox>("cboEntrySaleType");
             KeyPressEventArgs press = new KeyPressEventArgs('a');
             Raise(combo, "OnKeyPress", press);
             Assert.True(press.Handled);
