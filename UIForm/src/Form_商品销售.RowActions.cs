@@ -23,7 +23,7 @@ namespace UIForm
                 this.cmbClassCode.SelectedValue = s.Cells[Analysis("AA4DAwA0GQ==")].Tag + "";
                 if (s.Cells[Analysis("AA4EEx8CEA==")].Tag != null)
                 {
-                    this.cmbWareTypeCode.SelectedIndex = (int)Utility.StringConvert.str2int8(s.Cells[Analysis("AA4EEx8CEA==")].Tag.ToString());
+                    this.cmbWareTypeCode.SelectedIndex = Utility.StringConvert.str2int8(s.Cells[Analysis("AA4EEx8CEA==")].Tag.ToString());
                 }
                 else
                 {

@@ -149,8 +149,7 @@ namespace UIForm
             map1.SetValue(library.JkasadZj6aU(172480), suqsJNSssxB);
             map1.SetValue(library.JkasadZj6aU(292978), GGAsJKA34Hm);
             map1.SetValue(library.JkasadZj6aU(13632), guid);
-            string xml = map1.ToXml();
-            return xml;
+            return map1.ToXml();
         }
 
         /// <summary>
@@ -193,8 +192,7 @@ namespace UIForm
             map1.SetValue(library.JkasadZj6aU(293072), zdfsC8wqk1a.Text);
             byte paytype = GetPayType();
             map1.SetValue(library.JkasadZj6aU(293090), paytype);
-            string xml = map1.ToXml();
-            return xml;
+            return map1.ToXml();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
