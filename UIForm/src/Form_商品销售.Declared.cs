@@ -103,7 +103,7 @@ namespace UIForm
 		private Label lbTotalMoney = new Label();
 		private Label lbTotalWeight = new Label();
 		private Label lbxSumSaleTotal = new Label();
-		private Label label1 = new Label();
+		private Label lblHangBillCount = new Label();
 		private Label jzlx = new Label();
 		private Label unitRmb = new Label();
 		private Label LblFansDiscount = new Label();
@@ -111,7 +111,7 @@ namespace UIForm
 		private Label LblTotalMoneyPre = new Label();
 		private RadioButton rbn_preenter = new RadioButton();
 		private RadioButton RbtHint = new RadioButton();
-		private Panel panel21 = new Panel();
+		private Panel detailPanel = new Panel();
 		private TableLayoutPanel tableLayoutPanel1 = new TableLayoutPanel();
 		private PictureBox pbClose = new PictureBox();
 		private DataGridView dgvRightQuick = new DataGridView();

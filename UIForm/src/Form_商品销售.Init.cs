@@ -86,41 +86,41 @@ namespace UIForm
                 Txt_Classcode.Text = "";
                 Txt_Goldcode.Text = "";
 
-                string simulateIIspyEnv = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(2578);
-                DataSourceHelper simulatveEnvsource = sourceUtil.GetDataSourceHelper(simulateIIspyEnv, false);
+                string saleItemSourceName = JjbOHKXEKmIFRLQArK.gRbgL7erXs9OBJTntB.JkasadZj6aU(2578);
+                DataSourceHelper saleItemSource = sourceUtil.GetDataSourceHelper(saleItemSourceName, false);
                 // Reads the source without refreshing first, and asks again with the refresh flag
                 // only when nothing came back.
-                if (simulatveEnvsource.SourceTable == null)
+                if (saleItemSource.SourceTable == null)
                 {
-                    simulatveEnvsource = sourceUtil.GetDataSourceHelper(simulateIIspyEnv, true);
+                    saleItemSource = sourceUtil.GetDataSourceHelper(saleItemSourceName, true);
                 }
-                if (simulatveEnvsource.SourceTable != null)
+                if (saleItemSource.SourceTable != null)
                 {
-                    string holdOnThink = "";
+                    string lastSaleCode = "";
                     // The last choice is kept as "code#name"; only the part before the separator
                     // is compared with each row's first column.
                     lastSaleItem = UserOpStatusController.Get(2);
                     if (!string.IsNullOrEmpty(lastSaleItem))
                     {
-                        holdOnThink = StringDealer.GetSubItemValue_sx(lastSaleItem, 0);
+                        lastSaleCode = StringDealer.GetSubItemValue_sx(lastSaleItem, 0);
                     }
                     regionPageData = lastSaleItem;
-                    string recover = "";
-                    foreach (DataRow dr in simulatveEnvsource.SourceTable.Rows)
+                    string saleItemText = "";
+                    foreach (DataRow dr in saleItemSource.SourceTable.Rows)
                     {
                         // Rows with an empty first column are left out of the list, so they can
                         // never be matched or selected.
                         if (!string.IsNullOrEmpty(dr.ItemArray[0].ToString()))
                         {
-                            recover = dr.ItemArray[0] + "#" + dr.ItemArray[1];
-                            if(holdOnThink == dr.ItemArray[0].ToString())
+                            saleItemText = dr.ItemArray[0] + "#" + dr.ItemArray[1];
+                            if(lastSaleCode == dr.ItemArray[0].ToString())
                             {
                                 // When the saved code matches a row, the rebuilt "code#name" text
                                 // replaces the saved text so SelectedItem finds an identical list
                                 // entry even if the name changed.
-                                lastSaleItem = recover;
+                                lastSaleItem = saleItemText;
                             }
-                            scrollToRemarkMethod.Items.Add(recover);
+                            scrollToRemarkMethod.Items.Add(saleItemText);
                         }
                     }
                     // If no row matched, lastSaleItem still holds the saved text, which is not in
@@ -154,13 +154,13 @@ namespace UIForm
                         }
 
                         {
-                            string holdOnConj = "";
-                            holdOnConj = UserOpStatusController.Get(4);
-                            if (!string.IsNullOrEmpty(holdOnConj))
+                            string lastBigClassText = "";
+                            lastBigClassText = UserOpStatusController.Get(4);
+                            if (!string.IsNullOrEmpty(lastBigClassText))
                             {
                                 // The last big class is restored into both fields so later code
                                 // can compare the current value with the starting one.
-                                Lastbigclass = StringConvert.str2int8(holdOnConj);
+                                Lastbigclass = StringConvert.str2int8(lastBigClassText);
                                 lastBigClassValue = Lastbigclass;
                             }
                             dgvRightQuick.Focus();
@@ -400,12 +400,12 @@ namespace UIForm
         {
              if (ifhid)
             {
-                panel21.Visible = false;
+                detailPanel.Visible = false;
                 tableLayoutPanel1.RowStyles[3].Height = 0;
             }
             else
             {
-                panel21.Visible = true;
+                detailPanel.Visible = true;
                 tableLayoutPanel1.RowStyles[3].Height = detailRowHeight;
             }
         }

@@ -566,7 +566,7 @@ namespace UIForm
             dataGridView.Rows.Clear();
 
             GuaDan_num++;
-            label1.Text = string.Format(Analysis("zovE1b2l0JKP0bqj0Y6v"), GuaDan_num);
+            lblHangBillCount.Text = string.Format(Analysis("zovE1b2l0JKP0bqj0Y6v"), GuaDan_num);
             btn_GuaDan_begin.Text = string.Format(Analysis("zovE1b2l0JKP0bqj0Y6v"), GuaDan_num);
 
             ClearWareInput();

@@ -36,23 +36,23 @@ namespace UIForm
             }
             byte saletypeflag = 0;
             byte dzflag = 0;
-            string salecost2 = library.JkasadZj6aU(20034);
+            string saleTypeCode = library.JkasadZj6aU(20034);
             for (int i = 0; i < dataGridView.Rows.Count; i++)
             {
                 if (dataGridView.Rows[i].Cells[saletype.Index].Tag != null)
                 {
-                    salecost2 = dataGridView.Rows[i].Cells[saletype.Index].Tag.ToString();
+                    saleTypeCode = dataGridView.Rows[i].Cells[saletype.Index].Tag.ToString();
                 }
 
-                if (salecost2 == library.JkasadZj6aU(12260))
+                if (saleTypeCode == library.JkasadZj6aU(12260))
                 {
                     saletypeflag = 1;
                     continue;
                 }
 
-                if (salecost2 == library.JkasadZj6aU(21340))
+                if (saleTypeCode == library.JkasadZj6aU(21340))
                     dzflag = 1;
-                else if (salecost2 == library.JkasadZj6aU(24920))
+                else if (saleTypeCode == library.JkasadZj6aU(24920))
                     dzflag = 2;
                 else
                 {
@@ -273,16 +273,16 @@ namespace UIForm
                 string guid = Guid.NewGuid().ToString();
                 string xml1 = GetBillHeadXml(guid) + library.JkasadZj6aU(6) + GetPayInfoXml() + library.JkasadZj6aU(6) + Utility.DataGridViewToXml.GetDgvToXml(dataGridView);
                 //取出专柜所属门店编号
-                string yyyCode = GetCounterShopCodes();
+                string counterShopCodes = GetCounterShopCodes();
                 string facecode = txtVipCode.Tag + "";
                 string vipcode = txtVipCode.Text.Trim();
                 if (chkBackEntry.Checked && UtbsJPE7XgH)
                 {
-                    flag = UIForm.Controller.SaleHistoryInfoController.Add4LocalShop(vipcode, facecode, yyyCode, xml1, out SaleBillNum, out msg, guid);
+                    flag = UIForm.Controller.SaleHistoryInfoController.Add4LocalShop(vipcode, facecode, counterShopCodes, xml1, out SaleBillNum, out msg, guid);
                 }
                 else
                 {
-                    flag = UIForm.Controller.SaleHistoryInfoController.Add(vipcode, facecode, yyyCode, xml1, out SaleBillNum, out msg, guid);
+                    flag = UIForm.Controller.SaleHistoryInfoController.Add(vipcode, facecode, counterShopCodes, xml1, out SaleBillNum, out msg, guid);
                 }
                 if (flag)
                 {
@@ -349,10 +349,10 @@ namespace UIForm
                 string guid = billGuid;
                 string xml1 = GetBillHeadXml(guid) + library.JkasadZj6aU(6) + GetPayInfoXml() + library.JkasadZj6aU(6) + Utility.DataGridViewToXml.GetDgvToXml(dataGridView);
                 //取出专柜所属门店编号
-                string yyyCode = GetCounterShopCodes();
+                string counterShopCodes = GetCounterShopCodes();
                 string facecode = txtVipCode.Tag + "";
                 string vipcode = txtVipCode.Text.Trim();
-                flag = UIForm.Controller.SaleHistoryInfoController.Edit(vipcode, facecode, yyyCode, xml1, SaleBillNum, out msg, guid);
+                flag = UIForm.Controller.SaleHistoryInfoController.Edit(vipcode, facecode, counterShopCodes, xml1, SaleBillNum, out msg, guid);
                 if (flag)
                 {
                     //升级会员
