@@ -156,7 +156,7 @@ namespace ManagerServer
             this.renewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.registerMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.websiteMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.WLaboqitQl = new System.Windows.Forms.MenuStrip();
+            this.mainMenuStrip = new System.Windows.Forms.MenuStrip();
             this.DockPanel = new System.Windows.Forms.StatusStrip();
             this.TimeBarLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.CompanyNameBarLabel = new System.Windows.Forms.ToolStripStatusLabel();
@@ -198,7 +198,7 @@ namespace ManagerServer
             this.supportQQIcon = new System.Windows.Forms.PictureBox();
             this.supportQQLabel = new System.Windows.Forms.Label();
             this.dockPanel1 = new WeifenLuo.WinFormsUI.Docking.DockPanel();
-            this.WLaboqitQl.SuspendLayout();
+            this.mainMenuStrip.SuspendLayout();
             this.DockPanel.SuspendLayout();
             this.demoToolStrip.SuspendLayout();
             this.mainToolStrip.SuspendLayout();
@@ -1102,9 +1102,9 @@ namespace ManagerServer
             this.websiteMenuItem.Name = "websiteMenuItem";
             this.websiteMenuItem.Text = "官方网站";
             // 
-            // WLaboqitQl
+            // mainMenuStrip
             // 
-            this.WLaboqitQl.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mainMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.系统管理ToolStripMenuItem,
             this.日常业务ToolStripMenuItem,
             this.inventory,
@@ -1115,10 +1115,10 @@ namespace ManagerServer
             this.基础设置ToolStripMenuItem,
             this.赠品管理ToolStripMenuItem,
             this.帮助ToolStripMenuItem});
-            this.WLaboqitQl.Location = new System.Drawing.Point(0, 0);
-            this.WLaboqitQl.Name = "WLaboqitQl";
-            this.WLaboqitQl.Size = new System.Drawing.Size(1024, 25);
-            this.WLaboqitQl.TabIndex = 0;
+            this.mainMenuStrip.Location = new System.Drawing.Point(0, 0);
+            this.mainMenuStrip.Name = "WLaboqitQl";
+            this.mainMenuStrip.Size = new System.Drawing.Size(1024, 25);
+            this.mainMenuStrip.TabIndex = 0;
             // 
             // DockPanel
             // 
@@ -1415,14 +1415,14 @@ namespace ManagerServer
             this.Controls.Add(this.mainToolStrip);
             this.Controls.Add(this.demoToolStrip);
             this.Controls.Add(this.DockPanel);
-            this.Controls.Add(this.WLaboqitQl);
-            this.MainMenuStrip = this.WLaboqitQl;
+            this.Controls.Add(this.mainMenuStrip);
+            this.MainMenuStrip = this.mainMenuStrip;
             this.Name = "MainForm";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MdiForm_FormClosing);
             this.Load += new System.EventHandler(this.MainForm_Load);
-            this.WLaboqitQl.ResumeLayout(false);
-            this.WLaboqitQl.PerformLayout();
+            this.mainMenuStrip.ResumeLayout(false);
+            this.mainMenuStrip.PerformLayout();
             this.DockPanel.ResumeLayout(false);
             this.DockPanel.PerformLayout();
             this.demoToolStrip.ResumeLayout(false);
@@ -1569,7 +1569,7 @@ namespace ManagerServer
         private System.Windows.Forms.ToolStripMenuItem renewMenuItem;
         private System.Windows.Forms.ToolStripMenuItem registerMenuItem;
         private System.Windows.Forms.ToolStripMenuItem websiteMenuItem;
-        private System.Windows.Forms.MenuStrip WLaboqitQl;
+        private System.Windows.Forms.MenuStrip mainMenuStrip;
         private System.Windows.Forms.StatusStrip DockPanel;
         private System.Windows.Forms.ToolStripStatusLabel TimeBarLabel;
         private System.Windows.Forms.ToolStripStatusLabel CompanyNameBarLabel;

@@ -656,9 +656,9 @@ namespace ManagerServer
         private void OpenOperationPermissionManagement(object sender, EventArgs e)
         {
             UIForm.系统管理.Form_操作权限管理 f = Utility.SingletonForm<UIForm.系统管理.Form_操作权限管理>.CreateInstance(this, false);
-            // WLaboqitQl is handed to the form before the docking decision and before any Show, so
+            // mainMenuStrip is handed to the form before the docking decision and before any Show, so
             // the form has it from its first display.
-            f.menuStrip_normal = this.WLaboqitQl;
+            f.menuStrip_normal = this.mainMenuStrip;
             // Fixed dialogs float and other forms dock only when docking MDI is on, matching the
             // other handlers that build their own window.
             if (!SystemConfig.IsDockingMdi() || f.FormBorderStyle == System.Windows.Forms.FormBorderStyle.FixedDialog)
