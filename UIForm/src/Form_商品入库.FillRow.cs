@@ -19,7 +19,7 @@ namespace UIForm
 		/// code leaves the row untouched.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void G7FshihDI7M(int rowIndex)
+		private void FillComputedCells(int rowIndex)
 		{
 			// When this check fails the row is left exactly as it is, and nothing is filled in.
 			if (!gRbgL7erXs9OBJTntB.RS2sajjb0pi(7320))
@@ -51,10 +51,10 @@ namespace UIForm
 			// Code 0 fills cost, sale price and total cost. It never derives a rate.
 			if (wareTypeCode == 0)
 			{
-				// When XVXs1ebf8HH is 0, the fee is charged per unit of weight and grossed up by
+				// When feeUnitMode is 0, the fee is charged per unit of weight and grossed up by
 				// the loss rate together with the gold price. Otherwise it is added once as a flat
 				// amount.
-				if (XVXs1ebf8HH == 0)
+				if (feeUnitMode == 0)
 				{
 					// For example, weight 10, loss 0.02, gold 400 and fee 20 give 10 × 1.02 × 420
 					// = 4284, before the extra and other costs are added.
@@ -68,9 +68,9 @@ namespace UIForm
 				{
 					dataGridView.Rows[rowIndex].Cells[gRbgL7erXs9OBJTntB.JkasadZj6aU(16350)].Value = costPrice.ToString(gRbgL7erXs9OBJTntB.JkasadZj6aU(47690));
 				}
-				// emBs1kZRvox selects per-weight or flat sale fee in the same way. No loss rate is
+				// saleFeeUnitMode selects per-weight or flat sale fee in the same way. No loss rate is
 				// applied on the sale side.
-				if (emBs1kZRvox == 0)
+				if (saleFeeUnitMode == 0)
 				{
 					salePrice = weightValue * (saleGoldPrice + saleFeeValue) + saleExtra;
 				}
@@ -91,7 +91,7 @@ namespace UIForm
 			}
 			else if (wareTypeCode == 1)
 			{
-				if (XVXs1ebf8HH == 0)
+				if (feeUnitMode == 0)
 				{
 					// Code 1 has no loss rate and no other cost.
 					costPrice = weightValue * (goldInPrice + feeValue) + extraCost;
@@ -145,7 +145,7 @@ namespace UIForm
 				// The price-mode cell chooses one of three ways to price the sale. Each way also
 				// stamps its own Tag on that cell.
 				string priceMode = dataGridView.Rows[rowIndex].Cells[gRbgL7erXs9OBJTntB.JkasadZj6aU(47698)].Value.ToString();
-				if (XVXs1ebf8HH == 0)
+				if (feeUnitMode == 0)
 				{
 					// Code 2 adds the accessory, other and certificate costs on top of the code 0
 					// cost.
@@ -167,7 +167,7 @@ namespace UIForm
 				if (priceMode == gRbgL7erXs9OBJTntB.JkasadZj6aU(11796))
 				{
 					dataGridView.Rows[rowIndex].Cells[gRbgL7erXs9OBJTntB.JkasadZj6aU(47698)].Tag = gRbgL7erXs9OBJTntB.JkasadZj6aU(20034);
-					if (emBs1kZRvox == 0)
+					if (saleFeeUnitMode == 0)
 					{
 						salePrice = weightValue * (saleGoldPrice + saleFeeValue) + saleExtra;
 					}
@@ -301,11 +301,11 @@ namespace UIForm
 					}
 					else
 					{
-						// This assigns the emBs1kZRvox field, not a local. The value read here
+						// This assigns the saleFeeUnitMode field, not a local. The value read here
 						// stays in effect for later calls that test it.
-						emBs1kZRvox = StringConvert.str2int8(string.Concat(this.dataGridView.Rows[rowIndex].Cells[salefeeunit.Index].EditedFormattedValue));
+						saleFeeUnitMode = StringConvert.str2int8(string.Concat(this.dataGridView.Rows[rowIndex].Cells[salefeeunit.Index].EditedFormattedValue));
 						double saleFeeAmount;
-						if (emBs1kZRvox == 0)
+						if (saleFeeUnitMode == 0)
 						{
 							saleFeeAmount = StringConvert.str2double(string.Concat(this.dataGridView.Rows[rowIndex].Cells[weight.Index].EditedFormattedValue)) * StringConvert.str2double(string.Concat(this.dataGridView.Rows[rowIndex].Cells[salefee.Index].EditedFormattedValue));
 						}
@@ -384,9 +384,9 @@ namespace UIForm
 					}
 					else
 					{
-						emBs1kZRvox = StringConvert.str2int8(string.Concat(this.dataGridView.Rows[rowIndex].Cells[salefeeunit.Index].EditedFormattedValue));
+						saleFeeUnitMode = StringConvert.str2int8(string.Concat(this.dataGridView.Rows[rowIndex].Cells[salefeeunit.Index].EditedFormattedValue));
 						double saleFeeAmount;
-						if (emBs1kZRvox == 0)
+						if (saleFeeUnitMode == 0)
 						{
 							saleFeeAmount = StringConvert.str2double(string.Concat(this.dataGridView.Rows[rowIndex].Cells[weight.Index].EditedFormattedValue)) * StringConvert.str2double(string.Concat(this.dataGridView.Rows[rowIndex].Cells[salefee.Index].EditedFormattedValue));
 						}

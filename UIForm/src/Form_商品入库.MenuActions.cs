@@ -99,7 +99,7 @@ namespace UIForm
                         dataGridView.Rows[i].Cells[curindex].Tag = richtag;
                         if (curindex == goldname.Index || curindex == stonename.Index || curindex == stylename.Index)
                         {
-                            if (gLlse50OKph.Checked)
+                            if (checkBox_rebuildname.Checked)
                             {
                                 // With this box ticked, the goods name is rebuilt as gold name +
                                 // stone name + style name, so changing any one of the three
@@ -115,7 +115,7 @@ namespace UIForm
                                 {
                                     dataGridView.Rows[i].Cells[salegoldprice.Index].Value = dataGridView.Rows[currow].Cells[salegoldprice.Index].Value;
                                     dataGridView.Rows[i].Cells[salegoldprice.Index].Tag = dataGridView.Rows[currow].Cells[salegoldprice.Index].Tag;
-                                    string goldrate = egEs1S48LXp.GetValue("material", dataGridView.Rows[i].Cells[goldname.Index].Tag + "", "Goldrate");
+                                    string goldrate = dataSourceUtil.GetValue("material", dataGridView.Rows[i].Cells[goldname.Index].Tag + "", "Goldrate");
                                     dataGridView[this.goldrate.Index, i].Value = goldrate;
                                 }
                             }
@@ -174,19 +174,19 @@ namespace UIForm
                 mHSse85ZR5N.DisplayMember = first.DisplayMember;
 
                 DataSourceHelper second = ds.GetDataSourceHelper("UNREADABLE_11848", true);
-                PZ0s1BAaMCx.DataSource = second.SourceTable;
-                PZ0s1BAaMCx.ValueMember = second.ValueMember;
-                PZ0s1BAaMCx.DisplayMember = second.DisplayMember;
+                comboBox_counter.DataSource = second.SourceTable;
+                comboBox_counter.ValueMember = second.ValueMember;
+                comboBox_counter.DisplayMember = second.DisplayMember;
 
                 DataSourceHelper third = ds.GetDataSourceHelper("UNREADABLE_2346", true);
-                yUXseSJ7rBw.DataSource = third.SourceTable;
-                yUXseSJ7rBw.DisplayMember = third.DisplayMember;
-                yUXseSJ7rBw.ValueMember = third.ValueMember;
+                comboBox_supplier.DataSource = third.SourceTable;
+                comboBox_supplier.DisplayMember = third.DisplayMember;
+                comboBox_supplier.ValueMember = third.ValueMember;
 
                 DataSourceHelper fourth = ds.GetDataSourceHelper("UNREADABLE_2578", true);
-                kYOs1PXVboQ.DataSource = fourth.SourceTable;
-                kYOs1PXVboQ.DisplayMember = fourth.DisplayMember;
-                kYOs1PXVboQ.ValueMember = fourth.ValueMember;
+                comboBox_waretype.DataSource = fourth.SourceTable;
+                comboBox_waretype.DisplayMember = fourth.DisplayMember;
+                comboBox_waretype.ValueMember = fourth.ValueMember;
 
                 // With no current cell selected, only the four lists above are reloaded.
                 if (dataGridView.CurrentCell == null)
@@ -197,23 +197,23 @@ namespace UIForm
                 if (curindex == goldname.Index)
                 {
                     DataSourceHelper gold = ds.GetDataSourceHelper("material", true);
-                    wS6sLerVb8u.DataSource = gold.SourceTable;
-                    wS6sLerVb8u.DisplayMember = gold.DisplayMember;
-                    wS6sLerVb8u.ValueMember = gold.ValueMember;
+                    goldnamePicker.DataSource = gold.SourceTable;
+                    goldnamePicker.DisplayMember = gold.DisplayMember;
+                    goldnamePicker.ValueMember = gold.ValueMember;
                 }
                 else if (curindex == stonename.Index)
                 {
                     DataSourceHelper stone = ds.GetDataSourceHelper("qita", true);
-                    tqMsLo2kLPU.DataSource = stone.SourceTable;
-                    tqMsLo2kLPU.DisplayMember = stone.DisplayMember;
-                    tqMsLo2kLPU.ValueMember = stone.ValueMember;
+                    stonenamePicker.DataSource = stone.SourceTable;
+                    stonenamePicker.DisplayMember = stone.DisplayMember;
+                    stonenamePicker.ValueMember = stone.ValueMember;
                 }
                 else if (curindex == stylename.Index)
                 {
                     DataSourceHelper style = ds.GetDataSourceHelper("yangshi", true);
-                    WfZsLDJb4P0.DataSource = style.SourceTable;
-                    WfZsLDJb4P0.DisplayMember = style.DisplayMember;
-                    WfZsLDJb4P0.ValueMember = style.ValueMember;
+                    stylenamePicker.DataSource = style.SourceTable;
+                    stylenamePicker.DisplayMember = style.DisplayMember;
+                    stylenamePicker.ValueMember = style.ValueMember;
                 }
                 else if (curindex == classname.Index)
                 {
@@ -221,32 +221,32 @@ namespace UIForm
                     System.Data.DataTable categoryTable = wareclass.SourceTable;
                     // The categories are split by classtype: rows with classtype '0' go to one
                     // table and all other rows to the other.
-                    ejws1Gh5yH6 = CommonUtil.CopyRowsToTable(categoryTable.Select("classtype='0'"));
-                    C5Gs1bKXVLs = CommonUtil.CopyRowsToTable(categoryTable.Select("classtype!='0'"));
+                    goldCategoryTable = CommonUtil.CopyRowsToTable(categoryTable.Select("classtype='0'"));
+                    otherCategoryTable = CommonUtil.CopyRowsToTable(categoryTable.Select("classtype!='0'"));
                     // The ware type code selects the category list: 0 shows the classtype '0'
                     // rows, 2 shows every category, and any other code shows the rest.
                     byte typecode = GetWareTypeCode();
                     if (typecode == 0)
                     {
-                        adosLqOxNqw.DataSource = ejws1Gh5yH6;
+                        classnamePicker.DataSource = goldCategoryTable;
                     }
                     else if (typecode == 2)
                     {
-                        adosLqOxNqw.DataSource = wareclass.SourceTable;
+                        classnamePicker.DataSource = wareclass.SourceTable;
                     }
                     else
                     {
-                        adosLqOxNqw.DataSource = C5Gs1bKXVLs;
+                        classnamePicker.DataSource = otherCategoryTable;
                     }
-                    adosLqOxNqw.DisplayMember = wareclass.DisplayMember;
-                    adosLqOxNqw.ValueMember = wareclass.ValueMember;
+                    classnamePicker.DisplayMember = wareclass.DisplayMember;
+                    classnamePicker.ValueMember = wareclass.ValueMember;
                 }
                 else if (curindex == brandname.Index)
                 {
                     DataSourceHelper brand = ds.GetDataSourceHelper("brand", true);
-                    akLsL8K6jxG.DataSource = brand.SourceTable;
-                    akLsL8K6jxG.DisplayMember = brand.DisplayMember;
-                    akLsL8K6jxG.ValueMember = brand.ValueMember;
+                    brandnamePicker.DataSource = brand.SourceTable;
+                    brandnamePicker.DisplayMember = brand.DisplayMember;
+                    brandnamePicker.ValueMember = brand.ValueMember;
                 }
                 else if (curindex == salegoldprice.Index)
                 {
@@ -277,54 +277,54 @@ namespace UIForm
                         }
 
                         DataTable wareclassforview = CommonUtil.ConvertListToDataTable(pricelist);
-                        whIsLM1dxLc.DataSource = wareclassforview;
+                        salegoldpricePicker.DataSource = wareclassforview;
                         // Column 0 is used for display and column 1 for the value; both hold the
                         // same name☆price text.
-                        whIsLM1dxLc.DisplayMember = wareclassforview.Columns[0].ColumnName;
-                        whIsLM1dxLc.ValueMember = wareclassforview.Columns[1].ColumnName;
+                        salegoldpricePicker.DisplayMember = wareclassforview.Columns[0].ColumnName;
+                        salegoldpricePicker.ValueMember = wareclassforview.Columns[1].ColumnName;
                     }
                 }
                 else if (curindex == shape.Index)
                 {
                     DataSourceHelper shapes = ds.GetDataSourceHelper("shape", true);
-                    QNUsLEpnBux.DataSource = shapes.SourceTable;
-                    QNUsLEpnBux.DisplayMember = shapes.DisplayMember;
-                    QNUsLEpnBux.ValueMember = shapes.ValueMember;
+                    shapePicker.DataSource = shapes.SourceTable;
+                    shapePicker.DisplayMember = shapes.DisplayMember;
+                    shapePicker.ValueMember = shapes.ValueMember;
                 }
                 else if (curindex == mstonecolor.Index)
                 {
                     DataSourceHelper stonecolor = ds.GetDataSourceHelper("mstonecolor", true);
-                    dgLsLXGyJNM.DataSource = stonecolor.SourceTable;
-                    dgLsLXGyJNM.DisplayMember = stonecolor.DisplayMember;
-                    dgLsLXGyJNM.ValueMember = stonecolor.ValueMember;
+                    mstonecolorPicker.DataSource = stonecolor.SourceTable;
+                    mstonecolorPicker.DisplayMember = stonecolor.DisplayMember;
+                    mstonecolorPicker.ValueMember = stonecolor.ValueMember;
                 }
                 else if (curindex == color.Index)
                 {
                     DataSourceHelper colors = ds.GetDataSourceHelper("COLOR", true);
-                    OATsLdBDNdF.DataSource = colors.SourceTable;
-                    OATsLdBDNdF.DisplayMember = colors.DisplayMember;
-                    OATsLdBDNdF.ValueMember = colors.ValueMember;
+                    colorPicker.DataSource = colors.SourceTable;
+                    colorPicker.DisplayMember = colors.DisplayMember;
+                    colorPicker.ValueMember = colors.ValueMember;
                 }
                 else if (curindex == qiegong.Index)
                 {
                     DataSourceHelper qiegongs = ds.GetDataSourceHelper("QIEGONG", true);
-                    GBjsLYrumLb.DataSource = qiegongs.SourceTable;
-                    GBjsLYrumLb.DisplayMember = qiegongs.DisplayMember;
-                    GBjsLYrumLb.ValueMember = qiegongs.ValueMember;
+                    qiegongPicker.DataSource = qiegongs.SourceTable;
+                    qiegongPicker.DisplayMember = qiegongs.DisplayMember;
+                    qiegongPicker.ValueMember = qiegongs.ValueMember;
                 }
                 else if (curindex == pure.Index)
                 {
                     DataSourceHelper pures = ds.GetDataSourceHelper("PURE", true);
-                    zpDsLpkUhf6.DataSource = pures.SourceTable;
-                    zpDsLpkUhf6.DisplayMember = pures.DisplayMember;
-                    zpDsLpkUhf6.ValueMember = pures.ValueMember;
+                    purePicker.DataSource = pures.SourceTable;
+                    purePicker.DisplayMember = pures.DisplayMember;
+                    purePicker.ValueMember = pures.ValueMember;
                 }
                 else if (curindex == styletype.Index)
                 {
                     DataSourceHelper styletypes = ds.GetDataSourceHelper("STYLETYPE", true);
-                    uTJsLAaZWAP.DataSource = styletypes.SourceTable;
-                    uTJsLAaZWAP.DisplayMember = styletypes.DisplayMember;
-                    uTJsLAaZWAP.ValueMember = styletypes.ValueMember;
+                    styletypePicker.DataSource = styletypes.SourceTable;
+                    styletypePicker.DisplayMember = styletypes.DisplayMember;
+                    styletypePicker.ValueMember = styletypes.ValueMember;
                 }
             }
             catch (Exception)
@@ -345,7 +345,7 @@ namespace UIForm
                 // number is passed to it before it is shown.
                 Form_入库单冲单 detail = SingletonForm<Form_入库单冲单>.CreateInstance(MainForm, true);
 
-                detail.Billnum = kiBs1h0ZAJ5;
+                detail.Billnum = wareInBillnum;
 
                 // In docking mode the window is docked into this screen's panel; fixed dialogs and
                 // non-docking mode open it as a separate window.
@@ -384,7 +384,7 @@ namespace UIForm
                 FillWareInOrder(wareinorder.dt, wareinorder.CurSelectedRows);
                 // The flag is set only when the ordered goods dialog returned OK and its rows were
                 // put into the grid.
-                vvms1u9PmTm = true;
+                orderedGoodsAdded = true;
             }
         }
     }

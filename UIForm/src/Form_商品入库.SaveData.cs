@@ -54,7 +54,7 @@ namespace UIForm
                     // once keeps its earlier result.
                     if (dataGridView.Rows[i].Cells[rowid.Index].Tag == null)
                     {                      
-                        dataGridView.Rows[i].Cells[rowid.Index].Tag = AU8shGFpfrq(Amount, saletype);
+                        dataGridView.Rows[i].Cells[rowid.Index].Tag = GetPriceType(Amount, saletype);
                     }
                     string imagepath = dataGridView.Rows[i].Cells[imagesavepath.Index].Value + "";
                     if (!string.IsNullOrEmpty(imagepath))
@@ -91,21 +91,21 @@ namespace UIForm
                 // The receipt number is taken from the typed box when the checkbox is on, is kept
                 // as the existing number when editing, and is otherwise generated for today's
                 // date.
-                if (KirsecQkheF.Checked)
+                if (checkBox_manualbillnum.Checked)
                 {
-                    kiBs1h0ZAJ5 = mdAse0pYmmf.Text.Trim();
+                    wareInBillnum = textBox_billnum.Text.Trim();
                 }
-                else if (zpXsLzs4ShE)
+                else if (editingBill)
                 {
-                    kiBs1h0ZAJ5 = EditBillnum;
+                    wareInBillnum = EditBillnum;
                 }
                 else
                 {
 
-                    kiBs1h0ZAJ5 = UIForm.Controller.SysBillMakerController.MakeBillnum(SystemDicts.BillType.商品入库, DateTime.Now.ToString("yyyy-MM-dd"), out exmsg);
+                    wareInBillnum = UIForm.Controller.SysBillMakerController.MakeBillnum(SystemDicts.BillType.商品入库, DateTime.Now.ToString("yyyy-MM-dd"), out exmsg);
                 }
                 // An empty number stops the save here, before anything is written.
-                if (string.IsNullOrEmpty(kiBs1h0ZAJ5))
+                if (string.IsNullOrEmpty(wareInBillnum))
                 {
                     Utility.DialogUtil.Show("编号生成失败，请检查流水控制界面");
                     return false;
@@ -113,38 +113,38 @@ namespace UIForm
                 string billdataseqid;
                 // Editing reuses the stored sequence id so the saved data replaces the same
                 // record; a new receipt gets a fresh GUID.
-                if (zpXsLzs4ShE)
+                if (editingBill)
                 {
-                    billdataseqid = pOXs1wYDF3W;
+                    billdataseqid = editBillSeqId;
                 }
                 else
                 {
                     billdataseqid = Guid.NewGuid().ToString();
                 }
                 // The saved payload is the header text and the grid XML joined by '^'.
-                string xmldata = clOshgtKOrN(billdataseqid) + "^" + Utility.DataGridViewToXml.GetDgvToXml(dataGridView);
-                // AddWare hands back the final receipt number through kiBs1h0ZAJ5, and the later
+                string xmldata = BuildBillHead(billdataseqid) + "^" + Utility.DataGridViewToXml.GetDgvToXml(dataGridView);
+                // AddWare hands back the final receipt number through wareInBillnum, and the later
                 // steps use that value.
-                success=UIForm.Controller.WareInInfoController.AddWare(PfKs15nQS0Z, PZ0s1BAaMCx.SelectedValue + "", 
-                    xmldata, out kiBs1h0ZAJ5, out exmsg,billdataseqid, KirsecQkheF.Checked);
+                success=UIForm.Controller.WareInInfoController.AddWare(PfKs15nQS0Z, comboBox_counter.SelectedValue + "", 
+                    xmldata, out wareInBillnum, out exmsg,billdataseqid, checkBox_manualbillnum.Checked);
                 if (success)
                 {
-                    if (r3ms1XLeTQM.Checked)   //补算理论到账号
+                    if (checkBox_nextwarenumber.Checked)   //补算理论到账号
                     {
-                        ojPshOXn1bX();
+                        ShowNextWareNumber();
                     }
-                    RemoteClassAgent.LocalRPCProxyer.WriteLog(string.Format("柜台:内部商品入库程序已新增单号为{0}的单据", kiBs1h0ZAJ5));
+                    RemoteClassAgent.LocalRPCProxyer.WriteLog(string.Format("柜台:内部商品入库程序已新增单号为{0}的单据", wareInBillnum));
                     //有金额，转到相关类型
-                    if (DLGs1TvxCUY != 0)
+                    if (payableAmount != 0)
                     {
                         UIForm.日常业务.Form_生成应付款 payForm = new UIForm.日常业务.Form_生成应付款();
-                        payForm.PayMoney = DLGs1TvxCUY.ToString("N2");
-                        payForm.Remark = "入库单" + yUXseSJ7rBw.Text + "保存成功时生成的应付款";
+                        payForm.PayMoney = payableAmount.ToString("N2");
+                        payForm.Remark = "入库单" + comboBox_supplier.Text + "保存成功时生成的应付款";
 
                         if (payForm.ShowDialog() == DialogResult.OK)
                         {
-                            xmldata = s4hshCBMqeV(kiBs1h0ZAJ5, payForm.PayMoney, payForm.Remark);
-                            bool paid = UIForm.Controller.AccountController.PayMoney(PZ0s1BAaMCx.SelectedValue + "", xmldata, out exmsg);
+                            xmldata = BuildPayMoneyData(wareInBillnum, payForm.PayMoney, payForm.Remark);
+                            bool paid = UIForm.Controller.AccountController.PayMoney(comboBox_counter.SelectedValue + "", xmldata, out exmsg);
                             if (paid)
                             {
                                 RemoteClassAgent.LocalRPCProxyer.WriteLog(string.Format("柜台:内部商品入库程序已生成应付款{0}？", payForm.PayMoney));
@@ -158,16 +158,16 @@ namespace UIForm
                     }
 
                     //打印
-                    UIForm.日常业务.Form_入库单据打印 printForm = new UIForm.日常业务.Form_入库单据打印(this, kiBs1h0ZAJ5);
-                    printForm.billno = kiBs1h0ZAJ5;
-                    printForm.countername = PZ0s1BAaMCx.Text;
-                    printForm.factoryname = yUXseSJ7rBw.Text;
-                    printForm.indate = V5TsekoqSAo.Value.ToString("yyyy-MM-dd");
+                    UIForm.日常业务.Form_入库单据打印 printForm = new UIForm.日常业务.Form_入库单据打印(this, wareInBillnum);
+                    printForm.billno = wareInBillnum;
+                    printForm.countername = comboBox_counter.Text;
+                    printForm.factoryname = comboBox_supplier.Text;
+                    printForm.indate = dateTimePicker_indate.Value.ToString("yyyy-MM-dd");
                     printForm.dataGrid = this.dataGridView;
                     printForm.ShowDialog();
 
                     //传送新增货品图片至柜台 
-                    string shopcode = UIForm.Controller.ShopInfoController.GetShopByCounter(PZ0s1BAaMCx.SelectedValue+"",out exmsg);  //获取门市编码，供发送文件指定发给门市
+                    string shopcode = UIForm.Controller.ShopInfoController.GetShopByCounter(comboBox_counter.SelectedValue+"",out exmsg);  //获取门市编码，供发送文件指定发给门市
                     int imgtype = 1;                        //图片格式，自定义，1表示门市自制
                     // A unittype of "1" marks pictures as type 2, and any other value as type 1.
                     if (SystemConfignamespace.SystemConfig.unittype == "1")
@@ -195,7 +195,7 @@ namespace UIForm
                     // The grid is cleared only after printing and sending, because the print form
                     // and the picture loop both read the grid.
                     dataGridView.Rows.Clear();//清空明细
-                    mPkshsexWHO(null, null);
+                    ResetToNewBill(null, null);
                 }
                 
             }
@@ -279,48 +279,48 @@ namespace UIForm
         {
             int waretype = GetWareTypeCode();
             int i;
-            if (PZ0s1BAaMCx.Text.Trim().Length == 0)
+            if (comboBox_counter.Text.Trim().Length == 0)
             {
                 Utility.DialogUtil.Show("请选择柜台信息", "提示信息");
-                PZ0s1BAaMCx.Focus();
+                comboBox_counter.Focus();
                 return false;
             }
-            if (yUXseSJ7rBw.Text.Trim().Length == 0)
+            if (comboBox_supplier.Text.Trim().Length == 0)
             {
                 Utility.DialogUtil.Show("请输入厂名", "提示信息");
-                yUXseSJ7rBw.Focus();
+                comboBox_supplier.Focus();
                 return false;
             }
 
-            if (kYOs1PXVboQ.Text.Trim().Length == 0)
+            if (comboBox_waretype.Text.Trim().Length == 0)
             {
                 Utility.DialogUtil.Show("请选择商品类型", "提示信息");
-                kYOs1PXVboQ.Focus();
+                comboBox_waretype.Focus();
                 return false;
             }
             // A grid holding only the new-row placeholder also counts as empty.
             if (dataGridView.Rows.Count == 0 || dataGridView.Rows[0].IsNewRow)
             {
                 Utility.DialogUtil.Show("请输入入库明细", "提示信息");
-                mdAse0pYmmf.Focus();
+                textBox_billnum.Focus();
                 return false;
             }
             string exmsg;
-            if (KirsecQkheF.Checked)
+            if (checkBox_manualbillnum.Checked)
             {
-                exmsg = mdAse0pYmmf.Text.Trim();
+                exmsg = textBox_billnum.Text.Trim();
                 // A typed number must be at least 8 characters long and start with "RK"; the
                 // length check must come first so that Substring(0, 2) cannot throw.
                 if (exmsg.Length < 8)
                 {
                     Utility.DialogUtil.Show("入库单号长度太长或者太短");
-                    mdAse0pYmmf.Focus();
+                    textBox_billnum.Focus();
                     return false;
                 }
                 if (exmsg.Substring(0, 2) != "RK")
                 {
                     Utility.DialogUtil.Show("单号格式不正确");
-                    mdAse0pYmmf.Focus();
+                    textBox_billnum.Focus();
                     return false;
                 }
                 if (UIForm.Controller.WareInInfoController.IsExistBillnum(exmsg))
@@ -404,7 +404,7 @@ namespace UIForm
             }
 
             //修改进入判断工费、件重是否符合规则
-            if (!zpXsLzs4ShE && mf3setfQndy.Checked)
+            if (!editingBill && checkBox_halfbeadrule.Checked)
             {
                 //获取明细总件重和总件费
                 string xmlstr = Utility.DataGridViewToXml.GetDgvToXml(dataGridView);
@@ -417,7 +417,7 @@ namespace UIForm
 
                     double amountvalue = Utility.StringConvert.str2double(dataGridView.Rows[rowindex].Cells[amount.Index].Value + "");
                     string saletype = dataGridView.Rows[rowindex].Cells[salepricemode.Index].Tag + "";      //取价方式:0-按件,1-按克,2-按计克重,3-按计件重,4-偏铺加工，5-深加工
-                    int pricetype = AU8shGFpfrq(amountvalue, saletype);
+                    int pricetype = GetPriceType(amountvalue, saletype);
 
                     // Type id 128 passes and sets QL8s1LQEpwS to "3". Otherwise price type 1
                     // passes only when the count is not zero.
@@ -455,7 +455,7 @@ namespace UIForm
                         else
                         {
                             PfKs15nQS0Z = false;
-                            vvms1u9PmTm = false;
+                            orderedGoodsAdded = false;
                         }
                     }
                 }
@@ -513,7 +513,7 @@ namespace UIForm
                 }
                 if (waretype == 1)   //珠宝
                 {
-                    if (NTvs1nBbtdK)   //检查金料信息
+                    if (checkGoldInfo)   //检查金料信息
                     {
                         if (Utility.StringConvert.str2double(dataGridView.Rows[_i].Cells[costprice.Index].Value + "") == 0 ||
                                                                 Utility.StringConvert.str2double(dataGridView.Rows[_i].Cells[salepriceone.Index].Value + "") == 0)
@@ -540,7 +540,7 @@ namespace UIForm
                                 Utility.DialogUtil.Show("第" + (_i + 1) + "行货品基价未填写或者为零", "提示信息");
                                 return false;
                             }
-                            UIForm.对话框.DataSourceHelper goldpriceHelper = egEs1S48LXp.GetDataSourceHelper(UIForm.Controller.DataSourceUtil.GoldPrice, false);
+                            UIForm.对话框.DataSourceHelper goldpriceHelper = dataSourceUtil.GetDataSourceHelper(UIForm.Controller.DataSourceUtil.GoldPrice, false);
                             if (goldpriceHelper.SourceTable == null)
                             {
                                 Utility.DialogUtil.Show("无法获取金价信息表", "提示信息");
@@ -582,7 +582,7 @@ namespace UIForm
             try
             {
                 //根据输入的码，查找理论到账号
-                if (r3ms1XLeTQM.Checked)
+                if (checkBox_nextwarenumber.Checked)
                 {
                     // For a 12-character code the last four digits plus one give the next number;
                     // for example "...0041" gives 42.
@@ -590,7 +590,7 @@ namespace UIForm
                     {
                         string wareindex = code_end.Substring(code_end.Length - 4, 4);
 
-                        N0ys1lJuLtu = Utility.StringConvert.str2int32(wareindex) + 1;
+                        nextWareNumber = Utility.StringConvert.str2int32(wareindex) + 1;
                     }
                     else                             //12位以下的码
                     {
@@ -601,7 +601,7 @@ namespace UIForm
                         if (code_end.Length >= 3)
                         {
                             string numpart = code_end.Substring(prefixlen, code_end.Length - prefixlen);
-                            N0ys1lJuLtu = Utility.StringConvert.str2int32(numpart) + 1;             //后续数字  + 1 方为到账号
+                            nextWareNumber = Utility.StringConvert.str2int32(numpart) + 1;             //后续数字  + 1 方为到账号
                         }
                         else
                         {
@@ -616,11 +616,11 @@ namespace UIForm
                     numstr = string.Empty;
                     otherstr = string.Empty;
                     // When the checkbox is off, the digits in the code plus one give the next
-                    // number; a code without digits leaves N0ys1lJuLtu unchanged.
+                    // number; a code without digits leaves nextWareNumber unchanged.
                     Utility.StringDealer.ExtraNum(code_end, ref numstr, ref otherstr);
                     if (numstr.Length > 0)
                     {
-                        N0ys1lJuLtu = Utility.StringConvert.str2int64(numstr) + 1;             //后续数字  + 1 方为到账号
+                        nextWareNumber = Utility.StringConvert.str2int64(numstr) + 1;             //后续数字  + 1 方为到账号
                     }
                 }
             }

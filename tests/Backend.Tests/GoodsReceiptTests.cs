@@ -60,7 +60,7 @@ namespace Backend.Tests
         {
             Field<ComboBox>("comboBoxEx1").Text = "C01";
             Field<ComboBox>("comboBox_department").Text = "金华珠宝厂";
-            ComboBox type = Field<ComboBox>("kYOs1PXVboQ");
+            ComboBox type = Field<ComboBox>("comboBox_waretype");
             type.Items.AddRange(new object[] { "黄金", "珠宝" });
             type.SelectedIndex = 1;
         }
@@ -152,8 +152,8 @@ namespace Backend.Tests
         {
             FillHeader();
             AddLine("JZ0001", "钻石戒指", "2.5", "3000");
-            Field<CheckBox>("KirsecQkheF").Checked = true;
-            TextBox billnum = Field<TextBox>("mdAse0pYmmf");
+            Field<CheckBox>("checkBox_manualbillnum").Checked = true;
+            TextBox billnum = Field<TextBox>("textBox_billnum");
 
             billnum.Text = "XS20240506";
             Save();

@@ -19,15 +19,15 @@ namespace UIForm
         /// <summary>
         /// 柜台
         /// </summary>
-        private ComboBox PZ0s1BAaMCx;
+        private ComboBox comboBox_counter;
         /// <summary>
         /// 供应商（厂名）
         /// </summary>
-        private ComboBox yUXseSJ7rBw;
+        private ComboBox comboBox_supplier;
         /// <summary>
         /// 商品类型（GetWareTypeCode 取其序号）
         /// </summary>
-        private ComboBox kYOs1PXVboQ;
+        private ComboBox comboBox_waretype;
         private ComboBox mHSse85ZR5N;
         /// <summary>
         /// 序号 0：复制种类时带出基价与类目系数
@@ -36,39 +36,39 @@ namespace UIForm
         /// <summary>
         /// 入库日期
         /// </summary>
-        private DateTimePicker V5TsekoqSAo;
+        private DateTimePicker dateTimePicker_indate;
         /// <summary>
         /// 手工单号
         /// </summary>
-        private CheckBox KirsecQkheF;
-        private TextBox mdAse0pYmmf;
+        private CheckBox checkBox_manualbillnum;
+        private TextBox textBox_billnum;
         /// <summary>
         /// 补算理论到账号
         /// </summary>
-        private CheckBox r3ms1XLeTQM;
+        private CheckBox checkBox_nextwarenumber;
         /// <summary>
         /// 检查半珠规则
         /// </summary>
-        private CheckBox mf3setfQndy;
+        private CheckBox checkBox_halfbeadrule;
         /// <summary>
         /// 复制种类、主成色、款式时重组产品名称
         /// </summary>
-        private CheckBox gLlse50OKph;
+        private CheckBox checkBox_rebuildname;
         private Label lb_sum;
 
         // 表格各列的选择框（双击单元格时显示）
-        private ComboBox wS6sLerVb8u;
-        private ComboBox tqMsLo2kLPU;
-        private ComboBox WfZsLDJb4P0;
-        private ComboBox adosLqOxNqw;
-        private ComboBox akLsL8K6jxG;
-        private ComboBox whIsLM1dxLc;
-        private ComboBox QNUsLEpnBux;
-        private ComboBox dgLsLXGyJNM;
-        private ComboBox OATsLdBDNdF;
-        private ComboBox GBjsLYrumLb;
-        private ComboBox zpDsLpkUhf6;
-        private ComboBox uTJsLAaZWAP;
+        private ComboBox goldnamePicker;
+        private ComboBox stonenamePicker;
+        private ComboBox stylenamePicker;
+        private ComboBox classnamePicker;
+        private ComboBox brandnamePicker;
+        private ComboBox salegoldpricePicker;
+        private ComboBox shapePicker;
+        private ComboBox mstonecolorPicker;
+        private ComboBox colorPicker;
+        private ComboBox qiegongPicker;
+        private ComboBox purePicker;
+        private ComboBox styletypePicker;
 
         // LoadEditData 所读的单头
         private DateTimePicker de_date;
@@ -85,35 +85,35 @@ namespace UIForm
         /// <summary>
         /// 修改已有入库单
         /// </summary>
-        private bool zpXsLzs4ShE;
+        private bool editingBill;
         /// <summary>
         /// 入库单号
         /// </summary>
-        private string kiBs1h0ZAJ5 = "";
+        private string wareInBillnum = "";
         /// <summary>
         /// 修改时沿用的单据序号
         /// </summary>
-        private string pOXs1wYDF3W = "";
+        private string editBillSeqId = "";
         private bool PfKs15nQS0Z;
-        private bool vvms1u9PmTm;
-        private bool NTvs1nBbtdK;
+        private bool orderedGoodsAdded;
+        private bool checkGoldInfo;
         private string QL8s1LQEpwS = "";
         /// <summary>
         /// 理论到账号
         /// </summary>
-        private long N0ys1lJuLtu;
+        private long nextWareNumber;
         /// <summary>
         /// 应付金额（入库成本合计）
         /// </summary>
-        private double DLGs1TvxCUY;
+        private double payableAmount;
         /// <summary>
         /// 入库/销售工费单位：0 按重量，其它为一次计
         /// </summary>
-        private byte XVXs1ebf8HH;
-        private byte emBs1kZRvox;
-        private DataSourceUtil egEs1S48LXp;
-        private DataTable ejws1Gh5yH6;
-        private DataTable C5Gs1bKXVLs;
+        private byte feeUnitMode;
+        private byte saleFeeUnitMode;
+        private DataSourceUtil dataSourceUtil;
+        private DataTable goldCategoryTable;
+        private DataTable otherCategoryTable;
         private Dictionary<string, string> goldpricedict = new Dictionary<string, string>();
 
         /// <summary>
@@ -133,21 +133,21 @@ namespace UIForm
         public Form_商品入库()
         {
             InitializeComponent();
-            egEs1S48LXp = sourceUtil;
-            yUXseSJ7rBw = comboBox_department;
-            V5TsekoqSAo = dateTimePicker_billdate;
+            dataSourceUtil = sourceUtil;
+            comboBox_supplier = comboBox_department;
+            dateTimePicker_indate = dateTimePicker_billdate;
             de_date = dateTimePicker_billdate;
-            PZ0s1BAaMCx = comboBoxEx1;
-            gLlse50OKph = checkBox_copyname;
+            comboBox_counter = comboBoxEx1;
+            checkBox_rebuildname = checkBox_copyname;
 
-            KirsecQkheF = new CheckBox { Text = "手工单号", AutoSize = true };
-            mdAse0pYmmf = new TextBox { Width = 150 };
-            kYOs1PXVboQ = new ComboBox { Width = 100 };
-            r3ms1XLeTQM = new CheckBox { Text = "补算理论到账号", AutoSize = true };
-            mf3setfQndy = new CheckBox { Text = "半珠规则检查", AutoSize = true };
+            checkBox_manualbillnum = new CheckBox { Text = "手工单号", AutoSize = true };
+            textBox_billnum = new TextBox { Width = 150 };
+            comboBox_waretype = new ComboBox { Width = 100 };
+            checkBox_nextwarenumber = new CheckBox { Text = "补算理论到账号", AutoSize = true };
+            checkBox_halfbeadrule = new CheckBox { Text = "半珠规则检查", AutoSize = true };
             lb_sum = new Label { AutoSize = true };
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 28 };
-            bottom.Controls.AddRange(new Control[] { KirsecQkheF, mdAse0pYmmf, new Label { Text = "商品类型", AutoSize = true }, kYOs1PXVboQ, r3ms1XLeTQM, mf3setfQndy, lb_sum });
+            bottom.Controls.AddRange(new Control[] { checkBox_manualbillnum, textBox_billnum, new Label { Text = "商品类型", AutoSize = true }, comboBox_waretype, checkBox_nextwarenumber, checkBox_halfbeadrule, lb_sum });
             Controls.Add(bottom);
 
             mHSse85ZR5N = new ComboBox();
@@ -166,18 +166,18 @@ namespace UIForm
             Controls.Add(hidden);
 
             columnPickers = new Dictionary<DataGridViewColumn, KeyValuePair<ComboBox, string>>();
-            wS6sLerVb8u = AddPicker(goldname, "material");
-            tqMsLo2kLPU = AddPicker(stonename, "qita");
-            WfZsLDJb4P0 = AddPicker(stylename, "yangshi");
-            adosLqOxNqw = AddPicker(classname, "category");
-            akLsL8K6jxG = AddPicker(brandname, "brand");
-            whIsLM1dxLc = AddPicker(salegoldprice, null);
-            QNUsLEpnBux = AddPicker(shape, "shape");
-            dgLsLXGyJNM = AddPicker(mstonecolor, "mstonecolor");
-            OATsLdBDNdF = AddPicker(color, "COLOR");
-            GBjsLYrumLb = AddPicker(qiegong, "QIEGONG");
-            zpDsLpkUhf6 = AddPicker(pure, "PURE");
-            uTJsLAaZWAP = AddPicker(styletype, "STYLETYPE");
+            goldnamePicker = AddPicker(goldname, "material");
+            stonenamePicker = AddPicker(stonename, "qita");
+            stylenamePicker = AddPicker(stylename, "yangshi");
+            classnamePicker = AddPicker(classname, "category");
+            brandnamePicker = AddPicker(brandname, "brand");
+            salegoldpricePicker = AddPicker(salegoldprice, null);
+            shapePicker = AddPicker(shape, "shape");
+            mstonecolorPicker = AddPicker(mstonecolor, "mstonecolor");
+            colorPicker = AddPicker(color, "COLOR");
+            qiegongPicker = AddPicker(qiegong, "QIEGONG");
+            purePicker = AddPicker(pure, "PURE");
+            styletypePicker = AddPicker(styletype, "STYLETYPE");
 
             ContextMenuStrip menu = new ContextMenuStrip();
             menu.Items.Add("多行赋值", null, new EventHandler(CopyItem_Click));
@@ -224,13 +224,13 @@ namespace UIForm
         /// </summary>
         private byte GetWareTypeCode()
         {
-            return kYOs1PXVboQ.SelectedIndex > 0 ? (byte)kYOs1PXVboQ.SelectedIndex : (byte)0;
+            return comboBox_waretype.SelectedIndex > 0 ? (byte)comboBox_waretype.SelectedIndex : (byte)0;
         }
 
         /// <summary>
         /// 取价方式：行的定价规则（0 按件、1 按克、2 按计克重、3 按计件重、4 偏铺加工、5 深加工）
         /// </summary>
-        private int AU8shGFpfrq(double amount, string saletype)
+        private int GetPriceType(double amount, string saletype)
         {
             return StringConvert.str2int32(saletype);
         }
@@ -250,7 +250,7 @@ namespace UIForm
         /// </summary>
         private void countRow(int row, int col)
         {
-            G7FshihDI7M(row);
+            FillComputedCells(row);
             ReSum();
         }
 
@@ -268,7 +268,7 @@ namespace UIForm
                 totalWeight += StringConvert.str2double(row.Cells[weight.Index].Value + "");
                 totalCost += StringConvert.str2double(row.Cells[costprice.Index].Value + "");
             }
-            DLGs1TvxCUY = totalCost;
+            payableAmount = totalCost;
             lb_sum.Text = string.Format("合计 数量:{0} 重量:{1} 入库成本:{2}", totalAmount, totalWeight.ToString(SystemConfig.WeightFormat), totalCost.ToString("0.00"));
         }
 
@@ -282,7 +282,7 @@ namespace UIForm
         /// 5 金价编号、6 重量、7 柜台、8 类型、9 重量、10 数量、11 单价、12 入库成本、13 操作员、14 单号、15 备注、
         /// 16 自动计价、17 入库日期、18 GUID、19 冲单
         /// </summary>
-        private string clOshgtKOrN(string guid)
+        private string BuildBillHead(string guid)
         {
             double totalAmount = 0, totalWeight = 0;
             foreach (DataGridViewRow row in dataGridView.Rows)
@@ -294,10 +294,10 @@ namespace UIForm
             }
             string weightText = totalWeight.ToString(SystemConfig.WeightFormat);
             string[] head = new string[] {
-                "0", yUXseSJ7rBw.SelectedValue + "", "", yUXseSJ7rBw.Text.Trim(), GetWareTypeCode().ToString(),
-                "", weightText, PZ0s1BAaMCx.SelectedValue + "", GetWareTypeCode().ToString(), weightText,
-                totalAmount.ToString(), "0", DLGs1TvxCUY.ToString("0.00"), LoginUser.UserCode, kiBs1h0ZAJ5,
-                textBox_memo.Text.Trim(), bool.FalseString, V5TsekoqSAo.Value.ToString("yyyy-MM-dd HH:mm:ss"), guid, bool.FalseString };
+                "0", comboBox_supplier.SelectedValue + "", "", comboBox_supplier.Text.Trim(), GetWareTypeCode().ToString(),
+                "", weightText, comboBox_counter.SelectedValue + "", GetWareTypeCode().ToString(), weightText,
+                totalAmount.ToString(), "0", payableAmount.ToString("0.00"), LoginUser.UserCode, wareInBillnum,
+                textBox_memo.Text.Trim(), bool.FalseString, dateTimePicker_indate.Value.ToString("yyyy-MM-dd HH:mm:ss"), guid, bool.FalseString };
             return string.Join(StringDealer.SX.ToString(), head);
         }
 
@@ -305,10 +305,10 @@ namespace UIForm
         /// 应付款，按 AccountMoneyInfo.PayMoney 所读的竖线分隔各项：0 行号、1 单号、2 科目编码、3 科目名称、4 账号、
         /// 5 备注、6 时间、7 往来单位、8 校验、9 门店、10 同步标志、11 经办人、12 金额、13 金额、14 来源门店、15 必需、16 类型
         /// </summary>
-        private string s4hshCBMqeV(string billnum, string money, string remark)
+        private string BuildPayMoneyData(string billnum, string money, string remark)
         {
             string[] pay = new string[] {
-                "", billnum, "", "", "", remark, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), yUXseSJ7rBw.Text.Trim(), "",
+                "", billnum, "", "", "", remark, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), comboBox_supplier.Text.Trim(), "",
                 SystemConfig.shopcode, "0", LoginUser.UserName, money, money, SystemConfig.shopcode, "0", "" };
             return string.Join(StringDealer.SX.ToString(), pay);
         }
@@ -316,21 +316,21 @@ namespace UIForm
         /// <summary>
         /// 显示 iscompleted 算出的理论到账号
         /// </summary>
-        private void ojPshOXn1bX()
+        private void ShowNextWareNumber()
         {
-            DialogUtil.Show(string.Format("理论到账号:{0}", N0ys1lJuLtu), "提示信息");
+            DialogUtil.Show(string.Format("理论到账号:{0}", nextWareNumber), "提示信息");
         }
 
         /// <summary>
         /// 保存后回到新增状态
         /// </summary>
-        private void mPkshsexWHO(object sender, EventArgs e)
+        private void ResetToNewBill(object sender, EventArgs e)
         {
-            zpXsLzs4ShE = false;
+            editingBill = false;
             EditBillnum = "";
-            pOXs1wYDF3W = "";
-            KirsecQkheF.Checked = false;
-            mdAse0pYmmf.Text = "";
+            editBillSeqId = "";
+            checkBox_manualbillnum.Checked = false;
+            textBox_billnum.Text = "";
             ReSum();
         }
 
@@ -361,7 +361,7 @@ namespace UIForm
         private void Form_商品入库_Load(object sender, EventArgs e)
         {
             LoadEditData();
-            zpXsLzs4ShE = billhasdata;
+            editingBill = billhasdata;
         }
 
         private void button_add_Click(object sender, EventArgs e)
@@ -394,9 +394,9 @@ namespace UIForm
 
         private void button_read_Click(object sender, EventArgs e)
         {
-            EditBillnum = mdAse0pYmmf.Text.Trim();
+            EditBillnum = textBox_billnum.Text.Trim();
             LoadEditData();
-            zpXsLzs4ShE = billhasdata;
+            editingBill = billhasdata;
         }
 
         private void button_import_Click(object sender, EventArgs e)
@@ -429,7 +429,7 @@ namespace UIForm
                 return;
             ComboBox cmb = picker.Key;
             if (cmb.DataSource == null && picker.Value != null)
-                egEs1S48LXp.SetList(cmb, picker.Value, -1, false, false);
+                dataSourceUtil.SetList(cmb, picker.Value, -1, false, false);
             pickCell = dataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex];
             cmb.Bounds = dataGridView.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
             cmb.Visible = true;
