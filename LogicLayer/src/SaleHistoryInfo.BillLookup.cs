@@ -12,24 +12,23 @@ namespace LogicLayer
     public partial class SaleHistoryInfo : BussLogicBase
     {
         #region 发送短信
-        private void MwwVMk9DbE(string shopcode, SmsTask o)
+        private void QueueSmsNotice(string shopcode, SmsTask task)
         {
             // A missing phone number is checked as an empty string, so it fails validation and no
             // message is queued.
-            if (!ValidationRegex.ValidatePhone(o.TelPhone ?? ""))
+            if (!ValidationRegex.ValidatePhone(task.TelPhone ?? ""))
             {
                 return;
             }
 
-            SmsModelConfig g = new SmsModelConfig();
-            bool SuccessFlag = false;
-            SuccessFlag = g.GetSmsModelConfigById(o.ModelId);
+            SmsModelConfig smsModel = new SmsModelConfig();
+            bool SuccessFlag = smsModel.GetSmsModelConfigById(task.ModelId);
             if (!SuccessFlag)
             {
                 return;
             }
 
-            DataTable g_dt = XMLDataSetConverter.XMLToDataTable(g.OutParameter);
+            DataTable g_dt = XMLDataSetConverter.XMLToDataTable(smsModel.OutParameter);
 
             #region 短信发送状态控制
             // The template lookup succeeded, so its first row is read directly; status "1" blocks
@@ -42,14 +41,14 @@ namespace LogicLayer
             }
             #endregion
 
-            SuccessFlag = g.GetSmsInsertDict(o.ModelId.ToString());
+            SuccessFlag = smsModel.GetSmsInsertDict(task.ModelId.ToString());
 
             if (!SuccessFlag)
             {
                 return;
             }
 
-            DataTable g_dtTag = XMLDataSetConverter.XMLToDataTable(g.OutParameter);
+            DataTable g_dtTag = XMLDataSetConverter.XMLToDataTable(smsModel.OutParameter);
             // With no tag dictionary rows the template cannot be filled, so nothing is queued.
             if (g_dtTag == null || g_dtTag.Rows.Count == 0)
                 return;
@@ -87,7 +86,7 @@ namespace LogicLayer
                 }
             }
 
-            string m_message = o.BuildSmsContent(inparam, g_dtTag, g_company, SystemConfig.companyname);
+            string m_message = task.BuildSmsContent(inparam, g_dtTag, g_company, SystemConfig.companyname);
 
             // The message count is worked out from the body plus signature length, not the body
             // alone.
@@ -95,17 +94,16 @@ namespace LogicLayer
             int m_smsnumber = CommonUtil.CalSmsNum(g_len);
 
 
-            string xmlSmsSave = "";
             Xml2Map g_xmlSmsSave = new Xml2Map();
-            g_xmlSmsSave.SetValue("modelid", o.ModelId);
-            g_xmlSmsSave.SetValue("telephone", o.TelPhone);
+            g_xmlSmsSave.SetValue("modelid", task.ModelId);
+            g_xmlSmsSave.SetValue("telephone", task.TelPhone);
             g_xmlSmsSave.SetValue("status", 0);
             g_xmlSmsSave.SetValue("message", m_message);
             g_xmlSmsSave.SetValue("number", 1);
             // The "bytes" field holds the computed message count, while "number" is fixed at 1.
             g_xmlSmsSave.SetValue("bytes", m_smsnumber);
             g_xmlSmsSave.SetValue("shopcode", shopcode);
-            xmlSmsSave = g_xmlSmsSave.ToXml();
+            string xmlSmsSave = g_xmlSmsSave.ToXml();
 
             SmsHistoryInfo g_sms = new SmsHistoryInfo();
             // The message is saved with status 0; the sender is notified only after the save

@@ -400,7 +400,7 @@ namespace LogicLayer
                 task.ModelId = 2;
                 task.TelPhone = B5eVb6Vgdf;
                 task.SmsDict = sms;
-                MwwVMk9DbE(ACsVatTJjD, task);
+                QueueSmsNotice(ACsVatTJjD, task);
 
                 //积分兑换记录
                 double exchange_amt = 0 - StringConvert.str2double2(string.Concat(r03ViyCYtx.GetValue("")));
