@@ -76,12 +76,12 @@ namespace UIForm
             // str2int8 converts the stored code to an index, and it is used directly as the combo
             // position. The combo items must stay in the same order as the stored codes, or a
             // different mode gets selected.
-            cb_batchno_customer.SelectedIndex =(int)Utility.StringConvert.str2int8( detail.Rows[0]["dealway"].ToString());//销售方式
+            cb_batchno_customer.SelectedIndex =Utility.StringConvert.str2int8( detail.Rows[0]["dealway"].ToString());//销售方式
             tb_posno.SelectedValue = detail.Rows[0]["POSid"].ToString();//POS机号                
 
             // The sell way is shown but locked, so an existing receipt cannot switch mode while
             // being edited.
-            cb_sellway.SelectedIndex = (int)Utility.StringConvert.str2int8(detail.Rows[0]["sellway"].ToString());//销售方式            
+            cb_sellway.SelectedIndex = Utility.StringConvert.str2int8(detail.Rows[0]["sellway"].ToString());//销售方式            
             // This stays disabled for the rest of the edit session, because nothing in this method
             // re-enables it.
             cb_sellway.Enabled = false;
@@ -102,10 +102,9 @@ namespace UIForm
 
             for (int li_i = 0; li_i < dt_billdata.Rows.Count; li_i++)
             {
-                int row_index = 0;
                 // Rows.Add() with no arguments inserts one row before the new-row placeholder and
                 // returns its index.
-                row_index = dataGridView.Rows.Add();
+                int row_index = dataGridView.Rows.Add();
                 // Defaults go in first, so every cell written below overwrites its default. Cells
                 // skipped because their column is absent keep the default value.
                 SetRowDefValue(dataGridView.Rows[row_index]);
