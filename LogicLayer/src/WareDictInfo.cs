@@ -14,9 +14,9 @@ namespace LogicLayer
         readonly string[] m_strDictTypes = new string[] { "WareBrand", "WareClass", "City", "Market", "PayType", "SocialLevel", "WareKind" };
         public bool IsUsed(int type, string code)
         {
-            string tableName = "";
+            string errinfo = "";
             string sqlStr = "";
-            SqlCeParameter[] spc1 = null;
+            SqlCeParameter[] parms = null;
             if (type < 0 || type >= m_strDictTypes.Length)
             {
                 OutParameter = "传入的字典类型参数不正确,type=" + type;
@@ -25,12 +25,12 @@ namespace LogicLayer
             else
             {
                 sqlStr = string.Format("Select count(1) from T_{0} where {0}Code=@Code", m_strDictTypes[type]);
-                spc1 = new SqlCeParameter[]{
+                parms = new SqlCeParameter[]{
                     new SqlCeParameter("@Code",code),
                 };
             }
             SqlDB myDB = new SqlDB();
-            DataTable dtbl = myDB.ExecQuerySqlLocal(sqlStr,spc1,ref tableName);
+            DataTable dtbl = myDB.ExecQuerySqlLocal(sqlStr,parms,ref errinfo);
             if (dtbl != null && dtbl.Rows.Count > 0 && Convert.ToInt32(dtbl.Rows[0][0]) > 0)
             {
                 OutParameter = "1";
