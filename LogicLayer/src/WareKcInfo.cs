@@ -2108,8 +2108,7 @@ namespace LogicLayer
             try
             {
                 var Db = new SqlDB();
-                string strQry = "";
-                strQry = Resources.AppResource.GetString("SQL_DEL_SHOPRECORD");
+                string strQry = Resources.AppResource.GetString("SQL_DEL_SHOPRECORD");
                 Db.AddSQL(strQry, null);
                 strQry = Resources.AppResource.GetString("SQL_DEL_SHOPCHECKRECORD");
                 Db.AddSQL(strQry, null);
