@@ -121,13 +121,13 @@ namespace ManagerServer
             this.fanweaveroll = new System.Windows.Forms.ToolStripMenuItem();
             this.fansMonth = new System.Windows.Forms.ToolStripMenuItem();
             this.fanenumStock = new System.Windows.Forms.ToolStripMenuItem();
-            this.memberMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.customerMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.会员资料管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.会员消费排名ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.memberMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
-            this.memberMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
-            this.memberMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
-            this.memberMenuItem5 = new System.Windows.Forms.ToolStripMenuItem();
+            this.memberLevelMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.pointsRuleMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.memberUpgradeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.memberCardPasswordMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.基础设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.门店任务设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.营业员任务设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -865,17 +865,17 @@ namespace ManagerServer
             this.fanenumStock.Name = "fanenumStock";
             this.fanenumStock.Text = "库存汇总";
             // 
-            // memberMenuItem1
+            // customerMenuItem
             // 
-            this.memberMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.customerMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.会员资料管理ToolStripMenuItem,
             this.会员消费排名ToolStripMenuItem,
-            this.memberMenuItem2,
-            this.memberMenuItem3,
-            this.memberMenuItem4,
-            this.memberMenuItem5});
-            this.memberMenuItem1.Name = "memberMenuItem1";
-            this.memberMenuItem1.Text = "客户管理";
+            this.memberLevelMenuItem,
+            this.pointsRuleMenuItem,
+            this.memberUpgradeMenuItem,
+            this.memberCardPasswordMenuItem});
+            this.customerMenuItem.Name = "memberMenuItem1";
+            this.customerMenuItem.Text = "客户管理";
             // 
             // 会员资料管理ToolStripMenuItem
             // 
@@ -889,29 +889,29 @@ namespace ManagerServer
             this.会员消费排名ToolStripMenuItem.Text = "会员消费排名";
             this.会员消费排名ToolStripMenuItem.Click += new System.EventHandler(this.OpenMemberSpendingRanking);
             // 
-            // memberMenuItem2
+            // memberLevelMenuItem
             // 
-            this.memberMenuItem2.Name = "memberMenuItem2";
-            this.memberMenuItem2.Text = "会员等级设置";
-            this.memberMenuItem2.Click += new System.EventHandler(this.OpenMemberLevelSettings);
+            this.memberLevelMenuItem.Name = "memberMenuItem2";
+            this.memberLevelMenuItem.Text = "会员等级设置";
+            this.memberLevelMenuItem.Click += new System.EventHandler(this.OpenMemberLevelSettings);
             // 
-            // memberMenuItem3
+            // pointsRuleMenuItem
             // 
-            this.memberMenuItem3.Name = "memberMenuItem3";
-            this.memberMenuItem3.Text = "积分规则设置";
-            this.memberMenuItem3.Click += new System.EventHandler(this.OpenPointsRuleSettings);
+            this.pointsRuleMenuItem.Name = "memberMenuItem3";
+            this.pointsRuleMenuItem.Text = "积分规则设置";
+            this.pointsRuleMenuItem.Click += new System.EventHandler(this.OpenPointsRuleSettings);
             // 
-            // memberMenuItem4
+            // memberUpgradeMenuItem
             // 
-            this.memberMenuItem4.Name = "memberMenuItem4";
-            this.memberMenuItem4.Text = "会员升级设置";
-            this.memberMenuItem4.Click += new System.EventHandler(this.OpenMemberUpgradeSettings);
+            this.memberUpgradeMenuItem.Name = "memberMenuItem4";
+            this.memberUpgradeMenuItem.Text = "会员升级设置";
+            this.memberUpgradeMenuItem.Click += new System.EventHandler(this.OpenMemberUpgradeSettings);
             // 
-            // memberMenuItem5
+            // memberCardPasswordMenuItem
             // 
-            this.memberMenuItem5.Name = "memberMenuItem5";
-            this.memberMenuItem5.Text = "修改会员卡密码";
-            this.memberMenuItem5.Click += new System.EventHandler(this.OpenMemberCardPasswordChange);
+            this.memberCardPasswordMenuItem.Name = "memberMenuItem5";
+            this.memberCardPasswordMenuItem.Text = "修改会员卡密码";
+            this.memberCardPasswordMenuItem.Click += new System.EventHandler(this.OpenMemberCardPasswordChange);
             // 
             // 基础设置ToolStripMenuItem
             // 
@@ -1111,7 +1111,7 @@ namespace ManagerServer
             this.销售查询ToolStripMenuItem,
             this.库存查询ToolStripMenuItem,
             this.统计分析ToolStripMenuItem,
-            this.memberMenuItem1,
+            this.customerMenuItem,
             this.基础设置ToolStripMenuItem,
             this.赠品管理ToolStripMenuItem,
             this.帮助ToolStripMenuItem});
@@ -1534,13 +1534,13 @@ namespace ManagerServer
         private System.Windows.Forms.ToolStripMenuItem fanweaveroll;
         private System.Windows.Forms.ToolStripMenuItem fansMonth;
         private System.Windows.Forms.ToolStripMenuItem fanenumStock;
-        private System.Windows.Forms.ToolStripMenuItem memberMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem customerMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 会员资料管理ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 会员消费排名ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem memberMenuItem2;
-        private System.Windows.Forms.ToolStripMenuItem memberMenuItem3;
-        private System.Windows.Forms.ToolStripMenuItem memberMenuItem4;
-        private System.Windows.Forms.ToolStripMenuItem memberMenuItem5;
+        private System.Windows.Forms.ToolStripMenuItem memberLevelMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem pointsRuleMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem memberUpgradeMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem memberCardPasswordMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 基础设置ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 门店任务设置ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 营业员任务设置ToolStripMenuItem;

@@ -340,25 +340,25 @@ namespace ManagerServer
 
             if (SystemConfig.unittype == "0")
             {
-                this.memberMenuItem1.Visible = false;
-                this.memberMenuItem2.Visible = false;
+                this.customerMenuItem.Visible = false;
+                this.memberLevelMenuItem.Visible = false;
                 this.renewMenuItem.Visible = false;
-                this.memberMenuItem3.Visible = false;
-                this.memberMenuItem4.Visible = false;
-                this.memberMenuItem5.Visible = false;
+                this.pointsRuleMenuItem.Visible = false;
+                this.memberUpgradeMenuItem.Visible = false;
+                this.memberCardPasswordMenuItem.Visible = false;
             }
             else
             {
-                this.memberMenuItem1.Visible = true;
-                this.memberMenuItem2.Visible = true;
+                this.customerMenuItem.Visible = true;
+                this.memberLevelMenuItem.Visible = true;
                 this.renewMenuItem.Visible = true;
-                this.memberMenuItem3.Visible = true;
-                this.memberMenuItem4.Visible = true;
+                this.pointsRuleMenuItem.Visible = true;
+                this.memberUpgradeMenuItem.Visible = true;
                 if (LocalRPCProxyer.IsNetClient())
                 {
                     this.licenseMenuItem.Visible = false;
                 }
-                this.memberMenuItem5.Visible = true;
+                this.memberCardPasswordMenuItem.Visible = true;
             }
 
             // Runs after the member menus are set, so edition hiding has the last word. It can
