@@ -137,20 +137,20 @@ namespace UIForm
             this.goldrate = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dateTimePicker_billdate = new System.Windows.Forms.DateTimePicker();
             this.comboBox_marker = new System.Windows.Forms.ComboBox();
-            this.label21 = new System.Windows.Forms.Label();
+            this.label_memoedit = new System.Windows.Forms.Label();
             this.textBox_clientmemo = new System.Windows.Forms.TextBox();
             this.textBox_memo = new System.Windows.Forms.TextBox();
-            this.label22 = new System.Windows.Forms.Label();
-            this.label23 = new System.Windows.Forms.Label();
+            this.label_memo = new System.Windows.Forms.Label();
+            this.label_paytype = new System.Windows.Forms.Label();
             this.comboBox_PayType = new System.Windows.Forms.ComboBox();
-            this.label20 = new System.Windows.Forms.Label();
-            this.label24 = new System.Windows.Forms.Label();
-            this.label25 = new System.Windows.Forms.Label();
+            this.label_billdate = new System.Windows.Forms.Label();
+            this.label_ordernum = new System.Windows.Forms.Label();
+            this.label_unit = new System.Windows.Forms.Label();
             this.button_par = new System.Windows.Forms.Button();
             this.comboBox_itemunit = new System.Windows.Forms.ComboBox();
             this.button_topar = new System.Windows.Forms.Button();
             this.comboBox_tokey = new System.Windows.Forms.ComboBox();
-            this.label26 = new System.Windows.Forms.Label();
+            this.label_supplier = new System.Windows.Forms.Label();
             this.panel2 = new System.Windows.Forms.Panel();
             this.button_fh = new System.Windows.Forms.Button();
             this.tableLayoutPanel_root = new System.Windows.Forms.TableLayoutPanel();
@@ -1286,14 +1286,14 @@ namespace UIForm
             this.comboBox_marker.Click += new System.EventHandler(this.comboBox_Click);
             this.comboBox_marker.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBox_KeyPress);
             // 
-            // label21
+            // label_memoedit
             // 
-            this.label21.AutoSize = true;
-            this.label21.Location = new System.Drawing.Point(744, 11);
-            this.label21.Name = "label21";
-            this.label21.Size = new System.Drawing.Size(53, 12);
-            this.label21.TabIndex = 36;
-            this.label21.Text = "备注编辑";
+            this.label_memoedit.AutoSize = true;
+            this.label_memoedit.Location = new System.Drawing.Point(744, 11);
+            this.label_memoedit.Name = "label21";
+            this.label_memoedit.Size = new System.Drawing.Size(53, 12);
+            this.label_memoedit.TabIndex = 36;
+            this.label_memoedit.Text = "备注编辑";
             // 
             // textBox_clientmemo
             // 
@@ -1311,25 +1311,25 @@ namespace UIForm
             this.textBox_memo.TabIndex = 34;
             this.toolTip1.SetToolTip(this.textBox_memo, "明细列表的备注");
             // 
-            // label22
+            // label_memo
             // 
-            this.label22.AutoSize = true;
-            this.label22.Location = new System.Drawing.Point(769, 39);
-            this.label22.Name = "label22";
-            this.label22.Size = new System.Drawing.Size(29, 12);
-            this.label22.TabIndex = 33;
-            this.label22.Text = "备注";
-            this.toolTip1.SetToolTip(this.label22, "备注，用于表头表尾备注统计；双击查看详细");
+            this.label_memo.AutoSize = true;
+            this.label_memo.Location = new System.Drawing.Point(769, 39);
+            this.label_memo.Name = "label22";
+            this.label_memo.Size = new System.Drawing.Size(29, 12);
+            this.label_memo.TabIndex = 33;
+            this.label_memo.Text = "备注";
+            this.toolTip1.SetToolTip(this.label_memo, "备注，用于表头表尾备注统计；双击查看详细");
             // 
-            // label23
+            // label_paytype
             // 
-            this.label23.AutoSize = true;
-            this.label23.Location = new System.Drawing.Point(522, 40);
-            this.label23.Name = "label23";
-            this.label23.Size = new System.Drawing.Size(53, 12);
-            this.label23.TabIndex = 32;
-            this.label23.Text = "支付方式";
-            this.toolTip1.SetToolTip(this.label23, "支付方式");
+            this.label_paytype.AutoSize = true;
+            this.label_paytype.Location = new System.Drawing.Point(522, 40);
+            this.label_paytype.Name = "label23";
+            this.label_paytype.Size = new System.Drawing.Size(53, 12);
+            this.label_paytype.TabIndex = 32;
+            this.label_paytype.Text = "支付方式";
+            this.toolTip1.SetToolTip(this.label_paytype, "支付方式");
             // 
             // comboBox_PayType
             // 
@@ -1341,34 +1341,34 @@ namespace UIForm
             this.comboBox_PayType.Click += new System.EventHandler(this.comboBox_PayType_Click);
             this.comboBox_PayType.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBox_KeyPress);
             // 
-            // label20
+            // label_billdate
             // 
-            this.label20.AutoSize = true;
-            this.label20.Location = new System.Drawing.Point(365, 36);
-            this.label20.Name = "label20";
-            this.label20.Size = new System.Drawing.Size(53, 12);
-            this.label20.TabIndex = 29;
-            this.label20.Text = "单据时间";
-            this.toolTip1.SetToolTip(this.label20, "开单时间");
+            this.label_billdate.AutoSize = true;
+            this.label_billdate.Location = new System.Drawing.Point(365, 36);
+            this.label_billdate.Name = "label20";
+            this.label_billdate.Size = new System.Drawing.Size(53, 12);
+            this.label_billdate.TabIndex = 29;
+            this.label_billdate.Text = "单据时间";
+            this.toolTip1.SetToolTip(this.label_billdate, "开单时间");
             // 
-            // label24
+            // label_ordernum
             // 
-            this.label24.AutoSize = true;
-            this.label24.Location = new System.Drawing.Point(365, 10);
-            this.label24.Name = "label24";
-            this.label24.Size = new System.Drawing.Size(53, 12);
-            this.label24.TabIndex = 28;
-            this.label24.Text = "订单编号";
-            this.toolTip1.SetToolTip(this.label24, "向供应商订购的订单号（补货使用）");
+            this.label_ordernum.AutoSize = true;
+            this.label_ordernum.Location = new System.Drawing.Point(365, 10);
+            this.label_ordernum.Name = "label24";
+            this.label_ordernum.Size = new System.Drawing.Size(53, 12);
+            this.label_ordernum.TabIndex = 28;
+            this.label_ordernum.Text = "订单编号";
+            this.toolTip1.SetToolTip(this.label_ordernum, "向供应商订购的订单号（补货使用）");
             // 
-            // label25
+            // label_unit
             // 
-            this.label25.AutoSize = true;
-            this.label25.Location = new System.Drawing.Point(144, 35);
-            this.label25.Name = "label25";
-            this.label25.Size = new System.Drawing.Size(53, 12);
-            this.label25.TabIndex = 27;
-            this.label25.Text = "计量单位";
+            this.label_unit.AutoSize = true;
+            this.label_unit.Location = new System.Drawing.Point(144, 35);
+            this.label_unit.Name = "label25";
+            this.label_unit.Size = new System.Drawing.Size(53, 12);
+            this.label_unit.TabIndex = 27;
+            this.label_unit.Text = "计量单位";
             // 
             // button_par
             // 
@@ -1413,14 +1413,14 @@ namespace UIForm
             this.comboBox_tokey.Click += new System.EventHandler(this.comboBox_tokey_Click);
             this.comboBox_tokey.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBox_KeyPress);
             // 
-            // label26
+            // label_supplier
             // 
-            this.label26.AutoSize = true;
-            this.label26.Location = new System.Drawing.Point(144, 9);
-            this.label26.Name = "label26";
-            this.label26.Size = new System.Drawing.Size(53, 12);
-            this.label26.TabIndex = 22;
-            this.label26.Text = "供应商";
+            this.label_supplier.AutoSize = true;
+            this.label_supplier.Location = new System.Drawing.Point(144, 9);
+            this.label_supplier.Name = "label26";
+            this.label_supplier.Size = new System.Drawing.Size(53, 12);
+            this.label_supplier.TabIndex = 22;
+            this.label_supplier.Text = "供应商";
             // 
             // panel2
             // 
@@ -1614,8 +1614,8 @@ namespace UIForm
             this.groupBox3.Controls.Add(this.checkBox_jhsaleprice);
             this.groupBox3.Controls.Add(this.checkBox_disxiaoshou);
             this.groupBox3.Controls.Add(this.dateTimePicker_billdate);
-            this.groupBox3.Controls.Add(this.label21);
-            this.groupBox3.Controls.Add(this.label26);
+            this.groupBox3.Controls.Add(this.label_memoedit);
+            this.groupBox3.Controls.Add(this.label_supplier);
             this.groupBox3.Controls.Add(this.comboBox_marker);
             this.groupBox3.Controls.Add(this.comboBox_tokey);
             this.groupBox3.Controls.Add(this.button_topar);
@@ -1623,12 +1623,12 @@ namespace UIForm
             this.groupBox3.Controls.Add(this.comboBox_itemunit);
             this.groupBox3.Controls.Add(this.textBox_memo);
             this.groupBox3.Controls.Add(this.button_par);
-            this.groupBox3.Controls.Add(this.label22);
-            this.groupBox3.Controls.Add(this.label25);
-            this.groupBox3.Controls.Add(this.label23);
-            this.groupBox3.Controls.Add(this.label24);
+            this.groupBox3.Controls.Add(this.label_memo);
+            this.groupBox3.Controls.Add(this.label_unit);
+            this.groupBox3.Controls.Add(this.label_paytype);
+            this.groupBox3.Controls.Add(this.label_ordernum);
             this.groupBox3.Controls.Add(this.comboBox_PayType);
-            this.groupBox3.Controls.Add(this.label20);
+            this.groupBox3.Controls.Add(this.label_billdate);
             this.groupBox3.Dock = System.Windows.Forms.DockStyle.Fill;
             this.groupBox3.Location = new System.Drawing.Point(0, 80);
             this.groupBox3.Margin = new System.Windows.Forms.Padding(0);
@@ -1791,20 +1791,20 @@ namespace UIForm
         private System.Windows.Forms.DataGridView dataGridView;
         private System.Windows.Forms.DateTimePicker dateTimePicker_billdate;
         private System.Windows.Forms.ComboBox comboBox_marker;
-        private System.Windows.Forms.Label label21;
+        private System.Windows.Forms.Label label_memoedit;
         private System.Windows.Forms.TextBox textBox_clientmemo;
         private System.Windows.Forms.TextBox textBox_memo;
-        private System.Windows.Forms.Label label22;
-        private System.Windows.Forms.Label label23;
+        private System.Windows.Forms.Label label_memo;
+        private System.Windows.Forms.Label label_paytype;
         private System.Windows.Forms.ComboBox comboBox_PayType;
-        private System.Windows.Forms.Label label20;
-        private System.Windows.Forms.Label label24;
-        private System.Windows.Forms.Label label25;
+        private System.Windows.Forms.Label label_billdate;
+        private System.Windows.Forms.Label label_ordernum;
+        private System.Windows.Forms.Label label_unit;
         private System.Windows.Forms.Button button_par;
         private System.Windows.Forms.ComboBox comboBox_itemunit;
         private System.Windows.Forms.Button button_topar;
         private System.Windows.Forms.ComboBox comboBox_tokey;
-        private System.Windows.Forms.Label label26;
+        private System.Windows.Forms.Label label_supplier;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Button button_fh;
         private System.Windows.Forms.ComboBox comboBox_warecode;
