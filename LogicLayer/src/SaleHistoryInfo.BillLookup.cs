@@ -179,9 +179,9 @@ namespace LogicLayer
 
             // Each of saletype 2, 3, 4 and 5 sets its own bit (1, 2, 4, 8) in saleFlags once,
             // however many rows carry it; a bill with types 2 and 5 stores 9.
-            for (int i = 0; i < atmVlim0ar.Rows.Count; i++)
+            for (int i = 0; i < saleDetailTable.Rows.Count; i++)
             {
-                byte g_saletype = Utility.StringConvert.str2int8(atmVlim0ar.Rows[i]["saletype"].ToString());
+                byte g_saletype = Utility.StringConvert.str2int8(saleDetailTable.Rows[i]["saletype"].ToString());
                 if (g_saletype == 2)
                 {
                     // The bit test keeps the addition from running twice, because adding the same
@@ -213,52 +213,52 @@ namespace LogicLayer
                     }
                 }
 
-                string g_realsalekind = atmVlim0ar.Rows[i]["realsalekind"].ToString();
+                string g_realsalekind = saleDetailTable.Rows[i]["realsalekind"].ToString();
                 // && binds tighter than ||, so the realsalekind "N" test applies only to saletype
                 // 4; saletype 2 and 3 rows always take the subtracting branch regardless of
                 // realsalekind.
                 if (g_saletype == 2 || g_saletype == 3 || g_saletype == 4 && g_realsalekind != "N")
                 {
-                    g_sumCost -= Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["cost"].ToString());
-                    g_sumDisrate -= Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["disrate"].ToString());
-                    g_sumMoney -= Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["money"].ToString());
+                    g_sumCost -= Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["cost"].ToString());
+                    g_sumDisrate -= Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["disrate"].ToString());
+                    g_sumMoney -= Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["money"].ToString());
                     // Math.Abs makes the subtraction work whether the row's realmoney is stored
                     // positive or negative, so a reversed row always lowers the real-money total.
-                    g_sumRealMoney -= Math.Abs(Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["realmoney"].ToString()));
-                    g_sumOutvat -= Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["outvat"].ToString());
-                    g_sumIndvat -= Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["indvat"].ToString());
+                    g_sumRealMoney -= Math.Abs(Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["realmoney"].ToString()));
+                    g_sumOutvat -= Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["outvat"].ToString());
+                    g_sumIndvat -= Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["indvat"].ToString());
                     if (g_saletype == 2 || g_saletype == 3)
                     {
                         // The return totals add the row values as stored, without negation or Abs,
                         // and only for saletype 2 and 3; saletype 4 rows reduce the sums above but
                         // never count as returns.
-                        g_sumReturnMoney += Utility.StringConvert.str2double(atmVlim0ar.Rows[i]["realmoney"].ToString());
-                        g_sumReturnCost += Utility.StringConvert.str2double(atmVlim0ar.Rows[i]["cost"].ToString());
+                        g_sumReturnMoney += Utility.StringConvert.str2double(saleDetailTable.Rows[i]["realmoney"].ToString());
+                        g_sumReturnCost += Utility.StringConvert.str2double(saleDetailTable.Rows[i]["cost"].ToString());
                     }
                 }
                 else
                 {
-                    g_sumPrice += Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["price"].ToString());
-                    g_sumCost += Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["cost"].ToString());
-                    g_sumDisrate += Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["disrate"].ToString());
-                    g_sumMoney += Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["money"].ToString());
-                    g_sumRealMoney += Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["realmoney"].ToString());
-                    g_sumOutvat += Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["outvat"].ToString());
-                    g_sumIndvat += Utility.StringConvert.str2double2(atmVlim0ar.Rows[i]["indvat"].ToString());
+                    g_sumPrice += Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["price"].ToString());
+                    g_sumCost += Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["cost"].ToString());
+                    g_sumDisrate += Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["disrate"].ToString());
+                    g_sumMoney += Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["money"].ToString());
+                    g_sumRealMoney += Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["realmoney"].ToString());
+                    g_sumOutvat += Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["outvat"].ToString());
+                    g_sumIndvat += Utility.StringConvert.str2double2(saleDetailTable.Rows[i]["indvat"].ToString());
                 }
             }
             // The difference between the line money total and the real money total is stored as
             // the bill's diff.
             g_sumDiff = Utility.StringConvert.Diff(g_sumMoney, g_sumRealMoney);
 
-            byte g_partingType = Utility.StringConvert.str2int8(string.Concat(sl9VUWNMJl.GetValue("partingtype")));
-            string g_partingRemark = string.Concat(sl9VUWNMJl.GetValue("partingremark"));
+            byte g_partingType = Utility.StringConvert.str2int8(string.Concat(billHead.GetValue("partingtype")));
+            string g_partingRemark = string.Concat(billHead.GetValue("partingremark"));
             string g_cardcode = YY6VXBEf8T;
-            double g_partingRate = Utility.StringConvert.str2double2(string.Concat(sl9VUWNMJl.GetValue("partingrate")));
-            string g_cardno = string.Concat(sl9VUWNMJl.GetValue("cardno"));
-            string g_cardname = string.Concat(sl9VUWNMJl.GetValue("cardname"));
-            string g_cardmoney = string.Concat(sl9VUWNMJl.GetValue("cardmoney"));
-            string g_cardremark = string.Concat(sl9VUWNMJl.GetValue("cardremark"));
+            double g_partingRate = Utility.StringConvert.str2double2(string.Concat(billHead.GetValue("partingrate")));
+            string g_cardno = string.Concat(billHead.GetValue("cardno"));
+            string g_cardname = string.Concat(billHead.GetValue("cardname"));
+            string g_cardmoney = string.Concat(billHead.GetValue("cardmoney"));
+            string g_cardremark = string.Concat(billHead.GetValue("cardremark"));
             int g_hascard = 0;
             if (!string.IsNullOrEmpty(g_cardno))
             {
@@ -272,7 +272,7 @@ namespace LogicLayer
             }
 
             string g_guid = "";
-            g_guid = string.Concat(sl9VUWNMJl.GetValue("guid"));
+            g_guid = string.Concat(billHead.GetValue("guid"));
             // A guid already held for the bill is reused, so a resaved bill keeps its identity;
             // only a bill without one gets a new guid.
             if (string.IsNullOrEmpty(g_guid))
@@ -283,10 +283,10 @@ namespace LogicLayer
             // When this flag is set, the existing saleflow row for the bill is queued for deletion
             // ahead of the insert, so the summary is replaced rather than duplicated; both
             // statements go into the same SqlDB batch, in that order.
-            if (UvdVe0IQcL)
+            if (replaceOldRows)
             {
                 string g_delSql = "delete from saleflow where [billnum] = @billnum";
-                sqldb.AddSQL(g_delSql, new SqlCeParameter[] { new SqlCeParameter("@billnum", (object)aYBVk3u2Hg ?? "") });
+                sqldb.AddSQL(g_delSql, new SqlCeParameter[] { new SqlCeParameter("@billnum", (object)billNumber ?? "") });
             }
 
             string g_sql = @"insert into saleflow ([billnum], [shopcode], [date], [receiver], [recvtel], [recvaddress], [countercode], [diff], [recvpay], 
@@ -308,12 +308,12 @@ namespace LogicLayer
 
             SqlCeParameter[] g_parms = new SqlCeParameter[]
             {
-                new SqlCeParameter("@billnum", aYBVk3u2Hg),
-                new SqlCeParameter("@shopcode", ACsVatTJjD),
-                new SqlCeParameter("@date", LjYV6GnB4s),
-                new SqlCeParameter("@receiver", string.Concat(sl9VUWNMJl.GetValue("receiver"))),
-                new SqlCeParameter("@recvtel", string.Concat(sl9VUWNMJl.GetValue("recvtel"))),
-                new SqlCeParameter("@recvaddress", string.Concat(sl9VUWNMJl.GetValue("recvaddress"))),
+                new SqlCeParameter("@billnum", billNumber),
+                new SqlCeParameter("@shopcode", billShopCode),
+                new SqlCeParameter("@date", saleDate),
+                new SqlCeParameter("@receiver", string.Concat(billHead.GetValue("receiver"))),
+                new SqlCeParameter("@recvtel", string.Concat(billHead.GetValue("recvtel"))),
+                new SqlCeParameter("@recvaddress", string.Concat(billHead.GetValue("recvaddress"))),
                 new SqlCeParameter("@countercode", fZ5VDMPTFa),
                 new SqlCeParameter("@diff", g_sumDiff),
                 new SqlCeParameter("@recvpay", rOhVdxB0H6),
@@ -386,7 +386,7 @@ namespace LogicLayer
 
             // The resolved shop code is also stored on this object, so it becomes the shop code
             // that the saleflow insert writes.
-            this.ACsVatTJjD = retval;
+            this.billShopCode = retval;
             return retval;
         }
         #endregion

@@ -43,7 +43,7 @@ namespace LogicLayer
                         SqlCeParameter[] pars = new SqlCeParameter[2]
                         {
                     new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(126400), commitid),
-                    new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), ACsVatTJjD)
+                    new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), billShopCode)
                         };
                         sqlDB.AddSQL(sql, pars);
                     }
@@ -155,17 +155,17 @@ namespace LogicLayer
                 double v7 = 0.0;
                 // This statement is queued before any of the new entries, so it runs ahead of them
                 // in the batch. Moving it later would change which rows it affects.
-                if (UvdVe0IQcL)
+                if (replaceOldRows)
                 {
-                    string sql = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359746), (object)aYBVk3u2Hg);
+                    string sql = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359746), (object)billNumber);
                     sqlDB.AddSQL(sql, (SqlCeParameter[])null);
                 }
-                for (int i = 0; i < atmVlim0ar.Rows.Count; i++)
+                for (int i = 0; i < saleDetailTable.Rows.Count; i++)
                 {
-                    byte billType = StringConvert.str2int8(atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353776)].ToString());
-                    string modecode = atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359850)].ToString();
-                    double num = StringConvert.str2double2(atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359870)].ToString());
-                    double num2 = StringConvert.str2double2(atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353908)].ToString());
+                    byte billType = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353776)].ToString());
+                    string modecode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359850)].ToString();
+                    double num = StringConvert.str2double2(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359870)].ToString());
+                    double num2 = StringConvert.str2double2(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353908)].ToString());
                     // Types 2 and 3 count only toward v7, and their sign is flipped. They never
                     // add to the cost total v4 or the revenue total v. For example, type-2 rows of
                     // 5 and 3 give v7 = -8, which is later posted as 8.
@@ -190,7 +190,7 @@ namespace LogicLayer
                     // mode code.
                     if (billType == 4)
                     {
-                        string accode = atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)].ToString();
+                        string accode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)].ToString();
                         string s = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359890), (object)accode, 14, 15);
                         sqlDB.AddSQL(s, (SqlCeParameter[])null);
                     }
@@ -198,7 +198,7 @@ namespace LogicLayer
                 string sql2 = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(357484);
                 // The operator code is read once here and reused as the handler of the cost entry
                 // and of the receivable entry.
-                string opcode = string.Concat(sl9VUWNMJl.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353598)));
+                string opcode = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353598)));
                 string name = GetNameByopcode(opcode);
                 dmode = AccountItem.销售成本;
                 dcode = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360070);
@@ -209,22 +209,22 @@ namespace LogicLayer
                 addMoney = v4;
                 SqlCeParameter[] pars = new SqlCeParameter[17]
                 {
-            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21632), aYBVk3u2Hg),
+            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21632), billNumber),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21670), Account_bill_type.销售单),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21712), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360070)),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(3670), dmode),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(6362), dcode),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(6532), dname),
-            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21848), LjYV6GnB4s),
+            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21848), saleDate),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21806), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360070)),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21894), opcode),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21940), name),
-            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), ACsVatTJjD),
+            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), billShopCode),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22030), ""),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), fZ5VDMPTFa),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22222), addMoney),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22242), demoney),
-            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), aYBVk3u2Hg),
+            new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), billNumber),
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23398), SystemDicts.Enum_BillType.销售退货单_含税1)
                 };
                 sqlDB.AddSQL(sql2, pars);
@@ -238,22 +238,22 @@ namespace LogicLayer
                 {
                     SqlCeParameter[] pars2 = new SqlCeParameter[17]
                     {
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21632), aYBVk3u2Hg),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21632), billNumber),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21670), Account_bill_type.销售单),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21712), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360102)),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(3670), dmode),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(6362), dcode),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(6532), dname),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21848), LjYV6GnB4s),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21848), saleDate),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21806), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360114)),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21894), string.Concat(sl9VUWNMJl.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353598)))),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21894), string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353598)))),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21940), name),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), ACsVatTJjD),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), billShopCode),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22030), ""),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), fZ5VDMPTFa),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22222), addMoney),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22242), demoney),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), aYBVk3u2Hg),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), billNumber),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23398), SystemDicts.Enum_BillType.销售退货单_含税1)
                     };
                     sqlDB.AddSQL(sql3, pars2);
@@ -265,38 +265,38 @@ namespace LogicLayer
                     string sql4 = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(25264);
                     SqlCeParameter[] pars3 = new SqlCeParameter[17]
                     {
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21632), aYBVk3u2Hg),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21632), billNumber),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21670), Account_bill_type.销售单),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21712), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360130)),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(3670), AccountItem.进货类支出),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(6362), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360148)),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(6532), YY6VXBEf8T),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21848), LjYV6GnB4s),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21894), string.Concat(sl9VUWNMJl.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353598)))),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21848), saleDate),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21894), string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353598)))),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21940), name),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), ACsVatTJjD),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), billShopCode),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22030), ""),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), fZ5VDMPTFa),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22222), Math.Abs(v7)),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22242), 0.0),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), aYBVk3u2Hg),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), billNumber),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23398), SystemDicts.Enum_BillType.销售退货单_含税1),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21806), rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360164))
                     };
                     sqlDB.AddSQL(sql4, pars3);
                 }
-                string text = string.Concat(sl9VUWNMJl.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360186)));
-                string arg = string.Concat(sl9VUWNMJl.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360206)));
+                string text = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360186)));
+                string arg = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360206)));
                 // A receivable entry is added only when text is non-empty and arg parses above
                 // 1E-06. Zero, negative or unparsable amounts add nothing.
                 if (!string.IsNullOrEmpty(text) && StringConvert.str2double(arg) > 1E-06)
                 {
-                    string text2 = string.Concat(sl9VUWNMJl.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360224)));
+                    string text2 = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360224)));
                     string shopcode = SystemConfig.shopcode;
                     int num3 = 15;
                     DateTime now = DateTime.Now;
                     Account_money_info account_money_info = new Account_money_info();
-                    account_money_info.billnum = aYBVk3u2Hg;
+                    account_money_info.billnum = billNumber;
                     account_money_info.billtype = num3.ToString();
                     account_money_info.billcomment = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360244);
                     account_money_info.itemcode = AccountItem.应收款合计;
@@ -316,7 +316,7 @@ namespace LogicLayer
                     account_money_info.redflag = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(2608);
                     account_money_info.remark = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360286);
                     account_money_info.createtime = DateTime.Now.ToString(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(147374));
-                    account_money_info.billno = aYBVk3u2Hg;
+                    account_money_info.billno = billNumber;
                     account_money_info.billnotype = 14;
                     string parXml = CommonUtil.GetParams(account_money_info);
                     AccountMoneyInfo accountMoneyInfo = new AccountMoneyInfo();
@@ -326,7 +326,7 @@ namespace LogicLayer
                 {
                     // The columns are added when missing so that the assignments below do not
                     // throw. Every row is then stamped with the same bill number, type 14 and
-                    // ACsVatTJjD before it is handed over.
+                    // billShopCode before it is handed over.
                     if (!sGTV8O3CsB.Columns.Contains(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(24758)))
                     {
                         sGTV8O3CsB.Columns.Add(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(24758));
@@ -337,10 +337,10 @@ namespace LogicLayer
                     }
                     for (int j = 0; j < sGTV8O3CsB.Rows.Count; j++)
                     {
-                        sGTV8O3CsB.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(24758)] = aYBVk3u2Hg;
-                        sGTV8O3CsB.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)] = aYBVk3u2Hg;
+                        sGTV8O3CsB.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(24758)] = billNumber;
+                        sGTV8O3CsB.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)] = billNumber;
                         sGTV8O3CsB.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(24774)] = 14;
-                        sGTV8O3CsB.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22010)] = ACsVatTJjD;
+                        sGTV8O3CsB.Rows[j][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22010)] = billShopCode;
                     }
                     AccountMoneyInfo accountMoneyInfo2 = new AccountMoneyInfo();
                     accountMoneyInfo2.AddDatas4Sql(ref sqlDB, sGTV8O3CsB);
@@ -382,11 +382,11 @@ namespace LogicLayer
         /// </summary>
         private double GetApplyMoney(string shopcode)
         {
-            if (OBBVGTHutB == null)
+            if (payModeTable == null)
             {
                 return 0.0;
             }
-            DataRow[] array = OBBVGTHutB.Select(string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360540), shopcode));
+            DataRow[] array = payModeTable.Select(string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360540), shopcode));
             if (array.Length == 0)
             {
                 return 0.0;
@@ -403,26 +403,26 @@ namespace LogicLayer
             }
             string opcode = "";
             bool flag = false;
-            for (int i = 0; atmVlim0ar != null && i < atmVlim0ar.Rows.Count; i++)
+            for (int i = 0; saleDetailTable != null && i < saleDetailTable.Rows.Count; i++)
             {
-                int num = StringConvert.str2int8(atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359850)].ToString());
+                int num = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359850)].ToString());
                 // Rows with mode code 2 or 4 are skipped. Of the rest, only bill type 4 is
                 // settled.
                 if (num != 2 && num != 4)
                 {
-                    byte b = StringConvert.str2int8(atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353776)].ToString());
+                    byte b = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353776)].ToString());
                     if (b == 4)
                     {
                         // flag is set before StaticRebateRepay is tried. So the closing statement
                         // is still queued when every row fails that check and is skipped.
                         flag = true;
-                        string accode = atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)].ToString();
-                        string shopcode = atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(107706)].ToString();
-                        string telphone = atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(180412)].ToString();
-                        string flag2 = atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(308246)].ToString();
+                        string accode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)].ToString();
+                        string shopcode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(107706)].ToString();
+                        string telphone = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(180412)].ToString();
+                        string flag2 = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(308246)].ToString();
                         // The value is parsed as a double and then truncated to int. For example,
                         // "2.9" becomes 2.
-                        int cntsetinorderflag = (int)StringConvert.str2double2(atmVlim0ar.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(94346)].ToString());
+                        int cntsetinorderflag = (int)StringConvert.str2double2(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(94346)].ToString());
                         int afterhour = 0;
                         double delaytime = 0.0;
                         double maxdelaytime = 0.0;

@@ -7,16 +7,16 @@ namespace LogicLayer
     public partial class SaleHistoryInfo
     {
         // Working state shared by the bill-saving helpers of the other parts.
-        private string aYBVk3u2Hg = "";
-        private string ACsVatTJjD = "";
-        private DateTime LjYV6GnB4s = DateTime.Now;
-        private DataTable atmVlim0ar;
-        private DataTable OBBVGTHutB;
+        private string billNumber = "";
+        private string billShopCode = "";
+        private DateTime saleDate = DateTime.Now;
+        private DataTable saleDetailTable;
+        private DataTable payModeTable;
         private DataTable sGTV8O3CsB;
-        private Xml2Map sl9VUWNMJl = new Xml2Map();
+        private Xml2Map billHead = new Xml2Map();
         private Xml2Map r03ViyCYtx = new Xml2Map();
         private string MEZVm3vPiZ = "";
-        private bool UvdVe0IQcL;
+        private bool replaceOldRows;
         private bool iZqVs6d5yw;
         private int QxsVACdU4R;
         private double e7kVrffUBf;

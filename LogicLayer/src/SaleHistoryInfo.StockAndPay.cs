@@ -32,26 +32,26 @@ namespace LogicLayer
 
             try
             {
-                empno = "" + sl9VUWNMJl.GetValue("SaleEmp1");
-                namenum = "" + sl9VUWNMJl.GetValue("SaleEmp2");
-                emptel = "" + sl9VUWNMJl.GetValue("SaleEmp3");
+                empno = "" + billHead.GetValue("SaleEmp1");
+                namenum = "" + billHead.GetValue("SaleEmp2");
+                emptel = "" + billHead.GetValue("SaleEmp3");
 
-                if (UvdVe0IQcL)
+                if (replaceOldRows)
                 {
                     // The old totals for this sale are queued for deletion before the new rows are
                     // queued. This keeps a re-save from leaving two sets of rows, so the order
                     // must stay as it is.
                     string sql = "DELETE ds_goods_his_total WHERE SaleListNo=@SaleListNo";
-                    Sqldb.AddSQL(sql, new SqlCeParameter[] { new SqlCeParameter("SaleListNo", aYBVk3u2Hg) });
+                    Sqldb.AddSQL(sql, new SqlCeParameter[] { new SqlCeParameter("SaleListNo", billNumber) });
                 }
 
                 // The discount type from settings decides which line statuses are counted below.
-                byte disType = CheckDisType(ref Sqldb, ACsVatTJjD);
+                byte disType = CheckDisType(ref Sqldb, billShopCode);
                 if (disType == 1)
                 {
                     // Type 1 becomes type 2 when at least two lines carry this literal GCO. Type 2
                     // also counts status 2 lines.
-                    System.Data.DataRow[] dr = atmVlim0ar.Select("GCO = '9999999999999'");
+                    System.Data.DataRow[] dr = saleDetailTable.Select("GCO = '9999999999999'");
 
                     if (dr.Length >= 2)
                     {
@@ -60,18 +60,18 @@ namespace LogicLayer
                 }
 
 
-                for (int i = 0; i < atmVlim0ar.Rows.Count; i++)
+                for (int i = 0; i < saleDetailTable.Rows.Count; i++)
                 {
-                    byte status = StringConvert.str2int8(atmVlim0ar.Rows[i]["GoodsStatus"].ToString());
+                    byte status = StringConvert.str2int8(saleDetailTable.Rows[i]["GoodsStatus"].ToString());
                     // Status 4 lines are never summed. Instead, the total rows of this sale stored
                     // under their GCO are queued for deletion.
                     if (status == 4)
                     {
 
-                        string goodsnoGP = atmVlim0ar.Rows[i]["GCO"].ToString();
+                        string goodsnoGP = saleDetailTable.Rows[i]["GCO"].ToString();
 
                         string sqlGifts = "Delete from ds_goods_his_total WHERE  gco=@gco and SaleListNo=@SaleListNo";
-                        Sqldb.AddSQL(sqlGifts, new SqlCeParameter[] { new SqlCeParameter("gco", goodsnoGP), new SqlCeParameter("SaleListNo", aYBVk3u2Hg) });
+                        Sqldb.AddSQL(sqlGifts, new SqlCeParameter[] { new SqlCeParameter("gco", goodsnoGP), new SqlCeParameter("SaleListNo", billNumber) });
                         continue;
                     }
 
@@ -90,18 +90,18 @@ namespace LogicLayer
                     double disPrice;		//计价方式
                     double cashRate, cardRate, extraRate, giftDiscount, bankRate;
 
-                    string goodsType = atmVlim0ar.Rows[i]["GoodsType"].ToString();
-                    double nets = StringConvert.str2double(atmVlim0ar.Rows[i]["NetS"].ToString());
-                    double cost = StringConvert.str2double(atmVlim0ar.Rows[i]["CostPrice"].ToString());
+                    string goodsType = saleDetailTable.Rows[i]["GoodsType"].ToString();
+                    double nets = StringConvert.str2double(saleDetailTable.Rows[i]["NetS"].ToString());
+                    double cost = StringConvert.str2double(saleDetailTable.Rows[i]["CostPrice"].ToString());
                     // The cast drops any fraction: a quantity of 2.7 counts as 2.
-                    int cnt = (int)StringConvert.str2double(atmVlim0ar.Rows[i]["Quantity"].ToString());
-                    int cntGifts = StringConvert.str2int32(atmVlim0ar.Rows[i]["QuantityGifts"].ToString());
-                    double salePrice = StringConvert.str2double(atmVlim0ar.Rows[i]["SalePrice"].ToString());
+                    int cnt = (int)StringConvert.str2double(saleDetailTable.Rows[i]["Quantity"].ToString());
+                    int cntGifts = StringConvert.str2int32(saleDetailTable.Rows[i]["QuantityGifts"].ToString());
+                    double salePrice = StringConvert.str2double(saleDetailTable.Rows[i]["SalePrice"].ToString());
 
                     // nets is passed as salePrice and the line's SalePrice as noSalePrice. Both
                     // are compared against the minimum thresholds in the discount row. Lines with
                     // no matching row add nothing.
-                    bool blFind = GetDiscountInfo(ref Sqldb, cntGifts, ACsVatTJjD, nets, salePrice, out discount, out cashRate, out cardRate, out extraRate, out giftDiscount, out bankRate, out disPrice);
+                    bool blFind = GetDiscountInfo(ref Sqldb, cntGifts, billShopCode, nets, salePrice, out discount, out cashRate, out cardRate, out extraRate, out giftDiscount, out bankRate, out disPrice);
 
                     if (blFind)
                     {
@@ -117,7 +117,7 @@ namespace LogicLayer
                         {
                             // Only the first status 0 row is used as the main line. If there is
                             // none, the line adds nothing to any total.
-                            System.Data.DataRow[] drMain = atmVlim0ar.Select("GoodsStatus = '0'");
+                            System.Data.DataRow[] drMain = saleDetailTable.Select("GoodsStatus = '0'");
                             if (drMain.Length == 0)
                                 continue;
 
@@ -267,15 +267,15 @@ namespace LogicLayer
                         + "@InsteadItem, @SaleDate)";
 
                     SqlCeParameter[] sqlParams = new SqlCeParameter[] {
-                        new SqlCeParameter("SaleListNo", aYBVk3u2Hg),
+                        new SqlCeParameter("SaleListNo", billNumber),
                         new SqlCeParameter("empNo", empno),
                         new SqlCeParameter("cntCash", cntcash),
                         new SqlCeParameter("cntCostPrice", cntcost),
                         new SqlCeParameter("cntNetS", cntsaleold),
                         new SqlCeParameter("cntEmpMoney", cnt01),
                         new SqlCeParameter("cntMoney", cnt_money),
-                        new SqlCeParameter("InsteadItem", ACsVatTJjD),
-                        new SqlCeParameter("SaleDate", LjYV6GnB4s),
+                        new SqlCeParameter("InsteadItem", billShopCode),
+                        new SqlCeParameter("SaleDate", saleDate),
                         };
 
                     Sqldb.AddSQL(sqlIn, sqlParams);
@@ -292,15 +292,15 @@ namespace LogicLayer
                             + "@InsteadItem, @SaleDate)";
 
                         SqlCeParameter[] sqlParams2 = new SqlCeParameter[] {
-                            new SqlCeParameter("SaleListNo", aYBVk3u2Hg),
+                            new SqlCeParameter("SaleListNo", billNumber),
                             new SqlCeParameter("namenum", namenum),
                             new SqlCeParameter("cntCash", cntmem),
                             new SqlCeParameter("cntCostPrice", cntmemprice),
                             new SqlCeParameter("cntNetS", cntmemsale),
                             new SqlCeParameter("cntEmpMoney", cnt02),
                             new SqlCeParameter("cntMoney", cnt_money),
-                            new SqlCeParameter("InsteadItem", ACsVatTJjD),
-                            new SqlCeParameter("SaleDate", LjYV6GnB4s),
+                            new SqlCeParameter("InsteadItem", billShopCode),
+                            new SqlCeParameter("SaleDate", saleDate),
                         };
                         Sqldb.AddSQL(sqlIn2, sqlParams2);
 
@@ -314,15 +314,15 @@ namespace LogicLayer
                             + "@InsteadItem, @SaleDate)";
 
                             SqlCeParameter[] sqlParams3 = new SqlCeParameter[] {
-                                new SqlCeParameter("SaleListNo", aYBVk3u2Hg),
+                                new SqlCeParameter("SaleListNo", billNumber),
                                 new SqlCeParameter("emptel", emptel),
                                 new SqlCeParameter("cntCash", cntbank),
                                 new SqlCeParameter("cntCostPrice", cntbankprice),
                                 new SqlCeParameter("cntNetS", cntbanksale),
                                 new SqlCeParameter("cntEmpMoney", cnt03),
                                 new SqlCeParameter("cntMoney", cnt_money),
-                                new SqlCeParameter("InsteadItem", ACsVatTJjD),
-                                new SqlCeParameter("SaleDate", LjYV6GnB4s),
+                                new SqlCeParameter("InsteadItem", billShopCode),
+                                new SqlCeParameter("SaleDate", saleDate),
                                 };
                             Sqldb.AddSQL(sqlIn3, sqlParams3);
                         }
@@ -428,14 +428,14 @@ namespace LogicLayer
         {
             double d = 0;
 
-            if (OBBVGTHutB == null)
+            if (payModeTable == null)
                 return d;
-            for (int iRow = 0; iRow < OBBVGTHutB.Rows.Count; iRow++ )
+            for (int iRow = 0; iRow < payModeTable.Rows.Count; iRow++ )
             {
-                double amount = StringConvert.str2double2(OBBVGTHutB.Rows[iRow]["Amount"].ToString());
+                double amount = StringConvert.str2double2(payModeTable.Rows[iRow]["Amount"].ToString());
                 if (amount == 0)
                     continue;
-                double rate = StringConvert.str2double(OBBVGTHutB.Rows[iRow]["DeductRate"].ToString());
+                double rate = StringConvert.str2double(payModeTable.Rows[iRow]["DeductRate"].ToString());
                 // DeductRate is in hundredths of a percent. An amount of 200 at rate 150 gives a
                 // fee of 200 * 150 / 10000 = 3. Zero amounts are skipped, and a missing table
                 // gives 0.
@@ -470,15 +470,15 @@ namespace LogicLayer
         {
             try
             {
-                if (OBBVGTHutB == null)
+                if (payModeTable == null)
                     return;
 
                 // Old deduction rows for this sale are queued for deletion first, so re-saving
                 // does not duplicate them.
-                if (UvdVe0IQcL)
+                if (replaceOldRows)
                 {
                     string sql = "DELETE ds_salehis_discount WHERE SaleListNo=@billno";
-                    Sqldb.AddSQL(sql, new SqlCeParameter[] { new SqlCeParameter("billno", aYBVk3u2Hg) });
+                    Sqldb.AddSQL(sql, new SqlCeParameter[] { new SqlCeParameter("billno", billNumber) });
                 }
 
                 string strSQL = "insert ds_salehis_discount(SaleListNo, optNo, SaleDate, goodIndex, gco, "
@@ -486,13 +486,13 @@ namespace LogicLayer
                             + "values(@billno, @optNo, @SaleDate, @goodIndex, @gco,  "
                                     + "@cntQtyTotal, @cntPointReduce)";
 
-                for (int i = 0; i < OBBVGTHutB.Rows.Count; i++)
+                for (int i = 0; i < payModeTable.Rows.Count; i++)
                 {
-                    double amount = StringConvert.str2double2(OBBVGTHutB.Rows[i]["Amount"].ToString());
+                    double amount = StringConvert.str2double2(payModeTable.Rows[i]["Amount"].ToString());
                     if (amount == 0)
                         continue;
 
-                    double rate = StringConvert.str2double(OBBVGTHutB.Rows[i]["DeductRate"].ToString());
+                    double rate = StringConvert.str2double(payModeTable.Rows[i]["DeductRate"].ToString());
                     double netAmount;
                     // Only positive amounts are reduced by the fee. Amount 200 at rate 150 stores
                     // 200 * 9850 / 10000 = 197. Negative or refund amounts are stored unchanged.
@@ -506,13 +506,13 @@ namespace LogicLayer
                     }
 
                     SqlCeParameter[] sqlParams = new SqlCeParameter[] {
-                        new SqlCeParameter("optNo", ACsVatTJjD),
-                        new SqlCeParameter("billno", aYBVk3u2Hg),
-                        new SqlCeParameter("goodIndex", StringConvert.str2int8(OBBVGTHutB.Rows[i]["goodIndex"].ToString())),
-                        new SqlCeParameter("gco", OBBVGTHutB.Rows[i]["gco"]),
+                        new SqlCeParameter("optNo", billShopCode),
+                        new SqlCeParameter("billno", billNumber),
+                        new SqlCeParameter("goodIndex", StringConvert.str2int8(payModeTable.Rows[i]["goodIndex"].ToString())),
+                        new SqlCeParameter("gco", payModeTable.Rows[i]["gco"]),
                         new SqlCeParameter("cntQtyTotal", amount),
                         new SqlCeParameter("cntPointReduce", Math.Round((decimal)netAmount, 2, MidpointRounding.AwayFromZero)),
-                        new SqlCeParameter("SaleDate", LjYV6GnB4s)
+                        new SqlCeParameter("SaleDate", saleDate)
                     };
                     Sqldb.AddSQL(strSQL, sqlParams);
                 }
@@ -550,7 +550,7 @@ namespace LogicLayer
 
                 // The operator is the first salesperson of the sale, the same value used as empNo
                 // in the totals.
-                string opCode = "" + sl9VUWNMJl.GetValue("SaleEmp1");
+                string opCode = "" + billHead.GetValue("SaleEmp1");
                 string opName = GetNameByopcode(opCode);
                 string Items = AccountItem.扣点费用;
                 string remark1 = "单笔扣点完毕";
@@ -561,22 +561,22 @@ namespace LogicLayer
                 double MoneyCost = totalMoney;
 
                 SqlCeParameter[] parms = new SqlCeParameter[] {
-					new SqlCeParameter("Item_id", aYBVk3u2Hg),
+					new SqlCeParameter("Item_id", billNumber),
 					new SqlCeParameter("BillNo", SystemDicts.Account_bill_type.销售单),
 					new SqlCeParameter("BillType", "SALE"),
 					new SqlCeParameter("Items", Items),
 					new SqlCeParameter("remark1", remark1),
 					new SqlCeParameter("remark2", remark2),
-					new SqlCeParameter("SaleDate", LjYV6GnB4s),
+					new SqlCeParameter("SaleDate", saleDate),
 					new SqlCeParameter("remark3", "成功"),
 					new SqlCeParameter("pos_operator", opCode),
 					new SqlCeParameter("remark4", opName),
-					new SqlCeParameter("remark5", ACsVatTJjD),
+					new SqlCeParameter("remark5", billShopCode),
 					new SqlCeParameter("remark6", ""),
 					new SqlCeParameter("PosId", fZ5VDMPTFa),
 					new SqlCeParameter("MoneyCost", MoneyCost),
 					new SqlCeParameter("MoneyTotal", MoneyTotal),
-					new SqlCeParameter("OpAccount", aYBVk3u2Hg),
+					new SqlCeParameter("OpAccount", billNumber),
 					new SqlCeParameter("OpType", SystemDicts.Enum_BillType.扣点费用)
                 };
 

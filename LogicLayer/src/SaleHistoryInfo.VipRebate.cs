@@ -120,16 +120,16 @@ namespace LogicLayer
                     string trans_no = string.Format("JEM{0}{1}", shift_id, order_id);
                     str_sql = DefineConst.PosInfo_Vip_TakeTypeChange_AU;
                     p = new SqlCeParameter[]{
-                        new SqlCeParameter(DefineConst.FIELD_CARD_NO,aYBVk3u2Hg),
+                        new SqlCeParameter(DefineConst.FIELD_CARD_NO,billNumber),
                         new SqlCeParameter("",vip_card_no),
-                        new SqlCeParameter("",ACsVatTJjD),
+                        new SqlCeParameter("",billShopCode),
                         new SqlCeParameter("",0 - have_pnt),
                         new SqlCeParameter("",-pnt),
                         new SqlCeParameter("",0 - have_pnt),
                         new SqlCeParameter("",0 - cnsm_amt),
-                        new SqlCeParameter(DefineConst.FIELD_published_OILNO,string.Concat(sl9VUWNMJl.GetValue(DefineConst.OrderID))),
+                        new SqlCeParameter(DefineConst.FIELD_published_OILNO,string.Concat(billHead.GetValue(DefineConst.OrderID))),
                         new SqlCeParameter("",trans_no),
-                        new SqlCeParameter("",LjYV6GnB4s)
+                        new SqlCeParameter("",saleDate)
                     };
                     sql_db.AddSQL(str_sql, p);
 
@@ -144,7 +144,7 @@ namespace LogicLayer
         {
             if (Global.IsIntegratedConsumption)
             {
-                double have_term = StringConvert.str2double2(string.Concat(sl9VUWNMJl.GetValue(DefineConst.HaveTerm)));
+                double have_term = StringConvert.str2double2(string.Concat(billHead.GetValue(DefineConst.HaveTerm)));
                 // Negative consumption or a negative balance queues nothing.
                 if (e7kVrffUBf < 0 || have_term < 0)
                 {
@@ -155,7 +155,7 @@ namespace LogicLayer
                     new SqlCeParameter("",MEZVm3vPiZ),
                     new SqlCeParameter(DefineConst.FIELD_HAVE_TERM,have_term),
                     new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,e7kVrffUBf),
-                    new SqlCeParameter(DefineConst.FIELD_EVENT_ID,LjYV6GnB4s)
+                    new SqlCeParameter(DefineConst.FIELD_EVENT_ID,saleDate)
                 };
                 sql_db.AddSQL(str_sql, p);
             }
@@ -200,7 +200,7 @@ namespace LogicLayer
                 }
 
                 //读取积分规则
-                str_sql = string.Format("", ACsVatTJjD);
+                str_sql = string.Format("", billShopCode);
                 sql_db.SqlStr = str_sql;
                 DataTable ruleTable = sql_db.GetDataTable(null, "", ref fld);
                 if (ruleTable.Rows.Count == 0)
@@ -221,7 +221,7 @@ namespace LogicLayer
                 // sale falls on the special day.
                 if (ruleTable.Rows[0][""].ToString() == "")
                 {
-                    DateTime sale_date = LjYV6GnB4s;
+                    DateTime sale_date = saleDate;
                     string special_day = string.Concat(r03ViyCYtx.GetValue(""));
                     if (string.IsNullOrEmpty(special_day))
                     {
@@ -247,9 +247,9 @@ namespace LogicLayer
                 string desc = "";
                 int total_qty = 0;
                 int sign = 1;
-                for (int i = 0; i < atmVlim0ar.Rows.Count; i++)
+                for (int i = 0; i < saleDetailTable.Rows.Count; i++)
                 {
-                    DataRow row = atmVlim0ar.Rows[i];
+                    DataRow row = saleDetailTable.Rows[i];
                     int state = StringConvert.str2int8(row[""].ToString());
                     // Lines with state 2 or 4 are skipped before the sign is set, so they add
                     // nothing to the quantity, amount, points or description.
@@ -316,7 +316,7 @@ namespace LogicLayer
 
                     str_sql = "";
                     p = new SqlCeParameter[]{
-                        new SqlCeParameter(DefineConst.FIELD_CARD_NO,aYBVk3u2Hg),
+                        new SqlCeParameter(DefineConst.FIELD_CARD_NO,billNumber),
                         new SqlCeParameter(DefineConst.FIELD_CARD_TITLE,row[""].ToString()),
                         new SqlCeParameter(DefineConst.FIELD_NICK_NAME,row[""].ToString()),
                         new SqlCeParameter("",amt),
@@ -336,7 +336,7 @@ namespace LogicLayer
 
                 // Worked example: lines earning 9 and 8 points on a doubled day give 2 * 17 = 34.
                 QxsVACdU4R = multiple * total_pnt;
-                double have_term = StringConvert.str2double2(string.Concat(sl9VUWNMJl.GetValue(DefineConst.HaveTerm)));
+                double have_term = StringConvert.str2double2(string.Concat(billHead.GetValue(DefineConst.HaveTerm)));
                 int used_pnt = StringConvert.str2int32(string.Concat(r03ViyCYtx.GetValue("")));
 
                 //更新基本的消费记录
@@ -347,7 +347,7 @@ namespace LogicLayer
                     new SqlCeParameter("",used_pnt),
                     new SqlCeParameter(DefineConst.FIELD_HAVE_TERM,have_term),
                     new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,e7kVrffUBf),
-                    new SqlCeParameter(DefineConst.FIELD_EVENT_ID,LjYV6GnB4s),
+                    new SqlCeParameter(DefineConst.FIELD_EVENT_ID,saleDate),
                     new SqlCeParameter("",total_qty)
                 };
                 sql_db.AddSQL(str_sql, p);
@@ -360,16 +360,16 @@ namespace LogicLayer
                 //修改明细消费记录
                 str_sql = DefineConst.PosInfo_Vip_TakeTypeChange_AU;
                 p = new SqlCeParameter[]{
-                    new SqlCeParameter(DefineConst.FIELD_CARD_NO,aYBVk3u2Hg),
+                    new SqlCeParameter(DefineConst.FIELD_CARD_NO,billNumber),
                     new SqlCeParameter("",MEZVm3vPiZ),
-                    new SqlCeParameter("",ACsVatTJjD),
+                    new SqlCeParameter("",billShopCode),
                     new SqlCeParameter("",total_amt),
                     new SqlCeParameter("",multiple * total_pnt),
                     new SqlCeParameter("",have_term),
                     new SqlCeParameter("",StringConvert.str2double(string.Concat(r03ViyCYtx.GetValue("")))),
                     new SqlCeParameter(DefineConst.FIELD_published_OILNO,fZ5VDMPTFa),
                     new SqlCeParameter("",desc),
-                    new SqlCeParameter("",LjYV6GnB4s)
+                    new SqlCeParameter("",saleDate)
                 };
                 sql_db.AddSQL(str_sql, p);
 
@@ -400,7 +400,7 @@ namespace LogicLayer
                 task.ModelId = 2;
                 task.TelPhone = B5eVb6Vgdf;
                 task.SmsDict = sms;
-                QueueSmsNotice(ACsVatTJjD, task);
+                QueueSmsNotice(billShopCode, task);
 
                 //积分兑换记录
                 double exchange_amt = 0 - StringConvert.str2double2(string.Concat(r03ViyCYtx.GetValue("")));
@@ -411,16 +411,16 @@ namespace LogicLayer
                 {
                     str_sql = DefineConst.PosInfo_Vip_TakeTypeChange_AU;
                     p = new SqlCeParameter[]{
-                        new SqlCeParameter(DefineConst.FIELD_CARD_NO,aYBVk3u2Hg),
+                        new SqlCeParameter(DefineConst.FIELD_CARD_NO,billNumber),
                         new SqlCeParameter("",MEZVm3vPiZ),
-                        new SqlCeParameter("",ACsVatTJjD),
+                        new SqlCeParameter("",billShopCode),
                         new SqlCeParameter("",exchange_amt),
                         new SqlCeParameter("",used_pnt),
                         new SqlCeParameter("",exchange_amt),
                         new SqlCeParameter("",0d),
                         new SqlCeParameter(DefineConst.FIELD_published_OILNO,fZ5VDMPTFa),
                         new SqlCeParameter("",desc),
-                        new SqlCeParameter("",LjYV6GnB4s)
+                        new SqlCeParameter("",saleDate)
                     };
                     sql_db.AddSQL(str_sql, p);
                 }
