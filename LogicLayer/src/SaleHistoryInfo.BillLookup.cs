@@ -253,7 +253,7 @@ namespace LogicLayer
 
             byte g_partingType = Utility.StringConvert.str2int8(string.Concat(billHead.GetValue("partingtype")));
             string g_partingRemark = string.Concat(billHead.GetValue("partingremark"));
-            string g_cardcode = YY6VXBEf8T;
+            string g_cardcode = cardCode;
             double g_partingRate = Utility.StringConvert.str2double2(string.Concat(billHead.GetValue("partingrate")));
             string g_cardno = string.Concat(billHead.GetValue("cardno"));
             string g_cardname = string.Concat(billHead.GetValue("cardname"));
@@ -299,7 +299,7 @@ namespace LogicLayer
                 @paykind4, @paymoney4, @cashier, @salecode, @guider, @arrears, @paytotal, @price, @disrate, @cost, @money, @realmoney, 
                 @partingtype, @partingremark, @hascard, @cardno, @partingrate, @cardremark, @cardmoney, @outvat, @indvat, @returnmoney, 
                 @returncost, @guid, @saleflags, @cardclass)";
-            double g_arrears = eHWVTx2O9S;
+            double g_arrears = arrears;
             // Payment 1 is read with kind "2" and stored as cash, payment 2 with kind "N" and
             // stored as bank; paytotal counts only these two, leaving deposit and other out.
             double g_payMoney1 = GetApplyMoney("2");
@@ -314,24 +314,24 @@ namespace LogicLayer
                 new SqlCeParameter("@receiver", string.Concat(billHead.GetValue("receiver"))),
                 new SqlCeParameter("@recvtel", string.Concat(billHead.GetValue("recvtel"))),
                 new SqlCeParameter("@recvaddress", string.Concat(billHead.GetValue("recvaddress"))),
-                new SqlCeParameter("@countercode", fZ5VDMPTFa),
+                new SqlCeParameter("@countercode", counterCode),
                 new SqlCeParameter("@diff", g_sumDiff),
-                new SqlCeParameter("@recvpay", rOhVdxB0H6),
+                new SqlCeParameter("@recvpay", receivePay),
                 new SqlCeParameter("@paykind1", "cash"),
                 new SqlCeParameter("@paymoney1", g_payMoney1),
                 new SqlCeParameter("@paykind2", "bank"),
                 new SqlCeParameter("@paymoney2", g_payMoney2),
-                new SqlCeParameter("@point", rY6VtjfxEY),
+                new SqlCeParameter("@point", billPoints),
                 new SqlCeParameter("@cardcode", g_cardcode),
-                new SqlCeParameter("@recvmoney", e7kVrffUBf),
-                new SqlCeParameter("@recvzone", GbHVP1Dks2),
-                new SqlCeParameter("@recvarrps", eHWVTx2O9S),
+                new SqlCeParameter("@recvmoney", receiveMoney),
+                new SqlCeParameter("@recvzone", receiveZone),
+                new SqlCeParameter("@recvarrps", arrears),
                 new SqlCeParameter("@paykind3", "deposit"),
-                new SqlCeParameter("@paymoney3", IXIVWBmSf4),
+                new SqlCeParameter("@paymoney3", depositMoney),
                 new SqlCeParameter("@paykind4", "other"),
-                new SqlCeParameter("@paymoney4", t2MVZnElb7),
+                new SqlCeParameter("@paymoney4", otherPayMoney),
                 new SqlCeParameter("@cashier", MEZVm3vPiZ),
-                new SqlCeParameter("@salecode", lo4Vnnsvui),
+                new SqlCeParameter("@salecode", billSaleCode),
                 new SqlCeParameter("@guider", B5eVb6Vgdf),
                 new SqlCeParameter("@arrears", g_arrears),
                 new SqlCeParameter("@paytotal", g_payTotal),
@@ -353,7 +353,7 @@ namespace LogicLayer
                 new SqlCeParameter("@returncost", g_sumReturnCost),
                 new SqlCeParameter("@guid", g_guid),
                 new SqlCeParameter("@saleflags", g_saleFlags),
-                new SqlCeParameter("@cardclass", B12VILpN1Y)
+                new SqlCeParameter("@cardclass", cardClass)
             };
             // This only queues the insert on the caller's SqlDB; nothing is written until the
             // caller executes the batch, and the method always returns true.

@@ -519,7 +519,7 @@ namespace LogicLayer
 
                 // The ledger fee is rounded to two places before it is booked. It is booked even
                 // when every line was skipped, as long as the fee is positive.
-                crdit_cardOneUse(ref Sqldb, Math.Round(rAcVFHWcZH, 2));
+                crdit_cardOneUse(ref Sqldb, Math.Round(deductionFeeTotal, 2));
             }
             catch
             {
@@ -573,7 +573,7 @@ namespace LogicLayer
 					new SqlCeParameter("remark4", opName),
 					new SqlCeParameter("remark5", billShopCode),
 					new SqlCeParameter("remark6", ""),
-					new SqlCeParameter("PosId", fZ5VDMPTFa),
+					new SqlCeParameter("PosId", counterCode),
 					new SqlCeParameter("MoneyCost", MoneyCost),
 					new SqlCeParameter("MoneyTotal", MoneyTotal),
 					new SqlCeParameter("OpAccount", billNumber),

@@ -109,7 +109,7 @@ namespace LogicLayer
                         new SqlCeParameter("",pnt),
                         new SqlCeParameter(DefineConst.FIELD_HAVE_TERM,have_pnt),
                         new SqlCeParameter("",used_pnt),
-                        new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,e7kVrffUBf),
+                        new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,receiveMoney),
                         new SqlCeParameter("",cnsm_count)
                         };
                     // AddSQL only queues the statement on sql_db; nothing is written until the
@@ -146,7 +146,7 @@ namespace LogicLayer
             {
                 double have_term = StringConvert.str2double2(string.Concat(billHead.GetValue(DefineConst.HaveTerm)));
                 // Negative consumption or a negative balance queues nothing.
-                if (e7kVrffUBf < 0 || have_term < 0)
+                if (receiveMoney < 0 || have_term < 0)
                 {
                     return;
                 }
@@ -154,7 +154,7 @@ namespace LogicLayer
                 SqlCeParameter[] p = new SqlCeParameter[]{
                     new SqlCeParameter("",MEZVm3vPiZ),
                     new SqlCeParameter(DefineConst.FIELD_HAVE_TERM,have_term),
-                    new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,e7kVrffUBf),
+                    new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,receiveMoney),
                     new SqlCeParameter(DefineConst.FIELD_EVENT_ID,saleDate)
                 };
                 sql_db.AddSQL(str_sql, p);
@@ -335,7 +335,7 @@ namespace LogicLayer
                 }
 
                 // Worked example: lines earning 9 and 8 points on a doubled day give 2 * 17 = 34.
-                QxsVACdU4R = multiple * total_pnt;
+                earnedPoints = multiple * total_pnt;
                 double have_term = StringConvert.str2double2(string.Concat(billHead.GetValue(DefineConst.HaveTerm)));
                 int used_pnt = StringConvert.str2int32(string.Concat(r03ViyCYtx.GetValue("")));
 
@@ -346,7 +346,7 @@ namespace LogicLayer
                     new SqlCeParameter("",multiple * total_pnt),
                     new SqlCeParameter("",used_pnt),
                     new SqlCeParameter(DefineConst.FIELD_HAVE_TERM,have_term),
-                    new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,e7kVrffUBf),
+                    new SqlCeParameter(DefineConst.FIELD_CONSUME_AMOUNT,receiveMoney),
                     new SqlCeParameter(DefineConst.FIELD_EVENT_ID,saleDate),
                     new SqlCeParameter("",total_qty)
                 };
@@ -367,7 +367,7 @@ namespace LogicLayer
                     new SqlCeParameter("",multiple * total_pnt),
                     new SqlCeParameter("",have_term),
                     new SqlCeParameter("",StringConvert.str2double(string.Concat(r03ViyCYtx.GetValue("")))),
-                    new SqlCeParameter(DefineConst.FIELD_published_OILNO,fZ5VDMPTFa),
+                    new SqlCeParameter(DefineConst.FIELD_published_OILNO,counterCode),
                     new SqlCeParameter("",desc),
                     new SqlCeParameter("",saleDate)
                 };
@@ -388,7 +388,7 @@ namespace LogicLayer
                 }
 
                 Dictionary<string, string> sms = new Dictionary<string, string>();
-                sms.Add("", lo4Vnnsvui);
+                sms.Add("", billSaleCode);
                 sms.Add("", vip_level == 1 ? "" : "");
                 // New balance shown in the notice is the stored points plus this sale's points
                 // minus the points used, e.g. 100 + 34 - 20 = 114.
@@ -418,7 +418,7 @@ namespace LogicLayer
                         new SqlCeParameter("",used_pnt),
                         new SqlCeParameter("",exchange_amt),
                         new SqlCeParameter("",0d),
-                        new SqlCeParameter(DefineConst.FIELD_published_OILNO,fZ5VDMPTFa),
+                        new SqlCeParameter(DefineConst.FIELD_published_OILNO,counterCode),
                         new SqlCeParameter("",desc),
                         new SqlCeParameter("",saleDate)
                     };
