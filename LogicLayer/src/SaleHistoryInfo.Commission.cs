@@ -148,11 +148,9 @@ namespace LogicLayer
                 string dname = "";
                 double addMoney = 0.0;
                 double demoney = 0.0;
-                double v = 0.0;
-                double v4 = 0.0;
-                double v5 = 0.0;
-                double v6 = 0.0;
-                double v7 = 0.0;
+                double revenueTotal = 0.0;
+                double costTotal = 0.0;
+                double purchaseExpense = 0.0;
                 // This statement is queued before any of the new entries, so it runs ahead of them
                 // in the batch. Moving it later would change which rows it affects.
                 if (replaceOldRows)
@@ -164,28 +162,26 @@ namespace LogicLayer
                 {
                     byte billType = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353776)].ToString());
                     string modecode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359850)].ToString();
-                    double num = StringConvert.str2double2(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359870)].ToString());
-                    double num2 = StringConvert.str2double2(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353908)].ToString());
-                    // Types 2 and 3 count only toward v7, and their sign is flipped. They never
-                    // add to the cost total v4 or the revenue total v. For example, type-2 rows of
-                    // 5 and 3 give v7 = -8, which is later posted as 8.
+                    double rowCost = StringConvert.str2double2(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359870)].ToString());
+                    double rowRevenue = StringConvert.str2double2(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353908)].ToString());
+                    // Types 2 and 3 count only toward purchaseExpense, and their sign is flipped.
+                    // They never add to costTotal or revenueTotal. For example, type-2 rows of
+                    // 5 and 3 give purchaseExpense = -8, which is later posted as 8.
                     if (billType == 2 || billType == 3)
                     {
-                        v7 -= num;
+                        purchaseExpense -= rowCost;
                         continue;
                     }
                     // Type-4 rows are subtracted unless their mode code matches the excluded one.
-                    // For example, a type-1 row of 10/15 and a flipped type-4 row of 4/6 give v4 =
-                    // 6 and v = 9.
+                    // For example, a type-1 row of 10/15 and a flipped type-4 row of 4/6 give
+                    // costTotal = 6 and revenueTotal = 9.
                     if (billType == 4 && modecode != rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(42278))
                     {
-                        num = 0.0 - num;
-                        num2 = 0.0 - num2;
+                        rowCost = 0.0 - rowCost;
+                        rowRevenue = 0.0 - rowRevenue;
                     }
-                    v5 = num;
-                    v4 += v5;
-                    v6 = num2;
-                    v += v6;
+                    costTotal += rowCost;
+                    revenueTotal += rowRevenue;
                     // Every type-4 row also queues its own statement for its accode, whatever its
                     // mode code.
                     if (billType == 4)
@@ -204,9 +200,9 @@ namespace LogicLayer
                 dcode = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360070);
                 dname = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360082);
                 demoney = 0.0;
-                // The cost entry is always queued, even when v4 is zero. The revenue and outflow
-                // entries below are skipped when their amount is zero.
-                addMoney = v4;
+                // The cost entry is always queued, even when costTotal is zero. The revenue and
+                // outflow entries below are skipped when their amount is zero.
+                addMoney = costTotal;
                 SqlCeParameter[] pars = new SqlCeParameter[17]
                 {
             new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21632), billNumber),
@@ -232,7 +228,7 @@ namespace LogicLayer
                 dmode = AccountItem.销售收入;
                 dcode = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360102);
                 dname = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360102);
-                demoney = v;
+                demoney = revenueTotal;
                 addMoney = 0.0;
                 if (demoney != 0.0)
                 {
@@ -258,9 +254,9 @@ namespace LogicLayer
                     };
                     sqlDB.AddSQL(sql3, pars2);
                 }
-                // v7 is zero or negative after the loop, so Math.Abs turns it into a positive
-                // amount.
-                if (v7 != 0.0)
+                // purchaseExpense is zero or negative after the loop, so Math.Abs turns it into a
+                // positive amount.
+                if (purchaseExpense != 0.0)
                 {
                     string sql4 = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(25264);
                     SqlCeParameter[] pars3 = new SqlCeParameter[17]
@@ -277,7 +273,7 @@ namespace LogicLayer
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(13502), billShopCode),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22030), ""),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22084), counterCode),
-                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22222), Math.Abs(v7)),
+                new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22222), Math.Abs(purchaseExpense)),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(22242), 0.0),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23380), billNumber),
                 new SqlCeParameter(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(23398), SystemDicts.Enum_BillType.销售退货单_含税1),
@@ -285,11 +281,12 @@ namespace LogicLayer
                     };
                     sqlDB.AddSQL(sql4, pars3);
                 }
-                string text = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360186)));
-                string arg = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360206)));
-                // A receivable entry is added only when text is non-empty and arg parses above
-                // 1E-06. Zero, negative or unparsable amounts add nothing.
-                if (!string.IsNullOrEmpty(text) && StringConvert.str2double(arg) > 1E-06)
+                string factoryCode = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360186)));
+                string receivableAmount = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360206)));
+                // A receivable entry is added only when factoryCode is non-empty and
+                // receivableAmount parses above 1E-06. Zero, negative or unparsable amounts add
+                // nothing.
+                if (!string.IsNullOrEmpty(factoryCode) && StringConvert.str2double(receivableAmount) > 1E-06)
                 {
                     string text2 = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360224)));
                     string shopcode = SystemConfig.shopcode;
@@ -302,16 +299,17 @@ namespace LogicLayer
                     account_money_info.itemcode = AccountItem.应收款合计;
                     account_money_info.itemname = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360244);
                     account_money_info.demoney = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(2608);
-                    // arg is stored as the original string, not as the parsed number tested above.
-                    account_money_info.addmoney = arg;
-                    account_money_info.comments = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360256), text2, arg);
+                    // receivableAmount is stored as the original string, not as the parsed number
+                    // tested above.
+                    account_money_info.addmoney = receivableAmount;
+                    account_money_info.comments = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360256), text2, receivableAmount);
                     // occurtime and createtime each call DateTime.Now separately and use different
                     // formats, so they can differ slightly.
                     account_money_info.occurtime = now.ToString(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(187058));
                     account_money_info.handscode = opcode;
                     account_money_info.handsname = name;
                     account_money_info.shopcode = shopcode;
-                    account_money_info.factorycode = text;
+                    account_money_info.factorycode = factoryCode;
                     account_money_info.opcode = LoginUser.UserCode;
                     account_money_info.redflag = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(2608);
                     account_money_info.remark = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360286);
@@ -402,20 +400,20 @@ namespace LogicLayer
                 return;
             }
             string opcode = "";
-            bool flag = false;
+            bool hasReturnRow = false;
             for (int i = 0; saleDetailTable != null && i < saleDetailTable.Rows.Count; i++)
             {
-                int num = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359850)].ToString());
+                int modeCode = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359850)].ToString());
                 // Rows with mode code 2 or 4 are skipped. Of the rest, only bill type 4 is
                 // settled.
-                if (num != 2 && num != 4)
+                if (modeCode != 2 && modeCode != 4)
                 {
-                    byte b = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353776)].ToString());
-                    if (b == 4)
+                    byte billType = StringConvert.str2int8(saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(353776)].ToString());
+                    if (billType == 4)
                     {
-                        // flag is set before StaticRebateRepay is tried. So the closing statement
-                        // is still queued when every row fails that check and is skipped.
-                        flag = true;
+                        // hasReturnRow is set before StaticRebateRepay is tried. So the closing
+                        // statement is still queued when every row fails that check and is skipped.
+                        hasReturnRow = true;
                         string accode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)].ToString();
                         string shopcode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(107706)].ToString();
                         string telphone = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(180412)].ToString();
@@ -434,14 +432,13 @@ namespace LogicLayer
                         {
                             continue;
                         }
-                        double num2 = receiveMoney;
-                        RebateRepay(ref sqlDB, accode, shopcode, telphone, flag2, opcode, afterhour, delaytime, maxdelaytime, ejfd, payednum, cntsetinorderflag, num2);
+                        RebateRepay(ref sqlDB, accode, shopcode, telphone, flag2, opcode, afterhour, delaytime, maxdelaytime, ejfd, payednum, cntsetinorderflag, receiveMoney);
                     }
                 }
             }
             // Queued once, after all the rows, and only if at least one type-4 row was seen and
             // MEZVm3vPiZ is not empty.
-            if (flag && !string.IsNullOrEmpty(MEZVm3vPiZ))
+            if (hasReturnRow && !string.IsNullOrEmpty(MEZVm3vPiZ))
             {
                 string sql = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360564);
                 SqlCeParameter[] pars = new SqlCeParameter[1]
