@@ -286,7 +286,7 @@ namespace LogicLayer
             if (replaceOldRows)
             {
                 string g_delSql = "delete from saleflow where [billnum] = @billnum";
-                sqldb.AddSQL(g_delSql, new SqlCeParameter[] { new SqlCeParameter("@billnum", (object)billNumber ?? "") });
+                sqldb.AddSQL(g_delSql, new SqlCeParameter[] { new SqlCeParameter("@billnum", billNumber ?? "") });
             }
 
             string g_sql = @"insert into saleflow ([billnum], [shopcode], [date], [receiver], [recvtel], [recvaddress], [countercode], [diff], [recvpay], 
@@ -299,7 +299,6 @@ namespace LogicLayer
                 @paykind4, @paymoney4, @cashier, @salecode, @guider, @arrears, @paytotal, @price, @disrate, @cost, @money, @realmoney, 
                 @partingtype, @partingremark, @hascard, @cardno, @partingrate, @cardremark, @cardmoney, @outvat, @indvat, @returnmoney, 
                 @returncost, @guid, @saleflags, @cardclass)";
-            double g_arrears = arrears;
             // Payment 1 is read with kind "2" and stored as cash, payment 2 with kind "N" and
             // stored as bank; paytotal counts only these two, leaving deposit and other out.
             double g_payMoney1 = GetApplyMoney("2");
@@ -333,7 +332,7 @@ namespace LogicLayer
                 new SqlCeParameter("@cashier", MEZVm3vPiZ),
                 new SqlCeParameter("@salecode", billSaleCode),
                 new SqlCeParameter("@guider", B5eVb6Vgdf),
-                new SqlCeParameter("@arrears", g_arrears),
+                new SqlCeParameter("@arrears", arrears),
                 new SqlCeParameter("@paytotal", g_payTotal),
                 new SqlCeParameter("@price", g_sumPrice),
                 new SqlCeParameter("@disrate", g_sumDisrate),

@@ -155,8 +155,8 @@ namespace LogicLayer
                 // in the batch. Moving it later would change which rows it affects.
                 if (replaceOldRows)
                 {
-                    string sql = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359746), (object)billNumber);
-                    sqlDB.AddSQL(sql, (SqlCeParameter[])null);
+                    string sql = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359746), billNumber);
+                    sqlDB.AddSQL(sql, null);
                 }
                 for (int i = 0; i < saleDetailTable.Rows.Count; i++)
                 {
@@ -187,8 +187,8 @@ namespace LogicLayer
                     if (billType == 4)
                     {
                         string accode = saleDetailTable.Rows[i][rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(21652)].ToString();
-                        string s = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359890), (object)accode, 14, 15);
-                        sqlDB.AddSQL(s, (SqlCeParameter[])null);
+                        string s = string.Format(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(359890), accode, 14, 15);
+                        sqlDB.AddSQL(s, null);
                     }
                 }
                 string sql2 = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(357484);
@@ -289,7 +289,6 @@ namespace LogicLayer
                 if (!string.IsNullOrEmpty(factoryCode) && StringConvert.str2double(receivableAmount) > 1E-06)
                 {
                     string text2 = string.Concat(billHead.GetValue(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(360224)));
-                    string shopcode = SystemConfig.shopcode;
                     int num3 = 15;
                     DateTime now = DateTime.Now;
                     Account_money_info account_money_info = new Account_money_info();
@@ -308,7 +307,7 @@ namespace LogicLayer
                     account_money_info.occurtime = now.ToString(rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(187058));
                     account_money_info.handscode = opcode;
                     account_money_info.handsname = name;
-                    account_money_info.shopcode = shopcode;
+                    account_money_info.shopcode = SystemConfig.shopcode;
                     account_money_info.factorycode = factoryCode;
                     account_money_info.opcode = LoginUser.UserCode;
                     account_money_info.redflag = rvOgsZAno94uIAYO2S.vPRSCC6E8TNqP7Wa8r.fSf9C9e17L(2608);
