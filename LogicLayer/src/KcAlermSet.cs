@@ -119,9 +119,9 @@ namespace LogicLayer
 
                 string sql = "delete from [KcAlermSet] ";
                 if (!string.IsNullOrEmpty(id))
-                    sql += " where " + id;
+                    sql += " where ID=@ID";
                 db.SqlStr = sql;
-                int rows = db.ExecNonQuerySql(null, ref errMsg);
+                int rows = db.ExecNonQuerySql(new SqlCeParameter[] { new SqlCeParameter("@ID", StringConvert.str2int32(id)) }, ref errMsg);
                 if (rows > 0)
                     return true;
                 else

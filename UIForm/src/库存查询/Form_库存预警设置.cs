@@ -41,7 +41,7 @@ namespace UIForm.库存查询
             KcAlermSet bl = new KcAlermSet();
             string msg;
             int id = StringConvert.str2int32(grid.CurrentRow.Cells["ID"].Value + "");
-            if (ShowDone(LogicResult.Done(bl, bl.Delete("ID=" + id), out msg), msg, "删除成功"))
+            if (ShowDone(LogicResult.Done(bl, bl.Delete(id.ToString()), out msg), msg, "删除成功"))
                 Query_Click(sender, e);
         }
     }
