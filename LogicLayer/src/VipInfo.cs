@@ -1190,7 +1190,7 @@ on ma.vipcardid = m.vipcardid inner join pcshopinfo mq on ma.shopcode = mq.shopc
         {
             bool bSuccess = false;
             string strOut = "";
-            string strSql = @"select vipcardid from vipInfo where vipcardid=@vipcardid and charindex(@vippassword,Password)>0";
+            string strSql = @"select vipcardid from vipInfo where vipcardid=@vipcardid and Password=@vippassword";
             SqlCeParameter[] par = new SqlCeParameter[] { new SqlCeParameter("@vipcardid", vipcardid), new SqlCeParameter("@vippassword", vippassword) };
 
             SqlDB sqldb = new SqlDB();

@@ -407,8 +407,8 @@ namespace Backend.Tests
             Assert.Equal(new[] { 60.0, 30.0, 10.0 }, new[] { 0, 1, 2 }.Select(i => Convert.ToDouble(dt.Rows[i]["Amount"])).ToArray());
             Assert.Equal(3, Convert.ToInt32(dt.Rows[0]["idx"]));
 
-            Assert.True(alarms.Delete("Amount > 50"));
-            Assert.False(alarms.Delete("Amount > 50"));
+            Assert.True(alarms.Delete("2"));
+            Assert.False(alarms.Delete("2"));
             Assert.True(alarms.Get());
             Assert.Equal(2, Rows(alarms).Rows.Count);
         }
@@ -621,9 +621,12 @@ namespace Backend.Tests
 
             Assert.True(vip.VerifyPayPasswd("V09", "pw9"));
             Assert.Single(Rows(vip).Rows);
-            Assert.True(vip.VerifyPayPasswd("V09", "bad"));
-            DataTable none = Rows(vip);
-            Assert.True(none == null || none.Rows.Count == 0);
+            foreach (string wrong in new[] { "bad", "pw" })
+            {
+                Assert.True(vip.VerifyPayPasswd("V09", wrong));
+                DataTable none = Rows(vip);
+                Assert.True(none == null || none.Rows.Count == 0);
+            }
         }
 
         [Fact]
