@@ -31,12 +31,13 @@ namespace UIForm
                         return;
                 }
 
-			   // With exactly one held order, the grid is cleared and refilled by NotLink and
-			   // getCounterGoldPrice. No selection dialog opens.
+			   // With exactly one held order, the grid is cleared and that order is bound back
+			   // whole. No selection dialog opens.
 			   if (GuaDan_num == 1)
 			   {
 				   dataGridView.Rows.Clear();  
 				   NotLink();
+                   RestoreHangBill();
                    getCounterGoldPrice();
 				   GuaDan_num--;
                    if (GuaDan_num == 0)

@@ -245,10 +245,21 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void RecallWithNothingHeldSaysSo()
+        public void RecallWithNothingHeldSaysSoAndASingleHeldOrderComesBack()
         {
             Field<Button>("btnRecallBill").PerformClick();
             Assert.Equal("出错提示|没有挂单的信息可以被检索|OK", Assert.Single(messages));
+
+            DataTable held = Field<DataTable>("dt_GuaDan");
+            held.Merge(Goods());
+            typeof(Form_商品销售).GetField("GuaDan_num", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 1);
+            Field<Button>("btnRecallBill").PerformClick();
+
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            Assert.Equal(2, grid.Rows.Count);
+            Assert.Equal("B0002", grid.Rows[1].Cells["warecode"].Value);
+            Assert.Empty(held.Rows);
+            Assert.Single(messages);
         }
 
         [Fact]
