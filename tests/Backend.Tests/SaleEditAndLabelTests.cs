@@ -58,7 +58,7 @@ namespace Backend.Tests
                     else if (f.GetType().FullName.Contains("MessageBox") && f.Visible)
                     {
                         messages.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-                        Button yes = f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes);
+                        Button yes = f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.Text == "Yes");
                         if (yes != null)
                             yes.PerformClick();
                         else
@@ -259,7 +259,15 @@ namespace Backend.Tests
 
                 Assert.True(labels.GetLabelDataByName("金饰标签"));
                 Assert.Equal(0, XMLDataSetConverter.XMLToDataTable(labels.OutParameter).Rows.Count);
-                form.Close();
+
+                // An edit still unsaved at closing is saved when the question is answered Yes.
+                Click(tools, "InsertControlBtn");
+                ((grdes6Lib.GRDesigner)Member(form, "designer")).Dirty = true;
+                Answering<Form_输入标签名>(f => { }, () => form.Close());
+                Assert.True(form.IsDisposed);
+                Assert.True(labels.GetLabelDataByName("黄金标签"));
+                Assert.True(saved.LoadFromStr(XMLDataSetConverter.XMLToDataTable(labels.OutParameter).Rows[0]["configinfo"].ToString()));
+                Assert.Equal(4, saved.DetailGrid.ColumnContent.ContentCells[1].Controls.Count);
             }
         }
         [Fact]

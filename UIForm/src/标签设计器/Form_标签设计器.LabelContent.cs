@@ -803,15 +803,11 @@ namespace UIForm.标签设计器
             //提示是否保存
             if (designer.Dirty == true)
             {
-                // Button2 (No) is the default. Only Yes lets the form close; No cancels the close.
-                // Nothing is saved here.
+                // Button2 (No) is the default. Yes saves the template before the form closes; No
+                // closes without saving.
                 if (MessageBox.Show("是否保存打印样式？", "提示",MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
-                    e.Cancel = false;
-                }
-                else
-                {
-                    e.Cancel = true;
+                    saveTemplateToolStripMenuItem_Click(sender, e);
                 }
             }
         }
@@ -871,9 +867,10 @@ namespace UIForm.标签设计器
                 //修改数据库
                 if (b)
                 {
-                    // The grid cell is changed only after the controller reports success, so grid
-                    // and stored name stay in step.
+                    // The grid cell and the name later saves write under are changed only after the
+                    // controller reports success, so grid and stored name stay in step.
                     templateGrid.Rows[sRow].Cells["labeltitle"].Value = sNewName;
+                    templateName = sNewName;
                     DialogUtil.Show("重命名成功");
                 }
                 else
