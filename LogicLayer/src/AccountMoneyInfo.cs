@@ -361,12 +361,14 @@ namespace LogicLayer
 	                                from buss_money
 	                                WHERE {1} addtime BETWEEN @StartTimePara AND @EndTimePara AND accounttype='103'
                                 ) cr", sShop, sShopCondition);//条件已经固定
-            // Only the shop parameter is supplied to this query.
+            // The real-time summary covers today up to now.
             if (!string.IsNullOrEmpty(shopcode))
             {
                 para = new SqlCeParameter("@ShopCode", shopcode);
             }
-            SqlCeParameter[] paras = new SqlCeParameter[1] { 
+            SqlCeParameter[] paras = new SqlCeParameter[3] { 
+                 new SqlCeParameter("@StartTimePara", DateTime.Today),
+                 new SqlCeParameter("@EndTimePara", DateTime.Now),
                  para
             };
             SqlDB db = new SqlDB();
