@@ -258,7 +258,7 @@ namespace LogicLayer
                 var sqlDM = new Database.SqlDB();
                 string strErr = "";
                 var db = new Database.SqlDB();
-                string strsql = @"select supplyname from supply where supplyid=@supplyid and shopcode=@shopcode"; 
+                string strsql = @"select count(*) from cgoodskc where cgoodscode=@cgoodscode and shopcode=@shopcode"; 
                 db.SqlStr = strsql;              
                 // If the lookup connection cannot open, the method returns false without setting
                 // OutParameter, so callers see stale text there.
@@ -375,7 +375,7 @@ namespace LogicLayer
                 var sqlDM = new Database.SqlDB();
                 string strErr = "";
                 var db = new Database.SqlDB();
-                string strsql = @"select supplyname from supply where supplyid=@supplyid and shopcode=@shopcode";
+                string strsql = @"select count(*) from cgoodskc where cgoodscode=@cgoodscode and shopcode=@shopcode";
                 db.SqlStr = strsql;
                 if (!db.OpenDB(ref strErr))
                 {
