@@ -384,14 +384,8 @@ namespace LogicLayer
 
                 string strsql = @"UPDATE FactoryInfo SET factoryname=@factoryname,PYM=@PYM,ProvinceList=@ProvinceList,City=@City,Address=@Address,Telphone=@Telphone, 
                                                           Grade=@Grade,PersonInCharge=@PersonInCharge,PhoneInCharge=@PhoneInCharge, 
-                                                          customtype=@customtype,Rate=@Rate, state=@state,Northest=@Northest,Center=@Center,South=@South,TTL=@TTL,
-                                                          FoundationDate=@FoundationDate,TradeMark=@TradeMark,LegalPerson=@LegalPerson,Capital=@Capital,ValidPeopleNum=@ValidPeopleNum,
-                                                          EconomicType=@EconomicType,RegisterNum=@RegisterNum,RegisterAuth=@RegisterAuth,Position=@Position,
-                                                          TechnicalLevel=@TechnicalLevel,QuantityCode=@QuantityCode,QuantityExpireDate=@QuantityExpireDate,
-                                                          SanitationlicenceNumber=@SanitationlicenceNumber,InternationalTradeStandard=@InternationalTradeStandard,
-                                                          FeatureCharacteristic=@FeatureCharacteristic,ProFeatureCharacteristics=@ProFeatureCharacteristics,
-                                                          Remark=@Remark,GuaranteeRepair=@GuaranteeRepair,MemberstateName=@MemberstateName,IsIDPortrait=@IsIDPortrait,
-                                                          WorkingHours=@WorkingHours,IntranetIP=@IntranetIP,FactoryArea=@FactoryArea
+                                                          customtype=@customtype,Rate=@Rate, state=@state,Northest=@Northest,Center=@Center,TTL=@TTL,
+                                                          Remark=@Remark,MemberstateName=@MemberstateName
                                                         WHERE factorycode=@factorycode";
 
                 myDB.SqlStr = strsql;
