@@ -14,8 +14,8 @@ namespace LogicLayer
     public class FinanceMonthInfo : BussLogicBase
     {
         /// <summary>
-        /// Get and GetRecordNum parse this as yyyyMMdd; a value shorter than eight digits makes
-        /// Substring throw, so Get returns false.
+        /// GetRecordNum parses this as yyyyMMdd; Get takes its base date from the first stored
+        /// period instead.
         /// </summary>
         static string strWBH = "monthstart";
 
@@ -196,9 +196,12 @@ namespace LogicLayer
             string strOutPut = "";
             try
             {
-                int iYear = Convert.ToInt32(strWBH.Substring(0, 4));    //参数1  开始的年
-                int iMonth = Convert.ToInt32(strWBH.Substring(4, 2)); //参数2  开始的月
-                int iDay = Convert.ToInt32(strWBH.Substring(6, 2));     //参数3  开始的日
+                SqlDB db = new SqlDB();
+                // The base date is the start day of the first stored period.
+                string strBase = db.ExecQuerySqlLocal("select min(cStartDay) from sstmonthaccInfo", null, ref strOutPut).Rows[0][0].ToString();
+                int iYear = Convert.ToInt32(strBase.Substring(0, 4));    //参数1  开始的年
+                int iMonth = Convert.ToInt32(strBase.Substring(4, 2)); //参数2  开始的月
+                int iDay = Convert.ToInt32(strBase.Substring(6, 2));     //参数3  开始的日
 
                 DateTime dtStart = new DateTime(iYear, iMonth, iDay);
                 // Each page skips twelve months from the base date: page 1 starts at the base,
@@ -209,7 +212,6 @@ namespace LogicLayer
                 // page start onward are returned, not only twelve.
                 string strSql = "select * from sstmonthaccInfo where cStartDay >= @cStartDay order by cStartDay";
 
-                SqlDB db = new SqlDB();
                 SqlCeParameter[] paramArr =
                         {       
                             new SqlCeParameter("@cStartDay", strStart),

@@ -221,14 +221,20 @@ namespace Backend.Tests
         [Fact]
         public void AccountingMonths_AreMadeForTheGivenYears()
         {
-            Assert.True(FinanceMonthInfo.Add("20240115", "1"));
-            Assert.Equal(12, Query("select * from sstmonthaccInfo").Rows.Count);
+            Assert.True(FinanceMonthInfo.Add("20240115", "2"));
+            Assert.Equal(24, Query("select * from sstmonthaccInfo").Rows.Count);
 
             FinanceMonthInfo months = new FinanceMonthInfo { bWithSchema = true };
             Assert.True(months.GetFirst(), months.OutParameter);
             DataRow first = Rows(months).Rows[0];
             Assert.Equal("20240115", first["cStartDay"].ToString());
             Assert.Equal(new DateTime(2024, 2, 14), Convert.ToDateTime(first["cEnd"]).Date);
+
+            // the second page starts twelve months after the first period
+            Assert.True(months.Get("2"), months.OutParameter);
+            DataTable second = Rows(months);
+            Assert.Equal(12, second.Rows.Count);
+            Assert.Equal("20250115", second.Rows[0]["cStartDay"].ToString());
 
             Assert.True(months.Delete());
             Assert.Empty(Query("select * from sstmonthaccInfo").Rows);
