@@ -86,9 +86,9 @@ namespace LogicLayer
                         j++;
                     }
                     strSQL = string.Format("Insert Into _Top_SalePriceModify(InsertType{0}) VALUES(@InsertType{1})", columnName, paramName);
-                    // Both InsertType here and the record's flag take branch_Code, the fifth
-                    // field, not insertType.
-                    lstParams.Add(new SqlCeParameter("@InsertType", branch_Code));
+                    // InsertType here takes insertType, the first field; the record's flag takes
+                    // branch_Code, the fifth.
+                    lstParams.Add(new SqlCeParameter("@InsertType", insertType));
                     SqlCeParameter[] cmdParms = lstParams.ToArray();
                     dbo.AddSQL(strSQL, cmdParms);
                     strSQL = "Update _Top_WareInfo set ware_SalePrice = @salePrice,ware_SalePriceChangeDate = GETDATE() where  ware_Code=@wareCode ";
