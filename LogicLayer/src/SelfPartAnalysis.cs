@@ -61,7 +61,8 @@ namespace LogicLayer
             }
             else
             {
-                strCondition += " AND ";
+                // The filter follows the WHERE below, without the one GetParameters puts in front.
+                strCondition = strCondition.Substring(" where ".Length);
             }
 
             // The select list built above is wrapped inside the outer statement, which yields one

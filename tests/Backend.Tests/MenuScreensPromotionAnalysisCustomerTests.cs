@@ -155,6 +155,13 @@ namespace Backend.Tests
             Assert.Equal(2.0, Convert.ToDouble(row["zone1num"]), 3);
             Assert.Equal(1.0, Convert.ToDouble(row["zone2num"]), 3);
             Assert.Equal(new[] { "保存成功" }, messages);
+
+            Exec("insert into t_goodsstockview(shopCode, fnum, fprice) values('S02', 4, 800)");
+            SelfPartAnalysis one = new SelfPartAnalysis { bWithSchema = true };
+            Assert.True(one.GetKcPartAnalysis("shopCode#=#S02", "2", "1000;5000"), one.OutParameter);
+            DataTable shop = Utility.XMLDataSetConverter.XMLToDataTable(one.OutParameter);
+            Assert.Single(shop.Rows);
+            Assert.Equal(4.0, Convert.ToDouble(shop.Rows[0]["zone1num"]), 3);
         }
 
         [Fact]
