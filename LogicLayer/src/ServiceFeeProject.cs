@@ -66,14 +66,13 @@ namespace LogicLayer
                     {
 
                         // fservicefeevalue is parsed as a double, so a fractional fee is
-                        // kept as given. islogistics is filled from servicename through GetTextpym
-                        // and does not come from an input column.
+                        // kept as given.
                         SqlCeParameter[] parameters = new SqlCeParameter[]{
                         new SqlCeParameter("@fservicefeevalue", StringConvert.str2double(dt.Rows[i]["fservicefeevalue"].ToString())),
                         new SqlCeParameter("@servicecode", dt.Rows[i]["servicecode"].ToString()),
                         new SqlCeParameter("@servicename", dt.Rows[i]["servicename"].ToString()),
                         new SqlCeParameter("@bstopflag", StringConvert.str2double(dt.Rows[i]["bstopflag"].ToString())),
-                         new SqlCeParameter("@islogistics", StringConvert.GetTextpym(dt.Rows[i]["servicename"].ToString()))};
+                         new SqlCeParameter("@islogistics", dt.Rows[i]["islogistics"].ToString())};
                         db.AddSQL(inSql, parameters);
                     }
                 }

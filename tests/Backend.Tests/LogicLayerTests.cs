@@ -244,12 +244,13 @@ namespace Backend.Tests
         public void ServiceFees_SaveReplacesTheItems()
         {
             ServiceFeeProject fees = new ServiceFeeProject { bWithSchema = true };
-            Assert.True(fees.Save(Xml("fservicefeevalue,servicecode,servicename,bstopflag", new[] { "30", "F01", "清洗", "0" }, new[] { "80", "F02", "抛光", "0" })), fees.OutParameter);
+            Assert.True(fees.Save(Xml("fservicefeevalue,servicecode,servicename,bstopflag,islogistics", new[] { "30", "F01", "清洗", "0", "0" }, new[] { "80", "F02", "抛光", "0", "1" })), fees.OutParameter);
 
             Assert.True(fees.Get("F02"), fees.OutParameter);
             DataTable dt = Rows(fees);
             Assert.Single(dt.Rows);
             Assert.Equal(80, Convert.ToInt32(dt.Rows[0]["fservicefeevalue"]));
+            Assert.Equal("1", dt.Rows[0]["islogistics"].ToString());
             Assert.True(fees.Get());
             Assert.Equal(2, Rows(fees).Rows.Count);
         }
