@@ -133,10 +133,10 @@ namespace LogicLayer
                 db.SqlStr = strQuery;
                 strDbErr = "";
                 SqlCeParameter[] ceparamsselect = { new SqlCeParameter("@shopcode", shopcode) };
-                // The count of rows affected is used as the existence test. Zero or below means
-                // there is no counter row for this shop, or the query failed, and strDbErr tells
-                // the two apart.
-                autoid = db.ExecNonQuerySql(ceparamsselect, ref strDbErr);
+                // The stored counter is read as the existence test. Zero or below means there is
+                // no counter row for this shop, or the query failed, and strDbErr tells the two
+                // apart.
+                autoid = db.CountNum(ceparamsselect, ref strDbErr);
                 if (autoid <= 0)
                 {
                     if (strDbErr != "")
@@ -154,9 +154,11 @@ namespace LogicLayer
                 }
                 db.SqlStr = strUpdate;
                 SqlCeParameter[] ceparamsupdate = { new SqlCeParameter("@shopcode", shopcode) };
-                // The value returned by the increment replaces autoid. Anything at or below zero
-                // is treated as failure and no code is issued.
-                autoid = db.CountNum(ceparamsupdate, ref strDbErr);
+                // The counter read back after the increment replaces autoid. Anything at or below
+                // zero is treated as failure and no code is issued.
+                db.ExecNonQuerySql(ceparamsupdate, ref strDbErr);
+                db.SqlStr = strQuery;
+                autoid = db.CountNum(ceparamsselect, ref strDbErr);
                 if (autoid <= 0)
                 {
                     return string.Empty;

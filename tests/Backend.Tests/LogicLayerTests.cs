@@ -657,6 +657,10 @@ namespace Backend.Tests
             Assert.True(SysCodeMaker.update_autocode(SysCodeMaker.CODE_TYPE.HX_CODE, 7, 12, "S01"));
             Assert.Equal(5, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 2").Rows[0][0]));
             Assert.Equal(7, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 4").Rows[0][0]));
+
+            // a receipt code takes the stored counter's next value
+            Assert.Equal("RGS01" + DateTime.Now.ToString("yyMMdd") + "006", SysCodeMaker.autocode(SysCodeMaker.CODE_TYPE.JL_CODE, 12, "S01"));
+            Assert.Equal(6, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 2").Rows[0][0]));
         }
 
         [Fact]
