@@ -161,12 +161,12 @@ namespace LogicLayer
             bool result = false;
             string strResult = "";
 
-            string strSql = string.Format(@"select *{0} from T_VipVisit where taimes<10 ", isContainsVisit.Equals("1") ? ",'1' as isContainsVisit" : "");
+            string strSql = string.Format(@"select *{0} from T_VipVisit where VTimes<10 ", isContainsVisit.Equals("1") ? ",'1' as isContainsVisit" : "");
             string strWhere = "";
             SqlCeParameter[] prams = ConditionHelper.GetParameters(condition, out strWhere);
             if (!string.IsNullOrEmpty(strWhere))
             {
-                strWhere = strWhere.Replace("Where", "and");
+                strWhere = strWhere.Replace(" where ", " and ");
             }
             strSql += strWhere;
 
