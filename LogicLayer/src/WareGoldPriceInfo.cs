@@ -344,13 +344,14 @@ namespace LogicLayer
                 // The history row is written whatever the flags are. Its date comes from the
                 // database clock, and the shop it records is the brand code from goldinfo, not the
                 // shopcode argument.
-                String addparm = "insert into WareGoldHistoryInfo(goldpriceid,goldpricename,addprice,price,shopcode,date,flags) values(@goldpriceid,@goldpricename,@addprice,@price,@shopcode,NOW() ,@flags)";
+                String addparm = "insert into WareGoldHistoryInfo(goldpriceid,goldpricename,addprice,price,shopcode,date,flags) values(@goldpriceid,@goldpricename,@addprice,@price,@shopcode,GETDATE() ,@flags)";
                 SqlCeParameter[] spara = new SqlCeParameter[]{
                     new SqlCeParameter("@goldpriceid",StringConvert.str2int16(strLogin[0])),
                     new SqlCeParameter("@goldpricename",strLogin[1]),
                     new SqlCeParameter("@addprice",StringConvert.str2double(strLogin[2])),
                     new SqlCeParameter("@price",price),
-                    new SqlCeParameter("@shopcode",strLogin[4])//品牌码
+                    new SqlCeParameter("@shopcode",strLogin[4]),//品牌码
+                    new SqlCeParameter("@flags",flags)
                 };
 
                 sqlDB.AddSQL(addparm, spara);
