@@ -1129,13 +1129,26 @@ left(w.code,1) in('0','1','2','3','4','5','6','7','8','9') and mt.code is not nu
         public bool GetGoldPrice(string shopcode)
         {
             string errinfo = "";
+            DateTime today = DateTime.Today;
+            string condshop = "";
+            SqlCeParameter pshopcode = null;
+            if (!string.IsNullOrEmpty(shopcode) && shopcode != SystemConfignamespace.SystemConfig.managershopcode)
+            {
+                condshop = @" and Bill.Shopcode=@shopcode";
+                pshopcode = new SqlCeParameter("@shopcode", shopcode);
+            }
             string sql = @"select sum(b1.jewelweight)jewelweight,sum(b1.beadweight)beadweight,sum(b1.Gold)gold from bill left join (select code,sum(BeadWeight)BeadWeight,sum(JewelWeight)JewelWeight,sum(Gold)Gold from billjewel group by Code union all
 select code,-sum(BeadWeight)BeadWeight,-sum(JewelWeight)JewelWeight,-sum(Gold)Gold from receivejewel group by Code)
-b1 on b1.Code=bill.code where Bill.flag = '2' and Bill.date >= @startdate and Bill.date < @enddate";
+b1 on b1.Code=bill.code where Bill.flag = '2' and Bill.date >= @startdate and Bill.date < @enddate" + condshop;
             JObject jobj = new JObject();
             JObject jobjParameter = new JObject();
+            SqlCeParameter[] parms ={
+                                       new SqlCeParameter("@startdate",today),
+                                       new SqlCeParameter("@enddate",today.AddDays(1)),
+                                       pshopcode
+                                      };
             SqlDB db = new SqlDB();
-            DataTable dt = db.ExecQuerySqlLocal(sql, null, ref errinfo);
+            DataTable dt = db.ExecQuerySqlLocal(sql, parms, ref errinfo);
             if (dt == null)
             {
                 jobj.Add(NetConstant.ResultCode, NetConstant.Success);
