@@ -158,7 +158,7 @@ namespace LogicLayer
                 // zero is treated as failure and no code is issued.
                 db.ExecNonQuerySql(ceparamsupdate, ref strDbErr);
                 db.SqlStr = strQuery;
-                autoid = db.CountNum(ceparamsselect, ref strDbErr);
+                autoid = db.CountNum(new SqlCeParameter[] { new SqlCeParameter("@shopcode", shopcode) }, ref strDbErr);
                 if (autoid <= 0)
                 {
                     return string.Empty;
