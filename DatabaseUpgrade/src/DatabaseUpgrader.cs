@@ -13,7 +13,8 @@ namespace DatabaseUpgrade
     /// an unreadable backup config, -2 for an unreadable main config, -3 for a rejected
     /// registration, -4 for a failed re-key, -5 for unreadable network settings, -6 for a missing
     /// main database file, -77 for a missing schema tool, -7 for a schema tool failure on the
-    /// backup, and -10 for any exception. The finally block runs after every one of these returns.
+    /// backup or the main database, and -10 for any exception. The finally block runs after every
+    /// one of these returns.
     /// </summary>
     class DatabaseUpgrader
     {
@@ -225,13 +226,14 @@ namespace DatabaseUpgrade
                             return -7;
                         }
 
-                        // Tool failure on the main connection is only logged. Version and machine
-                        // code records are still written, and the exit code is 0.
+                        // Tool failure on the main connection also returns -7, before the version
+                        // and machine code records are written, so the next run upgrades again.
                         arg = string.Format(StringTable.Messages.qRvNYmUDP(1322), toolOption, mainConnection, scriptOption, scriptName, StringTable.Messages.qRvNYmUDP(1394));
                         exitCode = CommonMethod.StartProcess(upgradeToolPath, arg, false, true,false);
                         if (exitCode != 0)
                         {
                             Log.Error(StringTable.Messages.qRvNYmUDP(68), StringTable.Messages.qRvNYmUDP(1514));
+                            return -7;
                         }
 
                         if (File.Exists(sourceFile))
