@@ -298,8 +298,8 @@ namespace UIForm.Controller
 
         单品进出帐 = 87,
         单品进出帐查询 = 320,
-        单品进出帐打印 = 320,
-        单品进出帐转EXCEL = 320,
+        单品进出帐打印 = 321,
+        单品进出帐转EXCEL = 322,
 
         滞销商品查询 = 88,
         滞销商品查询查询 = 323,
@@ -503,7 +503,7 @@ namespace UIForm.Controller
 
         /// <summary>
         /// Member menus are 122–148; view/add/edit/delete codes continue the shared block at
-        /// 409–418, while SMS actions extend their menu code, e.g. 147 → 1471–1479.
+        /// 409–417, while SMS actions extend their menu code, e.g. 147 → 1471–1479.
         /// </summary>
         会员管理 = 7,
 
@@ -526,7 +526,7 @@ namespace UIForm.Controller
         会员资料管理转EXCEL = 417,
         会员资料管理挂失 = 4177,
         会员资料管理导出手机 = 4178,
-        会员资料管理设置初始积分 = 418,
+        会员资料管理设置初始积分 = 4179,
 
         修改会员卡密码 = 126,
 
@@ -1030,7 +1030,7 @@ namespace UIForm.Controller
 
         销售异常查询 = 250,
 
-        公司信息发布 = 251,
+        公司信息发布 = 2510,
         公司信息查询 = 2511,
         公司信息新增 = 2512,
         公司信息删除 = 2513,
