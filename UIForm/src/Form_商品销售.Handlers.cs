@@ -199,7 +199,11 @@ namespace UIForm
         private void dataGridView_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             // Only a non-empty path that points to an existing file changes the preview. A path to
-            // a missing file leaves the previous image showing.
+            // a missing file leaves the previous image showing. A press on a header has no row.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             string imagepath = string.Concat(dataGridView.Rows[e.RowIndex].Cells["imagesavepath"].Value);
 
             if (!string.IsNullOrEmpty(imagepath))

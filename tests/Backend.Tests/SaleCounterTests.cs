@@ -118,6 +118,20 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void APressOnTheGridHeaderLeavesThePictureAsItIs()
+        {
+            DataTable goods = Goods();
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            PictureBox picture = Field<PictureBox>("PbqShopimg");
+            picture.Image = new System.Drawing.Bitmap(4, 4);
+            MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+
+            Call("dataGridView_CellMouseDown", Field<DataGridView>("dataGridView"), new DataGridViewCellMouseEventArgs(1, -1, 0, 0, press));
+
+            Assert.Equal(4, picture.Image.Width);
+        }
+
+        [Fact]
         public void DeletingALineRenumbersTheRestAndRecomputesTheTotals()
         {
             DataTable goods = Goods();
