@@ -96,15 +96,21 @@ namespace UIForm
                     // other result leaves the amounts as read and only rewrites them below.
                     if (dr == DialogResult.OK)            //确认使用促销活动
                     {
+                        // The discount the line already carries is added back first, so
+                        // confirming again replaces it instead of taking it off twice.
+                        double appliedoffert = StringConvert.str2int32(string.Concat(dataGridView.Rows[rowindex].Cells["cxnum"].Value)) * StringConvert.str2double(string.Concat(dataGridView.Rows[rowindex].Cells["cxoffprice"].Value));
+                        if (frmcxhd.offmode != 0)
+                        {
+                            appliedoffert = appliedoffert * StringConvert.str2double(string.Concat(dataGridView.Rows[rowindex].Cells[salegoldprice.Index].Value));
+                        }
                         dataGridView.Rows[rowindex].Cells["cxcode"].Value = frmcxhd.cxcode;
                         dataGridView.Rows[rowindex].Cells["cxname"].Value = frmcxhd.cxname;
                         dataGridView.Rows[rowindex].Cells["cxoffprice"].Value = frmcxhd.cxmoney;
                         dataGridView.Rows[rowindex].Cells["cxnum"].Value = frmcxhd.cxnum;
                         dataGridView.Rows[rowindex].Cells["cxnum"].Tag = frmcxhd.cxmode;
-                        // Applying a promotion subtracts the recomputed discount from the current
-                        // paid amount. Opening and confirming again on the same line subtracts it
-                        // a second time.
-                        finalrealmoney = finalrealmoney -finaloffert;
+                        // Applying a promotion subtracts the recomputed discount from the paid
+                        // amount without the earlier one.
+                        finalrealmoney = finalrealmoney + appliedoffert - finaloffert;
                         //最低为零
                         if (finalrealmoney<0)
                         {

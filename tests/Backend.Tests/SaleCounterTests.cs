@@ -293,6 +293,39 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void ConfirmingThePromotionAgainReplacesTheLinesDiscount()
+        {
+            closer.Stop();
+            DataTable goods = Goods();
+            goods.Columns.Add("counterpaytype");
+            goods.Rows[0]["counterpaytype"] = "促销";
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+            Timer typist = new Timer { Interval = 100 };
+            typist.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is UIForm.日常业务.Form_促销活动)
+                    {
+                        foreach (string[] box in new[] { new[] { "txtCode", "CX01" }, new[] { "txtMoney", "15" }, new[] { "txtNum", "2" } })
+                            ((TextBox)f.GetType().GetField(box[0], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).Text = box[1];
+                        ((Button)f.GetType().GetField("btnOk", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).PerformClick();
+                        return;
+                    }
+            };
+            typist.Start();
+            MethodInfo open = typeof(Form_商品销售).GetMethod("dataGridView_CellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(EventArgs) }, null);
+
+            open.Invoke(form, new object[] { grid, EventArgs.Empty });
+            Assert.Equal("1170.00", grid.Rows[0].Cells["realmoney"].Value);
+            open.Invoke(form, new object[] { grid, EventArgs.Empty });
+            typist.Stop();
+
+            Assert.Equal("1170.00", grid.Rows[0].Cells["realmoney"].Value);
+        }
+
+        [Fact]
         public void TheSaleTypeComboSwallowsTypingAndOpensOnClick()
         {
             ComboBox combo = Field<ComboBox>("cboEntrySaleType");
