@@ -279,7 +279,9 @@ namespace LogicLayer
                                        new System.Data.SqlServerCe.SqlCeParameter("@realgoodamount", StringConvert.str2double(dt.Rows[i]["amount"].ToString())),
                                        new System.Data.SqlServerCe.SqlCeParameter("@shopcode", ArgIn),
                                        new System.Data.SqlServerCe.SqlCeParameter("@cgoodscostprice", cgoodscode),
+                                       new System.Data.SqlServerCe.SqlCeParameter("@goodsOrder", i + 1),
 									   new System.Data.SqlServerCe.SqlCeParameter("@inputDate", systime),
+                                       new System.Data.SqlServerCe.SqlCeParameter("@systime", inputDate),
                                        new System.Data.SqlServerCe.SqlCeParameter("@operationMan", operationMan),
                                        new System.Data.SqlServerCe.SqlCeParameter("@supplyID", dt.Rows[i]["selsoft"].ToString())
                                    };
@@ -394,6 +396,7 @@ namespace LogicLayer
                                        new System.Data.SqlServerCe.SqlCeParameter("@shopcode", ArgIn),
                                        new System.Data.SqlServerCe.SqlCeParameter("@systime", inputDate),
                                        new System.Data.SqlServerCe.SqlCeParameter("@cgoodscostprice",cgoodscode),
+                                       new System.Data.SqlServerCe.SqlCeParameter("@goodsOrder", i + 1),
                                        new System.Data.SqlServerCe.SqlCeParameter("@inputDate", systime.ToString("yyyy-MM-dd")),
                                        new System.Data.SqlServerCe.SqlCeParameter("@operationMan", operationMan),
                                        new System.Data.SqlServerCe.SqlCeParameter("@recmanname", dt.Rows[i]["sjspr"].ToString())
@@ -404,7 +407,7 @@ namespace LogicLayer
                     var paramsql11 = new System.Data.SqlServerCe.SqlCeParameter[]
                                      {
                                          new System.Data.SqlServerCe.SqlCeParameter("@cgoodscode", dt.Rows[i]["cgoodscode"].ToString()),
-                                         new System.Data.SqlServerCe.SqlCeParameter("@shopcode", inputDate)
+                                         new System.Data.SqlServerCe.SqlCeParameter("@shopcode", ArgIn)
                                      };
                     long count = db.CountNum(paramsql11, ref strErr);
                     if (count <= 0)
@@ -425,7 +428,7 @@ ROUND(((SELECT ISNULL(SUM(amount * costprice) ,0)  from cgoodskc, cgoods WHERE c
                     var paramsql1 = new System.Data.SqlServerCe.SqlCeParameter[]
                                     {
                                         new System.Data.SqlServerCe.SqlCeParameter("@cgoodscode", dt.Rows[i]["cgoodscode"].ToString()),
-                                        new System.Data.SqlServerCe.SqlCeParameter("@shopcode", inputDate),
+                                        new System.Data.SqlServerCe.SqlCeParameter("@shopcode", ArgIn),
                                         new System.Data.SqlServerCe.SqlCeParameter("@amount", cgoodscode),
                                         new System.Data.SqlServerCe.SqlCeParameter("@amount1", cgoodscode)
                                     };
