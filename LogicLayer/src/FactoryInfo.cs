@@ -280,7 +280,6 @@ namespace LogicLayer
                 }
             }
 
-
             SqlDB myDB = new SqlDB();
             ret = myDB.ExecQuerySql(sql, pars, ref strErr, bXmlFormat, bWithSchema);
             OutParameter = strErr;
@@ -509,13 +508,9 @@ namespace LogicLayer
                 }
 
                 string strsql = @"INSERT  FactoryInfo(factorycode,factoryname, PYM,ProvinceList, City, Address, Telphone, Grade,PersonInCharge, PhoneInCharge,
-                                customtype, Rate, state,Northest,Center,South,TTL,FoundationDate,TradeMark,LegalPerson,Capital,
-                                ValidPeopleNum,EconomicType,RegisterNum,RegisterAuth,Position,TechnicalLevel,QuantityCode,QuantityExpireDate,SanitationlicenceNumber,
-                                InternationalTradeStandard,FeatureCharacteristic,ProFeatureCharacteristics,Remark,GuaranteeRepair,MemberstateName,IsIDPortrait,WorkingHours,IntranetIP,FactoryArea)
+                                customtype, Rate, state,Northest,Center,TTL,Remark,MemberstateName)
                         VALUES(@factorycode,@factoryname, @PYM,@ProvinceList, @City, @Address, @Telphone, @Grade,@PersonInCharge, @PhoneInCharge,
-                                @customtype, @Rate, @state,@Northest,@Center,@South,@TTL,@FoundationDate,@TradeMark,@LegalPerson,@Capital,
-                                @ValidPeopleNum,@EconomicType,@RegisterNum,@RegisterAuth,@Position,@TechnicalLevel,@QuantityCode,@QuantityExpireDate,@SanitationlicenceNumber,
-                                @InternationalTradeStandard,@FeatureCharacteristic,@ProFeatureCharacteristics,@Remark,@GuaranteeRepair,@MemberstateName,@IsIDPortrait,@WorkingHours,@IntranetIP,@FactoryArea)";
+                                @customtype, @Rate, @state,@Northest,@Center,@TTL,@Remark,@MemberstateName)";
 
                 myDB.SqlStr = strsql;
 
