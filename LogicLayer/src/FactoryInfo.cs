@@ -279,6 +279,11 @@ namespace LogicLayer
                     pars[i++] = new SqlCeParameter("@Remark", strBank);
                 }
             }
+            // With all four items empty every record is listed.
+            if (!flag)
+            {
+                sql = sql + " 1=1";
+            }
 
             SqlDB myDB = new SqlDB();
             ret = myDB.ExecQuerySql(sql, pars, ref strErr, bXmlFormat, bWithSchema);
