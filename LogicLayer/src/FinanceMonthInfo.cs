@@ -14,8 +14,7 @@ namespace LogicLayer
     public class FinanceMonthInfo : BussLogicBase
     {
         /// <summary>
-        /// GetRecordNum parses this as yyyyMMdd; Get takes its base date from the first stored
-        /// period instead.
+        /// Not read: Get and GetRecordNum take their base date from the first stored period.
         /// </summary>
         static string strWBH = "monthstart";
 
@@ -233,9 +232,9 @@ namespace LogicLayer
         {
             bool bResult = false;
             string strOutPut = "";
-            // Estimates the period count as days since the base date divided by 30, rounded, plus
-            // one; 45 days gives round(1.5)+1 = 3.
-            string strSql = "select ROUND(DATEDIFF(dd,'" + strWBH + "',CONVERT(CHAR,GETDATE(),112))/30.0,0)+1 'nums'";
+            // Estimates the period count as days since the start day of the first stored period
+            // divided by 30, rounded, plus one; 45 days gives round(1.5)+1 = 3.
+            string strSql = "select ROUND(DATEDIFF(dd,(select min(cStartDay) from sstmonthaccInfo),CONVERT(CHAR,GETDATE(),112))/30.0,0)+1 'nums'";
 
             SqlDB db = new SqlDB();
             bResult = db.ExecQuerySql(strSql, null, ref strOutPut, bXmlFormat, bWithSchema);

@@ -235,6 +235,8 @@ namespace Backend.Tests
             DataTable second = Rows(months);
             Assert.Equal(12, second.Rows.Count);
             Assert.Equal("20250115", second.Rows[0]["cStartDay"].ToString());
+            Assert.True(months.GetRecordNum(), months.OutParameter);
+            Assert.Equal(Math.Round((DateTime.Today - new DateTime(2024, 1, 15)).TotalDays / 30.0, MidpointRounding.AwayFromZero) + 1, Convert.ToDouble(Rows(months).Rows[0]["nums"]));
 
             Assert.True(months.Delete());
             Assert.Empty(Query("select * from sstmonthaccInfo").Rows);

@@ -564,11 +564,11 @@ namespace System.Data.SqlServerCe
                     Literal(t, ops);
                     return;
                 }
-                if (k == ops.Count && l > f && t[l].Kind == K.Word && !IsCall(t, l))
+                if (k == ops.Count && l > f && ((t[l].Kind == K.Word && !IsCall(t, l)) || t[l].Kind == K.Str))
                 {
                     int p = Prev(t, l);
                     if (p >= f && EndsOperand(t[p]))
-                        l = p; // a trailing alias without AS
+                        l = p; // a trailing alias without AS, a name or a quoted one
                 }
                 operands.Add(new int[] { f, l });
                 a = b + 1;
