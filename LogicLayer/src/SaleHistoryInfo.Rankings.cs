@@ -254,12 +254,11 @@ namespace LogicLayer
         {
             bool result = false;
             string outParameter = "";
-            // Grouping is by cstcode rather than by the label, so each member code gets its own
-            // "会员" row and is not merged with other members. Only cstcode equal to '' is counted
-            // as non-member; a null cstcode falls into the member branch.
+            // Grouping is by the label, so all members make one "会员" row. Only cstcode equal to
+            // '' is counted as non-member; a null cstcode falls into the member branch.
             string sql = "select case when cstcode='' then '非会员' else '会员' end as custype,count(distinct billid) as tc,sum(salenum) as num from tblsaleitem  " +
                             "where occurtime>=@startTime and occurtime<=@endTime " +
-                            "group by cstcode";
+                            "group by case when cstcode='' then '非会员' else '会员' end";
             Database.SqlDB sqlDB = new SqlDB();
             SqlCeParameter[] paras = new SqlCeParameter[]{new SqlCeParameter("startTime",startTime),
                                                           new SqlCeParameter("endTime",endTime)};

@@ -201,13 +201,14 @@ namespace Backend.Tests
         {
             Exec("insert into tblsaleitem(billid, cstcode, salenum, occurtime) values('E1', '', 1, '2024-03-01')");
             Exec("insert into tblsaleitem(billid, cstcode, salenum, occurtime) values('E2', 'V01', 3, '2024-03-01')");
+            Exec("insert into tblsaleitem(billid, cstcode, salenum, occurtime) values('E3', 'V02', 2, '2024-03-01')");
             Exec("insert into vipinfo(vipcardid, vipname) values('V01', '李')");
             Exec("insert into saleinfo(billnum, vipcardid, getmoney, giveback, billstate, savedate) values('E2', 'V01', 500, 0, 1, '2024-03-01')");
             Form_群体消费贡献统计 f = Open<Form_群体消费贡献统计>();
             Set(f, "开始日期", "2024-03-01");
             Set(f, "结束日期", "2024-03-01");
             Press(f, "查询");
-            Assert.Equal(3.0, Convert.ToDouble(Table(f).Select("custype='会员'")[0]["num"]), 3);
+            Assert.Equal(5.0, Convert.ToDouble(Assert.Single(Table(f).Select("custype='会员'"))["num"]), 3);
             Assert.Equal(1, Convert.ToInt32(Table(f).Select("custype='非会员'")[0]["tc"]));
             Assert.Equal("V01", Table(f, "会员消费").Rows[0]["vipcardid"]);
         }
