@@ -86,7 +86,7 @@ namespace LogicLayer
             string strErr = "";
             string typeField = type.Equals("0") ? "fcounter" : (type.Equals("1") ? "fcostprice" : "fprice");
             // Same banding as the stock report, but over fnumber from sale rows.
-            string sql = @"SELECT SUM(fnumber) AS fmulnum ";
+            string sql = @"SUM(fnumber) AS fmulnum ";
             string[] sectionInfo = SplitSections(parts);
             sql += string.Format(", SUM(CASE WHEN {0}<={1} THEN fnumber ELSE 0 END) AS zone1num "
                                     , typeField
@@ -128,7 +128,8 @@ namespace LogicLayer
             }
             else
             {
-                strCondition += " AND ";
+                // The filter follows the WHERE below, without the one GetParameters puts in front.
+                strCondition = strCondition.Substring(" where ".Length) + " AND ";
             }
 
             // Restricts rows to fhappendType 6.
@@ -152,6 +153,9 @@ namespace LogicLayer
 
             string strCondition = "";
             SqlCeParameter[] parm = ConditionHelper.GetParameters(condition, out strCondition);
+            // The filter follows the AND in each branch, without the WHERE GetParameters puts in
+            // front; with no filter, 1=1 keeps each branch valid.
+            strCondition = String.IsNullOrEmpty(strCondition) ? " 1=1 " : strCondition.Substring(" where ".Length);
             // Returns false without setting OutParameter when no bands are given.
             if (String.IsNullOrEmpty(parts)) return false;
 
@@ -160,20 +164,19 @@ namespace LogicLayer
             // table on factorycode.
             string jointableName = groupType.Equals("1") ? "t_bs_goodsinfo" : (groupType.Equals("2") ? ("t_dict_factory") : "t_dict_factory");
             string jointableCode = groupType.Equals("1") ? "goodscode" : (groupType.Equals("2") ? "factorycode" : "factorycode");
-            string sql = string.Format(@"SELECT SUM(a.{0}) AS fmulnum", "fcostprice");
+            string sql = string.Format(@"SUM(a.{0}) AS fmulnum", "fcostprice");
 
             // Bands are computed on the stock value fgoodsmoney but sum the balance quantity
             // fbalancecount.
             sql += string.Format(", SUM(CASE WHEN fgoodsmoney<={0} THEN fbalancecount ELSE 0 END) AS zone1num"
                                         , sectionInfo[0]);
 
-            // This loop stops before the last limit, so the number of columns differs from the
-            // other two reports for the same limits.
-            for (int i = 1; i < sectionInfo.Length; i++)
+            // As in the other two reports, the last band has no upper bound.
+            for (int i = 1; i <= sectionInfo.Length; i++)
             {
-                string prefix = i == sectionInfo.Length - 1 ? "" : string.Format("{0}>{1} AND {0}<={2} ", "fgoodsmoney", sectionInfo[i], sectionInfo[i - 1]);
+                string prefix = i == sectionInfo.Length ? "" : string.Format("{0}<={1} AND ", "fgoodsmoney", sectionInfo[i]);
                 string lastfix = string.Format("{0}>{1}", "fgoodsmoney", sectionInfo[i - 1]);
-                string tempstr = string.Concat(prefix, " AND ", lastfix);
+                string tempstr = string.Concat(prefix, lastfix);
                 sql += string.Format(", SUM(CASE WHEN {0} THEN fbalancecount ELSE 0 END) AS zone{1}num "
                                     , tempstr
                                     , (i + 1));
