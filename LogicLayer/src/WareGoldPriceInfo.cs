@@ -29,8 +29,8 @@ namespace LogicLayer
 
 
         /// <summary>
-        /// Adds a gold price rate by name. A name that already exists and a new name take different
-        /// INSERT statements. On success the UI is sent code "2", the same code used by every gold
+        /// Adds a gold price rate by name. A new name is inserted; a name that already exists takes
+        /// the INSERT that updates its price. On success the UI is sent code "2", the same code used by every gold
         /// price change in this class.
         /// </summary>
         public bool Add(string goldpricename, string unitprice)
@@ -48,11 +48,11 @@ namespace LogicLayer
             DataTable dt = sqlDB.ExecQuerySqlLocal(sqlExit, araySqlPara, ref outPar);
             if (dt != null && dt.Rows.Count >= 1)
             {
-                sqlstr = "insert into wareGoldPriceInfo (goldpricename,unitprice) values (@goldpricename,@unitprice)";
+                sqlstr = "insert into wareGoldPriceInfo (goldpricename,unitprice) values (@goldpricename,@unitprice) ON DUPLICATE KEY UPDATE unitprice = values(unitprice)";
             }
             else
             {
-                sqlstr = "insert into wareGoldPriceInfo (goldpricename,unitprice) values (@goldpricename,@unitprice) ON DUPLICATE KEY UPDATE unitprice = values(unitprice)";
+                sqlstr = "insert into wareGoldPriceInfo (goldpricename,unitprice) values (@goldpricename,@unitprice)";
             }
 
             SqlCeParameter[] sqlPara = new SqlCeParameter[]{

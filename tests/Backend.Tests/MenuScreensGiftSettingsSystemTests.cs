@@ -143,6 +143,12 @@ namespace Backend.Tests
             Press(f, "删除");
             Assert.Empty(Table(f).Rows);
             Assert.Equal(new[] { "添加成功", "数据已经存在，无需添加！", "添加成功", "修改成功", "删除成功" }, messages);
+
+            Set(f, "资料", "金价");
+            Set(f, "名称", "足金价");
+            Set(f, "单价", "400");
+            Press(f, "新增");
+            Assert.Equal("足金价", Table(f).Rows[0]["goldpricename"]);
         }
 
         [Fact]
