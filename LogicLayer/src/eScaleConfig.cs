@@ -68,7 +68,7 @@ namespace LogicLayer
                 System.Data.SqlServerCe.SqlCeParameter[] sqlp={ 
                                           new System.Data.SqlServerCe.SqlCeParameter("@IP",param[0]),
                                           new System.Data.SqlServerCe.SqlCeParameter("@Port",param[1]),//TCP端口
-                                          new System.Data.SqlServerCe.SqlCeParameter("@UdpPort",Convert.ToByte(param[2])),//UDP端口
+                                          new System.Data.SqlServerCe.SqlCeParameter("@UdpPort",Convert.ToInt32(param[2])),//UDP端口
                                           new System.Data.SqlServerCe.SqlCeParameter("@AD0",param[3]),
                                           new System.Data.SqlServerCe.SqlCeParameter("@AD1",param[4]), 
                                           new System.Data.SqlServerCe.SqlCeParameter("@MacAddr",param[5]),

@@ -189,7 +189,7 @@ namespace Backend.Tests
         public void ScaleConfig_SaveNeedsTenFieldsAndTheConfigRow()
         {
             eScaleConfig scale = new eScaleConfig { bWithSchema = true };
-            string config = "127.0.0.1|4001|5|0|0|00-11-22|0|1|scale|1";
+            string config = "127.0.0.1|4001|4002|0|0|00-11-22|0|1|scale|1";
             Assert.False(scale.SeteScaleConfig(config));
             Assert.False(scale.SeteScaleConfig("127.0.0.1|4001"));
 
@@ -199,6 +199,7 @@ namespace Backend.Tests
             DataTable dt = Rows(scale);
             Assert.Equal("127.0.0.1", dt.Rows[0]["IP"].ToString());
             Assert.Equal("scale", dt.Rows[0]["HostName"].ToString());
+            Assert.Equal("4002", dt.Rows[0]["UdpPort"].ToString());
         }
 
         [Fact]

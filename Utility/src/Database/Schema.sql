@@ -295,7 +295,7 @@ GO
 CREATE TABLE eScaleConfigTBL (
     IP nvarchar(50) NULL,
     Port nvarchar(10) NULL,
-    UdpPort tinyint NULL,
+    UdpPort int NULL,
     AD0 nvarchar(20) NULL,
     AD1 nvarchar(20) NULL,
     MacAddr nvarchar(50) NULL,
