@@ -985,7 +985,7 @@ namespace LogicLayer
                 }
 
                 string strSqlText = "update CF_OpRight set [Username]=@Username,[Powerid]=@Powerid," +
-                                        "[Area]=@Area,[Dempment]=@Dempment,[password]=@password,[grp]=@grp, " +
+                                        "[Area]=@Area,[Dempment]=@Dempment,[grp]=@grp, " +
                                         "[PosID]=@PosID,[Shopcode]=@Shopcode,[RoleID] =@roleid, [telphone]=@telphone, " +
                                         "[NetareaID]=@NetareaID ,[RecommendID]=@RecommendID,[Starttime]=@Starttime," +
                                         "[Endtime]=@Endtime,[Remark]=@Remark,[TimeStamp]=getdate(),pym=@pym,userlevel=@userlevel " +

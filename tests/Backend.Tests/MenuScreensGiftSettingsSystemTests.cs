@@ -189,13 +189,17 @@ namespace Backend.Tests
             Set(f, "密码", "123");
             Press(f, "新增");
             Assert.True(new EmployeeInfo().Login("u01", "123"));
+            Set(f, "姓名", "李四");
+            Press(f, "修改");
+            Assert.Equal("李四", Query("select Username from CF_OpRight where OpCODE = 'u01'").Rows[0][0]);
+            Assert.True(new EmployeeInfo().Login("u01", "123"));
 
             Set(f, "密码", "456");
             Press(f, "改密码");
             Assert.True(new EmployeeInfo().Login("u01", "456"));
             Press(f, "删除");
             Assert.Empty(Query("select * from CF_OpRight where OpCODE = 'u01'").Rows);
-            Assert.Equal(new[] { "保存成功", "修改成功", "删除成功" }, messages);
+            Assert.Equal(new[] { "保存成功", "保存成功", "修改成功", "删除成功" }, messages);
         }
     }
 }
