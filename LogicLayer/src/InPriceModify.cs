@@ -119,13 +119,13 @@ namespace LogicLayer
 
                     //实时库存表
                     recSql = "update T_Productstock set PsCost = @UAdjustRealCost,PsCostMoney=@UAdjustCostMoney where PsWareID=@ware_id";
-                    // dr["AURealcost"] here is the value as received. The difference computed
-                    // above only went into the insert parameter and was not written back to the
-                    // row. PsCostMoney is that value times cost, so 2.5 and 4 give 10. The update
-                    // is keyed by ware_id, so every stock row of that ware gets the same values.
+                    // The real cost is the difference recomputed as above, whatever was received.
+                    // PsCostMoney is that value times cost, so 2.5 and 4 give 10. The update is
+                    // keyed by ware_id, so every stock row of that ware gets the same values.
+                    double realcost = StringConvert.str2double2((StringConvert.str2double2(dr["AUUprice"].ToString()) - StringConvert.str2double2(dr["AUOutprice"].ToString())).ToString("0.00"));
                     ps = new SqlCeParameter[] { 
-                        new SqlCeParameter("@UAdjustRealCost", StringConvert.str2double2(dr["AURealcost"].ToString())),
-                        new SqlCeParameter("@UAdjustCostMoney", StringConvert.str2double2(dr["AURealcost"].ToString()) * StringConvert.str2double2(dr["cost"].ToString())),
+                        new SqlCeParameter("@UAdjustRealCost", realcost),
+                        new SqlCeParameter("@UAdjustCostMoney", realcost * StringConvert.str2double2(dr["cost"].ToString())),
                         new SqlCeParameter("@ware_id", dr["ware_id"].ToString()) };
                     sqlDb.AddSQL(recSql, ps);
 
