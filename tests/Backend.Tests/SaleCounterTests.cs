@@ -97,6 +97,18 @@ namespace Backend.Tests
             return t;
         }
 
+        // A grid holding one promotion line, which is the current cell.
+        private DataGridView PromotionLine()
+        {
+            DataTable goods = Goods();
+            goods.Columns.Add("counterpaytype");
+            goods.Rows[0]["counterpaytype"] = "促销";
+            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
+            DataGridView grid = Field<DataGridView>("dataGridView");
+            grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+            return grid;
+        }
+
         private static void Raise(Control c, string method, EventArgs e)
         {
             c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
@@ -279,12 +291,7 @@ namespace Backend.Tests
         [Fact]
         public void DoubleClickOnAPromotionLineOpensTheLineEditAndThePromotionDialog()
         {
-            DataTable goods = Goods();
-            goods.Columns.Add("counterpaytype");
-            goods.Rows[0]["counterpaytype"] = "促销";
-            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
-            DataGridView grid = Field<DataGridView>("dataGridView");
-            grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+            DataGridView grid = PromotionLine();
 
             Raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
 
@@ -296,12 +303,7 @@ namespace Backend.Tests
         public void ConfirmingThePromotionAgainReplacesTheLinesDiscount()
         {
             closer.Stop();
-            DataTable goods = Goods();
-            goods.Columns.Add("counterpaytype");
-            goods.Rows[0]["counterpaytype"] = "促销";
-            Call("AddWareToGrid", goods, goods.Rows[0], 1, 1);
-            DataGridView grid = Field<DataGridView>("dataGridView");
-            grid.CurrentCell = grid.Rows[0].Cells["warecode"];
+            DataGridView grid = PromotionLine();
             Timer typist = new Timer { Interval = 100 };
             typist.Tick += (s, e) =>
             {
