@@ -62,7 +62,7 @@ namespace LogicLayer
             else
             {
                 // The filter follows the WHERE below, without the one GetParameters puts in front.
-                strCondition = strCondition.Substring(" where ".Length);
+                strCondition = strCondition.Substring(ConditionHelper.WhereString.Length);
             }
 
             // The select list built above is wrapped inside the outer statement, which yields one
@@ -129,7 +129,7 @@ namespace LogicLayer
             else
             {
                 // The filter follows the WHERE below, without the one GetParameters puts in front.
-                strCondition = strCondition.Substring(" where ".Length) + " AND ";
+                strCondition = strCondition.Substring(ConditionHelper.WhereString.Length) + " AND ";
             }
 
             // Restricts rows to fhappendType 6.
@@ -155,7 +155,7 @@ namespace LogicLayer
             SqlCeParameter[] parm = ConditionHelper.GetParameters(condition, out strCondition);
             // The filter follows the AND in each branch, without the WHERE GetParameters puts in
             // front; with no filter, 1=1 keeps each branch valid.
-            strCondition = String.IsNullOrEmpty(strCondition) ? " 1=1 " : strCondition.Substring(" where ".Length);
+            strCondition = String.IsNullOrEmpty(strCondition) ? " 1=1 " : strCondition.Substring(ConditionHelper.WhereString.Length);
             // Returns false without setting OutParameter when no bands are given.
             if (String.IsNullOrEmpty(parts)) return false;
 

@@ -30,8 +30,8 @@ namespace LogicLayer
 
         /// <summary>
         /// Adds a gold price rate by name. A new name is inserted; a name that already exists takes
-        /// the INSERT that updates its price. On success the UI is sent code "2", the same code used by every gold
-        /// price change in this class.
+        /// the INSERT that updates its price. On success the UI is sent code "2", the same code used
+        /// by every gold price change in this class.
         /// </summary>
         public bool Add(string goldpricename, string unitprice)
         {
