@@ -144,9 +144,8 @@ namespace LogicLayer
                         return string.Empty;
                     }
                     //若不存在对应记录，则先插入然后再查询
-                    strQuery = "insert into mst_autocode(codetype,shopcode,lastcodeid,codeend) values(@shopcode, shopcode,1,0)";
-                    db.SqlStr = strQuery;
-                    SqlCeParameter[] ceparamsinsert = { new SqlCeParameter("@shopcode", shopcode) };
+                    db.SqlStr = "insert into mst_autocode(codetype,shopcode,lastcodeid,codeend) values(@codetype,@shopcode,1,0)";
+                    SqlCeParameter[] ceparamsinsert = { new SqlCeParameter("@codetype", codetype == CODE_TYPE.WC_CODE ? 1 : (codetype == CODE_TYPE.JL_CODE ? 2 : 4)), new SqlCeParameter("@shopcode", shopcode) };
                     db.ExecNonQuerySql(ceparamsinsert, ref strDbErr);
                     // After inserting a fresh row the counter is taken to start at 1 so that the
                     // increment below has a row to act on.

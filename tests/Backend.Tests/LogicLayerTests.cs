@@ -664,6 +664,10 @@ namespace Backend.Tests
             // a receipt code takes the stored counter's next value
             Assert.Equal("RGS01" + DateTime.Now.ToString("yyMMdd") + "006", SysCodeMaker.autocode(SysCodeMaker.CODE_TYPE.JL_CODE, 12, "S01"));
             Assert.Equal(6, Convert.ToInt32(Query("select lastcodeid from mst_autocode where codetype = 2").Rows[0][0]));
+
+            // a shop without a counter row gets one of the code's own type
+            Assert.Equal("HXS02" + DateTime.Now.ToString("yyMMdd") + "002", SysCodeMaker.autocode(SysCodeMaker.CODE_TYPE.HX_CODE, 12, "S02"));
+            Assert.Equal(2, Convert.ToInt32(Assert.Single(Query("select lastcodeid from mst_autocode where codetype = 4 and shopcode = 'S02'").Select())[0]));
         }
 
         [Fact]
