@@ -803,7 +803,7 @@ inner join cardtype on cardtype.cardtype = vp.cardtype order by {1}", StringConv
                 OutParameter = e.Message;
                 return false;
             }
-            return true;
+            return bSuccess;
         }
         /// <summary>
         /// 修改会员密码

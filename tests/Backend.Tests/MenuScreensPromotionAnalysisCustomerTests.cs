@@ -235,7 +235,8 @@ namespace Backend.Tests
             Press(f, "删除");
             Press(f, "查询");
             Assert.Empty(Table(f).Rows);
-            Assert.Equal(new[] { "新增成功", "修改成功", "删除成功" }, messages);
+            Press(f, "修改");
+            Assert.Equal(new[] { "新增成功", "修改成功", "删除成功", "操作失败" }, messages);
         }
 
         [Fact]
