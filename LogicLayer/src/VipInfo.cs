@@ -33,15 +33,15 @@ namespace LogicLayer
                 sqldb.AddSQL(strSql, par);
                 if (isDel.Equals("1"))
                 {
-                    strSql = @"update vipInfo set state=3,remark = '该卡已换卡绑定到会员'+@newNo where vipcardid = @newNo";
-                    par = new SqlCeParameter[] { new SqlCeParameter("@newNo", oldNo) };
+                    strSql = @"update vipInfo set state=3,remark = '该卡已换卡绑定到会员'+@newCardNo where vipcardid = @newNo";
+                    par = new SqlCeParameter[] { new SqlCeParameter("@newNo", oldNo), new SqlCeParameter("@newCardNo", newNo) };
                 }
                 else
                 {
-                    strSql = @"update vipInfo set state=3,remark = '该卡已换卡绑定到会员'+@newNo,opdate = getdate()
+                    strSql = @"update vipInfo set state=3,remark = '该卡已换卡绑定到会员'+@newCardNo,opdate = getdate()
                         where vipcardid = @newNo";
                     par = new SqlCeParameter[] { 
-                        new SqlCeParameter("@newNo", oldNo) ,
+                        new SqlCeParameter("@newNo", oldNo) , new SqlCeParameter("@newCardNo", newNo),
                                         new SqlCeParameter("@shopcode",shopcode),
                                         new SqlCeParameter("@opcode",opcode)};
                 }
