@@ -158,11 +158,9 @@ namespace LogicLayer
                 string sql = string.Format(@"select 1 As idx,Amount,IsMustInRate [强检] {0} from KcAlermSet where  Amount>{1} and Amount<={2} order by Amount desc", fields, ToSqlNumber(minamount), ToSqlNumber(maxamount));
 
                 db.SqlStr = sql;
-                int rows = db.ExecNonQuerySql(null, ref errMsg);
-                if (rows > 0)
-                    return true;
-                else
-                    return false;
+                bool ret = db.ExecQuerySql(sql, null, ref errMsg, bXmlFormat, bWithSchema);
+                this.OutParameter = errMsg;
+                return ret;
             }
             catch (Exception ex)
             {

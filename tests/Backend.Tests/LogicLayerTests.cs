@@ -416,6 +416,8 @@ namespace Backend.Tests
             DataTable dt = Rows(alarms);
             Assert.Equal(new[] { 60.0, 30.0, 10.0 }, new[] { 0, 1, 2 }.Select(i => Convert.ToDouble(dt.Rows[i]["Amount"])).ToArray());
             Assert.Equal(3, Convert.ToInt32(dt.Rows[0]["idx"]));
+            Assert.True(alarms.InsertGroups("", "20", "100"), alarms.OutParameter);
+            Assert.Equal(new[] { 60.0, 30.0 }, Rows(alarms).Select().Select(r => Convert.ToDouble(r["Amount"])).ToArray());
 
             Assert.True(alarms.Delete("2"));
             Assert.False(alarms.Delete("2"));
