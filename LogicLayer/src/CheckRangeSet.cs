@@ -200,11 +200,11 @@ namespace LogicLayer
 
             string conn;
             // The type string is compared case-sensitively. A null type throws before any query is
-            // run.
+            // run. "none" and any other type take every range of the shop.
             if (type.Equals("stock")) conn = strSales+" UNION "+strStock;
-            else if (type.Equals("none")) conn = "";
+            else if (type.Equals("none")) conn = strSql;
             else if (type.Equals("sales")) conn = strSales;
-            else conn = "";
+            else conn = strSql;
 
 
             // The subquery text chosen above is placed inside IN (...). Only @ShopCode is bound,

@@ -217,6 +217,8 @@ namespace Backend.Tests
             Assert.True(range.DelRangeData("A", "S01"), range.OutParameter);
             Assert.True(range.GetRangeName("S01"));
             Assert.Equal("B", Rows(range).Rows[0]["RangeName"].ToString());
+            Assert.True(range.GetRangeNums("S01", "none"), range.OutParameter);
+            Assert.Equal("C03", Rows(range).Rows[0]["CounterCode"].ToString());
         }
 
         [Fact]
