@@ -1046,14 +1046,14 @@ namespace LogicLayer
                 string sql = "";
 
                 // Standalone units flag updates in shopbase and others in machineinfo. Setting
-                // downupdate to 0 here covers every row in the chosen table.
+                // downupdate to 1 here covers every row in the chosen table.
                 if ( SystemConfig.unittype =="0")
                 {
-                    sql = "update shopbase set downupdate=0";
+                    sql = "update shopbase set downupdate=1";
                 }
                 else
                 {
-                    sql = "update machineinfo set downupdate=0";
+                    sql = "update machineinfo set downupdate=1";
                 }
                 sqldb.AddSQL(sql, null);
                 b = sqldb.ExecSQLTran(ref errinfo);
