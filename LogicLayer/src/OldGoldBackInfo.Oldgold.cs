@@ -243,7 +243,7 @@ namespace LogicLayer
             }
             string sql = @"select f.*, bkr.avgGoldPrice, 
                                         case when ISNULL(f.previousstate,0)=1 then ISNULL(bkr.avgGoldPrice, f.outgoldprice)
-                                        *f.outprincipalgoldweight + f.outassistgoldweight * f.outgoldprice2 - (isnull(f.principalgoldweight,0)*isnull(f.ingoldprice2,0)) - (isnull(f.outstylecost,0)*isnull(f.ingoldprice2,0)):0 end as diffgoldcost from 
+                                        *f.outprincipalgoldweight + f.outassistgoldweight * f.outgoldprice2 - (isnull(f.principalgoldweight,0)*isnull(f.ingoldprice2,0)) - (isnull(f.outstylecost,0)*isnull(f.ingoldprice2,0)) else 0 end as diffgoldcost from 
                                         (SELECT FA.*,c.goldcost AS gprice,ISNULL(sb.stonecost,0) as outstonecost
                                         FROM bck_principal bp
                                         inner join
