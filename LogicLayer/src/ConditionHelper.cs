@@ -73,7 +73,7 @@ namespace LogicLayer
                     parameterName = str[0] + indexPatram;
                 }
 
-                if (parameterName.Contains("(") || parameterName.Contains(" "))
+                if (parameterName.Contains("(") || parameterName.Contains(" ") || parameterName.Contains("."))
                     parameterName = "a" + indexPatram;
 
 

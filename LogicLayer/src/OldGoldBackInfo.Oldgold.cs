@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Utility;
 using Database;
 using System.Data.SqlServerCe;
@@ -232,13 +233,14 @@ namespace LogicLayer
 
             if (!string.IsNullOrEmpty(condition))
             {
+                // Only the bare names are qualified, with the outer query's alias f.
                 if (condition.Contains("warecode"))
                 {
-                    condition = condition.Replace("warecode", "bp.warecode");
+                    condition = Regex.Replace(condition, @"(?<![\w.])warecode\b", "f.warecode");
                 }
                 if (condition.Contains("counter"))
                 {
-                    condition = condition.Replace("counter", "bp.counter");
+                    condition = Regex.Replace(condition, @"(?<![\w.])counter\b", "f.counter");
                 }
             }
             string sql = @"select f.*, bkr.avgGoldPrice, 
