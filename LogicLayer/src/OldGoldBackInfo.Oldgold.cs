@@ -273,7 +273,7 @@ namespace LogicLayer
             {
                 if (!condition.Contains("sb.boundflag"))
                 {
-                    ConditionHelper.AdditionSql(ref sql, whereSql, " AND ");
+                    ConditionHelper.AdditionSql(ref sql, whereSql, " 1=1 ");
                 }
                 else
                 {
@@ -282,7 +282,7 @@ namespace LogicLayer
             }
             else
             {
-                ConditionHelper.AdditionSql(ref sql, whereSql, " AND ");
+                ConditionHelper.AdditionSql(ref sql, whereSql, " 1=1 ");
             }
 
             SqlDB db = new SqlDB();
