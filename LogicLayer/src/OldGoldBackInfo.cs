@@ -264,6 +264,7 @@ namespace LogicLayer
                                                 left join SA_STOCK bs
                                                 on bp.warecode=bs.warecode
                                                 {0}
+                                                where bp.warecode=@warecode
                                                 group by bp.warecode
                                                 ,counter,principalmark,principalnum,
                       principalweight,bp.principalgoldweight,bp.principalpurity,assistmark,assistnum,assistgoldweight,bp.basecost,bp.cost,baseaverprice,
@@ -286,6 +287,7 @@ namespace LogicLayer
                                                 left join SA_STOCK bs
                                                 on bp.warecode=bs.warecode
                                                 {0}
+                                                where bp.warecode=@warecode
                                                 group by bp.warecode
                                                 ,counter,principalmark,principalnum,
                       principalweight,bp.principalgoldweight,bp.principalpurity,assistmark,assistnum,assistgoldweight,bp.basecost,bp.cost,baseaverprice,
@@ -311,6 +313,7 @@ namespace LogicLayer
                                                 left join SA_STOCK bs
                                                 on bp.warecode=bs.warecode
                                                 {0}
+                                                where bp.warecode=@warecode
                                                 group by bp.warecode
                                                 ,counter,principalmark,principalnum,
                       principalweight,bp.principalgoldweight,bp.principalpurity,assistmark,assistnum,assistgoldweight,bp.basecost,bp.cost,baseaverprice,
