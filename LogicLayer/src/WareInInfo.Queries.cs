@@ -416,8 +416,8 @@ where a.warecode = @warecode) as t
                 strQuery += " contractcode = @contractcode";
             }
 
-            // The range is applied only when both ends are given. It filters on canceltime, with
-            // both ends included.
+            // The range is applied only when both ends are given. The contract's validity must lie
+            // within it, both ends included.
             if ((para[3].Length > 0) && (para[4].Length > 0))
             {
                 if (bHaveQueryParam)
@@ -432,7 +432,7 @@ where a.warecode = @warecode) as t
 
                 parameters[nPos++] = new SqlCeParameter("@beginvaliddate", para[3]);
                 parameters[nPos++] = new SqlCeParameter("@endvaliddate", para[4]);
-                strQuery += " canceltime >= @beginvaliddate and canceltime <= @endvaliddate";
+                strQuery += " beginvaliddate >= @beginvaliddate and endvaliddate <= @endvaliddate";
             }
 
             Database.SqlDB mydb = new Database.SqlDB();
