@@ -300,8 +300,9 @@ namespace LogicLayer
                     sql.CloseDB();
 
                     // Hiding counts as successful only when this last delete removed at least one
-                    // row. Otherwise the message left in r is returned to the caller.
-                    if (iret >= 1)
+                    // row and no step before it failed. Otherwise the message left in r is
+                    // returned to the caller.
+                    if (iret >= 1 && string.IsNullOrEmpty(r))
                     {
                         return true;
                     }
