@@ -229,7 +229,7 @@ namespace LogicLayer
                 LinkDB.AddSQL(strSQL);
                 foreach (DataRow row in dt.Rows)
                 {
-                    if (!AddRedRowSql(ref LinkDB, row))
+                    if (!AddRedRowSql(ref LinkDB, row, billnum))
                     {
                         return false;
                     }
@@ -339,7 +339,7 @@ namespace LogicLayer
             }
         }
 
-        private bool AddRedRowSql(ref SqlDB linkDB, DataRow row)
+        private bool AddRedRowSql(ref SqlDB linkDB, DataRow row, string billnum)
         {
             string grouptype = row["Grouptype"].ToString();
             if (grouptype == "1")
@@ -350,7 +350,7 @@ namespace LogicLayer
             string sql = "";
             string warecode = SqlText(row["Warecode"].ToString());
             string cellcode = SqlText(row["Cellcode"].ToString());
-            sql = string.Format("update tbMinPremiu set Amount=Amount+Irednum from tbMinPremiu,tbRedin where tbMinPremiu.warecode='{0}' and cellcode='{1}'", warecode, cellcode);
+            sql = string.Format("update tbMinPremiu set Amount=Amount+Irednum from tbMinPremiu,tbRedin where tbMinPremiu.billnum=tbRedin.Billnum and tbRedin.Billnum='{2}' and tbMinPremiu.warecode='{0}' and cellcode='{1}'", warecode, cellcode, billnum);
             linkDB.AddSQL(sql);
             return true;
         }
