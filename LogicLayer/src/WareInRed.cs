@@ -396,7 +396,7 @@ namespace LogicLayer
                 OutParameter = string.Format("非法的出入库类型为[{0}]", quantityMark);
                 return false;
             }
-            SqlCeParameter[] parameters = new SqlCeParameter[] { new SqlCeParameter("@WareAmount", (int)StringConvert.str2double(locationAmount)), new SqlCeParameter("@RedAmount", StringConvert.str2double(wareAmount)), new SqlCeParameter("@validamount", redAmount), new SqlCeParameter("@warecode", warecode), new SqlCeParameter("@warecode1", warecode1), new SqlCeParameter("@CellCode", cellcode), new SqlCeParameter("@LocationValuation", valuation) };
+            SqlCeParameter[] parameters = new SqlCeParameter[] { new SqlCeParameter("@WareAmount", (int)StringConvert.str2double(locationAmount)), new SqlCeParameter("@RedAmount", StringConvert.str2double(wareAmount)), new SqlCeParameter("@validamount", redAmount), new SqlCeParameter("@warecode", warecode), new SqlCeParameter("@warecode1", warecode1), new SqlCeParameter("@CellCode", cellcode), new SqlCeParameter("@LocationValuation", valuation), new SqlCeParameter("@LocationAmount", StringConvert.str2double(locationAmount)) };
             linkDB.AddSQL(sql, parameters);
             return true;
         }
