@@ -59,19 +59,19 @@ namespace LogicLayer
                     string vals = "";
                     DataRow dr = dt.Rows[i];
                     List<SqlCeParameter> dr_ps = new List<SqlCeParameter>();
+                    // AURealcost is never taken as submitted. It is recomputed as AUUprice minus
+                    // AUOutprice and formatted to two decimals. For example, 12.50 and 10.00 give
+                    // "2.50". Both columns must exist in the row, or the indexer throws and the
+                    // catch rejects the whole form.
+                    string realcost = (StringConvert.str2double2(dr["AUUprice"].ToString()) - StringConvert.str2double2(dr["AUOutprice"].ToString())).ToString("0.00");
                     for (int j = 0; j < dt.Columns.Count; j++)
                     {
                         DataColumn dc = dt.Columns[j];
                         string value = dr[j].ToString();
                         
-                        // AURealcost is never taken as submitted. It is recomputed as AUUprice
-                        // minus AUOutprice and formatted to two decimals. For example, 12.50 and
-                        // 10.00 give "2.50". Both columns must exist in the row, or the indexer
-                        // throws and the catch rejects the whole form.
                         if (dc.ColumnName.Equals("AURealcost"))
                         {
-                            double vv = StringConvert.str2double2(dr["AUUprice"].ToString()) - StringConvert.str2double2(dr["AUOutprice"].ToString());
-                            value = vv.ToString("0.00");
+                            value = realcost;
                         }
 
                         // Empty values are left out of the insert entirely, so those columns take
@@ -122,10 +122,9 @@ namespace LogicLayer
                     // The real cost is the difference recomputed as above, whatever was received.
                     // PsCostMoney is that value times cost, so 2.5 and 4 give 10. The update is
                     // keyed by ware_id, so every stock row of that ware gets the same values.
-                    double realcost = StringConvert.str2double2((StringConvert.str2double2(dr["AUUprice"].ToString()) - StringConvert.str2double2(dr["AUOutprice"].ToString())).ToString("0.00"));
                     ps = new SqlCeParameter[] { 
-                        new SqlCeParameter("@UAdjustRealCost", realcost),
-                        new SqlCeParameter("@UAdjustCostMoney", realcost * StringConvert.str2double2(dr["cost"].ToString())),
+                        new SqlCeParameter("@UAdjustRealCost", StringConvert.str2double2(realcost)),
+                        new SqlCeParameter("@UAdjustCostMoney", StringConvert.str2double2(realcost) * StringConvert.str2double2(dr["cost"].ToString())),
                         new SqlCeParameter("@ware_id", dr["ware_id"].ToString()) };
                     sqlDb.AddSQL(recSql, ps);
 
