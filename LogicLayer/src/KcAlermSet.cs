@@ -157,7 +157,6 @@ namespace LogicLayer
                 db.OpenDB(ref errMsg);
                 string sql = string.Format(@"select 1 As idx,Amount,IsMustInRate [强检] {0} from KcAlermSet where  Amount>{1} and Amount<={2} order by Amount desc", fields, ToSqlNumber(minamount), ToSqlNumber(maxamount));
 
-                db.SqlStr = sql;
                 bool ret = db.ExecQuerySql(sql, null, ref errMsg, bXmlFormat, bWithSchema);
                 this.OutParameter = errMsg;
                 return ret;
