@@ -13,11 +13,6 @@ namespace LogicLayer
     /// </summary>
     public class FinanceMonthInfo : BussLogicBase
     {
-        /// <summary>
-        /// Not read: Get and GetRecordNum take their base date from the first stored period.
-        /// </summary>
-        static string strWBH = "monthstart";
-
         #region private
         /// <summary>
         /// Returns true only when at least one row was deleted, so an already empty table gives
