@@ -521,7 +521,7 @@ inner join cardtype on cardtype.cardtype = vp.cardtype order by {1}", StringConv
                             }
                             else
                             {
-                                lstParam.Add(new SqlCeParameter("@" + tableColumn.ColumnName, StringConvert.str2int32(rowData[j].ToString())));
+                                lstParam.Add(new SqlCeParameter("@" + tableColumn.ColumnName, StringConvert.Str2DateTime(rowData[j].ToString())));
                                 paramCount++;
                             }
                         }
@@ -622,7 +622,7 @@ inner join cardtype on cardtype.cardtype = vp.cardtype order by {1}", StringConv
                             }
                             else
                             {
-                                lstParam.Add(new SqlCeParameter("@" + tableColumn.ColumnName, StringConvert.str2int32(dtVipinfo.Rows[i][j].ToString())));
+                                lstParam.Add(new SqlCeParameter("@" + tableColumn.ColumnName, StringConvert.Str2DateTime(dtVipinfo.Rows[i][j].ToString())));
                                 paramCount++;
                             }
                         }
