@@ -117,10 +117,11 @@ INNER JOIN waresSYSARIX wa ON wibillinfo.waregid=wa.waregid AND wa.waregid<>'' A
         {
             bool result = false;
             string stroutputInfo = "";
-            string strSql = string.Format(@"select * from  BillTaxViewSYSARIX 
-                                        ");
-            // The query text does not refer to @BillNum, so this parameter does not narrow the
-            // rows returned.
+            string strSql = string.Format(@"select billVat.* from  BillTaxViewSYSARIX billVat
+                                        INNER JOIN WareInBillInfoSYSARIX WIBILLINFO ON WIBILLINFO.verifyno = billVat.verifyno AND WIBILLINFO.waregid = billVat.waregid AND WIBILLINFO.billdtlgid = billVat.billdtlgid
+                                        WHERE WIBILLINFO.BillNum = @BillNum");
+            // The tax view is matched to the bill lines as GetBillSimpleDetail matches it, and
+            // limited to the given bill.
             SqlCeParameter[] param = { new SqlCeParameter("@BillNum", billnum) };
             SqlDB sqdb = new SqlDB();
             result = sqdb.ExecQuerySql(strSql, param, ref stroutputInfo, this.bXmlFormat, this.bWithSchema);
