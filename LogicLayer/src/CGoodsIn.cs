@@ -412,7 +412,7 @@ namespace LogicLayer
                     long count = db.CountNum(paramsql11, ref strErr);
                     if (count <= 0)
                     {
-                        amountstr = @"insert into cgoodskc (cgoodscode,[amount],[shopcode]) values(@cgoodscode,@amount1,@shopcode)"; 
+                        amountstr = @"insert into cgoodskc (cgoodscode,[amount],[shopcode]) values(@cgoodscode,-@amount1,@shopcode)"; 
                     }
                     else
                         amountstr = @"update cgoodskc set amount=amount-@amount where cgoodscode=@cgoodscode and shopcode=@shopcode";
