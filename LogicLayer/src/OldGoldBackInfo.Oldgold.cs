@@ -65,7 +65,7 @@ namespace LogicLayer
                                      from bck_stock s where warecode={2} and counter={1} and showroomcode={0} 
                                        group by s.showroomcode, s.counter, s.warecode) m on(m.warecode = sb.warecode and m.counter = bm.OUTconuter and m.showroomcode = d.deptcode)
                                      where bm.moveouttype=3 {0}
-                                    ) f on bp.warecode=f.warecode and bp.counter=f.counter and  bp.shopcost=f.shopcost and bm.moveoutshop=d.deptcode
+                                    ) f on bp.warecode=f.warecode and bp.counter=f.counter and  bp.shopcost=f.shopcost and f.inshopcode=d.deptcode
                                    where 
                                    bp.goldweight <> 0 or principalweight <> 0 or assistgoldweight <> 0 or totalprincipal <> 0 ";
 
@@ -144,7 +144,7 @@ namespace LogicLayer
                                     inner join bck_counter inc on bm.inconuter=inc.code
                                     inner join bas_ware ware on sb.warecode=ware.code
                                     where bm.moveouttype=1 
-                                    ) f on bp.warecode=f.warecode and bp.counter=f.counter and  bp.shopcost=f.shopcost and bm.moveoutshop=d.deptcode
+                                    ) f on bp.warecode=f.warecode and bp.counter=f.counter and  bp.shopcost=f.shopcost and f.inshopcode=d.deptcode
                                     inner join (
                                                 select bs.warecode,bs.counter as counter,sum(isnull(s.outnum,0)) as outnum,sum(isnull(outtotalassistweight,0)) as outtotalassistweight,outbasecost as totalbackgoldcost,sum(isnull(s.goldweight,0)) as goldweight,outgoldcost as totalbackgoldweight from bck_stock bs left join (
                                                 select msd.showroomcode,msd.warecode,sum(msd.goldweight-sd.goldweight) as goldweight,sum(isnull(msd.insertnumber,0)) as outnum,msd.outtotalassistweight,
