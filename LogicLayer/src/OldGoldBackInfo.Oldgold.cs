@@ -166,7 +166,8 @@ namespace LogicLayer
             //解析查询条件
             string strWhere = "";
             SqlCeParameter[] parms = ConditionHelper.GetParameters(condition, out strWhere);
-            sql += strWhere;
+            // The condition follows the WHERE above, joined by AND in place of its own WHERE.
+            sql += string.IsNullOrEmpty(strWhere) ? "" : ConditionHelper.AndString + strWhere.Substring(ConditionHelper.WhereString.Length);
             SqlDB db = new SqlDB();
 
             result = db.ExecQuerySql(sql, parms, ref strOutParameter, bXmlFormat, bWithSchema);
