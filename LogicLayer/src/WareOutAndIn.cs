@@ -33,6 +33,9 @@ namespace LogicLayer
                 // the extra condition can sit in this query's outer WHERE.
                 strDataCondition = strDataCondition.Replace(ConditionHelper.AndString, ConditionHelper.CrossTableInfoAndString);
             }
+            // The condition follows the "and" below, without the WHERE GetParameters puts in
+            // front; with no condition, 1=1 keeps the WHERE valid.
+            strDataCondition = String.IsNullOrEmpty(strDataCondition) ? " 1=1 " : strDataCondition.Substring(ConditionHelper.WhereString.Length);
             int length = sp_ConditionParameter == null ? 0 : sp_ConditionParameter.Length;
             // The first three slots are fixed (@countercode, @startTime, @endTime) and the
             // condition parameters follow. With two condition parameters the array has 5 entries,
@@ -55,9 +58,10 @@ namespace LogicLayer
                 }
             }
 
-            // strDataCondition goes in as {0} straight after "and". The row filter is therefore
-            // date range, state, bill type and then the caller's condition.
-            string str_QuerySQL = string.Format(@" select a.* from (select s_billlog.wareid, s_ware.warename, s_counter.countername, s_billkind.remark, s_billlog.outbillnum, s_billlog.outbilltype, s_billlog.outchecktime,s_billlog.billstate,s_shop.shopcode,s_shop.shopname,case blargess when 1 then amount end as 赠送数量,case blargess when 1 then money end as 赠送金额,case when blargess is null then amount end as 销售数量,case when blargess is null then money end as 销售金额,case when blargess is null then cost end as 成本 from s_billlog INNER JOIN s_counter ON s_counter.countercode = s_billlog.countercode INNER JOIN s_ware ON s_ware.warecode = s_billlog.warecode INNER JOIN s_billkind ON s_billkind.billtype = s_billlog.outbilltype LEFT OUTER JOIN s_shop ON s_shop.shopcode = s_counter.shopcode) as a left join (select distinct(wareCode),skucode,color,model from s_waresku) as c on  a.wareid=c.warecode where outchecktime between @startTime and @endTime and billstate <>'10' and (outbilltype ='34' or outbilltype='17' or outbilltype='06' or outbilltype='35' or outbilltype='37' or outbilltype='08') and {0} order by outchecktime  ", strDataCondition);
+            // The inner query keeps the given counter's rows. strDataCondition goes in as {0}
+            // straight after "and", so the row filter is the counter, then date range, state,
+            // bill type and the caller's condition.
+            string str_QuerySQL = string.Format(@" select a.* from (select s_billlog.wareid, s_ware.warename, s_counter.countername, s_billkind.remark, s_billlog.outbillnum, s_billlog.outbilltype, s_billlog.outchecktime,s_billlog.billstate,s_shop.shopcode,s_shop.shopname,case blargess when 1 then amount end as 赠送数量,case blargess when 1 then money end as 赠送金额,case when blargess is null then amount end as 销售数量,case when blargess is null then money end as 销售金额,case when blargess is null then cost end as 成本 from s_billlog INNER JOIN s_counter ON s_counter.countercode = s_billlog.countercode INNER JOIN s_ware ON s_ware.warecode = s_billlog.warecode INNER JOIN s_billkind ON s_billkind.billtype = s_billlog.outbilltype LEFT OUTER JOIN s_shop ON s_shop.shopcode = s_counter.shopcode WHERE s_billlog.countercode = @countercode) as a left join (select distinct(wareCode),skucode,color,model from s_waresku) as c on  a.wareid=c.warecode where outchecktime between @startTime and @endTime and billstate <>'10' and (outbilltype ='34' or outbilltype='17' or outbilltype='06' or outbilltype='35' or outbilltype='37' or outbilltype='08') and {0} order by outchecktime  ", strDataCondition);
             Database.SqlDB sqldb = new SqlDB();
             bResult = sqldb.ExecQuerySql(str_QuerySQL, sp, ref str_Result, this.bXmlFormat, this.bWithSchema);
             this.OutParameter = str_Result;
