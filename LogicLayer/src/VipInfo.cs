@@ -1081,7 +1081,7 @@ on ma.vipcardid = m.vipcardid inner join pcshopinfo mq on ma.shopcode = mq.shopc
             string strSql = string.Format(@"select b.opcode,a.Saledate,a.cardtype,c.typename,count(0) as num from vipinfo a inner join 
                 operation b on a.opcode = b.opcode inner join cardtype c
                 on a.cardtype = c.cardtype where 
-                opdate between @startTime and @endTime and cardtype<>'3' group by b.opcode,a.saledate,a.cardtype,c.typename order by b.opcode,a.saledate,a.cardtype");
+                opdate between @startTime and @endTime and a.cardtype<>'3' group by b.opcode,a.saledate,a.cardtype,c.typename order by b.opcode,a.saledate,a.cardtype");
             SqlCeParameter[] par = new SqlCeParameter[] { new SqlCeParameter("@startTime", StringConvert.Str2Date(startTime)), 
                 new SqlCeParameter("@endTime", StringConvert.Str2Date(endTime).AddDays(1)) };
 
