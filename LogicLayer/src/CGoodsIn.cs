@@ -686,7 +686,7 @@ SELECT c.amount,CONVERT(int,c.type) as '类型',CONVERT(char(200),c.billcode) as
             // Stock detail rows are joined to sales summed over every shop of the same shop kind
             // as @shopcode with shoptype '1' or '4', limited to goods that have stock detail
             // inside the date range.
-            var strSql = @"SELECT RTRIM(t.*)
+            var strSql = @"SELECT t.*
 ,prjinvdata.prjsales,prjinvdata.prjcostprice
  FROM dbo.ufn_get_goods_stockdetail() t
  LEFT JOIN(
