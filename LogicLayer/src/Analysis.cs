@@ -640,8 +640,9 @@ namespace LogicLayer
                             + (string.IsNullOrEmpty(classify) ? "" : string.Format(@" and POSSHOPHRL.CLASSIFYNO like '{0}%'", classify.Replace("'", "''")));
 
             // The date range compares strings from '{year}0101' to '{next}9999', which covers both
-            // whole years. SELLDATE is cut by style 112 into varchar(4), the year only, so only
-            // the yearly 合计 pivot columns can match. Zero sums become NULL.
+            // whole years. SELLDATE is cut by style 112 into varchar(6), year and month, so the
+            // monthly pivot columns are filled; the yearly 合计 columns match no such value. Zero
+            // sums become NULL.
             sql = string.Format(
 @" select {0} 
                         (case when sum({2}年1月)=0 then null else sum({2}年1月) end)as 每月集中{2}年1月
@@ -677,12 +678,12 @@ namespace LogicLayer
                        ,sum(QTY*price)   as  rrevenue
                        ,SUM(QTY*(PRICE-AGIO-HUIFEE - JIFENDIKOUAMT))  AS RNPREVENUE
                        ,sum(QTY) as QTY1
-                       ,convert(varchar(4),SELLDATE,112) as selldate
+                       ,convert(varchar(6),SELLDATE,112) as selldate
                        from POS_SHOPSELL SHOPSELL
                        {1} posshophrl on SHOPSELL.STYLENO=POSSHOPHRL.STYLENO collate Chinese_PRC_CI_AS
                        where SELLDATE between '{2}0101' and '{3}9999' 
                        {4}
-                       group by {0} left(SELLDATE,4)
+                       group by {0} left(SELLDATE,6)
                         ) TZ
 
                         pivot
