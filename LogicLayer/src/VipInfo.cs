@@ -79,9 +79,9 @@ namespace LogicLayer
             string strOut = "";
             string strSql = string.Format(@"select count(*) as birthnum from VipInfo where state = 0 
                 and ((month(birthday) = month(getdate())
-                and day(birthday)>day(getdate()) and day(birthday)<=day(getdate()+{0}))
-                or (month(birthday) = month(getdate()+{1}) and day(birthday)<=day(getdate()+{1}))
-                or (month(birthday) < month(getdate())))", StringConvert.str2int32(days), StringConvert.str2int32(days));
+                and day(birthday)>day(getdate()) and (day(birthday)<=day(getdate()+{0}) or month(getdate()+{0}) <> month(getdate())))
+                or (month(birthday) = month(getdate()+{1}) and month(getdate()+{1}) <> month(getdate()) and day(birthday)<=day(getdate()+{1}))
+                or (month(birthday) > month(getdate()) and month(birthday) < month(getdate()+{1})))", StringConvert.str2int32(days), StringConvert.str2int32(days));
             SqlDB sqldb = new SqlDB();
             bSuccess = sqldb.ExecQuerySql(strSql, null, ref strOut, bXmlFormat, bWithSchema);
             OutParameter = strOut;
@@ -94,9 +94,9 @@ namespace LogicLayer
             string strOut = "";
             string strSql = string.Format(@"select count(*) as marrynum from VipInfo where state = 0 
                 and ((month(marrayday) = month(getdate())
-                and day(marrayday)>day(getdate()) and day(marrayday)<=day(getdate()+{0}))
-                or (month(marrayday) = month(getdate()+{1}) and day(marrayday)<=day(getdate()+{1}))
-                or (month(marrayday) < month(getdate())))", StringConvert.str2int32(days), StringConvert.str2int32(days));
+                and day(marrayday)>day(getdate()) and (day(marrayday)<=day(getdate()+{0}) or month(getdate()+{0}) <> month(getdate())))
+                or (month(marrayday) = month(getdate()+{1}) and month(getdate()+{1}) <> month(getdate()) and day(marrayday)<=day(getdate()+{1}))
+                or (month(marrayday) > month(getdate()) and month(marrayday) < month(getdate()+{1})))", StringConvert.str2int32(days), StringConvert.str2int32(days));
             SqlDB sqldb = new SqlDB();
             bSuccess = sqldb.ExecQuerySql(strSql, null, ref strOut, bXmlFormat, bWithSchema);
             OutParameter = strOut;

@@ -119,6 +119,24 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Member_RemindersCountOnlyTheComingDays()
+        {
+            // An earlier month and yesterday are past; tomorrow is within three days.
+            foreach (int shift in new[] { -40, -1, 1 })
+            {
+                DateTime day = DateTime.Today.AddDays(shift);
+                DateTime date = new DateTime(2000, day.Month, day.Day);
+                Exec("insert into vipinfo(vipcardid, state, birthday, marrayday) values(@id, 0, @d, @d)",
+                    new SqlCeParameter("@id", "V" + shift), new SqlCeParameter("@d", date));
+            }
+            VipInfo vip = new VipInfo { bWithSchema = true };
+            Assert.True(vip.GetBirthdayNum("3"), vip.OutParameter);
+            Assert.Equal(1, Convert.ToInt32(Rows(vip).Rows[0]["birthnum"]));
+            Assert.True(vip.GetMarrydayNum("3"), vip.OutParameter);
+            Assert.Equal(1, Convert.ToInt32(Rows(vip).Rows[0]["marrynum"]));
+        }
+
+        [Fact]
         public void WareClass_AddedClassIsFoundAndADuplicateNameRefused()
         {
             WareClassInfo cls = new WareClassInfo("true", "true");

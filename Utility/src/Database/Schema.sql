@@ -207,7 +207,8 @@ CREATE TABLE vipinfo (
     birthday datetime NULL,
     marrayday datetime NULL,
     personid nvarchar(50) NULL,
-    materialtype tinyint NULL
+    materialtype tinyint NULL,
+    state int NULL
 )
 GO
 CREATE TABLE cardtype (
