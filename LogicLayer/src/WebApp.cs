@@ -742,7 +742,7 @@ group by WareCode,wareName order by TrueTotal desc,TrueQty desc", StringConvert.
             {
                 pagination = string.Format(@" fetch next {0} rows only", StringConvert.str2int32(pagesize));
             }
-            string con1 = string.Format(@" select ShopCode,Name1,sum(trueqty)trueqty,sum(yingshou)yingshou,sum(chengben)chengben,sum(maoli)maoli from (
+            string con1 = string.Format(@" select ShopCode,Name1,sum(trueqty)trueqty,sum(yingshou)yingshou,sum(chengben)chengben,sum(maoli)maoli,(case when sum(yingshou)=0 then 0 else sum(maoli)/sum(yingshou) end)maolilv from (
             select ShopCode,Name1,Qty,TrueQty,Prcost,remark,remark as chengben,realprice,(b.TrueQty-b.RemoveTotal)yingshou,b.TrueQty*b.GiveAway giveaway,(b.TrueQty*b.prcost)chengben,(b.TrueQty*b.RemoveTotal)as chajia,(b.RealPrice-b.Prcost)as jiandanchajia,prcost,(b.TrueQty*b.prcost)+(b.TrueQty*b.RemoveTotal)chengben1111,(b.RealPrice-b.Prcost)*b.TrueQty newmaoli,(b.TrueQty*b.RemoveTotal)maoli from billdtl as b where b.code in 
             (select code from bill where date >=@startdate and date <=@enddate and code not 
             in (select code from bill where date >= @startdate and date <= @enddate  and flag='2' and left(code,1) >= '0' and left(code,1) <= '9') 
