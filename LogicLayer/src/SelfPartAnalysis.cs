@@ -187,7 +187,7 @@ namespace LogicLayer
             // fcostprice. {3} is the caller's condition and is repeated in every branch.
             sql = string.Format(@"SELECT {0} FROM (
                                                      SELECT {4},fbalancecount + (@starttime) AS fbalancecount, (fbalancecount + (@starttime)) * {1}.{2} AS fgoodsmoney FROM (
-                                                            (SELECT {4},sum(fsumgoodsnumber) AS fbalancecount FROM t_cur_balance
+                                                            SELECT {4},sum(fsumgoodsnumber) AS fbalancecount FROM t_cur_balance
                                                                  WHERE fbilldate < @starttime and {3} GROUP BY {4}
                                                              UNION ALL
                                                              SELECT {4},sum(fmovein) - sum(fmoveout) AS fbalancecount FROM t_gd_moveindetail
