@@ -211,13 +211,13 @@ namespace LogicLayer
                                                              SELECT {4},sum(fgoodsnumber) AS fbalancecount FROM t_gd_borrowlenddetail
                                                                  WHERE fbilldate >= @starttime AND fbilldate <= @endtime AND fhappenID = 6 AND {3} GROUP BY {4}
                                                          ) WB
-                                                                  INNER JOIN {1} ON {1}.{6} = WB.{6}
+                                                                  INNER JOIN {1} ON {1}.{5} = WB.{6}
                                                      ) a GROUP BY {6}", sql
                                             , jointableName
                                             , "fcostprice"
                                             , strCondition
                                             , jointableCode
-                                            , "goodscode"
+                                            , jointableCode
                                             , jointableCode
                                             );
             
